@@ -9,10 +9,8 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<string, Action>> s_Scenes = new List<KeyValuePair<string, Action>>();
 		internal static int s_ActiveScene = -1;
 		static string s_PendingScene;
-		static AsyncOperation s_PendingOp;
 
 		internal static string ActiveSceneName { get { return s_ActiveScene < 0 ? "" : s_Scenes[s_ActiveScene].Key; } }
-		internal static string SceneName(int index) { return index >= 0 && index < s_Scenes.Count ? s_Scenes[index].Key : "#" + index; }
 
 		// Build indices follow the order of registration.
 		public static void RegisterScene(string name, Action build)
@@ -39,14 +37,6 @@ namespace UnityEngine
 			{
 				DoLoad(name);
 			}
-		}
-
-		// Loads at the end of the current (or next) frame; the operation is done then.
-		internal static AsyncOperation LoadSceneAsync(string name)
-		{
-			s_PendingScene = name;
-			s_PendingOp = new AsyncOperation();
-			return s_PendingOp;
 		}
 
 		static void DoLoad(string name)

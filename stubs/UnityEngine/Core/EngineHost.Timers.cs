@@ -38,11 +38,6 @@ namespace UnityEngine
 			s_Timers.RemoveAll(t => t.m_Cancelled);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour mb, string name)
-		{
-			return s_Timers.Exists(t => t.m_Owner == (object)mb && (name == null || t.m_Name == name));
-		}
-
 		static void RunTimers()
 		{
 			foreach (Timer t in s_Timers.ToArray())

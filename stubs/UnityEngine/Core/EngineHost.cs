@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static readonly List<MonoBehaviour> s_StartQueue = new List<MonoBehaviour>();
 		static readonly List<Object> s_DestroyQueue = new List<Object>();
-		static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, bool), MethodInfo> s_Methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		static bool s_InFrame;
 
 		public static List<GameObject> Roots { get { return s_Objects.FindAll(g => g.transform.m_Parent == null); } }
@@ -50,7 +50,7 @@ namespace UnityEngine
 
 		internal static MethodInfo FindMethod(Type type, string name, bool withArg)
 		{
-			string key = type.AssemblyQualifiedName + ":" + name + withArg;
+			var key = (type, name, withArg);
 			if (!s_Methods.TryGetValue(key, out MethodInfo found))
 			{
 				for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -361,14 +361,8 @@ namespace UnityEngine
 			if (s_PendingScene != null)
 			{
 				string name = s_PendingScene;
-				AsyncOperation op = s_PendingOp;
 				s_PendingScene = null;
-				s_PendingOp = null;
 				DoLoad(name);
-				if (op != null)
-				{
-					op.SetDone();
-				}
 			}
 		}
 
@@ -422,7 +416,6 @@ namespace UnityEngine
 			s_Scenes.Clear();
 			s_ActiveScene = -1;
 			s_PendingScene = null;
-			s_PendingOp = null;
 			s_InFrame = false;
 			QuitRequested = false;
 			Time.Reset();

@@ -38,7 +38,6 @@ namespace UnityEngine
 				return m_ActiveSelf && (p == null || p.gameObject.activeInHierarchy);
 			}
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -96,13 +95,8 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			return m_Components.Find(c => c.GetType().Name == type);
-		}
 		public Component[] GetComponents(Type type) { return m_Components.FindAll(type.IsInstanceOfType).ToArray(); }
 		public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
@@ -123,7 +117,6 @@ namespace UnityEngine
 			}
 		}
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
 		public Component GetComponentInChildren(Type type, bool includeInactive = false)
 		{
 			Component[] all = GetComponentsInChildren(type, includeInactive);
@@ -144,18 +137,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<T> list = new List<T>();
-			for (Transform t = m_Transform; t != null; t = t.parent)
-			{
-				if (includeInactive || t.gameObject.activeInHierarchy)
-				{
-					list.AddRange(t.gameObject.GetComponents<T>());
-				}
-			}
-			return list.ToArray();
-		}
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
@@ -196,8 +177,6 @@ namespace UnityEngine
 			}
 			return EngineHost.s_Objects.Find(g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return EngineHost.s_Objects.Find(g => g.tag == tag && g.activeInHierarchy); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return EngineHost.s_Objects.FindAll(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 }

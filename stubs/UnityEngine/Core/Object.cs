@@ -17,7 +17,6 @@ namespace UnityEngine
 			set { m_Name = value; }
 		}
 
-		public int GetInstanceID() { return m_Id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object other) { return (other == null || other is Object) && this == (Object)other; }
 		public override int GetHashCode() { return m_Id; }
@@ -40,7 +39,11 @@ namespace UnityEngine
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null)
 			{
-				go.transform.root.gameObject.m_DontDestroy = true;
+				while (go.transform.parent != null)
+				{
+					go = go.transform.parent.gameObject;
+				}
+				go.m_DontDestroy = true;
 			}
 		}
 

@@ -12,16 +12,21 @@ namespace UnityEngine
 		// Unity's order: rotate around z, then x, then y.
 		public static Quaternion Euler(float ex, float ey, float ez)
 		{
-			return AngleAxis(ey, Vector3.up) * AngleAxis(ex, Vector3.right) * AngleAxis(ez, Vector3.forward);
+			return Axis(ey, 0, 1, 0) * Axis(ex, 1, 0, 0) * Axis(ez, 0, 0, 1);
 		}
 		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		internal static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
-			axis = axis.normalized;
+			float m = axis.magnitude;
+			return m < 1e-6f ? identity : Axis(angle, axis.x / m, axis.y / m, axis.z / m);
+		}
+
+		static Quaternion Axis(float angle, float ax, float ay, float az)
+		{
 			double h = angle * Math.PI / 360.0;
 			float s = (float)Math.Sin(h);
-			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
+			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(h));
 		}
 
 		public Vector3 eulerAngles
@@ -58,7 +63,7 @@ namespace UnityEngine
 			return new Vector3(r.x, r.y, r.z);
 		}
 
-		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+		internal static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 		public static bool operator ==(Quaternion a, Quaternion b) { return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f; }
 		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w; }

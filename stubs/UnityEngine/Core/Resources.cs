@@ -10,7 +10,6 @@ namespace UnityEngine
 		readonly byte[] m_Bytes;
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 		public string text { get { return new StreamReader(new MemoryStream(m_Bytes), true).ReadToEnd(); } }
-		public byte[] bytes { get { return m_Bytes; } }
 	}
 
 	public sealed class ResourceRequest : AsyncOperation

@@ -7,17 +7,13 @@ namespace UnityEngine
 
 		public static float time { get { return (float)s_Time; } }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get { return (float)s_Unscaled; } }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; private set; }
+		internal static int frameCount;
 
 		internal static void Advance()
 		{
 			frameCount++;
 			deltaTime = EngineHost.FrameTime * timeScale;
-			unscaledDeltaTime = EngineHost.FrameTime;
 			s_Time += deltaTime;
 			s_Unscaled += EngineHost.FrameTime;
 		}
@@ -25,7 +21,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_Time = s_Unscaled = 0;
-			deltaTime = unscaledDeltaTime = 0f;
+			deltaTime = 0f;
 			timeScale = 1f;
 			frameCount = 0;
 		}
