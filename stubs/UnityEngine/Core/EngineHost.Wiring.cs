@@ -14,7 +14,7 @@ namespace UnityEngine
 
 		internal static bool IsSerialized(FieldInfo f)
 		{
-			return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+			return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
 		}
 
 		public static T Place<T>(GameObject go) where T : Component { return (T)Place(go, typeof(T)); }
@@ -103,7 +103,7 @@ namespace UnityEngine
 
 		static bool IsPlainSerializable(Type t)
 		{
-			return t.IsClass && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly;
+			return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly;
 		}
 
 		static GameObject Child(string name, GameObject owner)
@@ -203,7 +203,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (!f.IsStatic && !f.IsLiteral && !f.IsNotSerialized)
+					if (!f.IsStatic && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false))
 					{
 						object v = CopyValue(f.GetValue(from), map);
 						if (v != s_Keep)

@@ -343,10 +343,11 @@ namespace UnityEngine
 					}
 				}
 			}
-			RunMessage("Update");
+			RunMessage(0);
+			RunMessage(1);
 			RunTimers();
 			RunCoroutines(false);
-			RunMessage("LateUpdate");
+			RunMessage(2);
 			RunCoroutines(true);
 			while (s_DestroyQueue.Count > 0)
 			{
@@ -366,13 +367,19 @@ namespace UnityEngine
 			}
 		}
 
-		static void RunMessage(string name)
+		static readonly string[] s_FrameMessages = { "FixedUpdate", "Update", "LateUpdate" };
+
+		static void RunMessage(int which)
 		{
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 			{
-				if (mb.m_IsEnabled && mb.m_Started && !mb.m_Destroyed)
+				if (mb.m_FrameMethods == null)
 				{
-					Call(mb, name);
+					mb.m_FrameMethods = Array.ConvertAll(s_FrameMessages, m => FindMethod(mb.GetType(), m, false));
+				}
+				if (mb.m_FrameMethods[which] != null && mb.m_IsEnabled && mb.m_Started && !mb.m_Destroyed)
+				{
+					Call(mb, s_FrameMessages[which]);
 				}
 			}
 		}
@@ -386,7 +393,19 @@ namespace UnityEngine
 			}
 		}
 
-		public static void ApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused); }
+		// As on a phone: losing focus goes with the pause, getting it back with the resume.
+		public static void ApplicationPause(bool paused)
+		{
+			if (paused)
+			{
+				Broadcast("OnApplicationFocus", false);
+			}
+			Broadcast("OnApplicationPause", paused);
+			if (!paused)
+			{
+				Broadcast("OnApplicationFocus", true);
+			}
+		}
 		public static void ApplicationQuit() { Broadcast("OnApplicationQuit", null); }
 
 		static void Broadcast(string name, object arg)

@@ -1,12 +1,14 @@
 // Stand-in for the Unity engine: MonoBehaviour (coroutines, Invoke timers; lifecycle messages are run by EngineHost).
 using System;
 using System.Collections;
+using System.Reflection;
 
 namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_Awoken, m_Started, m_IsEnabled;
+		internal MethodInfo[] m_FrameMethods;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName, object value = null)
