@@ -195,15 +195,17 @@ namespace UnityEngine
 			return go;
 		}
 
-		// Field by field, as the serializer copies: references inside the copied hierarchy point at the copies,
-		// lists, arrays and [Serializable] classes are copied, delegates and other objects are left as constructed.
+		// Field by field, as the serializer copies: the serialized fields of the game's classes, the whole state of the
+		// engine's own components; references inside the copied hierarchy point at the copies, lists, arrays and
+		// [Serializable] classes are copied, delegates and other objects are left as constructed.
 		static void CopyFields(object from, object to, Dictionary<object, object> map)
 		{
 			for (Type t = from.GetType(); !IsEngineBase(t); t = t.BaseType)
 			{
+				bool engine = t.Assembly == typeof(Object).Assembly && t.Namespace != null && t.Namespace.StartsWith("UnityEngine");
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (!f.IsStatic && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false))
+					if (engine ? !f.IsStatic && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false) : IsSerialized(f))
 					{
 						object v = CopyValue(f.GetValue(from), map);
 						if (v != s_Keep)
