@@ -23,12 +23,14 @@ namespace UnityEngine
 
 	public sealed class Sprite : Object
 	{
+		Sprite() { }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite(); }
 	}
 
 	public sealed class AudioClip : Object
 	{
-		public float length { get; internal set; }
+		AudioClip() { }
+		public float length { get; private set; }
 	}
 
 	public class Material : Object

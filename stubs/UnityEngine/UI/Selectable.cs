@@ -47,7 +47,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Button : Selectable
+	public class Button : Selectable, IPointerClickHandler
 	{
 		[Serializable]
 		public class ButtonClickedEvent : UnityEvent { }
@@ -56,7 +56,7 @@ namespace UnityEngine.UI
 
 		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
 
-		// A click (tap) on the button: does nothing when inactive or not interactable.
+		// A tap (how the host presses a button or flips a toggle): nothing happens when inactive or not interactable.
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
 			if (IsActive() && IsInteractable())
@@ -66,7 +66,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Toggle : Selectable
+	public class Toggle : Selectable, IPointerClickHandler
 	{
 		[Serializable]
 		public class ToggleEvent : UnityEvent<bool> { }
