@@ -7,7 +7,9 @@ namespace UnityEngine
 
 	public sealed class Canvas : Behaviour
 	{
-		public Camera worldCamera { get; set; }
+		[SerializeField] Camera m_Camera;
+
+		public Camera worldCamera { get { return m_Camera; } set { m_Camera = value; } }
 		public static void ForceUpdateCanvases() { }
 	}
 
