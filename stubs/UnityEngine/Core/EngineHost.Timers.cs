@@ -155,7 +155,16 @@ namespace UnityEngine
 				case WaitForSeconds s:
 					return Time.s_Time >= c.m_Until - 1e-4;
 				case CustomYieldInstruction y:
-					return !y.keepWaiting;
+					try
+					{
+						return !y.keepWaiting;
+					}
+					catch (Exception e)
+					{
+						Debug.LogException(e);
+						c.m_Done = true;
+						return false;
+					}
 				case AsyncOperation op:
 					return op.isDone;
 				case Coroutine k:

@@ -29,11 +29,12 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerable<Component> LiveComponents(Type type, bool includeInactive)
+		// Components of active objects, in the order their objects were made.
+		internal static IEnumerable<Component> LiveComponents(Type type)
 		{
 			foreach (GameObject go in s_Objects.ToArray())
 			{
-				if (!go.m_Destroyed && (includeInactive || go.activeInHierarchy))
+				if (!go.m_Destroyed && go.activeInHierarchy)
 				{
 					foreach (Component c in go.m_Components.ToArray())
 					{

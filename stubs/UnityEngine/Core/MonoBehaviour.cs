@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: MonoBehaviour (coroutines, Invoke timers; lifecycle messages are run by EngineHost).
-using System;
 using System.Collections;
 using System.Reflection;
 

@@ -60,14 +60,14 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (Component c in EngineHost.LiveComponents(type, false))
+			foreach (Component c in EngineHost.LiveComponents(type))
 			{
 				return c;
 			}
 			return null;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type) { return new List<Component>(EngineHost.LiveComponents(type, false)).ToArray(); }
+		public static Object[] FindObjectsOfType(Type type) { return new List<Component>(EngineHost.LiveComponents(type)).ToArray(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 	}
 
