@@ -34,8 +34,8 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 
-		// Playing from Play() (after any delay) until the clip's length has passed, unless looping; positions follow game time.
-		public bool isPlaying { get { return m_Playing && Time.time >= m_StartTime && (loop || clip != null && Time.time - m_StartTime < clip.length); } }
+		// Playing a clip from Play() (after any delay) until its length has passed, unless looping; positions follow game time.
+		public bool isPlaying { get { return m_Playing && clip != null && Time.time >= m_StartTime && (loop || Time.time - m_StartTime < clip.length); } }
 		public float time { get { float t = System.Math.Max(0f, Time.time - m_StartTime); return clip == null || clip.length <= 0f ? 0f : loop ? t % clip.length : System.Math.Min(t, clip.length); } }
 
 		public void Play() { PlayDelayed(0f); }
