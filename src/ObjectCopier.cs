@@ -17,7 +17,7 @@ public static class ObjectCopier
 			return default(T);
 		}
 
-		DataContractSerializer serializer = new DataContractSerializer(source.GetType(), null, int.MaxValue, false, true, null);
+		DataContractSerializer serializer = new DataContractSerializer(source.GetType(), new DataContractSerializerSettings { MaxItemsInObjectGraph = int.MaxValue, PreserveObjectReferences = true });
 		Stream stream = new MemoryStream();
 		using (stream)
 		{

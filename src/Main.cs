@@ -1,0 +1,213 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The start: registers the scene builders that stand in for the game's missing scenes and boot script, loads `bootstrap`,
+// runs frames until the game waits for the player, then reads the host's commands (show, click, type, wait, quit) from standard input.
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		RegisterScenes();
+		EngineHost.LoadScene("bootstrap");
+		Settle();
+		string line;
+		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0)
+			{
+				continue;
+			}
+			int space = line.IndexOf(' ');
+			string command = space < 0 ? line : line.Substring(0, space);
+			string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+			if (command == "quit")
+			{
+				break;
+			}
+			switch (command)
+			{
+				case "show":
+					Show();
+					break;
+				case "click":
+					Click(rest);
+					break;
+				case "type":
+					Type(rest);
+					break;
+				case "wait":
+					float seconds;
+					if (float.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+					{
+						EngineHost.RunFor(seconds);
+					}
+					else
+					{
+						Console.WriteLine("wait takes a number of seconds: " + rest);
+					}
+					break;
+				default:
+					Console.WriteLine("unknown command: " + command);
+					break;
+			}
+		}
+		EngineHost.ApplicationQuit();
+		return 0;
+	}
+
+	static void RegisterScenes()
+	{
+		EngineHost.RegisterScene("bootstrap", BuildBootstrap);
+	}
+
+	// What the missing boot scene held.
+	static void BuildBootstrap()
+	{
+		GameObject canvas = new GameObject("Canvas");
+		canvas.tag = "Canvas";
+		canvas.AddComponent<RectTransform>();
+		GameObject viewport = new GameObject("Viewport");
+		viewport.AddComponent<RectTransform>();
+		viewport.transform.SetParent(canvas.transform, false);
+	}
+
+	// Runs frames until no scene load has happened for a second of game time (ten seconds at the most).
+	static void Settle()
+	{
+		for (int i = 0; i < 10; i++)
+		{
+			string scene = Application.loadedLevelName;
+			EngineHost.RunFor(1f);
+			if (scene == Application.loadedLevelName)
+			{
+				break;
+			}
+		}
+	}
+
+	static void Show()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (GameObject root in EngineHost.Roots)
+		{
+			if (root != null && root.activeInHierarchy)
+			{
+				ShowObject(root.transform, 0, sb);
+			}
+		}
+		Console.Write(sb.ToString());
+	}
+
+	static void ShowObject(Transform t, int depth, StringBuilder sb)
+	{
+		sb.Append(' ', depth * 2).Append(t.name);
+		Text text = t.GetComponent<Text>();
+		if (text != null)
+		{
+			sb.Append(" \"").Append((text.text ?? "").Replace("\n", "\\n")).Append('"');
+		}
+		Button button = t.GetComponent<Button>();
+		if (button != null)
+		{
+			sb.Append(button.interactable ? " [button]" : " [button off]");
+		}
+		Toggle toggle = t.GetComponent<Toggle>();
+		if (toggle != null)
+		{
+			sb.Append(toggle.isOn ? " [on]" : " [off]");
+		}
+		Slider slider = t.GetComponent<Slider>();
+		if (slider != null)
+		{
+			sb.Append(" [").Append(slider.value.ToString(System.Globalization.CultureInfo.InvariantCulture)).Append(']');
+		}
+		InputField input = t.GetComponent<InputField>();
+		if (input != null)
+		{
+			sb.Append(" [input \"").Append(input.text ?? "").Append("\"]");
+		}
+		sb.Append('\n');
+		for (int i = 0; i < t.childCount; i++)
+		{
+			Transform child = t.GetChild(i);
+			if (child.gameObject.activeSelf)
+			{
+				ShowObject(child, depth + 1, sb);
+			}
+		}
+	}
+
+	// The active object at a path of names joined by '/', from a scene root.
+	static GameObject FindPath(string path)
+	{
+		int slash = path.IndexOf('/');
+		string rootName = slash < 0 ? path : path.Substring(0, slash);
+		foreach (GameObject root in EngineHost.Roots)
+		{
+			if (root == null || !root.activeInHierarchy || root.name != rootName)
+			{
+				continue;
+			}
+			Transform found = slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
+			if (found != null && found.gameObject.activeInHierarchy)
+			{
+				return found.gameObject;
+			}
+		}
+		Console.WriteLine("no active object at " + path);
+		return null;
+	}
+
+	static void Click(string path)
+	{
+		GameObject target = FindPath(path);
+		if (target == null)
+		{
+			return;
+		}
+		Button button = target.GetComponent<Button>();
+		Toggle toggle = target.GetComponent<Toggle>();
+		if (button == null && toggle == null)
+		{
+			Console.WriteLine("nothing to click at " + path);
+		}
+		else if (!(button != null ? button.IsInteractable() : toggle.IsInteractable()))
+		{
+			Console.WriteLine("not interactable: " + path);
+		}
+		else if (button != null)
+		{
+			button.onClick.Invoke();
+		}
+		else
+		{
+			toggle.isOn = !toggle.isOn;
+		}
+		EngineHost.Step();
+	}
+
+	static void Type(string rest)
+	{
+		int space = rest.IndexOf(' ');
+		string path = space < 0 ? rest : rest.Substring(0, space);
+		string text = space < 0 ? "" : rest.Substring(space + 1);
+		GameObject target = FindPath(path);
+		if (target == null)
+		{
+			return;
+		}
+		InputField input = target.GetComponent<InputField>();
+		if (input == null)
+		{
+			Console.WriteLine("no input field at " + path);
+			return;
+		}
+		input.text = text;
+		input.onEndEdit.Invoke(text);
+		EngineHost.Step();
+	}
+}

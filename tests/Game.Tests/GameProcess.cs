@@ -1,0 +1,65 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Game.Tests
+{
+	// Runs the built game (the same Main as `dotnet run --project Game.csproj`) as a child process with its own GAME_DATA_DIR,
+	// feeds it host commands on standard input and returns what it printed on standard output.
+	public sealed class GameProcess : IDisposable
+	{
+		public readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+		public GameProcess()
+		{
+			Directory.CreateDirectory(DataDir);
+		}
+
+		public string Run(string commands, params (string name, string value)[] environment)
+		{
+			string game = Path.Combine(AppContext.BaseDirectory, "Game.dll");
+			ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + game + "\"")
+			{
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+				UseShellExecute = false,
+				WorkingDirectory = AppContext.BaseDirectory,
+			};
+			info.Environment["GAME_DATA_DIR"] = DataDir;
+			foreach ((string name, string value) in environment)
+			{
+				info.Environment[name] = value;
+			}
+			using (Process process = Process.Start(info))
+			{
+				process.ErrorDataReceived += (sender, e) => { };
+				process.BeginErrorReadLine();
+				process.StandardInput.Write(commands);
+				process.StandardInput.Close();
+				string output = process.StandardOutput.ReadToEnd();
+				if (!process.WaitForExit(120000))
+				{
+					process.Kill(true);
+					throw new TimeoutException("the game did not end:\n" + output);
+				}
+				if (process.ExitCode != 0)
+				{
+					throw new InvalidOperationException("the game exited with " + process.ExitCode + ":\n" + output);
+				}
+				return output;
+			}
+		}
+
+		public void Dispose()
+		{
+			try
+			{
+				Directory.Delete(DataDir, true);
+			}
+			catch (IOException)
+			{
+			}
+		}
+	}
+}
