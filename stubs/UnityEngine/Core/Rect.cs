@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: Rect value type.
+namespace UnityEngine
+{
+	public struct Rect
+	{
+		public float x, y, width, height;
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Vector2 size { get { return new Vector2(width, height); } }
+	}
+}
