@@ -59,12 +59,20 @@ namespace RG_Async
 		public bool IsNewProfile { get; private set; }
 		public bool IsUserLoggedIn { get { return CurrentPlayer != null; } }
 
-		public static string DeviceID { get { return SystemInfo.deviceUniqueIdentifier; } }
+		// This machine's id, the same for every run and data folder.
+		public static string DeviceID
+		{
+			get
+			{
+				byte[] hash = System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
+				return BitConverter.ToString(hash, 0, 8).Replace("-", string.Empty).ToLowerInvariant();
+			}
+		}
 		public static string UserName { get { return PlayerPrefs.GetString(c_loginKey, string.Empty); } }
 		public static RG_Login_Type LoginType { get { return (RG_Login_Type)PlayerPrefs.GetInt(c_loginTypeKey, (int)RG_Login_Type.UserName); } }
 		public static bool IsLoginCreated { get { return !string.IsNullOrEmpty(UserName); } }
 		// Server clock: the wall clock at start, moved on by game time.
-		internal static long ServerTime { get { return ConvertToUnixTimestamp(s_startUtc.AddSeconds(Time.realtimeSinceStartup)); } }
+		internal static long ServerTime { get { return ConvertToUnixTimestamp(s_startUtc.AddSeconds(Time.time)); } }
 		static string ServerFile { get { return Path.Combine(Application.persistentDataPath, c_serverFile); } }
 
 		public static void Init()

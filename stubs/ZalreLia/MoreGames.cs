@@ -11,7 +11,7 @@ namespace ZalreLia.MoreGames
 	public class StructGameInfo
 	{
 		public string ImageURL, ThumbnailURL, StoerURL, DownloadBtnTxt;
-		public Color ArrowColor = Color.white, CloseBtnColor = Color.white, DotSelectedColor = Color.white, DotUnSelectedColor = Color.gray, DownloadBtnColor = Color.white, DownloadBtnTxtColor = Color.black;
+		public Color ArrowColor = Color.white, CloseBtnColor = Color.white, DotSelectedColor = Color.white, DotUnSelectedColor = Color.grey, DownloadBtnColor = Color.white, DownloadBtnTxtColor = Color.black;
 		[NonSerialized] public Texture2D m_Icon, m_Image;
 	}
 }
@@ -45,7 +45,7 @@ namespace Rewind
 		public void ScrollToNext(bool _toLeft)
 		{
 			int last = m_Content != null ? m_Content.childCount - 1 : 0;
-			CurrentSelectedIndex = Mathf.Clamp(CurrentSelectedIndex + (_toLeft ? -1 : 1), 0, Mathf.Max(0, last));
+			CurrentSelectedIndex = Mathf.Clamp(CurrentSelectedIndex + (_toLeft ? -1 : 1), 0, Math.Max(0, last));
 			if (OnCenterIndex != null)
 			{
 				OnCenterIndex(CurrentSelectedIndex);

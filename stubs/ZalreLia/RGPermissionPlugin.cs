@@ -1,6 +1,5 @@
 // Stand-in for the RG Android permission plug-in: the permission is granted at once, then the scene it names loads.
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public class RGPermissionPlugin : MonoBehaviour
 {
@@ -9,6 +8,6 @@ public class RGPermissionPlugin : MonoBehaviour
 	public void StartToLoadScene()
 	{
 		Debug.Log("Permissions granted, loading " + m_SceneToLoad);
-		SceneManager.LoadScene(m_SceneToLoad);
+		Application.LoadLevel(m_SceneToLoad);
 	}
 }

@@ -33,7 +33,7 @@ namespace ZalreLia.Utilities
 	{
 		public static string GetApplicationName()
 		{
-			return Application.productName;
+			return System.AppDomain.CurrentDomain.FriendlyName;
 		}
 	}
 
