@@ -84,6 +84,13 @@ namespace RG_Async
 				Instance = runner.AddComponent<RG_AsyncMultiplayer>();
 			}
 			s_store = File.Exists(ServerFile) ? JsonConvert.DeserializeObject<Store>(File.ReadAllText(ServerFile)) : new Store();
+			// The server's own players (bots such as the tutorial's rival), from the ServerBots data file.
+			foreach (RG_Player bot in ZalreLia.SdkData.Json<List<RG_Player>>("ServerBots.json").Where(b => FindUser(b.userName) == null))
+			{
+				bot.bIsBot = true;
+				bot.login.userName = bot.userName;
+				s_store.users.Add(bot);
+			}
 			Instance.Answer("Init", () => Raise(OnAsyncSuccessEvent, (double)ServerTime, "Init"));
 		}
 
@@ -343,7 +350,7 @@ namespace RG_Async
 				}
 				foreach (KeyValuePair<string, string> kv in _data)
 				{
-					CurrentPlayer.gameData.m_data[kv.Key] = kv.Value;
+					CurrentPlayer.m_savedData[kv.Key] = kv.Value;
 				}
 				Save();
 				OnUpdatePlayerSavedDataSuccessEvent?.Invoke(CurrentPlayer, _data.ToDictionary(kv => kv.Key, kv => (object)kv.Value), _tag);
@@ -366,7 +373,7 @@ namespace RG_Async
 					OnGetUserSavedDataFailureEvent?.Invoke(-130001, "E_NO_SAVED_DATA", _tag);
 					return;
 				}
-				OnGetUserSavedDataSuccessEvent?.Invoke(player, player.gameData.m_data.ToDictionary(kv => kv.Key, kv => (object)kv.Value), _tag);
+				OnGetUserSavedDataSuccessEvent?.Invoke(player, player.m_savedData.ToDictionary(kv => kv.Key, kv => (object)kv.Value), _tag);
 			});
 		}
 
@@ -408,7 +415,7 @@ namespace RG_Async
 		{
 			Answer("GetUsers", () =>
 			{
-				List<RG_User> users = s_store.users.Where(u => u != CurrentPlayer && u.gameData.m_data.Count > 0).Take(_limit).Cast<RG_User>().ToList();
+				List<RG_User> users = s_store.users.Where(u => u != CurrentPlayer && u.m_savedData.Count > 0).Take(_limit).Cast<RG_User>().ToList();
 				Raise(OnGetUsersSuccessEvent, users, "GetUsers");
 			});
 		}
@@ -458,7 +465,10 @@ namespace RG_Async
 				if (league != null && league.leaderboardConfigs.Count > 0)
 				{
 					AddScore(league.leaderboardConfigs[0].id, _session.from_user, _session.from_score);
-					AddScore(league.leaderboardConfigs[0].id, _session.to_user, _session.to_score);
+					if (_session.to_score != 0)
+					{
+						AddScore(league.leaderboardConfigs[0].id, _session.to_user, _session.to_score);
+					}
 				}
 				Save();
 				OnSendSessionSuccessEvent?.Invoke(_session, s_store.sessions.Count, _tag);

@@ -14,7 +14,7 @@ namespace RG_Async
 	public class RG_GameData
 	{
 		public string userName;
-		[JsonProperty] internal Dictionary<string, string> m_data = new Dictionary<string, string>();
+		internal Dictionary<string, string> m_data = new Dictionary<string, string>();
 
 		public string GetAttribute(string _key)
 		{
@@ -45,9 +45,9 @@ namespace RG_Async
 		public bool bIsBot;
 		public RG_ProfileScores profileScores = new RG_ProfileScores();
 		public Dictionary<string, string> existingLeagues = new Dictionary<string, string>();
-		[JsonProperty] internal RG_GameData m_saved = new RG_GameData();
+		[JsonProperty("savedData")] internal Dictionary<string, string> m_savedData = new Dictionary<string, string>();
 
-		[JsonIgnore] public RG_GameData gameData { get { return m_saved; } }
+		[JsonIgnore] public RG_GameData gameData { get { return new RG_GameData { userName = userName, m_data = m_savedData }; } }
 
 		// No picture service: no profile picture.
 		public Texture2D GetPic()
