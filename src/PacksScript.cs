@@ -102,7 +102,7 @@ public class PacksData : PaidObjectData
 
     private bool GetBackendCanShowinStore()
     {
-        PricingTool.Item item = null;
+        ZalreLia.PricingTool.Item item = null;
         if (GlobalManager.ItemCollection != null)
             item = GlobalManager.ItemCollection.GetItem(Key);
 
