@@ -50,6 +50,7 @@ namespace RG_Async
 
 		const string c_serverFile = "rg_async_server.json", c_loginKey = "RG_ASYNC_LOGIN", c_loginTypeKey = "RG_ASYNC_LOGIN_TYPE";
 		static Store s_store = new Store();
+		static string s_storeFile;
 		static readonly DateTime s_startUtc = DateTime.UtcNow;
 		Coroutine m_networkCheck, m_polling;
 
@@ -83,13 +84,17 @@ namespace RG_Async
 				DontDestroyOnLoad(runner);
 				Instance = runner.AddComponent<RG_AsyncMultiplayer>();
 			}
-			s_store = File.Exists(ServerFile) ? JsonConvert.DeserializeObject<Store>(File.ReadAllText(ServerFile)) : new Store();
-			// The server's own players (bots such as the tutorial's rival), from the ServerBots data file.
-			foreach (RG_Player bot in ZalreLia.SdkData.Json<List<RG_Player>>("ServerBots.json").Where(b => FindUser(b.userName) == null))
+			if (s_storeFile != ServerFile)
 			{
-				bot.bIsBot = true;
-				bot.login.userName = bot.userName;
-				s_store.users.Add(bot);
+				s_storeFile = ServerFile;
+				s_store = File.Exists(ServerFile) ? JsonConvert.DeserializeObject<Store>(File.ReadAllText(ServerFile)) : new Store();
+				// The server's own players (bots such as the tutorial's rival), from the ServerBots data file.
+				foreach (RG_Player bot in ZalreLia.SdkData.Json<List<RG_Player>>("ServerBots.json").Where(b => FindUser(b.userName) == null))
+				{
+					bot.bIsBot = true;
+					bot.login.userName = bot.userName;
+					s_store.users.Add(bot);
+				}
 			}
 			Instance.Answer("Init", () => Raise(OnAsyncSuccessEvent, (double)ServerTime, "Init"));
 		}
