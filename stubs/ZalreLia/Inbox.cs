@@ -14,7 +14,6 @@ namespace ZalreLia.InboxSystem
 		[JsonProperty("Reward")] JToken m_reward;
 
 		[JsonIgnore] public string DeveloperData { get { return m_reward != null ? m_reward.ToString(Formatting.None) : null; } }
-		[JsonIgnore] public bool IsRewardCollected { get { return SdkData.LoadState().claimedInbox.Contains(Id); } }
 
 		public void SetIsRewardCollected(bool _collected)
 		{
@@ -30,21 +29,22 @@ namespace ZalreLia.InboxSystem
 
 	public static class InboxSystem
 	{
-		static List<Reward> Messages()
+		// The messages whose reward is not claimed yet.
+		static List<Reward> Unclaimed()
 		{
-			return SdkData.Json<List<Reward>>("InboxMessages.json");
+			List<string> claimed = SdkData.LoadState().claimedInbox;
+			return SdkData.Json<List<Reward>>("InboxMessages.json").Where(r => !claimed.Contains(r.Id)).ToList();
 		}
 
-		// The messages whose reward is not claimed yet, on a later frame.
 		public static void GetRewards(Action<List<Reward>> _onDone)
 		{
-			List<Reward> rewards = Messages().Where(r => !r.IsRewardCollected).ToList();
+			List<Reward> rewards = Unclaimed();
 			SdkRunner.Later(() => _onDone(rewards));
 		}
 
 		public static int GetNewRewardCount()
 		{
-			return Messages().Count(r => !r.IsRewardCollected);
+			return Unclaimed().Count;
 		}
 	}
 }
