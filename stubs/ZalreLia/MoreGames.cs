@@ -14,10 +14,7 @@ namespace ZalreLia.MoreGames
 		public Color ArrowColor = Color.white, CloseBtnColor = Color.white, DotSelectedColor = Color.white, DotUnSelectedColor = Color.grey, DownloadBtnColor = Color.white, DownloadBtnTxtColor = Color.black;
 		[NonSerialized] public Texture2D m_Icon, m_Image;
 	}
-}
 
-namespace Rewind
-{
 	public class ScrollController : MonoBehaviour
 	{
 		public int CurrentSelectedIndex { get; set; }
