@@ -1,0 +1,7 @@
+public enum AvailablePlatforms
+{
+	ANDROID,
+	IOS,
+	TVOS,
+	STEAM
+}

@@ -1,0 +1,5 @@
+public enum EVENT_TYPE
+{
+	GLOBAL_EVENT,
+	LEAGUE_EVENT
+}

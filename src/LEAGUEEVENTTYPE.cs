@@ -1,0 +1,4 @@
+public static class LEAGUEEVENTTYPE
+{
+	public const EVENT_TYPE PVPLEAGUE = EVENT_TYPE.LEAGUE_EVENT;
+}

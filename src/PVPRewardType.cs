@@ -1,0 +1,5 @@
+public enum PVPRewardType
+{
+	None,
+	URL
+}

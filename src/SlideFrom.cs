@@ -1,0 +1,5 @@
+public enum SlideFrom
+{
+	NONE,
+	RIGHTSIDE
+}

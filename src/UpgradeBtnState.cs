@@ -1,0 +1,6 @@
+public enum UpgradeBtnState
+{
+	NotAvailable,
+	Deselected,
+	Selected
+}

@@ -1,0 +1,9 @@
+public enum UpgradeState
+{
+	None,
+	NotAvailable,
+	Available,
+	Pending,
+	Completed,
+	Maxed
+}

@@ -1,0 +1,10 @@
+public enum eActionType
+{
+	Killed,
+	Completed,
+	Collected,
+	Defended,
+	Fired,
+	Bought,
+	Joined
+}

@@ -1,0 +1,6 @@
+public enum eCurrencyType
+{
+	GRIND,
+	PREMIUM,
+	INTEL
+}

@@ -1,0 +1,5 @@
+public enum eObjectiveType
+{
+	None,
+	UnitsRemaining
+}

@@ -1,0 +1,7 @@
+public enum eSuggestivePopType
+{
+	None,
+	UpgradeWarning,
+	WeaponWarning_AMR,
+	WeaponWarning_Bomb
+}

@@ -1,0 +1,6 @@
+public enum eVehicleType
+{
+	NONE = 0,
+	LOWALITITUDE = 4,
+	HIGHALTITUDE = 5
+}
