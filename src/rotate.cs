@@ -1,0 +1,12 @@
+using UnityEngine;
+
+// Turns the object about its up axis, m_fSpeed degrees a second.
+public class rotate : MonoBehaviour
+{
+	public float m_fSpeed;
+
+	void Update()
+	{
+		transform.Rotate(0f, m_fSpeed * Time.deltaTime, 0f);
+	}
+}
