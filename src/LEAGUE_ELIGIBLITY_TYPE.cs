@@ -1,0 +1,4 @@
+public enum LEAGUE_ELIGIBLITY_TYPE
+{
+	NONE
+}
