@@ -1,4 +1,5 @@
 // Stand-in for I2 Localization (Inter Illusion): language sources read from CSV (Key,Type,Desc,<languages>...), term lookup in the current language.
+using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -9,7 +10,8 @@ namespace I2.Loc
 
 	public class LanguageSource
 	{
-		internal readonly Dictionary<string, Dictionary<string, string>> m_Terms = new Dictionary<string, Dictionary<string, string>>();
+		// Terms match whatever their case, as the game spells some of them both ways (KEY_machinegun, KEY_Machinegun).
+		internal readonly Dictionary<string, Dictionary<string, string>> m_Terms = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
 
 		// Merges the CSV: its non-empty texts replace those of the same term; returns the errors (none).
 		public string Import_CSV(string Category, string CSVstring, eSpreadsheetUpdateMode UpdateMode, char Separator = ',')
