@@ -19,7 +19,7 @@ namespace DG.Tweening
 
 		public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
 		{
-			return Tweener.Make(() => target.position.x, x => target.position = new Vector3(snapping ? Mathf.Round(x) : x, target.position.y, target.position.z), endValue, duration, (a, b, f) => a + (b - a) * f);
+			return Tweener.Make(() => target.position.x, x => target.position = new Vector3(snapping ? (float)Math.Round(x) : x, target.position.y, target.position.z), endValue, duration, (a, b, f) => a + (b - a) * f);
 		}
 
 		public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -35,7 +35,7 @@ namespace DG.Tweening
 		// Shakes the scale by punch, fading out over the duration, and ends where it started.
 		public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
 		{
-			return Tweener.Make(() => target.localScale, v => target.localScale = v, target.localScale, duration, (a, b, f) => a + punch * (Mathf.Sin(f * Mathf.PI * Math.Max(1, vibrato)) * (1f - f)));
+			return Tweener.Make(() => target.localScale, v => target.localScale = v, target.localScale, duration, (a, b, f) => a + punch * ((float)Math.Sin(f * Math.PI * Math.Max(1, vibrato)) * (1f - f)));
 		}
 
 		// Moves along the waypoints at an even speed, from where the transform is.
