@@ -131,6 +131,7 @@ namespace DG.Tweening
 				GameObject go = new GameObject("[DOTween]");
 				DontDestroyOnLoad(go);
 				s_Instance = go.AddComponent<DOTweenComponent>();
+				s_Tweens.Clear();
 			}
 			s_Tweens.Add(t);
 		}
