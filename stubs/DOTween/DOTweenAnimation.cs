@@ -10,12 +10,26 @@ namespace DG.Tweening
 	public class DOTweenAnimation : MonoBehaviour
 	{
 		public string id = "";
-		public Component target;
 		public float duration = 1f;
 		public float delay;
 		public string endValueString = "";
 		public UnityEvent onComplete = new UnityEvent();
 		Tween m_Tween;
+		Component m_Target;
+
+		// The Text on the same object unless set, as DOTween Pro's editor picks it for a text or fade animation.
+		public Component target
+		{
+			get
+			{
+				if (m_Target == null)
+				{
+					m_Target = GetComponent<Text>();
+				}
+				return m_Target;
+			}
+			set { m_Target = value; }
+		}
 
 		public Tween tween
 		{
