@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
-using TypeInfoScript;
+using static TypeInfoScript;
 using I2.Loc;
 using ZalreLia.PricingTool;
 using ZalreLia.Main;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZalreLia.PricingTool;
-using TypeInfoScript;
+using static TypeInfoScript;
 
 public class NotificationManager
 {

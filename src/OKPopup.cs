@@ -63,7 +63,7 @@ public class OKPopup : PopUp
 			this.invokecallBack ();
 	}
 
-	public void SetPopUpButtonText(string text, bool interaction)
+	public void SetPopUpButtonText(string text, bool interaction = true)
 	{
 		this.OkayBtn.interactable = interaction;
 		this.OkayBtn.gameObject.SetActive (this.OkayBtn.interactable);

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Utils;
 using System;
 using I2.Loc;
-using TypeInfoScript;
+using static TypeInfoScript;
 using System.Extension;
 public class PVPLeagueData
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TypeInfoScript;
+using static TypeInfoScript;
 using System;
 using ZalreLia.Billing;
 
@@ -150,7 +150,7 @@ public class PackPopUp : DoneButtonPopup
 
 	private void ShowOKPopUp(string title,string msg, Action method = null)
 	{
-		OKPopup okpopup = (OKPopup)PopupController.Instance.ActivatePopup ("OkPopup", animationType: SlideFrom.RIGHTSIDE);
+		OKPopup okpopup = (OKPopup)PopupController.Instance.ActivatePopup ("OkPopup", _slideAnimType: SlideFrom.RIGHTSIDE);
 
 		if (method == null) {
 			okpopup.SetPopUpInformation(title, msg, DeactivatePopup);

@@ -1,5 +1,5 @@
 using UnityEngine;
-using TypeInfoScript;
+using static TypeInfoScript;
 using UnityEngine.UI;
 using System;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using UnityEngine.UI;
-using TypeInfoScript;
+using static TypeInfoScript;
 
 public class PlayerBaseUpgradeCompletePopup : PopUp {
 	

@@ -283,7 +283,7 @@ public void SnapTo(RectTransform target) {
 		PopupController.Instance.DeactivatePopup();
 	}
 
-	public void SetPopupInfo(CurrencyItem curitem){
+	public void SetPopupInfo(CurrencyItem curitem = null){
 		m_playerGrindCurrency.text = SingletonManager<GlobalManager>.Get.m_playerProfile.Wallet.GrindCurrency.ToUnit();
 		m_playerPremiunCurrency.text = SingletonManager<GlobalManager>.Get.m_playerProfile.Wallet.PremiumCurrecny.ToUnit();
 		bool issmartIAP = (curitem == null) ? false : true;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using TypeInfoScript;
+using static TypeInfoScript;
 using ASUtil;
 using Utils;
 using I2.Loc;

@@ -763,7 +763,7 @@ public class TutorialManager : SingletonManager<TutorialManager>
 		StopCoroutine ("CheckAndChangeState");
 	}
 
-	public void GoToState(TutorialState state,bool updatePopup=false,bool saveState=false)
+	public void GoToState(TutorialState state,bool updatePopup=false,bool saveState=false,bool showWarning=false)
 	{
 		if (state == TutorialState.TUTORIAL_COMPLETED)
 			Destroy (gameObject);

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using I2.Loc;
-using TypeInfoScript;
+using static TypeInfoScript;
 using UnityEngine;
 using UnityEngine.UI;
 using Utils;

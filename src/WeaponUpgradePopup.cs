@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TimerManager;
+using static TimerManager;
 
 using I2.Loc;
 using DG.Tweening;
