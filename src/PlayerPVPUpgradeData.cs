@@ -43,7 +43,7 @@ public class PlayerPVPUpgradeData
 			int max = 0;
 			foreach (BasePvPUpgradeData level in m_levels)
 			{
-				max = Mathf.Max(max, level.UpgradeLevel);
+				max = System.Math.Max(max, level.UpgradeLevel);
 			}
 			return max;
 		}
