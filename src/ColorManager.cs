@@ -22,8 +22,12 @@ public class ColorManager : SingletonManager<ColorManager>
 	/// </summary>
 	public string SetColor(Color _color, string _text)
 	{
-		Color32 c = _color;
-		return string.Format("<color=#{0:X2}{1:X2}{2:X2}{3:X2}>{4}</color>", c.r, c.g, c.b, c.a, _text);
+		return string.Format("<color=#{0:X2}{1:X2}{2:X2}{3:X2}>{4}</color>", ToByte(_color.r), ToByte(_color.g), ToByte(_color.b), ToByte(_color.a), _text);
+	}
+
+	static int ToByte(float _channel)
+	{
+		return (int)(Mathf.Clamp01(_channel) * 255f + 0.5f);
 	}
 
 	static bool IsActiveConsumable(TypeInfoScript.ConsumableType _type)

@@ -13,7 +13,7 @@ namespace Utils
 		/// </summary>
 		public static string ConvertToTimeString(this float _seconds, int _format = 0)
 		{
-			TimeSpan span = TimeSpan.FromSeconds(Mathf.Max(0f, _seconds));
+			TimeSpan span = TimeSpan.FromSeconds(Math.Max(0f, _seconds));
 			int hours = (int)span.TotalHours;
 			if (_format == 0)
 			{

@@ -116,7 +116,7 @@ public class TimerManager
 		{
 			return 0f;
 		}
-		return Mathf.Max(0f, (float)(timer.EndTime - CurrentTime).TotalSeconds);
+		return Math.Max(0f, (float)(timer.EndTime - CurrentTime).TotalSeconds);
 	}
 
 	/// <summary>

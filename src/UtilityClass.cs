@@ -40,7 +40,7 @@ namespace Utils
 		/// </summary>
 		public static string CovertTimeToString(int _seconds)
 		{
-			TimeSpan span = TimeSpan.FromSeconds(Mathf.Max(0, _seconds));
+			TimeSpan span = TimeSpan.FromSeconds(Math.Max(0, _seconds));
 			if (span.TotalHours >= 1)
 			{
 				return string.Format("{0}:{1:00}:{2:00}", (int)span.TotalHours, span.Minutes, span.Seconds);
