@@ -45,8 +45,8 @@ public class GameDataManager
 	// Adds the time played since the last call (or since the start).
 	public void UpdateTotalTime()
 	{
-		TotalTimePlayed += Time.realtimeSinceStartup - m_lastTimeUpdate;
-		m_lastTimeUpdate = Time.realtimeSinceStartup;
+		TotalTimePlayed += Time.time - m_lastTimeUpdate;
+		m_lastTimeUpdate = Time.time;
 	}
 
 	public void SaveData()
@@ -96,6 +96,6 @@ public class GameDataManager
 		TwitterRewardClaimed = save.GetBool(Prefix + "TwitterRewardClaimed", TwitterRewardClaimed);
 		YoutubeRewardClaimed = save.GetBool(Prefix + "YoutubeRewardClaimed", YoutubeRewardClaimed);
 		TotalTimePlayed = save.GetFloat(Prefix + "TotalTimePlayed", 0);
-		m_lastTimeUpdate = Time.realtimeSinceStartup;
+		m_lastTimeUpdate = Time.time;
 	}
 }
