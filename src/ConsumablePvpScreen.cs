@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
 using static TypeInfoScript;
+using TutorialState = TutorialManager.TutorialState;
 using I2.Loc;
 using ZalreLia.PricingTool;
 using ZalreLia.Main;

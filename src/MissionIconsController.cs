@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using DG.Tweening;
 using UnityEngine.UI;
+using TraningState = TutorialManager.TutorialState;
 
 /// <summary>
 /// Class to handle mission icons.
