@@ -149,11 +149,12 @@ public class PlayerPVPUpgradeData
 		return threatRatingstringRatio;
 	}
 
+	// Refreshes the line's button after the selected line changed; the button stays as interactable as it was.
 	public void Update(PlayerPVPUpgradeData _selected)
 	{
 		if (objUIbutton != null)
 		{
-			objUIbutton.Update(this, _selected == null || _selected == this);
+			objUIbutton.Update(this, objUIbutton.button == null || objUIbutton.button.interactable);
 		}
 	}
 
