@@ -140,22 +140,20 @@ public class PlayerPVPUpgradeData
 		}
 	}
 
+	// Refreshes the line's button (level bar, name, threat rating); the button stays as interactable as it was.
 	public string UpdateUI()
-	{
-		if (objUIbutton != null)
-		{
-			objUIbutton.Update(this);
-		}
-		return threatRatingstringRatio;
-	}
-
-	// Refreshes the line's button after the selected line changed; the button stays as interactable as it was.
-	public void Update(PlayerPVPUpgradeData _selected)
 	{
 		if (objUIbutton != null)
 		{
 			objUIbutton.Update(this, objUIbutton.button == null || objUIbutton.button.interactable);
 		}
+		return threatRatingstringRatio;
+	}
+
+	// After the selected line changed.
+	public void Update(PlayerPVPUpgradeData _selected)
+	{
+		UpdateUI();
 	}
 
 	public void EntryAnimation()
