@@ -9,7 +9,7 @@ public class AttachToParentScript : MonoBehaviour
 
 	void Start()
 	{
-		if (m_ParentRef != null && !m_ParentRef.transform.IsChildOf(transform))
+		if (m_ParentRef != null && m_ParentRef.transform.parent != transform)
 		{
 			transform.SetParent(m_ParentRef.transform, false);
 		}

@@ -80,7 +80,7 @@ public class MissionManagerScript : MonoBehaviour
 	{
 		for (Transform _part = _unit.transform; _part != null; _part = _part.parent)
 		{
-			if (_part.CompareTag(_tag))
+			if (_part.gameObject.tag == _tag)
 			{
 				return true;
 			}

@@ -7,6 +7,6 @@ public class rotate : MonoBehaviour
 
 	void Update()
 	{
-		transform.Rotate(0f, m_fSpeed * Time.deltaTime, 0f);
+		transform.Rotate(new Vector3(0f, m_fSpeed * Time.deltaTime, 0f));
 	}
 }
