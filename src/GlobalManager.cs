@@ -1312,7 +1312,7 @@ public class GlobalManager : SingletonManager<GlobalManager>
 		}
 	}
 
-	public void RemoveFromCompletedMissions(string _missionKey, int _tierIndex)
+	public void RemoveFromCompletedMissions(string _missionKey, int _tierIndex = 1)
 	{
 		for (int index = 0; index < m_playerProfile.MissionProgressList.Count; index++)
 		{
@@ -1547,7 +1547,7 @@ public class GlobalManager : SingletonManager<GlobalManager>
 		}
 	}
 
-	public void OnMissionEnd(bool _isMissionCompleted)
+	public void OnMissionEnd(bool _isMissionCompleted = true)
 	{
 		// storing last played mission para
 		m_playerProfile.LastPlayedMission = m_CurrentSelectedMission.Key;
@@ -1830,7 +1830,7 @@ public class GlobalManager : SingletonManager<GlobalManager>
 			m_varDOTweenAnimation.DOPlay();
 	}
 	
-	public void StartStopTweenAnimation(DOTweenAnimation _tweenComponent , bool _startStopAnimation, bool immidiate= true)
+	public void StartStopTweenAnimation(DOTweenAnimation _tweenComponent , bool _startStopAnimation = true, bool immidiate= true)
 	{
 		if (_startStopAnimation)
 		{

@@ -385,7 +385,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public void Instantiate3DGameObject(ref GameObject _refgameObject, GameObject _goToBeInstantiated, GameObject _parentGO, Vector3 _goPosition, Quaternion _goRotation, Vector3 _goScale, bool _hasAttachToparentScript)
+    public void Instantiate3DGameObject(ref GameObject _refgameObject, GameObject _goToBeInstantiated, GameObject _parentGO, Vector3 _goPosition, Quaternion _goRotation, Vector3 _goScale, bool _hasAttachToparentScript = false)
     {
         if (_hasAttachToparentScript)
         {
