@@ -185,10 +185,17 @@ public class PlayerPVPUpgradeData
 		UpdateUI();
 	}
 
-	// Keeps the button's build bar moving while an upgrade is pending.
+	// After the base screen opens: the pending upgrade's timer calls back the line's completion again (keeping its
+	// time), and the button's build bar moves until it is done.
 	public void UpdateUpgradeTimer(MonoBehaviour _mono)
 	{
-		if (!string.IsNullOrEmpty(pendingUpgradetimestring) && objUIbutton != null)
+		string timerKey = pendingUpgradetimestring;
+		if (string.IsNullOrEmpty(timerKey))
+		{
+			return;
+		}
+		AsyncController.Instance.m_timeManager.RegisterTimeEvent(timerKey, m_upgradeCompleteCallback, TimerManager.eUnitType.SECONDS, GetPendingTotalTime(timerKey));
+		if (objUIbutton != null)
 		{
 			_mono.StartCoroutine(UpdateUpgradeSlider());
 		}
