@@ -27,6 +27,7 @@ namespace UnityEngine
 		}
 
 		public static void LoadLevel(string name) { EngineHost.LoadScene(name); }
+		public static void LoadLevel(int index) { EngineHost.LoadScene(EngineHost.SceneName(index)); }
 		public static void OpenURL(string url) { Console.Error.WriteLine("OpenURL " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; }
 	}

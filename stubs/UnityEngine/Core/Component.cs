@@ -10,6 +10,7 @@ namespace UnityEngine
 		internal bool m_Deferred;
 
 		public GameObject gameObject { get { return m_GameObject; } }
+		public bool CompareTag(string tag) { return m_GameObject.tag == tag; }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public override string name
 		{

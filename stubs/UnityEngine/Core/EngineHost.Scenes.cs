@@ -10,6 +10,7 @@ namespace UnityEngine
 		internal static int s_ActiveScene = -1;
 		static string s_PendingScene;
 
+		internal static string SceneName(int index) { return index >= 0 && index < s_Scenes.Count ? s_Scenes[index].Key : "#" + index; }
 		internal static string ActiveSceneName { get { return s_ActiveScene < 0 ? "" : s_Scenes[s_ActiveScene].Key; } }
 
 		// Build indices follow the order of registration.

@@ -69,6 +69,28 @@ namespace UnityEngine
 			return null;
 		}
 
+		// Every asset of that type in the folder and below, in file name order.
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			List<T> all = new List<T>();
+			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+			if (Directory.Exists(dir))
+			{
+				string[] files = Directory.GetFiles(dir, "*", SearchOption.AllDirectories);
+				Array.Sort(files, StringComparer.Ordinal);
+				foreach (string file in files)
+				{
+					string rel = Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "Resources"), file);
+					T asset = Load<T>(Path.ChangeExtension(rel, null).Replace('\\', '/'));
+					if (asset != null)
+					{
+						all.Add(asset);
+					}
+				}
+			}
+			return all.ToArray();
+		}
+
 		public static ResourceRequest LoadAsync(string path, Type type)
 		{
 			ResourceRequest r = new ResourceRequest { asset = Load(path, type) };

@@ -7,6 +7,7 @@ namespace UnityEngine
 
 		public static float time { get { return (float)s_Time; } }
 		public static float deltaTime { get; private set; }
+		public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
 		public static float timeScale { get; set; } = 1f;
 		internal static int frameCount;
 

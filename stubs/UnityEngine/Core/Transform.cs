@@ -63,6 +63,7 @@ namespace UnityEngine
 				rotation = q * rotation;
 			}
 		}
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
 		public Vector3 InverseTransformPoint(Vector3 p) { return p - position; }
 
@@ -93,6 +94,18 @@ namespace UnityEngine
 				rotation = worldRot;
 			}
 			EngineHost.ActiveChanged(gameObject, was);
+		}
+
+		public bool IsChildOf(Transform p)
+		{
+			for (Transform t = this; t != null; t = t.m_Parent)
+			{
+				if (t == p)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		public int GetSiblingIndex() { return m_Parent == null ? EngineHost.Roots.IndexOf(gameObject) : m_Parent.m_Children.IndexOf(this); }
