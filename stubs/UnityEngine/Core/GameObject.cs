@@ -153,7 +153,6 @@ namespace UnityEngine
 		{
 			EngineHost.SendMessage(this, methodName, value, options, -1);
 		}
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
 
 		// A name, or a path "a/b/c" from a root ("/a/b" too); active objects only.
 		public static GameObject Find(string name)

@@ -45,9 +45,7 @@ namespace UnityEngine
 			ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
 		};
 
-		public static string ToJson(object obj) { return ToJson(obj, false); }
-		public static string ToJson(object obj, bool prettyPrint) { return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, s_Settings); }
-		public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, s_Settings); }
+		public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj, s_Settings); }
 		public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, s_Settings); }
 	}
 }
