@@ -9,6 +9,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<string, Action>> s_Scenes = new List<KeyValuePair<string, Action>>();
 		internal static int s_ActiveScene = -1;
 		static string s_PendingScene;
+		static bool s_Loading;
 
 		internal static string SceneName(int index) { return index >= 0 && index < s_Scenes.Count ? s_Scenes[index].Key : "#" + index; }
 		internal static string ActiveSceneName { get { return s_ActiveScene < 0 ? "" : s_Scenes[s_ActiveScene].Key; } }
@@ -27,10 +28,11 @@ namespace UnityEngine
 			}
 		}
 
-		// At the end of the current frame, or at once outside a frame.
+		// At the end of the current frame, or at once outside a frame (the start); a scene asked for while
+		// another is being built loads at the end of the next frame.
 		public static void LoadScene(string name)
 		{
-			if (s_InFrame)
+			if (s_InFrame || s_Loading)
 			{
 				s_PendingScene = name;
 			}
@@ -56,15 +58,20 @@ namespace UnityEngine
 				}
 			}
 			s_ActiveScene = index;
+			s_Loading = true;
 			try
 			{
 				s_Scenes[index].Value?.Invoke();
+				Broadcast("OnLevelWasLoaded", index);
 			}
 			catch (Exception e)
 			{
 				Debug.LogException(e);
 			}
-			Broadcast("OnLevelWasLoaded", index);
+			finally
+			{
+				s_Loading = false;
+			}
 		}
 	}
 }

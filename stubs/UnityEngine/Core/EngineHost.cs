@@ -436,7 +436,7 @@ namespace UnityEngine
 			s_Scenes.Clear();
 			s_ActiveScene = -1;
 			s_PendingScene = null;
-			s_InFrame = false;
+			s_InFrame = s_Loading = false;
 			QuitRequested = false;
 			Time.Reset();
 			PlayerPrefs.Reload();
