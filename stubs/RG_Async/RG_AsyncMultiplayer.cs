@@ -50,6 +50,7 @@ namespace RG_Async
 
 		const string c_serverFile = "rg_async_server.json", c_loginKey = "RG_ASYNC_LOGIN", c_loginTypeKey = "RG_ASYNC_LOGIN_TYPE";
 		static Store s_store = new Store();
+		static string s_storeFile;
 		static readonly DateTime s_startUtc = DateTime.UtcNow;
 		Coroutine m_networkCheck, m_polling;
 
@@ -59,12 +60,20 @@ namespace RG_Async
 		public bool IsNewProfile { get; private set; }
 		public bool IsUserLoggedIn { get { return CurrentPlayer != null; } }
 
-		public static string DeviceID { get { return SystemInfo.deviceUniqueIdentifier; } }
+		// This machine's id, the same for every run and data folder.
+		public static string DeviceID
+		{
+			get
+			{
+				byte[] hash = System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
+				return BitConverter.ToString(hash, 0, 8).Replace("-", string.Empty).ToLowerInvariant();
+			}
+		}
 		public static string UserName { get { return PlayerPrefs.GetString(c_loginKey, string.Empty); } }
 		public static RG_Login_Type LoginType { get { return (RG_Login_Type)PlayerPrefs.GetInt(c_loginTypeKey, (int)RG_Login_Type.UserName); } }
 		public static bool IsLoginCreated { get { return !string.IsNullOrEmpty(UserName); } }
 		// Server clock: the wall clock at start, moved on by game time.
-		internal static long ServerTime { get { return ConvertToUnixTimestamp(s_startUtc.AddSeconds(Time.realtimeSinceStartup)); } }
+		internal static long ServerTime { get { return ConvertToUnixTimestamp(s_startUtc.AddSeconds(Time.time)); } }
 		static string ServerFile { get { return Path.Combine(Application.persistentDataPath, c_serverFile); } }
 
 		public static void Init()
@@ -75,7 +84,18 @@ namespace RG_Async
 				DontDestroyOnLoad(runner);
 				Instance = runner.AddComponent<RG_AsyncMultiplayer>();
 			}
-			s_store = File.Exists(ServerFile) ? JsonConvert.DeserializeObject<Store>(File.ReadAllText(ServerFile)) : new Store();
+			if (s_storeFile != ServerFile)
+			{
+				s_storeFile = ServerFile;
+				s_store = File.Exists(ServerFile) ? JsonConvert.DeserializeObject<Store>(File.ReadAllText(ServerFile)) : new Store();
+				// The server's own players (bots such as the tutorial's rival), from the ServerBots data file.
+				foreach (RG_Player bot in ZalreLia.SdkData.Json<List<RG_Player>>("ServerBots.json").Where(b => FindUser(b.userName) == null))
+				{
+					bot.bIsBot = true;
+					bot.login.userName = bot.userName;
+					s_store.users.Add(bot);
+				}
+			}
 			Instance.Answer("Init", () => Raise(OnAsyncSuccessEvent, (double)ServerTime, "Init"));
 		}
 
@@ -335,7 +355,7 @@ namespace RG_Async
 				}
 				foreach (KeyValuePair<string, string> kv in _data)
 				{
-					CurrentPlayer.gameData.m_data[kv.Key] = kv.Value;
+					CurrentPlayer.m_savedData[kv.Key] = kv.Value;
 				}
 				Save();
 				OnUpdatePlayerSavedDataSuccessEvent?.Invoke(CurrentPlayer, _data.ToDictionary(kv => kv.Key, kv => (object)kv.Value), _tag);
@@ -358,7 +378,7 @@ namespace RG_Async
 					OnGetUserSavedDataFailureEvent?.Invoke(-130001, "E_NO_SAVED_DATA", _tag);
 					return;
 				}
-				OnGetUserSavedDataSuccessEvent?.Invoke(player, player.gameData.m_data.ToDictionary(kv => kv.Key, kv => (object)kv.Value), _tag);
+				OnGetUserSavedDataSuccessEvent?.Invoke(player, player.m_savedData.ToDictionary(kv => kv.Key, kv => (object)kv.Value), _tag);
 			});
 		}
 
@@ -400,7 +420,7 @@ namespace RG_Async
 		{
 			Answer("GetUsers", () =>
 			{
-				List<RG_User> users = s_store.users.Where(u => u != CurrentPlayer && u.gameData.m_data.Count > 0).Take(_limit).Cast<RG_User>().ToList();
+				List<RG_User> users = s_store.users.Where(u => u != CurrentPlayer && u.m_savedData.Count > 0).Take(_limit).Cast<RG_User>().ToList();
 				Raise(OnGetUsersSuccessEvent, users, "GetUsers");
 			});
 		}
@@ -450,7 +470,10 @@ namespace RG_Async
 				if (league != null && league.leaderboardConfigs.Count > 0)
 				{
 					AddScore(league.leaderboardConfigs[0].id, _session.from_user, _session.from_score);
-					AddScore(league.leaderboardConfigs[0].id, _session.to_user, _session.to_score);
+					if (_session.to_score != 0)
+					{
+						AddScore(league.leaderboardConfigs[0].id, _session.to_user, _session.to_score);
+					}
 				}
 				Save();
 				OnSendSessionSuccessEvent?.Invoke(_session, s_store.sessions.Count, _tag);
