@@ -144,3 +144,8 @@ public class TimerManager
 		return m_timers.Find(t => t.m_key == _key);
 	}
 }
+
+// The timer utility's namespace, which UpgradeScreen imports; TimerManager and Timeobject themselves are global.
+namespace Timer
+{
+}
