@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// One message in the inbox list: who sent it, when, its text and what it holds; its button claims the rewards or opens
+// the message (InboxScreenController fills it).
+public class RewardPanelData : MonoBehaviour
+{
+	public Text m_leftText;
+	public Text m_time;
+	public Text m_rewardNameText;
+	public Text m_centreText;
+	public Button m_claimButton;
+
+	[HideInInspector]
+	public RewardsContainer m_rewardContainer;
+
+	[HideInInspector]
+	public InboxScreenController m_screenController;
+
+	public void OnClaimButtonClicked()
+	{
+		AudioController.Instance.PlayUISound("button_click", false);
+		m_screenController.OnClickOpenClaimButton(m_rewardContainer, this);
+	}
+}
