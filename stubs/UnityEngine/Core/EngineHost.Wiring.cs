@@ -65,13 +65,23 @@ namespace UnityEngine
 			}
 			if (typeof(Object).IsAssignableFrom(t))
 			{
+				if (t == typeof(UI.Graphic))
+				{
+					t = typeof(UI.Image);
+				}
 				if (t.IsAbstract)
 				{
 					return null;
 				}
 				if (typeof(Component).IsAssignableFrom(t))
 				{
-					return Place(Child(name, owner), t, depth - 1);
+					// A saved scene's button or toggle carries the Image that is its target graphic.
+					GameObject child = Child(name, owner);
+					if (typeof(UI.Selectable).IsAssignableFrom(t))
+					{
+						Place(child, typeof(UI.Image), depth - 1);
+					}
+					return Place(child, t, depth - 1);
 				}
 				Object asset = typeof(ScriptableObject).IsAssignableFrom(t) ? ScriptableObject.CreateInstance(t) : (Object)Activator.CreateInstance(t, true);
 				asset.name = name;
