@@ -10,6 +10,11 @@ public class CreateScrollList : MonoBehaviour
 	public Transform m_contentPanel;
 	public List<TemplateBtnDynamicElements> itemList = new List<TemplateBtnDynamicElements>();
 
+	void Start()
+	{
+		m_buttonTemplate.gameObject.SetActive(false);
+	}
+
 	void Update()
 	{
 		for (int i = 0; i < itemList.Count; i++)
