@@ -39,10 +39,11 @@ public class InformationPanel : MonoBehaviour
 				return _child.gameObject;
 			}
 		}
-		if (_index < 0 || _index >= transform.childCount)
+		if (_index >= 0 && _index < transform.childCount)
 		{
-			Debug.LogError(name + " has no control " + _name);
+			return transform.GetChild(_index).gameObject;
 		}
-		return transform.GetChild(_index).gameObject;
+		Debug.LogError(name + " has no control " + _name);
+		return null;
 	}
 }

@@ -1,200 +1,172 @@
+using System;
 using System.Collections.Generic;
-using I2.Loc;
 using UnityEngine;
+using I2.Loc;
 using Utils;
-using ZalreLia.PricingTool;
 
-// Base of the store's states (the children of the store screen). Each state fills the store's bottom bar with its buttons
-// when shown (PopulateBottomBar), shows the selected item's 3D model under m_modelAnchor and its buy, equip or go-to button
-// through m_btnInstigator. Prices follow the pricing tool: an item on a running discount costs its price less the discount.
+// Base of the store's screens (the states of StoreScreen): the bottom bar filled on each enable (PopulateBottomBar),
+// the buy/equip button (m_btnInstigator) priced with the pricing tool's discounts, sale tags and offer badges, the 3D
+// model anchor, and Done going back to the screen before.
 public class StoreUIController : BaseUIController
 {
+	public BottomBarController m_bottomBarControllerRef;
 	public GameObject m_bottomBarObject;
 	public ButtonInstigator m_btnInstigator;
 	public GameObject m_modelAnchor;
-	public ParticleSystem m_blingFX;
-
-	// Set when a state leaves for one of its sub-screens (upgrade) whose changes its bottom bar must show on the way back.
-	public static bool m_refreshBottom;
+	public GameObject m_blingFX;
 
 	protected PlayerProfile m_playerProfile;
 
+	// Set by a list screen when it opens the detail screen of its item, cleared on Done.
+	public static bool m_refreshBottom;
+
 	PaidObjectData m_buyItem;
 	CurrencyItem m_buyPrice;
-	float m_buyDiscount;
-
-	static readonly Dictionary<string, NotificationManager.eNotItems> m_notificationTypes = new Dictionary<string, NotificationManager.eNotItems>
-	{
-		{ "VEHICLES", NotificationManager.eNotItems.Vehicles }, { "key_store_vehicles", NotificationManager.eNotItems.Vehicles },
-		{ "WEAPONS", NotificationManager.eNotItems.Weapons }, { "key_store_weapons", NotificationManager.eNotItems.Weapons },
-		{ "CONSUMABLES", NotificationManager.eNotItems.Consumables }, { "key_store_consumables", NotificationManager.eNotItems.Consumables },
-		{ "PACKS", NotificationManager.eNotItems.Packs }, { "key_store_packs", NotificationManager.eNotItems.Packs },
-		{ "MYSTERY CRATES", NotificationManager.eNotItems.Gatcha }, { "key_store_gacha", NotificationManager.eNotItems.Gatcha },
-		{ "key_premium", NotificationManager.eNotItems.IAP }
-	};
-
-	protected BottomBarController m_bottomBarControllerRef
-	{
-		get { return m_bottomBarObject != null ? m_bottomBarObject.GetComponent<BottomBarController>() : null; }
-	}
 
 	public override void OnEnable()
 	{
 		base.OnEnable();
-		if (m_playerProfile == null)
-		{
-			m_playerProfile = SingletonManager<GlobalManager>.Get.m_playerProfile;
-		}
-		if (m_refreshBottom || m_bottomBarControllerRef == null || m_bottomBarControllerRef.SpawnedObjects.Count == 0)
-		{
-			PopulateBottomBar();
-		}
-		m_refreshBottom = false;
+		m_playerProfile = SingletonManager<GlobalManager>.Get.m_playerProfile;
+		PopulateBottomBar();
 	}
 
-	public override void OnDisable()
-	{
-		base.OnDisable();
-	}
-
-	// Fills the bottom bar with this state's buttons; the base shows the bar.
+	// The screens fill the bar, then call this to show it.
 	protected virtual void PopulateBottomBar()
 	{
-		if (m_bottomBarObject != null)
-		{
-			m_bottomBarObject.SetActive(true);
-		}
+		m_bottomBarObject.SetActive(true);
 	}
 
 	public virtual void OnBuy()
 	{
 	}
 
-	// The done button: back to the state shown before, or out of the store when there is none.
 	public virtual void OnDone()
 	{
-		if (!ParentManager.GoBack() && ParentManager.ParentManager != null)
+		AudioController.Instance.PlayUISound("button_click", false);
+		if (!ParentManager.GoBack())
 		{
 			ParentManager.ParentManager.GoBack();
 		}
 	}
 
-	// Spawns the buy button for _item at _price: the discount button while the item's offer runs, unless _noDiscount
-	// (a price other than the item's own, such as premium for a level-locked weapon). Pressing it calls OnBuy.
-	protected void SetupBuyButton(CurrencyItem _price, PaidObjectData _item, bool _noDiscount = false)
+	// The buy button for _item at _price (the discount button while the pricing tool discounts it); _isLevelLocked:
+	// bought before the player reaches its level, it says the level.
+	protected void SetupBuyButton(CurrencyItem _price, PaidObjectData _item, bool _isLevelLocked = false)
 	{
 		m_buyItem = _item;
 		m_buyPrice = _price;
-		m_buyDiscount = _noDiscount ? 0f : GetRunningDiscount(_item);
-		m_btnInstigator.Clear();
-		if (m_buyDiscount > 0f)
+		if (_item.IsItemOnDiscount())
 		{
 			m_btnInstigator.SpawnButton(ButtonInstigator.DISCOUNTBUTTON);
-			m_btnInstigator.SetButtonProps(_price, m_buyDiscount);
+			m_btnInstigator.SetButtonProps(_price, _item.GetDiscountForItem());
 		}
 		else
 		{
 			m_btnInstigator.SpawnButton(ButtonInstigator.BUYBUTTON);
 			m_btnInstigator.SetButtonProps(_price);
 		}
+		if (_isLevelLocked)
+		{
+			m_btnInstigator.SetPreText(ScriptLocalization.Get(KeysForLocalization.key_level) + " " + _item.LevelRequired);
+		}
 		m_btnInstigator.ButtonPressEvent += OnBuy;
 	}
 
-	// What buying _item costs now: the price on its buy button (or its own price), less the running discount.
+	// What buying _item costs: the price on its buy button (else its cost), less the discount.
 	protected CurrencyItem GetBuyCurrencyForItem(PaidObjectData _item)
 	{
-		bool _shown = _item == m_buyItem && m_buyPrice != null;
-		CurrencyItem _price = _shown ? m_buyPrice : _item.Cost.GetNonZeroCurrency();
-		float _discount = _shown ? m_buyDiscount : GetRunningDiscount(_item);
-		return new CurrencyItem(_price.type, (int)(_price.value - _price.value * (0.01 * _discount)));
+		CurrencyItem _price = _item == m_buyItem ? m_buyPrice : _item.Cost.GetNonZeroCurrency();
+		if (!_item.IsItemOnDiscount())
+		{
+			return _price;
+		}
+		return new CurrencyItem(_price.type, (int)(_price.value - _price.value * (0.01 * _item.GetDiscountForItem())));
 	}
 
-	float GetRunningDiscount(PaidObjectData _item)
-	{
-		Item _pricing = GlobalManager.ItemCollection != null ? GlobalManager.ItemCollection.GetItem(_item.Key) : null;
-		return _item.IsItemOnDiscount() && UtilityClass.HasOfferStarted(_pricing) ? _item.GetDiscountForItem() : 0f;
-	}
-
-	// An exclusive item is only had from its pack, crate or event: the button says where and goes there.
+	// An item sold only in a pack or a gacha crate (or won in an event): the button names where, and goes there.
 	protected void SpawnExclusiveButton(ExclusiveDataItem _item)
 	{
-		m_btnInstigator.Clear();
 		m_btnInstigator.SpawnButton(ButtonInstigator.GOTOBUTTON);
-		m_btnInstigator.SetButtonProps(ScriptLocalization.Get("key_exclusive_" + _item.m_exclusiveType.ToString().ToLower()));
+		m_btnInstigator.SetButtonProps(ScriptLocalization.Get(_item.m_containerKey));
 		if (_item.m_exclusiveType == ExclusiveItemDataManager.eExclusiveType.EVENTS)
 		{
 			m_btnInstigator.DisableCtaOnBtn();
 			return;
 		}
+		bool _isPack = _item.m_exclusiveType == ExclusiveItemDataManager.eExclusiveType.PACKS;
 		m_btnInstigator.ButtonPressEvent += () =>
 		{
 			ParentManager.m_uiManagerRef.m_selectedKey = _item.m_containerKey;
-			ParentManager.SwitchState(_item.m_exclusiveType == ExclusiveItemDataManager.eExclusiveType.PACKS ? "PacksScreen" : "GatchaScreen", true, false);
+			ParentManager.m_uiManagerRef.m_selectedIndex = _isPack ? 3 : 4;
+			ParentManager.SwitchState(_isPack ? "PacksScreen" : "GatchaScreen");
 		};
-	}
-
-	// The effect played on a bought item.
-	protected void StartTheBling()
-	{
-		if (m_blingFX != null)
-		{
-			m_blingFX.Play();
-		}
-	}
-
-	// While false the bottom bar takes no presses (the gacha wheel turning).
-	protected void ToggleCanvas(bool _interactable)
-	{
-		CanvasGroup _group = m_bottomBarObject.GetComponent<CanvasGroup>();
-		if (_group == null)
-		{
-			_group = m_bottomBarObject.AddComponent<CanvasGroup>();
-		}
-		_group.interactable = _interactable;
-	}
-
-	// Shows the offer badge of the button's category (a store category key or a bottom-bar heading) when it has offers.
-	protected void AddNotificationOnButtons(ItemContainer _button, string _category)
-	{
-		NotificationManager.eNotItems _type;
-		NotificationBadgeHandler _badge = _button.GetComponentInChildren<NotificationBadgeHandler>(true);
-		if (_badge == null || !m_notificationTypes.TryGetValue(_category, out _type))
-		{
-			return;
-		}
-		_badge.m_itemTypeMask = _type;
-		_badge.gameObject.SetActive(true);
-		_badge.CheckForNotification();
-	}
-
-	// A bought item is no longer on offer: its badges go.
-	protected void DisableNotifications(NotificationManager.eNotItems _type, string _key)
-	{
-		SingletonManager<GlobalManager>.Get.m_notificationManager.RemoveFromOfferList(_type, _key);
-		foreach (NotificationBadgeHandler _badge in m_bottomBarObject.GetComponentsInChildren<NotificationBadgeHandler>())
-		{
-			_badge.CheckForNotification();
-		}
-	}
-
-	// The sale tag of a category button: the first of its items with an offer text, else no tag.
-	protected void ShowSaleTag(List<string> _keys, OffertagHandler _offerTag)
-	{
-		foreach (string _key in _keys)
-		{
-			string _text = GlobalManager.ItemCollection != null ? UtilityClass.GetItemText(GlobalManager.ItemCollection.GetItem(_key), true) : null;
-			if (_text != null)
-			{
-				_offerTag.gameObject.SetActive(true);
-				_offerTag.SetOffer(_text, false);
-				return;
-			}
-		}
-		_offerTag.gameObject.SetActive(false);
 	}
 
 	protected void ShowDiscount(PaidObjectData _item, OffertagHandler _offerTag)
 	{
 		ParentManager.m_uiManagerRef.ShowDiscount(_item, _offerTag);
+	}
+
+	// The biggest discount among the items of _keys on the tag.
+	protected void ShowSaleTag(List<string> _keys, OffertagHandler _offerTag)
+	{
+		ZalreLia.PricingTool.Item _best = null;
+		foreach (string _key in _keys)
+		{
+			ZalreLia.PricingTool.Item _item = GlobalManager.ItemCollection != null ? GlobalManager.ItemCollection.GetItem(_key) : null;
+			if (_item != null && _item.IsOnDiscount && (_best == null || float.Parse(_item.Discount) > float.Parse(_best.Discount)))
+			{
+				_best = _item;
+			}
+		}
+		if (_best != null)
+		{
+			_offerTag.gameObject.SetActive(true);
+			_offerTag.SetOffer(UtilityClass.GetItemText(_best, true), false);
+		}
+	}
+
+	// The offer badge on a bottom bar button, for the store section it belongs to.
+	protected void AddNotificationOnButtons(ItemContainer _button, string _section)
+	{
+		string _name = _section.ToLower();
+		NotificationBadgeHandler _badge = _button.GetComponentInChildren<NotificationBadgeHandler>(true);
+		_badge.m_key = _button.name;
+		_badge.m_itemTypeMask = _name.Contains("vehicle") ? NotificationManager.eNotItems.Vehicles
+			: _name.Contains("weapon") ? NotificationManager.eNotItems.Weapons
+			: _name.Contains("consumable") ? NotificationManager.eNotItems.Consumables
+			: _name.Contains("pack") ? NotificationManager.eNotItems.Packs
+			: _name.Contains("gacha") || _name.Contains("crate") ? NotificationManager.eNotItems.Gatcha
+			: _name.Contains("premium") ? NotificationManager.eNotItems.IAP : NotificationManager.eNotItems.None;
+		_badge.gameObject.SetActive(true);
+		_badge.CheckForNotification();
+	}
+
+	// The item is no longer on offer once bought: its badges go.
+	protected void DisableNotifications(NotificationManager.eNotItems _type, string _key)
+	{
+		SingletonManager<GlobalManager>.Get.m_notificationManager.RemoveFromOfferList(_type, _key);
+		foreach (GameObject _button in m_bottomBarControllerRef.SpawnedObjects)
+		{
+			foreach (NotificationBadgeHandler _badge in _button.GetComponentsInChildren<NotificationBadgeHandler>(true))
+			{
+				_badge.CheckForNotification();
+			}
+		}
+	}
+
+	// The purchase celebration.
+	protected void StartTheBling()
+	{
+		m_blingFX.SetActive(false);
+		m_blingFX.SetActive(true);
+		AudioController.Instance.PlayUISound("levelup", false);
+	}
+
+	// The header's navigation and the bottom bar answer taps or not (off while the gacha wheel spins).
+	protected void ToggleCanvas(bool _interactable)
+	{
+		ParentManager.m_uiManagerRef.m_headerRef.GetComponent<CanvasGroup>().interactable = _interactable;
+		m_bottomBarObject.SetActive(_interactable);
 	}
 }
