@@ -57,7 +57,7 @@ public class RolloutGroup : MonoBehaviour
 		}
 		else if (!_animate && m_animate && Items.Count > 0)
 		{
-			m_target = Mathf.Floor(m_position) + UnityEngine.Random.Range(1, Items.Count + 1);
+			m_target = Mathf.FloorToInt(m_position) + UnityEngine.Random.Range(1, Items.Count + 1);
 			m_speed = (m_target - m_position) / m_runOutTime;
 		}
 		m_animate = _animate;
@@ -70,7 +70,7 @@ public class RolloutGroup : MonoBehaviour
 		int _count = _items.Count;
 		for (int i = 0; i < _count; i++)
 		{
-			float _offset = Mathf.Repeat(i - m_position + _count / 2f, _count) - _count / 2f;
+			float _offset = Wrap(i - m_position + _count / 2f, _count) - _count / 2f;
 			_items[i].transform.localPosition = new Vector3(_offset * m_itemSpacing, 0f, 0f);
 			if (applyAlpha || m_alphaWeight < 1f)
 			{
@@ -119,17 +119,17 @@ public class RolloutGroup : MonoBehaviour
 		{
 			return;
 		}
-		m_alphaWeight = Mathf.MoveTowards(m_alphaWeight, alphaWeightTarget, Time.deltaTime);
+		m_alphaWeight = Mathf.Clamp(alphaWeightTarget, m_alphaWeight - Time.deltaTime, m_alphaWeight + Time.deltaTime);
 		if (m_animate)
 		{
 			m_position += m_spinSpeed * Time.deltaTime;
 		}
 		else if (m_position < m_target)
 		{
-			m_position = Mathf.Min(m_target, m_position + m_speed * Time.deltaTime);
+			m_position = Mathf.Clamp(m_position + m_speed * Time.deltaTime, m_position, m_target);
 			if (m_position >= m_target)
 			{
-				SetFocus(_items[(int)Mathf.Repeat(Mathf.Round(m_position), _items.Count)]);
+				SetFocus(_items[(int)Wrap(Mathf.RoundToInt(m_position), _items.Count)]);
 			}
 		}
 		else if (scroll && _items.Count > 1)
@@ -138,7 +138,7 @@ public class RolloutGroup : MonoBehaviour
 			if (m_stepTimer >= m_stepTime)
 			{
 				m_stepTimer = 0f;
-				m_target = Mathf.Round(m_position) + 1f;
+				m_target = Mathf.RoundToInt(m_position) + 1f;
 				m_speed = 1f / m_runOutTime;
 			}
 		}
@@ -156,5 +156,10 @@ public class RolloutGroup : MonoBehaviour
 		{
 			m_onFocus.Invoke(_item);
 		}
+	}
+
+	static float Wrap(float _value, int _length)
+	{
+		return _value - Mathf.FloorToInt(_value / _length) * _length;
 	}
 }
