@@ -72,14 +72,15 @@ public class RolloutGroup : MonoBehaviour
 		{
 			float _offset = Wrap(i - m_position + _count / 2f, _count) - _count / 2f;
 			_items[i].transform.localPosition = new Vector3(_offset * m_itemSpacing, 0f, 0f);
-			if (applyAlpha || m_alphaWeight < 1f)
+			float _alpha = m_alphaWeight * (_items[i] == m_focused || !applyAlpha ? 1f : 0.3f);
+			CanvasGroup _group = _items[i].GetComponent<CanvasGroup>();
+			if (_group == null && _alpha < 1f)
 			{
-				CanvasGroup _group = _items[i].GetComponent<CanvasGroup>();
-				if (_group == null)
-				{
-					_group = _items[i].AddComponent<CanvasGroup>();
-				}
-				_group.alpha = m_alphaWeight * (_items[i] == m_focused || !applyAlpha ? 1f : 0.3f);
+				_group = _items[i].AddComponent<CanvasGroup>();
+			}
+			if (_group != null)
+			{
+				_group.alpha = _alpha;
 			}
 		}
 	}
