@@ -38,11 +38,6 @@ namespace UnityEngine
 			s_Timers.RemoveAll(t => t.m_Cancelled);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour mb, string name)
-		{
-			return s_Timers.Exists(t => t.m_Owner == (object)mb && (name == null || t.m_Name == name));
-		}
-
 		static void RunTimers()
 		{
 			foreach (Timer t in s_Timers.ToArray())
@@ -160,7 +155,16 @@ namespace UnityEngine
 				case WaitForSeconds s:
 					return Time.s_Time >= c.m_Until - 1e-4;
 				case CustomYieldInstruction y:
-					return !y.keepWaiting;
+					try
+					{
+						return !y.keepWaiting;
+					}
+					catch (Exception e)
+					{
+						Debug.LogException(e);
+						c.m_Done = true;
+						return false;
+					}
 				case AsyncOperation op:
 					return op.isDone;
 				case Coroutine k:

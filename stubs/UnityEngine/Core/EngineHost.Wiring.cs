@@ -14,7 +14,7 @@ namespace UnityEngine
 
 		internal static bool IsSerialized(FieldInfo f)
 		{
-			return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+			return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
 		}
 
 		public static T Place<T>(GameObject go) where T : Component { return (T)Place(go, typeof(T)); }
@@ -103,7 +103,7 @@ namespace UnityEngine
 
 		static bool IsPlainSerializable(Type t)
 		{
-			return t.IsClass && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly;
+			return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly;
 		}
 
 		static GameObject Child(string name, GameObject owner)
@@ -195,15 +195,17 @@ namespace UnityEngine
 			return go;
 		}
 
-		// Field by field, as the serializer copies: references inside the copied hierarchy point at the copies,
-		// lists, arrays and [Serializable] classes are copied, delegates and other objects are left as constructed.
+		// Field by field, as the serializer copies: the serialized fields of the game's classes, the whole state of the
+		// engine's own components; references inside the copied hierarchy point at the copies, lists, arrays and
+		// [Serializable] classes are copied, delegates and other objects are left as constructed.
 		static void CopyFields(object from, object to, Dictionary<object, object> map)
 		{
 			for (Type t = from.GetType(); !IsEngineBase(t); t = t.BaseType)
 			{
+				bool engine = t.Assembly == typeof(Object).Assembly && t.Namespace != null && t.Namespace.StartsWith("UnityEngine");
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (!f.IsStatic && !f.IsLiteral && !f.IsNotSerialized)
+					if (engine ? !f.IsStatic && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false) : IsSerialized(f))
 					{
 						object v = CopyValue(f.GetValue(from), map);
 						if (v != s_Keep)

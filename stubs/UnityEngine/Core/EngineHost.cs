@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static readonly List<MonoBehaviour> s_StartQueue = new List<MonoBehaviour>();
 		static readonly List<Object> s_DestroyQueue = new List<Object>();
-		static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, bool), MethodInfo> s_Methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		static bool s_InFrame;
 
 		public static List<GameObject> Roots { get { return s_Objects.FindAll(g => g.transform.m_Parent == null); } }
@@ -29,11 +29,12 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerable<Component> LiveComponents(Type type, bool includeInactive)
+		// Components of active objects, in the order their objects were made.
+		internal static IEnumerable<Component> LiveComponents(Type type)
 		{
 			foreach (GameObject go in s_Objects.ToArray())
 			{
-				if (!go.m_Destroyed && (includeInactive || go.activeInHierarchy))
+				if (!go.m_Destroyed && go.activeInHierarchy)
 				{
 					foreach (Component c in go.m_Components.ToArray())
 					{
@@ -50,7 +51,7 @@ namespace UnityEngine
 
 		internal static MethodInfo FindMethod(Type type, string name, bool withArg)
 		{
-			string key = type.AssemblyQualifiedName + ":" + name + withArg;
+			var key = (type, name, withArg);
 			if (!s_Methods.TryGetValue(key, out MethodInfo found))
 			{
 				for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -343,10 +344,11 @@ namespace UnityEngine
 					}
 				}
 			}
-			RunMessage("Update");
+			RunMessage(0);
+			RunMessage(1);
 			RunTimers();
 			RunCoroutines(false);
-			RunMessage("LateUpdate");
+			RunMessage(2);
 			RunCoroutines(true);
 			while (s_DestroyQueue.Count > 0)
 			{
@@ -361,24 +363,24 @@ namespace UnityEngine
 			if (s_PendingScene != null)
 			{
 				string name = s_PendingScene;
-				AsyncOperation op = s_PendingOp;
 				s_PendingScene = null;
-				s_PendingOp = null;
 				DoLoad(name);
-				if (op != null)
-				{
-					op.SetDone();
-				}
 			}
 		}
 
-		static void RunMessage(string name)
+		static readonly string[] s_FrameMessages = { "FixedUpdate", "Update", "LateUpdate" };
+
+		static void RunMessage(int which)
 		{
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 			{
-				if (mb.m_IsEnabled && mb.m_Started && !mb.m_Destroyed)
+				if (mb.m_FrameMethods == null)
 				{
-					Call(mb, name);
+					mb.m_FrameMethods = Array.ConvertAll(s_FrameMessages, m => FindMethod(mb.GetType(), m, false));
+				}
+				if (mb.m_FrameMethods[which] != null && mb.m_IsEnabled && mb.m_Started && !mb.m_Destroyed)
+				{
+					Call(mb, s_FrameMessages[which]);
 				}
 			}
 		}
@@ -392,7 +394,19 @@ namespace UnityEngine
 			}
 		}
 
-		public static void ApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused); }
+		// As on a phone: losing focus goes with the pause, getting it back with the resume.
+		public static void ApplicationPause(bool paused)
+		{
+			if (paused)
+			{
+				Broadcast("OnApplicationFocus", false);
+			}
+			Broadcast("OnApplicationPause", paused);
+			if (!paused)
+			{
+				Broadcast("OnApplicationFocus", true);
+			}
+		}
 		public static void ApplicationQuit() { Broadcast("OnApplicationQuit", null); }
 
 		static void Broadcast(string name, object arg)
@@ -422,7 +436,6 @@ namespace UnityEngine
 			s_Scenes.Clear();
 			s_ActiveScene = -1;
 			s_PendingScene = null;
-			s_PendingOp = null;
 			s_InFrame = false;
 			QuitRequested = false;
 			Time.Reset();
