@@ -1,11 +1,8 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using DG.DemiLib;
 using DG.Tweening;
-using RG_Utilities.ReverseGoldmine;
 using I2.Loc;
-using RG_IAP;
 using UnityEngine.UI;
 using Random = System.Random;
 

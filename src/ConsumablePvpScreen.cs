@@ -7,9 +7,6 @@ using static TypeInfoScript;
 using TutorialState = TutorialManager.TutorialState;
 using I2.Loc;
 using ZalreLia.PricingTool;
-using ZalreLia.Main;
-using ZalreLia.AdWaterfall.AdUnits;
-using ZalreLia.CommonPlugins.RGACommonClass;
 using Utils;
 
 public class ConsumablePvpScreen : BaseUIController

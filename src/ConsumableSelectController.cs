@@ -5,8 +5,6 @@ using Utils;
 using DG.Tweening;
 using I2.Loc;
 using ZalreLia.PricingTool;
-using ZalreLia.AdWaterfall.AdUnits;
-using ZalreLia.CommonPlugins.RGACommonClass;
 
 public class ConsumableSelectController : MonoBehaviour
 {

@@ -16,7 +16,6 @@ using Utils;
 * after animation.
 */
 
-using Win.Selbevia.Res;
 
 /// <summary>
 /// gatch screen control.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DarkTonic.MasterAudio;
 
 [Serializable]
 public class InGameAnimationHandler

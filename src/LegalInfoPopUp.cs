@@ -1,4 +1,3 @@
-using mayworm.AiryUIEffects;
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;

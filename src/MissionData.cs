@@ -1,4 +1,3 @@
-using ZalreLia.Storage;
 using UnityEngine;
 using ZalreLia.PricingTool;
 

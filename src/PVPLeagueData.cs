@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using RG_Async;
-using RGSK;
 using DG.Tweening;
 using UnityEngine.UI;
 using Utils;

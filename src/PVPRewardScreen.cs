@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using RG_Async;
 using Utils;
-using ZalreLia.Shared;
 
 public class PVPRewardScreen : MonoBehaviour
 {

@@ -1,16 +1,11 @@
-using Boomlagoon.JSON;
 using DG.Tweening;
 using I2.Loc;
-using RG_IAP;
-using RG_Pricing_Library;
-using RG_Utilities.ReverseGoldmine;
 using Utils;
 using System.Collections;
 using System.Collections.Generic;
 using System.Extension;
 using UnityEngine;
 using UnityEngine.UI;
-using RG_GameBalancing;
 using RG_Async;
 
 public class PVPScreenUIController : BaseUIController

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using I2.Loc;
-using RCP;
 using ZalreLia.Utilities;
 public class PopupController : MonoBehaviour {
 	

@@ -3,7 +3,6 @@ using System.Collections;
 using DG.Tweening;
 using I2.Loc;
 using ZalreLia.Utilities;
-using RCP;
 
 public class ResultScreen : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using ZalreLia;
 using Unibill;
 using ZalreLia.Utilities;
-using ZalreLia.Analytics;
 
 public class SmartIAPSlot : MonoBehaviour
 {

@@ -7,7 +7,6 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using CodeStage.AntiCheat.Detectors;
 using System.Collections;
 
 public class StoreDefaultScreen : StoreUIController 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Utils;
 using UnityEngine.UI;
 using DG.Tweening;
-using ZalreLia.AdWaterfall;
 
 public class StoreNavigationController : StoreUIController
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Gameframe;
 using DG.Tweening;
 using I2.Loc;
 using System;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using static TypeInfoScript;
-using ASUtil;
 using Utils;
 using I2.Loc;
 

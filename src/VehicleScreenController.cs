@@ -1,6 +1,4 @@
 using I2.Loc;
-using MyDataWarehouse;
-using ZalreLia.IAPManager;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

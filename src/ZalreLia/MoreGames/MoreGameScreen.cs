@@ -1,4 +1,3 @@
-using Rewind;
 using ZalreLia.Utilities;
 using System.Collections.Generic;
 using UnityEngine;

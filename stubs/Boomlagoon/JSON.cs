@@ -1,7 +1,0 @@
-// Stand-in for Boomlagoon JSON: only the namespace, which PVPScreenUIController imports and uses nothing from.
-namespace Boomlagoon.JSON
-{
-	internal static class BoomlagoonJsonStandIn
-	{
-	}
-}
