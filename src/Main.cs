@@ -62,17 +62,90 @@ public static class Program
 	static void RegisterScenes()
 	{
 		EngineHost.RegisterScene("bootstrap", BuildBootstrap);
+		EngineHost.RegisterScene("loading", BuildLoading);
+		EngineHost.RegisterScene("MainUI", BuildMainUI);
 	}
 
-	// What the missing boot scene held.
+	// What the missing boot scene held, and the missing boot script's calls.
 	static void BuildBootstrap()
+	{
+		GameObject canvas = BuildCanvas();
+		EngineHost.Place<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
+		EngineHost.Place<AudioController>(new GameObject("AudioController"));
+		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g => g.tutorialManagerprefab = Prefab<TutorialManager>("TutorialManager").gameObject);
+		EngineHost.Place<FactoryGameData>(new GameObject("FactoryGameData"), f => f.m_objectToSpawn = globalManager.gameObject);
+		AsyncController.Instance.Init(GlobalManager.Get);
+		GlobalManager.Get.DataWarehouseReady();
+	}
+
+	// The loading scene: it loads the level that the game named in NextLevelToLoad.
+	static void BuildLoading()
+	{
+		BuildCanvas();
+		Application.LoadLevel(PlayerPrefs.GetString("NextLevelToLoad", "MainUI"));
+	}
+
+	// The menu scene: the canvas with the screens, the UI manager and the header.
+	static void BuildMainUI()
+	{
+		GameObject canvas = BuildCanvas();
+		EngineHost.Place<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
+		EngineHost.Place<UIManager>(canvas);
+		GameObject home = new GameObject("UGUIHomeScreenPanel");
+		home.transform.SetParent(canvas.transform, false);
+		home.SetActive(false);
+		EngineHost.Place<Mainscript>(canvas, m => m.m_IntialPrefab = home);
+	}
+
+	static GameObject BuildCanvas()
 	{
 		GameObject canvas = new GameObject("Canvas");
 		canvas.tag = "Canvas";
-		canvas.AddComponent<RectTransform>();
-		GameObject viewport = new GameObject("Viewport");
-		viewport.AddComponent<RectTransform>();
-		viewport.transform.SetParent(canvas.transform, false);
+		new GameObject("Viewport").transform.SetParent(canvas.transform, false);
+		return canvas;
+	}
+
+	static GameObject s_prefabs;
+
+	// A prefab that a scene points at: an inactive template under a hidden root kept across scenes.
+	static GameObject PrefabObject(string name)
+	{
+		if (s_prefabs == null)
+		{
+			s_prefabs = new GameObject("Prefabs");
+			s_prefabs.SetActive(false);
+			UnityEngine.Object.DontDestroyOnLoad(s_prefabs);
+		}
+		GameObject template = new GameObject(name);
+		template.transform.SetParent(s_prefabs.transform, false);
+		return template;
+	}
+
+	static T Prefab<T>(string name, Action<T> setup = null) where T : Component
+	{
+		return EngineHost.Place<T>(PrefabObject(name), setup ?? (c => { }));
+	}
+
+	static List<GameObject> s_popups;
+
+	// The popups that PopupController opens by name, each with the class the code finds on it.
+	static List<GameObject> PopupTemplates()
+	{
+		if (s_popups == null)
+		{
+			s_popups = new List<GameObject>();
+			foreach (KeyValuePair<string, Type> popup in new Dictionary<string, Type>
+			{
+				{ "OkPopup", typeof(OKPopup) }, { "SimpleYesNoPopup", typeof(SimpleYesNoPopup) }, { "DoneButtonPopup", typeof(DoneButtonPopup) },
+				{ "ForceUpdatePopup", typeof(ForceUpdatePopup) }, { "LoginPopup", typeof(LoginPopup) }, { "ServerErrorPopUp", typeof(ServerErrorPopup) },
+			})
+			{
+				GameObject template = PrefabObject(popup.Key);
+				EngineHost.Place(template, popup.Value);
+				s_popups.Add(template);
+			}
+		}
+		return s_popups;
 	}
 
 	// Runs frames until no scene load has happened for a second of game time (ten seconds at the most).

@@ -20,12 +20,19 @@ namespace UnityEngine
 		public static T Place<T>(GameObject go) where T : Component { return (T)Place(go, typeof(T)); }
 		public static Component Place(GameObject go, Type type) { return Place(go, type, 2); }
 
+		// Place with the scene's own references set first: only what setup leaves null gets a placeholder.
+		public static T Place<T>(GameObject go, Action<T> setup) where T : Component { return (T)Place(go, typeof(T), 2, c => setup((T)c)); }
+
 		// AddComponent with Awake held back until the serialized fields are wired.
-		static Component Place(GameObject go, Type type, int depth)
+		static Component Place(GameObject go, Type type, int depth, Action<Component> setup = null)
 		{
 			Component c = go.AddComponentDeferred(type);
 			if (!(c is Transform))
 			{
+				if (setup != null)
+				{
+					setup(c);
+				}
 				WireFields(c, depth, go, new List<Type>());
 				Wake(c);
 			}
@@ -45,7 +52,8 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (IsSerialized(f) && !f.IsDefined(typeof(HideInInspector), true) && f.GetValue(target) == null)
+					// A hidden field is still serialized: it gets its data (lists, [Serializable] classes), not placeholder objects.
+					if (IsSerialized(f) && f.GetValue(target) == null && (!f.IsDefined(typeof(HideInInspector), true) || !typeof(Object).IsAssignableFrom(f.FieldType)))
 					{
 						object blank = Blank(f.FieldType, f.Name, depth, owner, open);
 						if (blank != null)
