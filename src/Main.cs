@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 // The start: registers the scene builders that stand in for the game's missing scenes and boot script, loads `bootstrap`,
 // runs frames until the game waits for the player, then reads the host's commands (show, click, type, wait, quit) from standard input.
-public static class Program
+public static partial class Program
 {
 	public static int Main(string[] args)
 	{
@@ -72,7 +72,12 @@ public static class Program
 		GameObject canvas = BuildCanvas();
 		EngineHost.Place<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
 		EngineHost.Place<AudioController>(new GameObject("AudioController"));
-		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g => g.tutorialManagerprefab = Prefab<TutorialManager>("TutorialManager").gameObject);
+		// GAME_SKIP_FTUE=1 stands for the prefab's "skip FTUE" box ticked: the game's own m_skipFtue path.
+		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g =>
+		{
+			g.tutorialManagerprefab = Prefab<TutorialManager>("TutorialManager").gameObject;
+			g.m_skipFtue = Environment.GetEnvironmentVariable("GAME_SKIP_FTUE") == "1";
+		});
 		EngineHost.Place<FactoryGameData>(new GameObject("FactoryGameData"), f => f.m_objectToSpawn = globalManager.gameObject);
 		AsyncController.Instance.Init(GlobalManager.Get);
 		GlobalManager.Get.DataWarehouseReady();
@@ -85,16 +90,60 @@ public static class Program
 		Application.LoadLevel(PlayerPrefs.GetString("NextLevelToLoad", "MainUI"));
 	}
 
-	// The menu scene: the canvas with the screens, the UI manager and the header.
+	// The menu scene: the UI manager, and the canvas with the header and the screens' states, each area built by its own
+	// file under src/Start/. Built inactive, so that every reference is set before the first Awake; then shown.
 	static void BuildMainUI()
 	{
+		GameObject manager = new GameObject("UIManager");
+		manager.SetActive(false);
 		GameObject canvas = BuildCanvas();
-		EngineHost.Place<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
-		EngineHost.Place<UIManager>(canvas);
-		GameObject home = new GameObject("UGUIHomeScreenPanel");
-		home.transform.SetParent(canvas.transform, false);
-		home.SetActive(false);
-		EngineHost.Place<Mainscript>(canvas, m => m.m_IntialPrefab = home);
+		canvas.SetActive(false);
+		UIManager ui = manager.AddComponent<UIManager>();
+		Add<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
+		BuildMenuScreens(canvas, ui);
+		BuildCampaignScreens(canvas, ui);
+		BuildPvpScreens(canvas, ui);
+		BuildStoreScreens(canvas, ui);
+		BuildInboxScreens(canvas, ui);
+		EngineHost.Wire(ui);
+		Add<Mainscript>(canvas, m => { m.m_uiManagerRef = ui; m.m_IntialPrefab = canvas.transform.Find("UGUIHomeScreenPanel")?.gameObject; });
+		manager.SetActive(true);
+		canvas.SetActive(true);
+	}
+
+	// A child object (a screen's state starts hidden: its screen shows it).
+	static GameObject Child(GameObject parent, string name, bool active = true)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		go.SetActive(active);
+		return go;
+	}
+
+	// A component on an object of a scene still being built (inactive): the scene's own references are set first, the
+	// wiring fills the rest, and Awake runs when the scene is shown.
+	static T Add<T>(GameObject go, Action<T> setup = null) where T : Component
+	{
+		T component = go.AddComponent<T>();
+		if (setup != null)
+		{
+			setup(component);
+		}
+		EngineHost.Wire(component);
+		return component;
+	}
+
+	// A screen's controller on its state object, pointed at the scene's UI manager.
+	static T Screen<T>(GameObject state, UIManager ui, Action<T> setup = null) where T : BaseUIController
+	{
+		return Add<T>(state, c =>
+		{
+			c.m_uiManagerRef = ui;
+			if (setup != null)
+			{
+				setup(c);
+			}
+		});
 	}
 
 	static GameObject BuildCanvas()
