@@ -1,32 +1,9 @@
 /// <summary>
-/// A consumable for a video after a PVP mission; placement tells whether the mission was "won" or lost.
+/// A consumable for a video after a PVP mission: the same reward as after a PVE mission.
 /// </summary>
-public class PVPConsumableReward : IReward
+public class PVPConsumableReward : PVEConsumableReward
 {
-	public string placement;
-	private string m_consumableKey;
-	private int m_count;
-
-	public PVPConsumableReward(string _consumableKey, int _count, string _placement)
+	public PVPConsumableReward(string _consumableKey, int _count, string _placement) : base(_consumableKey, _count, _placement)
 	{
-		m_consumableKey = _consumableKey;
-		m_count = _count;
-		placement = _placement;
-	}
-
-	public string GetRewardType()
-	{
-		return m_consumableKey;
-	}
-
-	public float GetAmount()
-	{
-		return m_count;
-	}
-
-	public void Claim()
-	{
-		ConsumableData consumable = GlobalManager.Get.m_dataWarehouse.ConsumableDataManager.GetConsumableForKey(m_consumableKey);
-		GlobalManager.Get.m_playerProfile.AddConsumables(consumable.MyType, m_count);
 	}
 }
