@@ -187,6 +187,9 @@ public static partial class Program
 			{
 				{ "OkPopup", typeof(OKPopup) }, { "SimpleYesNoPopup", typeof(SimpleYesNoPopup) }, { "DoneButtonPopup", typeof(DoneButtonPopup) },
 				{ "ForceUpdatePopup", typeof(ForceUpdatePopup) }, { "LoginPopup", typeof(LoginPopup) }, { "ServerErrorPopUp", typeof(ServerErrorPopup) },
+				{ "ReFillEnergyPopup", typeof(RefillEnergyPopup) }, { "RateOrLikeUsPopup", typeof(RateOrLikeUsPopup) }, { "PvpUnlockedPopup", typeof(PvpUnlockedPopup) },
+				{ "BattleLogPopup", typeof(BattleLogPopup) }, { "RevengeLoading", typeof(PopUp) }, { "PlayerBaseUpgradePopup", typeof(PlayerBaseUpgradePopup) },
+				{ "PlayerBaseUpgradeCompletePopup", typeof(PlayerBaseUpgradeCompletePopup) }, { "BaseEconomyUpgradedPopUp", typeof(PlayerBaseEconomyUpgradePopUp) },
 			})
 			{
 				GameObject template = PrefabObject(popup.Key);

@@ -1,9 +1,192 @@
+using System;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 // The start, MainUI scene: the PVP lobby, find match, battle log, player base, PVP consumables, the result screen (issue 10).
 public static partial class Program
 {
 	static void BuildPvpScreens(GameObject canvas, UIManager ui)
 	{
+		PvpPopups();
+		GameObject map = canvas.transform.Find("UGUIMapScreen")?.gameObject ?? Screen<MapScreen>(Child(canvas, "UGUIMapScreen", false), ui).gameObject;
+
+		if (ui.GetComponent<ColorManager>() == null)
+		{
+			Add<ColorManager>(ui.gameObject);
+		}
+		ui.m_arrVehicleClassIcon ??= new Image[] { Add<Image>(Child(ui.gameObject, "m_haClassIcon")), Add<Image>(Child(ui.gameObject, "m_laClassIcon")) };
+		ui.m_arrWeaponClassIcon ??= Array.ConvertAll(new string[6], _ => Add<Image>(Child(ui.gameObject, "m_weaponClassIcon")));
+		ui.m_currencyIcons ??= Array.ConvertAll(new string[3], _ => Sprite.Create(null, default(Rect), default(Vector2)));
+		GameObject lobby = Child(map, "UGUIPVPScreenPanel", false);
+		Screen<PVPScreenUIController>(lobby, ui, c =>
+		{
+			c.energyFill = new Image[] { Add<Image>(Child(lobby, "m_energy1")), Add<Image>(Child(lobby, "m_energy2")), Add<Image>(Child(lobby, "m_energy3")) };
+			c.m_WeaponSlotsUIOfVehicle = new System.Collections.Generic.List<MapScreen.VehicleWeaponSlotsUIDetails>();
+			for (int i = 0; i < 3; i++)
+			{
+				c.m_WeaponSlotsUIOfVehicle.Add(PartOf<MapScreen.VehicleWeaponSlotsUIDetails>(lobby, "m_weaponSlot" + (i + 1)));
+			}
+			c.m_btnSinglePlayer = Btn(lobby, "m_btnSinglePlayer", c.GoToSPSelect).gameObject;
+			c.m_switchVehicleButton = Btn(lobby, "m_switchVehicleButton", c.TogglePlayerHALAVehicle).gameObject;
+			c.battleLogButton = Btn(lobby, "m_btnBattleLog", c.GotoBattleLog);
+			Btn(lobby, "m_btnFindMatch", c.FindAMatch);
+			Btn(lobby, "m_btnEnergy", c.EnergyPopup);
+			Btn(lobby, "m_btnBase", c.GoToBase);
+		});
+
+		GameObject findMatch = Child(map, "UGUIFindMatchScreen(New)", false);
+		Screen<FindMatchScreen>(findMatch, ui, c =>
+		{
+			c.m_btnAttack = Btn(findMatch, "m_btnAttack", c.Attack);
+		});
+
+		GameObject battleLog = Child(map, "UGUIBattleLogScreen", false);
+		Screen<BattleLogScreen>(battleLog, ui, c =>
+		{
+			c.m_slotTemplate = Template<BattleLogSlot>(battleLog, "BattleLogSlot", s =>
+			{
+				SavedCall.On(s.btnRevenge = Add<Button>(Child(s.gameObject, "btnRevenge")), s, "ButtonRevenge");
+				SavedCall.On(s.btnView = Add<Button>(Child(s.gameObject, "btnView")), s, "ButtonView");
+			});
+		});
+
+		GameObject consumables = Child(map, "UIGUIPVPConusmable", false);
+		Screen<ConsumablePvpScreen>(consumables, ui, c =>
+		{
+			c.m_laSection = Section(consumables, "m_laSection", "SelectButtonLA", c);
+			c.m_haSection = Section(consumables, "m_haSection", "SelectButtonHA", c);
+			Btn(consumables, "m_btnAttack", c.OnAttack);
+		});
+
+		GameObject playerBase = Child(canvas, "UGUIPlayerBase(New)", false);
+		Screen<PlayerBaseUIController>(playerBase, ui, c =>
+		{
+			Btn(playerBase, "m_btnUpgrade", c.UpgradeLevel);
+			Btn(playerBase, "m_btnGoToPvp", c.GoToPvp);
+		});
+
+		GameObject result = Child(canvas, "UGUIResultScreenPanel", false);
+		Screen<ResultScreenUIController>(result, ui);
+		Screen<RewardScreenController>(result, ui, c =>
+		{
+			c.m_PVPRewardScreen = Add<PVPRewardScreen>(c.PVP_Container = Child(result, "PVP_Container", false));
+			c.m_ObjectiveTemplate = Template<ResultScreenObjectiveTemplate>(result, "m_ObjectiveTemplate");
+			c.m_ObjectiveGrid = Child(result, "m_ObjectiveGrid").transform;
+		});
+	}
+
+	// A button of the scene calling a method of its screen.
+	static Button Btn(GameObject parent, string name, UnityEngine.Events.UnityAction call)
+	{
+		Button button = Add<Button>(Child(parent, name));
+		button.onClick.AddListener(call);
+		return button;
+	}
+
+	// A template the code instantiates: an inactive child with its component.
+	static T Template<T>(GameObject parent, string name, Action<T> setup = null) where T : Component
+	{
+		return Add<T>(Child(parent, name, false), setup);
+	}
+
+	// A vehicle class's consumables: the slot template (a button calling the screen's select method) and its grid.
+	static ConsumableSection Section(GameObject screen, string name, string select, ConsumablePvpScreen c)
+	{
+		ConsumableSection s = PartOf<ConsumableSection>(screen, name);
+		s.m_consumable.SetActive(false);
+		SavedCall.On(Add<Button>(s.m_consumable), c, select, s.m_consumable);
+		Add<ConsumableSelectController>(s.m_consumable);
+		return s;
+	}
+
+	// A [Serializable] part of a screen, wired as the scene holds it, under a child object of that name.
+	static T PartOf<T>(GameObject parent, string name) where T : class
+	{
+		return Add<Part<T>>(Child(parent, name)).m_part;
+	}
+
+	public class Part<T> : MonoBehaviour where T : class
+	{
+		public T m_part;
+	}
+
+	static bool s_pvpPopups;
+
+	// The PVP popups' buttons and the parts their code asks for (the popups themselves are in the popup table).
+	static void PvpPopups()
+	{
+		if (s_pvpPopups)
+		{
+			return;
+		}
+		s_pvpPopups = true;
+		RefillEnergyPopup energy = PopupTemplate<RefillEnergyPopup>("ReFillEnergyPopup");
+		energy.energyFillObj = Array.ConvertAll(new string[3], _ => { GameObject e = Child(energy.gameObject, "energy", false); Add<DG.Tweening.DOTweenAnimation>(e); return e; });
+		energy.objRefill = Saved(energy.btnRefill, energy, "ButtonClickReFill").gameObject;
+		energy.objWatchAd = Saved(energy.btnWatchAd, energy, "ButtonClickWatchAD").gameObject;
+		energy.objBuy_1_Enegry = Priced(Saved(energy.btnBuy_1_Enegry, energy, "ButtonClickBUY_1_Energy"), energy.m_buy_1_Energy_CurrencyContainer).gameObject;
+		energy.objBuy_3_Energy = Priced(Saved(energy.btnBuy_3_Energy, energy, "ButtonClickBUY_3_Energy"), energy.m_buy_3_Energy_CurrencyContainer).gameObject;
+		SavedCall.On(Add<Button>(Child(energy.gameObject, "btnDone")), energy, "ButtonClickDone");
+		RateOrLikeUsPopup rate = PopupTemplate<RateOrLikeUsPopup>("RateOrLikeUsPopup");
+		SavedCall.On(Add<Button>(Child(rate.gameObject, "btnYes")), rate, "YesBtnClicked");
+		SavedCall.On(Add<Button>(Child(rate.gameObject, "btnNo")), rate, "NoBtnClicked");
+		foreach (string name in new[] { "PvpUnlockedPopup", "BattleLogPopup", "PlayerBaseUpgradeCompletePopup" })
+		{
+			PopUp popup = PopupTemplate<PopUp>(name);
+			SavedCall.On(Add<Button>(Child(popup.gameObject, "btnClose")), popup, "CloseCurrentPopup");
+		}
+		PlayerBaseUpgradePopup upgrade = PopupTemplate<PlayerBaseUpgradePopup>("PlayerBaseUpgradePopup");
+		Priced(Saved(upgrade.m_UpleftBtn, upgrade, "UpContLeftBtnclicked"), upgrade.m_UpleftBtnCurrencyContainer);
+		Priced(Saved(upgrade.m_UprightBtn, upgrade, "UpContRightBtnclicked"), upgrade.m_UprightBtnCurrencyContainer);
+		Priced(Saved(upgrade.m_SkipTimerRightBtn, upgrade, "SkipTimerBtnclicked"), upgrade.m_SkipBtnCurrencyContainer);
+		SavedCall.On(Add<Button>(Child(upgrade.gameObject, "btnClose")), upgrade, "CloseCurrentPopup");
+		PopUp economy = PopupTemplate<PopUp>("BaseEconomyUpgradedPopUp");
+		SavedCall.On(Add<Button>(Child(economy.gameObject, "btnClose")), economy, "ClosePopUp");
+	}
+
+	static T PopupTemplate<T>(string name) where T : PopUp
+	{
+		return PopupTemplates().Find(t => t.name == name).GetComponent<T>();
+	}
+
+	static Button Saved(Button button, Component target, string method)
+	{
+		SavedCall.On(button, target, method);
+		return button;
+	}
+
+	// A buy button's currencies (premium first) and the price shown beside it.
+	static Button Priced(Button button, Transform price)
+	{
+		Add<CurrencyPriority>(button.gameObject).LstCurrencyPriority.AddRange(new[] { eCurrencyType.PREMIUM, eCurrencyType.GRIND, eCurrencyType.INTEL });
+		Add<CurrencyContainer>(price.gameObject);
+		return button;
+	}
+
+	// A button's call saved with the scene or prefab (Unity's persistent listener): copied by Instantiate with its target pointed
+	// at the copy, and added to the button when it wakes.
+	public class SavedCall : MonoBehaviour
+	{
+		public Component m_target;
+		public string m_method;
+		public GameObject m_argument;
+
+		public static void On(Button button, Component target, string method, GameObject argument = null)
+		{
+			SavedCall call = button.gameObject.AddComponent<SavedCall>();
+			call.m_target = target;
+			call.m_method = method;
+			call.m_argument = argument;
+		}
+
+		void Awake()
+		{
+			GetComponent<Button>().onClick.AddListener(() =>
+			{
+				MethodInfo method = m_target.GetType().GetMethod(m_method);
+				method.Invoke(m_target, method.GetParameters().Length == 0 ? null : new object[] { m_argument });
+			});
+		}
 	}
 }
