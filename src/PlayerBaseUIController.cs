@@ -108,7 +108,7 @@ public class PlayerBaseUIController : BaseUIController
         else m_baseWelcomeMsgShowed = PlayerPrefs.GetInt(TutorialManager.TutorialState.S7_GO_TO_BASE.ToString()+"_visited") == 0 ? false : true;
         if (!m_baseWelcomeMsgShowed)
         {
-            SingletonManager<TutorialManager>.Get.GoToState(TutorialManager.TutorialState.S7_GO_TO_BASE, showWarning: true);
+            SingletonManager<TutorialManager>.Get?.GoToState(TutorialManager.TutorialState.S7_GO_TO_BASE, showWarning: true);
             PlayerPrefs.SetInt(TutorialManager.TutorialState.S7_GO_TO_BASE.ToString()+"_visited", 1);
         }
         if (eventsystem != null)

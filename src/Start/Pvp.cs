@@ -59,9 +59,35 @@ public static partial class Program
 			Btn(consumables, "m_btnAttack", c.OnAttack);
 		});
 
+		if (!EngineHost.Roots.Exists(r => r.name == "EventSystem"))
+		{
+			Add<UnityEngine.EventSystems.EventSystem>(new GameObject("EventSystem"));
+		}
 		GameObject playerBase = Child(canvas, "UGUIPlayerBase(New)", false);
 		Screen<PlayerBaseUIController>(playerBase, ui, c =>
 		{
+			c.upgradeButtonsList = new System.Collections.Generic.List<PVPUpgradeUIButton>();
+			foreach (BASECURRENTUPGRADE type in new[] { BASECURRENTUPGRADE.CARRIER, BASECURRENTUPGRADE.SHIELD, BASECURRENTUPGRADE.DESTROYER, BASECURRENTUPGRADE.ECONOMY })
+			{
+				PVPUpgradeUIButton line = new PVPUpgradeUIButton { upgradeType = type, button = Btn(playerBase, "m_btn" + type, () => c.GotoUpgradeState((int)type)) };
+				line.upgradeNametxt = Add<Text>(Child(line.button.gameObject, "upgradeNametxt"));
+				line.upgradeStatustxt = Add<Text>(Child(line.button.gameObject, "upgradeStatustxt"));
+				line.gatedImageobject = Child(line.button.gameObject, "gatedImageobject", false);
+				line.upgradingSlider = Add<Slider>(Child(line.button.gameObject, "upgradingSlider", false));
+				line.upgradeBarfillContainertransform = Child(line.button.gameObject, "upgradeBar").transform;
+				Add<Image>(Child(line.upgradeBarfillContainertransform.gameObject, "Templete", false));
+				line.ship = PartOf<PlayerBaseShipAnimation>(line.button.gameObject, "ship");
+				c.upgradeButtonsList.Add(line);
+			}
+			GameObject units = Child(playerBase, "UIAnimationData");
+			c.UIAnimationData = new BaseUIAnimationData
+			{
+				carrierUIanimationdata = new CarrierShipUIAnimation { shipAnimation = Ship(units), turretAnimations = Turrets(units) },
+				shieldshipUIanimationdata = new ShieldShipUIAnimation { shipAnimations = Ships(units), turretAnimations = Turrets(units) },
+				destoryershipUIanimationdata = new DestroyerShipUIAnimation { shipAnimations = Ships(units), turretAnimations = Turrets(units) },
+				economyUIanimationdata = PartOf<EconomyUIAnimation>(units, "economy"),
+				levelUpUIanimationdata = PartOf<LevelUpUIAnimation>(units, "levelUp"),
+			};
 			Btn(playerBase, "m_btnUpgrade", c.UpgradeLevel);
 			Btn(playerBase, "m_btnGoToPvp", c.GoToPvp);
 		});
@@ -109,6 +135,25 @@ public static partial class Program
 	public class Part<T> : MonoBehaviour where T : class
 	{
 		public T m_part;
+	}
+
+	// The base screen's ships and turrets that the upgrade lines' animations move (as many as a base level's units).
+	static ShipUIElement Ship(GameObject units)
+	{
+		ShipUIElement ship = PartOf<ShipUIElement>(units, "ship");
+		Add<Image>(ship.shipAnimation.gameObject);
+		Add<Image>(ship.duplicateShipanimation.gameObject);
+		return ship;
+	}
+
+	static System.Collections.Generic.List<ShipUIElement> Ships(GameObject units)
+	{
+		return new System.Collections.Generic.List<ShipUIElement>(Array.ConvertAll(new string[4], _ => Ship(units)));
+	}
+
+	static System.Collections.Generic.List<TurretUIElement> Turrets(GameObject units)
+	{
+		return new System.Collections.Generic.List<TurretUIElement>(Array.ConvertAll(new string[8], _ => new TurretUIElement { turretcomponenet = Add<PlayerBaseUIAnimationTurret>(Child(units, "turret")) }));
 	}
 
 	static bool s_pvpPopups;
