@@ -77,6 +77,7 @@ public static partial class Program
 		{
 			g.tutorialManagerprefab = Prefab<TutorialManager>("TutorialManager").gameObject;
 			g.m_skipFtue = Environment.GetEnvironmentVariable("GAME_SKIP_FTUE") == "1";
+			g.m_PVPScenes = new[] { new PVPMissionData { m_SceneName = "PVP_Base_1" } };
 		});
 		EngineHost.Place<FactoryGameData>(new GameObject("FactoryGameData"), f => f.m_objectToSpawn = globalManager.gameObject);
 		AsyncController.Instance.Init(GlobalManager.Get);

@@ -18,6 +18,12 @@ public static partial class Program
 		ui.m_arrVehicleClassIcon ??= new Image[] { Add<Image>(Child(ui.gameObject, "m_haClassIcon")), Add<Image>(Child(ui.gameObject, "m_laClassIcon")) };
 		ui.m_arrWeaponClassIcon ??= Array.ConvertAll(new string[6], _ => Add<Image>(Child(ui.gameObject, "m_weaponClassIcon")));
 		ui.m_currencyIcons ??= Array.ConvertAll(new string[3], _ => Sprite.Create(null, default(Rect), default(Vector2)));
+		ui.m_consumableImages ??= Array.ConvertAll((TypeInfoScript.ConsumableType[])Enum.GetValues(typeof(TypeInfoScript.ConsumableType)), t =>
+		{
+			Sprite icon = Sprite.Create(null, default(Rect), default(Vector2));
+			icon.name = t.ToString().ToLower();
+			return icon;
+		});
 		GameObject lobby = Child(map, "UGUIPVPScreenPanel", false);
 		Screen<PVPScreenUIController>(lobby, ui, c =>
 		{
@@ -54,6 +60,7 @@ public static partial class Program
 		GameObject consumables = Child(map, "UIGUIPVPConusmable", false);
 		Screen<ConsumablePvpScreen>(consumables, ui, c =>
 		{
+			c.m_CinematicController = canvas.transform.Find("CinematicController")?.GetComponent<CinematicController>();
 			c.m_laSection = Section(consumables, "m_laSection", "SelectButtonLA", c);
 			c.m_haSection = Section(consumables, "m_haSection", "SelectButtonHA", c);
 			Btn(consumables, "m_btnAttack", c.OnAttack);
@@ -96,7 +103,17 @@ public static partial class Program
 		Screen<ResultScreenUIController>(result, ui);
 		Screen<RewardScreenController>(result, ui, c =>
 		{
-			c.m_PVPRewardScreen = Add<PVPRewardScreen>(c.PVP_Container = Child(result, "PVP_Container", false));
+			c.continueBtn = Btn(result, "continueBtn", c.GoToPVP).gameObject;
+			c.replayBtn = Btn(result, "replayBtn", c.ButtonClickReplay).gameObject;
+			c.videoAdBtn = Btn(result, "videoAdBtn", c.OnVideoClick).gameObject;
+			c.videoshareBtn = Btn(result, "videoshareBtn", c.VideoShareButtonClicked).gameObject;
+			c.m_PVPRewardScreen = Add<PVPRewardScreen>(c.PVP_Container = Child(result, "PVP_Container", false), p =>
+			{
+				p.rewardcontroller = c;
+				p.videoshareBtn = Btn(p.gameObject, "videoshareBtn", p.VideoShareButtonClicked).gameObject;
+				p.ButtonsContainer = Child(p.gameObject, "ButtonsContainer");
+				Btn(p.ButtonsContainer, "btnContinue", p.GoToMapScreen);
+			});
 			c.m_ObjectiveTemplate = Template<ResultScreenObjectiveTemplate>(result, "m_ObjectiveTemplate");
 			c.m_ObjectiveGrid = Child(result, "m_ObjectiveGrid").transform;
 		});
