@@ -39,6 +39,15 @@ public static partial class Program
 			Btn(lobby, "m_btnFindMatch", c.FindAMatch);
 			Btn(lobby, "m_btnEnergy", c.EnergyPopup);
 			Btn(lobby, "m_btnBase", c.GoToBase);
+			// The league panel: the running league's milestones, prizes and leaderboard, each opened by its button.
+			GameObject league = Child(lobby, "m_leagueEventPanel");
+			c.m_leagueEventPanel = Add<DG.Tweening.DOTweenAnimation>(league, a => a.id = "In");
+			foreach (Type screen in new[] { typeof(PVPLeagueMilestoneScreen), typeof(PVPLeaguePrizeScreen), typeof(PVPLeagueLeaderBoardScreen) })
+			{
+				GameObject panel = Child(league, screen.Name, false);
+				Btn(league, "m_btn" + screen.Name, () => panel.SetActive(!panel.activeSelf));
+				EngineHost.Wire(panel.AddComponent(screen));
+			}
 		});
 
 		GameObject findMatch = Child(map, "UGUIFindMatchScreen(New)", false);
