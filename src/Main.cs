@@ -70,7 +70,7 @@ public static partial class Program
 	static void BuildBootstrap()
 	{
 		GameObject canvas = BuildCanvas();
-		EngineHost.Place<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
+		EngineHost.Place<PopupController>(canvas, p => { p.m_Popups = PopupTemplates(); p.m_walletHeader = WalletHeaderTemplate(); });
 		EngineHost.Place<AudioController>(new GameObject("AudioController"));
 		// GAME_SKIP_FTUE=1 stands for the prefab's "skip FTUE" box ticked: the game's own m_skipFtue path.
 		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g =>
@@ -99,7 +99,7 @@ public static partial class Program
 		GameObject canvas = BuildCanvas();
 		canvas.SetActive(false);
 		UIManager ui = manager.AddComponent<UIManager>();
-		Add<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
+		Add<PopupController>(canvas, p => { p.m_Popups = PopupTemplates(); p.m_walletHeader = WalletHeaderTemplate(); });
 		BuildMenuScreens(canvas, ui);
 		BuildCampaignScreens(canvas, ui);
 		BuildPvpScreens(canvas, ui);
@@ -144,6 +144,39 @@ public static partial class Program
 				setup(c);
 			}
 		});
+	}
+
+	// A button with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
+	// of the same scene or prefab (a copy made by Instantiate calls the copy's), or opening a popup by name.
+	static GameObject Btn(GameObject go, Component target, string method, string arg = null)
+	{
+		Add<Image>(go);
+		Add<Button>(go);
+		Add<SceneCall>(go, c => { c.m_target = target; c.m_method = method; c.m_arg = arg; });
+		return go;
+	}
+
+	public class SceneCall : MonoBehaviour
+	{
+		public Component m_target;
+		public string m_method;
+		public string m_arg;
+
+		void Awake()
+		{
+			GetComponent<Button>().onClick.AddListener(Call);
+		}
+
+		void Call()
+		{
+			if (m_target == null)
+			{
+				PopupController.Instance.ActivatePopup(m_arg);
+				return;
+			}
+			System.Reflection.MethodInfo method = Array.Find(m_target.GetType().GetMethods(), m => m.Name == m_method && m.GetParameters().Length == (m_arg == null ? 0 : 1));
+			method.Invoke(m_target, m_arg == null ? null : new object[] { Convert.ChangeType(m_arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
+		}
 	}
 
 	static GameObject BuildCanvas()

@@ -14,6 +14,9 @@ namespace UnityEngine
 		internal static string SceneName(int index) { return index >= 0 && index < s_Scenes.Count ? s_Scenes[index].Key : "#" + index; }
 		internal static string ActiveSceneName { get { return s_ActiveScene < 0 ? "" : s_Scenes[s_ActiveScene].Key; } }
 
+		// A prefab that Resources.Load finds at path (as a file under Resources/ would hold it).
+		public static void RegisterPrefab(string path, GameObject prefab) { Resources.s_Prefabs[path] = prefab; }
+
 		// Build indices follow the order of registration.
 		public static void RegisterScene(string name, Action build)
 		{

@@ -21,6 +21,8 @@ namespace UnityEngine
 	{
 		static readonly string[] s_TextExtensions = { ".txt", ".csv", ".bytes", ".xml", ".json", "" };
 		static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
+		// The prefabs under Resources/ (built by the start, as the missing prefab files would hold them).
+		internal static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -43,6 +45,10 @@ namespace UnityEngine
 
 		static Object Read(string path, Type type)
 		{
+			if (s_Prefabs.TryGetValue(path, out GameObject prefab) && (type == typeof(Object) || type == typeof(GameObject)))
+			{
+				return prefab;
+			}
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
 			bool isText = type == typeof(Object) || type == typeof(TextAsset);
 			if (!isText && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
@@ -116,6 +122,10 @@ namespace UnityEngine
 			return op;
 		}
 
-		internal static void Reset() { s_Loaded.Clear(); }
+		internal static void Reset()
+		{
+			s_Loaded.Clear();
+			s_Prefabs.Clear();
+		}
 	}
 }
