@@ -79,8 +79,15 @@ public static partial class Program
 			g.m_skipFtue = Environment.GetEnvironmentVariable("GAME_SKIP_FTUE") == "1";
 		});
 		EngineHost.Place<FactoryGameData>(new GameObject("FactoryGameData"), f => f.m_objectToSpawn = globalManager.gameObject);
-		AsyncController.Instance.Init(GlobalManager.Get);
 		GlobalManager.Get.DataWarehouseReady();
+		GlobalManager.Get.StartCoroutine(SignIn());
+	}
+
+	// The boot script signs in once the profile is loaded: at once, or after the update prompt was skipped.
+	static System.Collections.IEnumerator SignIn()
+	{
+		yield return new WaitUntil(() => GlobalManager.Get.m_playerProfile != null);
+		AsyncController.Instance.Init(GlobalManager.Get);
 	}
 
 	// The loading scene: it loads the level that the game named in NextLevelToLoad.
@@ -146,25 +153,36 @@ public static partial class Program
 		});
 	}
 
-	// A button with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
+	// A button (or a toggle) with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
 	// of the same scene or prefab (a copy made by Instantiate calls the copy's), or opening a popup by name.
 	static GameObject Btn(GameObject go, Component target, string method, string arg = null)
 	{
-		Add<Image>(go);
-		Add<Button>(go);
+		if (go.GetComponent<Selectable>() == null)
+		{
+			Add<Image>(go);
+			Add<Button>(go);
+		}
 		Add<SceneCall>(go, c => { c.m_target = target; c.m_method = method; c.m_arg = arg; });
 		return go;
 	}
 
 	public class SceneCall : MonoBehaviour
 	{
+		[HideInInspector]
 		public Component m_target;
 		public string m_method;
 		public string m_arg;
 
 		void Awake()
 		{
-			GetComponent<Button>().onClick.AddListener(Call);
+			if (GetComponent<Button>() != null)
+			{
+				GetComponent<Button>().onClick.AddListener(Call);
+			}
+			else
+			{
+				GetComponent<Toggle>().onValueChanged.AddListener(on => Call());
+			}
 		}
 
 		void Call()
@@ -220,12 +238,16 @@ public static partial class Program
 			{
 				{ "OkPopup", typeof(OKPopup) }, { "SimpleYesNoPopup", typeof(SimpleYesNoPopup) }, { "DoneButtonPopup", typeof(DoneButtonPopup) },
 				{ "ForceUpdatePopup", typeof(ForceUpdatePopup) }, { "LoginPopup", typeof(LoginPopup) }, { "ServerErrorPopUp", typeof(ServerErrorPopup) },
+				{ "SettingsPopup", typeof(SettingsScreenPopup) }, { "HelpPopup", typeof(HelpPopUp) }, { "SupportButtonPopUp", typeof(SupportScreenPopUp) },
+				{ "CreditsButtonPopUp", typeof(DoneButtonPopup) }, { "LegalInfoPopUp", typeof(LegalInfoPopUp) }, { "RevengeLoading", typeof(RevengeLoadingPopUp) },
+				{ "GlobalNavigationPopup", typeof(PlayerProfilePopUp) },
 			})
 			{
 				GameObject template = PrefabObject(popup.Key);
 				EngineHost.Place(template, popup.Value);
 				s_popups.Add(template);
 			}
+			DressMenuPopups();
 		}
 		return s_popups;
 	}

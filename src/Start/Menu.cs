@@ -44,6 +44,102 @@ public static partial class Program
 		});
 	}
 
+	static T Template<T>(string name) where T : Component
+	{
+		return s_popups.Find(t => t.name == name).GetComponent<T>();
+	}
+
+	// What the menu's popup prefabs hold beyond the blanks that the wiring gives: their buttons with their calls, the
+	// help pages, the legal texts.
+	static void DressMenuPopups()
+	{
+		OKPopup ok = Template<OKPopup>("OkPopup");
+		Btn(ok.OkayBtn.gameObject, ok, "NoBtnClicked");
+		ok.OkayText.transform.SetParent(ok.OkayBtn.transform, false);
+
+		SimpleYesNoPopup yesNo = Template<SimpleYesNoPopup>("SimpleYesNoPopup");
+		yesNo.yesResponseTxt.transform.SetParent(Btn(Child(yesNo.gameObject, "m_btnYes"), yesNo, "YesBtnClicked").transform, false);
+		yesNo.noResponseTxt.transform.SetParent(Btn(Child(yesNo.gameObject, "m_btnNo"), yesNo, "NoBtnClicked").transform, false);
+
+		foreach (string name in new[] { "DoneButtonPopup", "CreditsButtonPopUp", "HelpPopup", "SupportButtonPopUp" })
+		{
+			DoneButtonPopup done = Template<DoneButtonPopup>(name);
+			Btn(Child(done.gameObject, "m_btnDone"), done, "CloseCurrentPopup");
+		}
+
+		ForceUpdatePopup update = Template<ForceUpdatePopup>("ForceUpdatePopup");
+		update.m_btnUpdate.transform.SetParent(update.m_forceUpdate.transform, false);
+		update.m_btnQuit.transform.SetParent(update.m_forceUpdate.transform, false);
+		Btn(update.m_btnUpdate, update, "PopupBtnsClicked", "key_update");
+		Btn(update.m_btnQuit, update, "PopupBtnsClicked", "key_quit");
+		Btn(Child(update.m_forceUpdateOptional, "m_btnUpdate"), update, "PopupBtnsClicked", "key_update");
+		Btn(Child(update.m_forceUpdateOptional, "m_btnSkip"), update, "PopupBtnsClicked", "key_skip");
+		update.m_ToggleBtn.transform.SetParent(update.m_forceUpdateOptional.transform, false);
+
+		SettingsScreenPopup settings = Template<SettingsScreenPopup>("SettingsPopup");
+		Btn(settings.m_musicToggleScript.gameObject, settings, "EventMusicButtonToggle");
+		Btn(settings.m_sfxToggleScript.gameObject, settings, "EventSFXButtonToggle");
+		Btn(settings.m_notificationToggleScript.gameObject, settings, "EventNotificationButtonToggle");
+		Btn(settings.m_videoShareToggleScript.gameObject, settings, "EventVideoShareButtonToggle");
+		Btn(settings.m_fireToggleScript.gameObject, settings, "OnFireToggleValueChanged");
+		Btn(settings.m_syncToggleScript.gameObject, settings, "EventSyncButtonToggle");
+		Btn(settings.m_lowSensitivity.gameObject, settings, "OnSensitivityValueChanged", "1");
+		Btn(settings.m_medSensitivity.gameObject, settings, "OnSensitivityValueChanged", "2");
+		Btn(settings.m_highSensitivity.gameObject, settings, "OnSensitivityValueChanged", "3");
+		Btn(settings.m_lowQuality.gameObject, settings, "OnQualitySettingsChanged", "1");
+		Btn(settings.m_mediumQuality.gameObject, settings, "OnQualitySettingsChanged", "2");
+		Btn(settings.m_highQuality.gameObject, settings, "OnQualitySettingsChanged", "3");
+		Btn(settings.m_EditUserNameObj, settings, "EventEditProfileButtonClick");
+		Btn(Child(settings.gameObject, "m_btnHelp"), settings, "EventHelpButtonClick");
+		Btn(Child(settings.gameObject, "m_btnSupport"), settings, "EventSupportButtonClick");
+		Btn(Child(settings.gameObject, "m_btnCredits"), settings, "EventCreditsButtonClick");
+		Btn(Child(settings.gameObject, "m_btnReset"), settings, "EventResetButtonClick");
+		Btn(Child(settings.gameObject, "m_btnDone"), settings, "EventDoneButtonClick");
+
+		HelpPopUp help = Template<HelpPopUp>("HelpPopup");
+		for (int i = 1; i <= 3; i++)
+		{
+			help.m_helpSectionImages.Add(Resources.Load<Sprite>("UIIcons/Help/help_" + i));
+		}
+		Btn(Child(help.gameObject, "m_btnPrevious"), help, "LoadPreviousImage");
+		Btn(Child(help.gameObject, "m_btnNext"), help, "LoadNextImage");
+
+		SupportScreenPopUp support = Template<SupportScreenPopUp>("SupportButtonPopUp");
+		Btn(Child(support.gameObject, "m_btnPrivacyPolicy"), support, "EventPrivacyPolicyBtnClicked");
+		Btn(Child(support.gameObject, "m_btnTermsAndConditions"), support, "EventTermsAndConsitionBtnClicked");
+		Btn(Child(support.gameObject, "m_btnTechSupport"), support, "EventTechSupportBtnClicked");
+		Btn(Child(support.gameObject, "m_btnForum"), support, "EventForumBtnClicked");
+
+		PlayerProfilePopUp profile = Template<PlayerProfilePopUp>("GlobalNavigationPopup");
+		profile.m_bShowWallet = true;
+		Btn(Child(profile.gameObject, "m_btnSettings"), null, null, "SettingsPopup");
+		Btn(Child(profile.gameObject, "m_btnClose"), profile, "CloseCurrentPopup");
+
+		LegalInfoPopUp legal = Template<LegalInfoPopUp>("LegalInfoPopUp");
+		Add<LegalInfoPopUpLocalize>(Add<Text>(Child(legal.m_buttonsContainer, "m_txtIntro")).gameObject, l => l.m_Config = new List<LegalInfoPopUpLocalize.TextSetting>
+		{
+			new LegalInfoPopUpLocalize.TextSetting { m_SelectedLanguage = SystemLanguage.English, m_Text = "Please read and accept the End User License Agreement, the Privacy Policy and the Terms of Service." },
+		});
+		Btn(Child(legal.m_buttonsContainer, "m_btnEULA"), legal, "OnEULABtnClick");
+		Btn(Child(legal.m_buttonsContainer, "m_btnPrivacyPolicy"), legal, "OnPrivacyPolicyBtnClick");
+		Btn(Child(legal.m_buttonsContainer, "m_btnTerms"), legal, "OnTermsBtnClick");
+		Btn(Child(legal.m_buttonsContainer, "m_btnAccept"), legal, "OnAcceptBtnClick");
+		legal.m_scrollContent.transform.SetParent(legal.m_contentContainer.transform, false);
+		legal.m_previousNextBtnContainer.transform.SetParent(legal.m_contentContainer.transform, false);
+		foreach (GameObject button in new[] { legal.m_previousBtn, legal.m_nextBtn })
+		{
+			button.transform.SetParent(legal.m_previousNextBtnContainer.transform, false);
+		}
+		Btn(legal.m_previousBtn, legal, "OnPreviousBtnClick");
+		Btn(legal.m_nextBtn, legal, "OnNextBtnClick");
+		Btn(legal.m_backBtn, legal, "OnBackBtnClick");
+		legal.m_backBtn.SetActive(false);
+		legal.m_contentContainer.SetActive(false);
+		legal.m_EULAContent.AddRange(new[] { "End User License Agreement (1/2): the game is licensed, not sold.", "End User License Agreement (2/2): see https://game.example/shadowstrike/tandc.php" });
+		legal.m_PrivacyPolicyContent.Add("Privacy Policy: see https://game.example/shadowstrike/policy.php");
+		legal.m_TermsAndConditionContent.Add("Terms of Service: see https://game.example/shadowstrike/tandc.php");
+	}
+
 	static GameObject s_walletHeader;
 
 	// The wallet shown on the popups that ask for it (PopUp.m_bShowWallet).
