@@ -30,6 +30,9 @@ public static partial class Program
 			home.m_StoreBtn = Btn(Child(homeState, "m_StoreBtn"), home, "GoToHangar");
 			home.m_BaseBuildingBtn = Btn(Child(homeState, "m_BaseBuildingBtn"), home, "GoToBase");
 			home.m_iapBtn = Btn(Child(homeState, "m_iapBtn"), header, "GoToIAP");
+			Badge(home.m_StoreBtn, "StoreBtn", NotificationManager.eNotItems.Weapons | NotificationManager.eNotItems.Vehicles | NotificationManager.eNotItems.Packs
+				| NotificationManager.eNotItems.Consumables | NotificationManager.eNotItems.Gatcha);
+			Badge(home.m_iapBtn, "IAPBtn", NotificationManager.eNotItems.IAP);
 			home.m_collectBtnCTA = Add<DOTweenAnimation>(Child(homeState, "m_collectBtnCTA")).gameObject;
 			home.m_imgDiamondIntelAnimation = Child(homeState, "m_imgDiamondIntelAnimation");
 			Add<Image>(home.m_imgDiamondIntelAnimation);
@@ -42,6 +45,18 @@ public static partial class Program
 			home.m_sliderIntelCurrency = Add<Slider>(Child(homeState, "m_sliderIntelCurrency"));
 			Add<CounterIncrementDecrement>(home.m_sliderIntelCurrency.gameObject);
 		});
+	}
+
+	// The offer badge on a button: shown while the pricing tool has offers of those items, until the button is pressed.
+	static void Badge(GameObject button, string key, NotificationManager.eNotItems items)
+	{
+		NotificationBadgeHandler badge = Add<NotificationBadgeHandler>(Child(button, "m_badge"), b =>
+		{
+			b.m_key = key;
+			b.m_isOneTime = true;
+			b.m_itemTypeMask = items;
+		});
+		Btn(button, badge, "OnButtonClick");
 	}
 
 	static T Template<T>(string name) where T : Component

@@ -1,4 +1,4 @@
-// Stand-in for the ZalreLia PricingTool: the items and prices of the pricing file (PricingData.json), handed over on a later frame.
+// Stand-in for the ZalreLia PricingTool: the items and prices of the pricing file (PricingData.json), handed over at once (its local copy).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,7 +38,7 @@ namespace ZalreLia.PricingTool
 		public static void Initialize(Action<ItemCollection> _onDone)
 		{
 			s_items = new ItemCollection(SdkData.Json<List<Item>>("PricingData.json"));
-			SdkRunner.Later(() => _onDone(s_items));
+			_onDone(s_items);
 		}
 
 		public static ItemCollection GetItems()
