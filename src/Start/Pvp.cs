@@ -33,19 +33,19 @@ public static partial class Program
 			{
 				c.m_WeaponSlotsUIOfVehicle.Add(PartOf<MapScreen.VehicleWeaponSlotsUIDetails>(lobby, "m_weaponSlot" + (i + 1)));
 			}
-			c.m_btnSinglePlayer = Btn(lobby, "m_btnSinglePlayer", c.GoToSPSelect).gameObject;
-			c.m_switchVehicleButton = Btn(lobby, "m_switchVehicleButton", c.TogglePlayerHALAVehicle).gameObject;
-			c.battleLogButton = Btn(lobby, "m_btnBattleLog", c.GotoBattleLog);
-			Btn(lobby, "m_btnFindMatch", c.FindAMatch);
-			Btn(lobby, "m_btnEnergy", c.EnergyPopup);
-			Btn(lobby, "m_btnBase", c.GoToBase);
+			c.m_btnSinglePlayer = Btn(Child(lobby, "m_btnSinglePlayer"), c, "GoToSPSelect");
+			c.m_switchVehicleButton = Btn(Child(lobby, "m_switchVehicleButton"), c, "TogglePlayerHALAVehicle");
+			c.battleLogButton = Btn(Child(lobby, "m_btnBattleLog"), c, "GotoBattleLog").GetComponent<Button>();
+			Btn(Child(lobby, "m_btnFindMatch"), c, "FindAMatch");
+			Btn(Child(lobby, "m_btnEnergy"), c, "EnergyPopup");
+			Btn(Child(lobby, "m_btnBase"), c, "GoToBase");
 			// The league panel: the running league's milestones, prizes and leaderboard, each opened by its button.
 			GameObject league = Child(lobby, "m_leagueEventPanel");
 			c.m_leagueEventPanel = Add<DG.Tweening.DOTweenAnimation>(league, a => a.id = "In");
 			foreach (Type screen in new[] { typeof(PVPLeagueMilestoneScreen), typeof(PVPLeaguePrizeScreen), typeof(PVPLeagueLeaderBoardScreen) })
 			{
 				GameObject panel = Child(league, screen.Name, false);
-				Btn(league, "m_btn" + screen.Name, () => panel.SetActive(!panel.activeSelf));
+				Add<Button>(Child(league, "m_btn" + screen.Name)).onClick.AddListener(() => panel.SetActive(!panel.activeSelf));
 				EngineHost.Wire(panel.AddComponent(screen));
 			}
 		});
@@ -53,7 +53,7 @@ public static partial class Program
 		GameObject findMatch = Child(map, "UGUIFindMatchScreen(New)", false);
 		Screen<FindMatchScreen>(findMatch, ui, c =>
 		{
-			c.m_btnAttack = Btn(findMatch, "m_btnAttack", c.Attack);
+			c.m_btnAttack = Btn(Child(findMatch, "m_btnAttack"), c, "Attack").GetComponent<Button>();
 		});
 
 		GameObject battleLog = Child(map, "UGUIBattleLogScreen", false);
@@ -61,8 +61,8 @@ public static partial class Program
 		{
 			c.m_slotTemplate = Template<BattleLogSlot>(battleLog, "BattleLogSlot", s =>
 			{
-				SavedCall.On(s.btnRevenge = Add<Button>(Child(s.gameObject, "btnRevenge")), s, "ButtonRevenge");
-				SavedCall.On(s.btnView = Add<Button>(Child(s.gameObject, "btnView")), s, "ButtonView");
+				s.btnRevenge = Btn(Child(s.gameObject, "btnRevenge"), s, "ButtonRevenge").GetComponent<Button>();
+				s.btnView = Btn(Child(s.gameObject, "btnView"), s, "ButtonView").GetComponent<Button>();
 			});
 		});
 
@@ -72,7 +72,7 @@ public static partial class Program
 			c.m_CinematicController = canvas.transform.Find("CinematicController")?.GetComponent<CinematicController>();
 			c.m_laSection = Section(consumables, "m_laSection", "SelectButtonLA", c);
 			c.m_haSection = Section(consumables, "m_haSection", "SelectButtonHA", c);
-			Btn(consumables, "m_btnAttack", c.OnAttack);
+			Btn(Child(consumables, "m_btnAttack"), c, "OnAttack");
 		});
 
 		if (!EngineHost.Roots.Exists(r => r.name == "EventSystem"))
@@ -85,7 +85,7 @@ public static partial class Program
 			c.upgradeButtonsList = new System.Collections.Generic.List<PVPUpgradeUIButton>();
 			foreach (BASECURRENTUPGRADE type in new[] { BASECURRENTUPGRADE.CARRIER, BASECURRENTUPGRADE.SHIELD, BASECURRENTUPGRADE.DESTROYER, BASECURRENTUPGRADE.ECONOMY })
 			{
-				PVPUpgradeUIButton line = new PVPUpgradeUIButton { upgradeType = type, button = Btn(playerBase, "m_btn" + type, () => c.GotoUpgradeState((int)type)) };
+				PVPUpgradeUIButton line = new PVPUpgradeUIButton { upgradeType = type, button = Btn(Child(playerBase, "m_btn" + type), c, "GotoUpgradeState", ((int)type).ToString()).GetComponent<Button>() };
 				line.upgradeNametxt = Add<Text>(Child(line.button.gameObject, "upgradeNametxt"));
 				line.upgradeStatustxt = Add<Text>(Child(line.button.gameObject, "upgradeStatustxt"));
 				line.gatedImageobject = Child(line.button.gameObject, "gatedImageobject", false);
@@ -104,36 +104,28 @@ public static partial class Program
 				economyUIanimationdata = PartOf<EconomyUIAnimation>(units, "economy"),
 				levelUpUIanimationdata = PartOf<LevelUpUIAnimation>(units, "levelUp"),
 			};
-			Btn(playerBase, "m_btnUpgrade", c.UpgradeLevel);
-			Btn(playerBase, "m_btnGoToPvp", c.GoToPvp);
+			Btn(Child(playerBase, "m_btnUpgrade"), c, "UpgradeLevel");
+			Btn(Child(playerBase, "m_btnGoToPvp"), c, "GoToPvp");
 		});
 
 		GameObject result = Child(canvas, "UGUIResultScreenPanel", false);
 		Screen<ResultScreenUIController>(result, ui);
 		Screen<RewardScreenController>(result, ui, c =>
 		{
-			c.continueBtn = Btn(result, "continueBtn", c.GoToPVP).gameObject;
-			c.replayBtn = Btn(result, "replayBtn", c.ButtonClickReplay).gameObject;
-			c.videoAdBtn = Btn(result, "videoAdBtn", c.OnVideoClick).gameObject;
-			c.videoshareBtn = Btn(result, "videoshareBtn", c.VideoShareButtonClicked).gameObject;
+			c.continueBtn = Btn(Child(result, "continueBtn"), c, "GoToPVP");
+			c.replayBtn = Btn(Child(result, "replayBtn"), c, "ButtonClickReplay");
+			c.videoAdBtn = Btn(Child(result, "videoAdBtn"), c, "OnVideoClick");
+			c.videoshareBtn = Btn(Child(result, "videoshareBtn"), c, "VideoShareButtonClicked");
 			c.m_PVPRewardScreen = Add<PVPRewardScreen>(c.PVP_Container = Child(result, "PVP_Container", false), p =>
 			{
 				p.rewardcontroller = c;
-				p.videoshareBtn = Btn(p.gameObject, "videoshareBtn", p.VideoShareButtonClicked).gameObject;
+				p.videoshareBtn = Btn(Child(p.gameObject, "videoshareBtn"), p, "VideoShareButtonClicked");
 				p.ButtonsContainer = Child(p.gameObject, "ButtonsContainer");
-				Btn(p.ButtonsContainer, "btnContinue", p.GoToMapScreen);
+				Btn(Child(p.ButtonsContainer, "btnContinue"), p, "GoToMapScreen");
 			});
 			c.m_ObjectiveTemplate = Template<ResultScreenObjectiveTemplate>(result, "m_ObjectiveTemplate");
 			c.m_ObjectiveGrid = Child(result, "m_ObjectiveGrid").transform;
 		});
-	}
-
-	// A button of the scene calling a method of its screen.
-	static Button Btn(GameObject parent, string name, UnityEngine.Events.UnityAction call)
-	{
-		Button button = Add<Button>(Child(parent, name));
-		button.onClick.AddListener(call);
-		return button;
 	}
 
 	// A template the code instantiates: an inactive child with its component.
@@ -192,45 +184,32 @@ public static partial class Program
 			return;
 		}
 		s_pvpPopups = true;
-		RefillEnergyPopup energy = PopupTemplate<RefillEnergyPopup>("ReFillEnergyPopup");
+		RefillEnergyPopup energy = Template<RefillEnergyPopup>("ReFillEnergyPopup");
 		energy.energyFillObj = Array.ConvertAll(new string[3], _ => { GameObject e = Child(energy.gameObject, "energy", false); Add<DG.Tweening.DOTweenAnimation>(e); return e; });
-		energy.objRefill = Saved(energy.btnRefill, energy, "ButtonClickReFill").gameObject;
-		energy.objWatchAd = Saved(energy.btnWatchAd, energy, "ButtonClickWatchAD").gameObject;
-		energy.objBuy_1_Enegry = Priced(Saved(energy.btnBuy_1_Enegry, energy, "ButtonClickBUY_1_Energy"), energy.m_buy_1_Energy_CurrencyContainer).gameObject;
-		energy.objBuy_3_Energy = Priced(Saved(energy.btnBuy_3_Energy, energy, "ButtonClickBUY_3_Energy"), energy.m_buy_3_Energy_CurrencyContainer).gameObject;
-		SavedCall.On(Add<Button>(Child(energy.gameObject, "btnDone")), energy, "ButtonClickDone");
-		RateOrLikeUsPopup rate = PopupTemplate<RateOrLikeUsPopup>("RateOrLikeUsPopup");
-		SavedCall.On(Add<Button>(Child(rate.gameObject, "btnYes")), rate, "YesBtnClicked");
-		SavedCall.On(Add<Button>(Child(rate.gameObject, "btnNo")), rate, "NoBtnClicked");
+		energy.objRefill = Btn(energy.btnRefill.gameObject, energy, "ButtonClickReFill");
+		energy.objWatchAd = Btn(energy.btnWatchAd.gameObject, energy, "ButtonClickWatchAD");
+		energy.objBuy_1_Enegry = Priced(Btn(energy.btnBuy_1_Enegry.gameObject, energy, "ButtonClickBUY_1_Energy"), energy.m_buy_1_Energy_CurrencyContainer, eCurrencyType.PREMIUM);
+		energy.objBuy_3_Energy = Priced(Btn(energy.btnBuy_3_Energy.gameObject, energy, "ButtonClickBUY_3_Energy"), energy.m_buy_3_Energy_CurrencyContainer, eCurrencyType.PREMIUM);
+		Btn(Child(energy.gameObject, "btnDone"), energy, "ButtonClickDone");
+		RateOrLikeUsPopup rate = Template<RateOrLikeUsPopup>("RateOrLikeUsPopup");
+		Btn(Child(rate.gameObject, "btnYes"), rate, "YesBtnClicked");
+		Btn(Child(rate.gameObject, "btnNo"), rate, "NoBtnClicked");
 		foreach (string name in new[] { "PvpUnlockedPopup", "BattleLogPopup", "PlayerBaseUpgradeCompletePopup" })
 		{
-			PopUp popup = PopupTemplate<PopUp>(name);
-			SavedCall.On(Add<Button>(Child(popup.gameObject, "btnClose")), popup, "CloseCurrentPopup");
+			Btn(Child(Template<PopUp>(name).gameObject, "btnClose"), Template<PopUp>(name), "CloseCurrentPopup");
 		}
-		PlayerBaseUpgradePopup upgrade = PopupTemplate<PlayerBaseUpgradePopup>("PlayerBaseUpgradePopup");
-		Priced(Saved(upgrade.m_UpleftBtn, upgrade, "UpContLeftBtnclicked"), upgrade.m_UpleftBtnCurrencyContainer);
-		Priced(Saved(upgrade.m_UprightBtn, upgrade, "UpContRightBtnclicked"), upgrade.m_UprightBtnCurrencyContainer);
-		Priced(Saved(upgrade.m_SkipTimerRightBtn, upgrade, "SkipTimerBtnclicked"), upgrade.m_SkipBtnCurrencyContainer);
-		SavedCall.On(Add<Button>(Child(upgrade.gameObject, "btnClose")), upgrade, "CloseCurrentPopup");
-		PopUp economy = PopupTemplate<PopUp>("BaseEconomyUpgradedPopUp");
-		SavedCall.On(Add<Button>(Child(economy.gameObject, "btnClose")), economy, "ClosePopUp");
+		PlayerBaseUpgradePopup upgrade = Template<PlayerBaseUpgradePopup>("PlayerBaseUpgradePopup");
+		Priced(Btn(upgrade.m_UpleftBtn.gameObject, upgrade, "UpContLeftBtnclicked"), upgrade.m_UpleftBtnCurrencyContainer, eCurrencyType.INTEL);
+		Priced(Btn(upgrade.m_UprightBtn.gameObject, upgrade, "UpContRightBtnclicked"), upgrade.m_UprightBtnCurrencyContainer, eCurrencyType.PREMIUM);
+		Priced(Btn(upgrade.m_SkipTimerRightBtn.gameObject, upgrade, "SkipTimerBtnclicked"), upgrade.m_SkipBtnCurrencyContainer, eCurrencyType.PREMIUM);
+		Btn(Child(upgrade.gameObject, "btnClose"), upgrade, "CloseCurrentPopup");
+		Btn(Child(Template<PopUp>("BaseEconomyUpgradedPopUp").gameObject, "btnClose"), Template<PopUp>("BaseEconomyUpgradedPopUp"), "ClosePopUp");
 	}
 
-	static T PopupTemplate<T>(string name) where T : PopUp
+	// A buy button's currency (a timed upgrade takes intel, an instant one or a purchase takes gold) and the price shown beside it.
+	static GameObject Priced(GameObject button, Transform price, eCurrencyType currency)
 	{
-		return PopupTemplates().Find(t => t.name == name).GetComponent<T>();
-	}
-
-	static Button Saved(Button button, Component target, string method)
-	{
-		SavedCall.On(button, target, method);
-		return button;
-	}
-
-	// A buy button's currencies (premium first) and the price shown beside it.
-	static Button Priced(Button button, Transform price)
-	{
-		Add<CurrencyPriority>(button.gameObject).LstCurrencyPriority.AddRange(new[] { eCurrencyType.PREMIUM, eCurrencyType.GRIND, eCurrencyType.INTEL });
+		Add<CurrencyPriority>(button).LstCurrencyPriority.Add(currency);
 		Add<CurrencyContainer>(price.gameObject);
 		return button;
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
@@ -66,6 +67,27 @@ namespace Game.Tests
 			data.SetLastGivenMileStoneRewardVPindex(2);
 			Assert.Null(data.GetUserMileStoneRewardItem(500));
 			Assert.Equal(150, data.GetMaxMileStoneVP());
+		}
+	
+		// Two minutes of base intel collected on the home screen, then the carrier upgraded on the timer (200 intel): done after
+		// its two minutes, the carrier's and the base's power raised, the next level priced, the upgrade saved.
+		[Fact]
+		public void F8_carrier_upgrade_completes_after_its_timer()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = game.Run("wait 120\nclick Canvas/UGUIHomeScreenPanel/m_collectBtn\nclick Canvas/UGUIHomeScreenPanel/m_BaseBuildingBtn\n"
+					+ "click Canvas/UGUIPlayerBase(New)/m_btnUpgrade\nclick Canvas/Viewport/PlayerBaseUpgradePopup(Clone)/m_UpleftBtn\nwait 1\nshow\nwait 150\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				string[] shows = output.Split("\nCanvas\n");
+				Assert.Contains("m_levelText \"Level  0/2\"", shows[1]);
+				Assert.Contains("m_txtSkipTimerValue \"01:5", shows[1]);
+				Assert.Contains("m_currencyValue \"200\"", shows[1]);
+				Assert.Contains("Upgrade complete", shows[2]);
+				Assert.Contains("upgradeStatustxt \"25/45\"", shows[2]);
+				Assert.Contains("m_basePowerText \"55/180\"", shows[2]);
+				Assert.Contains("m_currencyValue \"400\"", shows[2]);
+				Assert.Contains("CarrierUp_1_1", File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json")));
+			}
 		}
 	}
 }
