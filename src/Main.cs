@@ -187,12 +187,15 @@ public static partial class Program
 			{
 				{ "OkPopup", typeof(OKPopup) }, { "SimpleYesNoPopup", typeof(SimpleYesNoPopup) }, { "DoneButtonPopup", typeof(DoneButtonPopup) },
 				{ "ForceUpdatePopup", typeof(ForceUpdatePopup) }, { "LoginPopup", typeof(LoginPopup) }, { "ServerErrorPopUp", typeof(ServerErrorPopup) },
+				{ "SmartIAPPopup", typeof(SmartIAPPopup) }, { "PackPopup", typeof(PackPopUp) }, { "ConvertGrindCurrencyPopup", typeof(ConvertGrindCurrencyPopup) },
+				{ "ConvertIntelCurrencyPopup", typeof(ConvertIntelCurrencyPopup) },
 			})
 			{
 				GameObject template = PrefabObject(popup.Key);
 				EngineHost.Place(template, popup.Value);
 				s_popups.Add(template);
 			}
+			SetUpStorePopups(s_popups);
 		}
 		return s_popups;
 	}

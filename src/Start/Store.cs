@@ -1,9 +1,220 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 // The start, MainUI scene: the store and its states (issue 11).
 public static partial class Program
 {
 	static void BuildStoreScreens(GameObject canvas, UIManager ui)
 	{
+		GameObject store = Child(canvas, "UIGUIStoreScreen", false);
+		store.AddComponent<CanvasGroup>();
+		Add<LoadingManager>(Child(store, "LoadingManager"), l => l.m_indicator = Child(l.gameObject, "LoadingIndicator", false));
+		if (UnityEngine.Object.FindObjectOfType<ColorManager>() == null)
+		{
+			Add<ColorManager>(Child(store, "ColorManager"));
+		}
+		StoreDefaultScreen home = StoreState<StoreDefaultScreen>(store, "StoreDefaultScreen", ui, (c, s) =>
+		{
+			c.m_listOfSprites = new List<Sprite>(new Sprite[6]);
+			c.iPanel = Panel(s);
+		});
+		StoreNavigationController nav = StoreState<StoreNavigationController>(store, "StoreNavigationScreen", ui, (c, s) =>
+		{
+			c.nxtBtn = Btn(s, "nxtBtn", c.SwitchToNext).gameObject;
+			c.preBtn = Btn(s, "preBtn", c.SwitchToPrevious).gameObject;
+			c.m_CampaignBtn = Btn(s, "m_CampaignBtn", c.GotoCampaign).GetComponent<RectTransform>();
+			c.m_StoreDefaultScreen = store.transform.Find("StoreDefaultScreen").gameObject;
+		});
+		home.m_NavigationBottomBar = nav.m_bottomBarObject;
+		StoreState<VehicleScreenController>(store, "VehicleScreen", ui, (c, s) =>
+		{
+			c.m_doneButton = Btn(s, "m_doneButton", c.OnDone);
+			c.m_otherButton = Btn(s, "m_otherButton", c.OnFullScreen);
+			c.iPanel = Panel(s);
+		});
+		StoreState<VehicleFullScreenController>(store, "VehicleFullScreen", ui, (c, s) => c.iPanel = Panel(s));
+		StoreState<WeaponScreenController>(store, "WeaponScreen", ui, (c, s) =>
+		{
+			c.m_doneButton = Btn(s, "m_doneButton", c.OnDone);
+			c.m_otherButton = Btn(s, "m_otherButton", c.OnFulScreenWeapon);
+			c.iPanel = Panel(s);
+		});
+		StoreState<FullScreenController>(store, "WeaponFullScreen", ui);
+		StoreState<UpgradeScreen>(store, "UpgradeScreen", ui, (c, s) =>
+		{
+			c.iPanel = Panel(s);
+			c.m_upgradeContainer = PrefabObject("UpgradeStoreContainer");
+			EngineHost.Place<UpgradeStoreContainer>(c.m_upgradeContainer, u => u.m_upgradeLevelIndication = new Image[5]);
+		});
+		StoreState<GatchaScreenController>(store, "GatchaScreen", ui, (c, s) =>
+		{
+			c.m_doneButton = Btn(s, "m_doneButton", c.OnDone).gameObject;
+			c.m_stopButton = Btn(s, "m_stopButton", c.OnStop).gameObject;
+			c.m_stopButton.AddComponent<UIToggleActive>();
+			c.m_stopButton.AddComponent<DG.Tweening.DOTweenAnimation>();
+			c.m_stopButton.SetActive(false);
+			c.m_claimButton = Btn(s, "m_claimButton", c.OnClaim).gameObject;
+			c.m_claimButton.AddComponent<DG.Tweening.DOTweenAnimation>();
+			c.m_claimButton.SetActive(false);
+			c.m_claimGratification = Child(s, "m_claimGratification", false);
+			c.m_claimGratification.AddComponent<DG.Tweening.DOTweenAnimation>();
+			c.m_claimText = Child(c.m_claimGratification, "m_claimText").AddComponent<Text>();
+			c.iPanel = Panel(s);
+			c.m_infiniteRollGrp = Add<RolloutGroup>(Child(s, "m_infiniteRollGrp"));
+			c.m_infiniteRollGrp.m_onFocus.AddListener(c.OnFocus);
+			c.m_infiniteRollGrp.m_outFocus.AddListener(c.OutFocus);
+			c.m_gatchaItem = Prefab<GatchaItemContainer>("GatchaItem").gameObject;
+		});
+		StoreState<StoreUIController>(store, "ConsumableScreen", ui);
+		StoreState<StoreUIController>(store, "PacksScreen", ui);
+		Screen<StoreScreen>(store, ui, s => s.m_IntialPrefab = home.gameObject);
+	}
+
+	// A store state: a screen with its own bottom bar (the bar's button templates) and its buy button (the button
+	// templates of ButtonInstigator), a Done button, and what setup sets.
+	static T StoreState<T>(GameObject store, string name, UIManager ui, Action<T, GameObject> setup = null) where T : StoreUIController
+	{
+		GameObject state = Child(store, name, false);
+		return Screen<T>(state, ui, c =>
+		{
+			GameObject bar = Child(state, "BottomBar", false);
+			c.m_bottomBarObject = bar;
+			c.m_bottomBarControllerRef = Add<BottomBarController>(bar, b =>
+			{
+				b.m_content = Child(bar, "Content").transform;
+				b.m_templates = new[] { BarButton<SingleImageContainer>("SingleText"), BarButton<SingleImageContainer>("SingleText2"),
+					BarButton<VehicleContainer>("VehicleContainer"), BarButton<WeaponContainer>("WeaponContainer"), BarButton<ConsumableContainer>("ConsumableContainer") };
+			});
+			c.m_btnInstigator = Add<ButtonInstigator>(Child(state, "BuyButton"), i => i.m_buttons = new[]
+			{
+				BuyButton(ButtonInstigator.BUYBUTTON), BuyButton(ButtonInstigator.DISCOUNTBUTTON), BuyButton(ButtonInstigator.GOTOBUTTON)
+			});
+			if (setup != null)
+			{
+				setup(c, state);
+			}
+			if (FindChild(state, "Done") == null && FindChild(state, "m_doneButton") == null)
+			{
+				Btn(state, "Done", c.OnDone);
+			}
+		});
+	}
+
+	// The store's popup templates (PopupTemplates): their buttons, the IAP slot templates, the busy signs.
+	static void SetUpStorePopups(List<GameObject> popups)
+	{
+		foreach (GameObject template in popups)
+		{
+			if (template.GetComponent<SmartIAPPopup>() is SmartIAPPopup iap)
+			{
+				GameObject slot = PrefabObject("SmartIAPSlot");
+				EngineHost.Place<SmartIAPSlot>(slot, s =>
+				{
+					s.btnBuy = Call(Child(slot, "btnBuy"), s, "BuyButton");
+					s.m_popupRef = iap;
+				});
+				iap.smartIAPSlot = slot;
+				iap.emptySlot = PrefabObject("EmptySlot");
+				foreach (IAPDataType type in Enum.GetValues(typeof(IAPDataType)))
+				{
+					iap.DataAssetsList.Add(new IAPDataAssets { type = type });
+				}
+				iap.m_loadingIndicator.AddComponent<LoadingIndicator>();
+				Call(Child(template, "CloseBtn"), iap, "CloseCurrentPopup");
+			}
+			else if (template.GetComponent<PackPopUp>() is PackPopUp pack)
+			{
+				pack.m_loadingIndicator.AddComponent<LoadingIndicator>();
+				Call(Child(template, "BuyBtn"), pack, "BuyButton");
+				Call(Child(template, "CloseBtn"), pack, "CloseCurrentPopup");
+			}
+			else if (template.GetComponent<ConvertGrindCurrencyPopup>() is ConvertGrindCurrencyPopup convert)
+			{
+				Call(Child(template, "ConvertBtn"), convert, "ConvertBtnClicked");
+				Call(Child(template, "CloseBtn"), convert, "CloseBtnClicked");
+			}
+		}
+	}
+
+	// A button of a prefab that calls _method of _target (kept through Instantiate).
+	static Button Call(GameObject button, MonoBehaviour target, string method)
+	{
+		ClickCall call = button.AddComponent<ClickCall>();
+		call.m_target = target;
+		call.m_method = method;
+		return button.AddComponent<Button>();
+	}
+
+
+	// A bottom bar button template: a button with its container, a sale tag and an offer badge.
+	static GameObject BarButton<T>(string name) where T : ItemContainer
+	{
+		GameObject template = PrefabObject(name);
+		template.AddComponent<Button>();
+		Add<NotificationBadgeHandler>(Child(template, "Badge", false));
+		Add<T>(template, c =>
+		{
+			c.m_offertag = Add<OffertagHandler>(Child(template, "m_offertag", false));
+			if (c is WeaponContainer w)
+			{
+				w.m_stars = new GameObject[0];
+			}
+		});
+		return template;
+	}
+
+	// A buy/equip button template of ButtonInstigator: prices and currency icons (grind, premium, intel).
+	static GameObject BuyButton(string name)
+	{
+		GameObject template = PrefabObject(name);
+		template.AddComponent<Button>();
+		Add<ButtonController>(template, b => b.m_currencyIcons = new Sprite[3]);
+		return template;
+	}
+
+	// An information panel with the named texts the store's screens fill, and six attribute icons.
+	static InformationPanel Panel(GameObject state)
+	{
+		InformationPanel panel = Add<InformationPanel>(Child(state, "iPanel"));
+		foreach (string name in new[] { "Title", "Name", "Power", "Altitude", "WeaponAttribute", "WeaponAttributeValue" })
+		{
+			Child(panel.gameObject, name).AddComponent<Text>();
+		}
+		InformationPanel icons = Add<InformationPanel>(Child(panel.gameObject, "AttributeIcons"));
+		for (int i = 1; i <= 6; i++)
+		{
+			Child(icons.gameObject, "Icon_" + i).AddComponent<Image>();
+		}
+		return panel;
+	}
+
+	// A button of the scene whose press calls _onClick (what the saved scene's button events hold).
+	static Button Btn(GameObject parent, string name, UnityAction onClick)
+	{
+		Button button = Child(parent, name).AddComponent<Button>();
+		button.onClick.AddListener(onClick);
+		return button;
+	}
+
+	static GameObject FindChild(GameObject parent, string name)
+	{
+		Transform found = parent.transform.Find(name);
+		return found != null ? found.gameObject : null;
+	}
+}
+
+// A button's press in a prefab, as the saved prefab holds it: the method named, on a component of the prefab; kept
+// through Instantiate (the copy calls the copy).
+public class ClickCall : MonoBehaviour
+{
+	public MonoBehaviour m_target;
+	public string m_method;
+
+	void Awake()
+	{
+		GetComponent<Button>().onClick.AddListener(() => m_target.SendMessage(m_method));
 	}
 }
