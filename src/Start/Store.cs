@@ -9,6 +9,24 @@ public static partial class Program
 {
 	static void BuildStoreScreens(GameObject canvas, UIManager ui)
 	{
+		// The UI manager's pictures that the store's screens look up: weapon classes, consumables by name, currencies.
+		if (ui.m_arrWeaponClassIcon == null)
+		{
+			ui.m_arrWeaponClassIcon = new Image[6];
+			for (int i = 0; i < 6; i++)
+			{
+				ui.m_arrWeaponClassIcon[i] = Child(ui.gameObject, "WeaponClassIcon" + i).AddComponent<Image>();
+			}
+		}
+		if (ui.m_consumableImages == null)
+		{
+			ui.m_consumableImages = Array.ConvertAll((TypeInfoScript.ConsumableType[])Enum.GetValues(typeof(TypeInfoScript.ConsumableType)),
+				t => Resources.Load<Sprite>("UIIcons/Consumables/" + t.ToString().ToLower()));
+		}
+		if (ui.m_currencyIcons == null)
+		{
+			ui.m_currencyIcons = new Sprite[3];
+		}
 		GameObject store = Child(canvas, "UIGUIStoreScreen", false);
 		store.AddComponent<CanvasGroup>();
 		Add<LoadingManager>(Child(store, "LoadingManager"), l => l.m_indicator = Child(l.gameObject, "LoadingIndicator", false));
@@ -16,6 +34,7 @@ public static partial class Program
 		{
 			Add<ColorManager>(Child(store, "ColorManager"));
 		}
+		ProvideModels();
 		StoreDefaultScreen home = StoreState<StoreDefaultScreen>(store, "StoreDefaultScreen", ui, (c, s) =>
 		{
 			c.m_listOfSprites = new List<Sprite>(new Sprite[6]);
@@ -47,7 +66,8 @@ public static partial class Program
 		{
 			c.iPanel = Panel(s);
 			c.m_upgradeContainer = PrefabObject("UpgradeStoreContainer");
-			EngineHost.Place<UpgradeStoreContainer>(c.m_upgradeContainer, u => u.m_upgradeLevelIndication = new Image[5]);
+			EngineHost.Place<UpgradeStoreContainer>(c.m_upgradeContainer, u => u.m_upgradeLevelIndication = Array.ConvertAll(new int[5],
+				i => Child(u.gameObject, "Level").AddComponent<Image>()));
 		});
 		StoreState<GatchaScreenController>(store, "GatchaScreen", ui, (c, s) =>
 		{
@@ -71,6 +91,28 @@ public static partial class Program
 		StoreState<StoreUIController>(store, "ConsumableScreen", ui);
 		StoreState<StoreUIController>(store, "PacksScreen", ui);
 		Screen<StoreScreen>(store, ui, s => s.m_IntialPrefab = home.gameObject);
+	}
+
+	static bool s_modelsProvided;
+
+	// The 3D models that the store's screens load from Resources (the missing prefabs): a vehicle's with its UI script,
+	// a weapon's with its scan line effect.
+	static void ProvideModels()
+	{
+		if (s_modelsProvided)
+		{
+			return;
+		}
+		s_modelsProvided = true;
+		foreach (VehicleData vehicle in GlobalManager.Get.m_dataWarehouse.VehicleDataManager.AllVehicleData)
+		{
+			EngineHost.ProvideResource("Prefabs/GameObjects/UI/Vehicles/" + vehicle.ModelName, Prefab<UI3DVehicle>(vehicle.ModelName).gameObject);
+		}
+		foreach (WeaponData weapon in GlobalManager.Get.m_dataWarehouse.WeaponDataManager.AllWeapons)
+		{
+			EngineHost.ProvideResource("Prefabs/GameObjects/UI/" + weapon.ModelName, Prefab<WeaponScanline>(weapon.ModelName,
+				w => Child(w.gameObject, "Mesh").AddComponent<MeshRenderer>()).gameObject);
+		}
 	}
 
 	// A store state: a screen with its own bottom bar (the bar's button templates) and its buy button (the button

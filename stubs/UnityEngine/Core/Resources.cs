@@ -21,6 +21,7 @@ namespace UnityEngine
 	{
 		static readonly string[] s_TextExtensions = { ".txt", ".csv", ".bytes", ".xml", ".json", "" };
 		static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
+		internal static readonly Dictionary<string, Object> s_Provided = new Dictionary<string, Object>();
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -43,6 +44,10 @@ namespace UnityEngine
 
 		static Object Read(string path, Type type)
 		{
+			if (s_Provided.TryGetValue(path, out Object provided) && type.IsInstanceOfType(provided))
+			{
+				return provided;
+			}
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
 			bool isText = type == typeof(Object) || type == typeof(TextAsset);
 			if (!isText && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
@@ -117,5 +122,11 @@ namespace UnityEngine
 		}
 
 		internal static void Reset() { s_Loaded.Clear(); }
+	}
+
+	public static partial class EngineHost
+	{
+		// A prefab that the start provides under a Resources path, as the game's missing prefabs (3D models ...) were.
+		public static void ProvideResource(string path, Object asset) { Resources.s_Provided[path] = asset; }
 	}
 }
