@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The rules under the store's jobs, on the game booted in this process (one boot: the start's templates are made once).
+	[Collection("engine")]
+	public class StoreRuleTests
+	{
+		static void Boot()
+		{
+			EngineHost.Reset();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
+			Environment.SetEnvironmentVariable("GAME_SKIP_FTUE", "1");
+			typeof(Program).GetMethod("RegisterScenes", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+			EngineHost.LoadScene("bootstrap");
+			EngineHost.RunFor(5f);
+		}
+
+		[Fact]
+		public void G6_Starter_pack_unpaid_grants_nothing_paid_adds_its_items_and_gacha_draws_only_pack_items()
+		{
+			Boot();
+			PlayerProfile profile = GlobalManager.Get.m_playerProfile;
+			int grind = profile.Wallet.GrindCurrency;
+			PackPopUp pack = (PackPopUp)PopupController.Instance.ActivatePopup("PackPopup");
+			pack.BuyButton();
+			EngineHost.Step();
+			Assert.False(profile.IsWeaponBought("mg_2_normal"));
+			Assert.Equal(grind, profile.Wallet.GrindCurrency);
+			Unibiller.SucceedNextPurchaseForTest();
+			pack.BuyButton();
+			EngineHost.Step();
+			Assert.True(profile.IsWeaponBought("mg_2_normal"));
+			Assert.True(profile.GetConsumableCount(TypeInfoScript.ConsumableType.LA_MISSILESTRIKE) > 0);
+
+			// A draw of the gacha wheel is always one of the pack's items.
+			GatchaDataPack crate = GlobalManager.Get.m_dataWarehouse.GatchaDataManager.GetGatchaForKey("gatcha_1");
+			GatchaScreenController screen = new GameObject("gacha").AddComponent<GatchaScreenController>();
+			foreach (GatchaItem item in screen.CreateFullGatcha(screen.RemoveOwenedItems(crate.GatchaItemList)))
+			{
+				Assert.Contains(crate.GatchaItemList, i => i.ItemKey == item.ItemKey);
+			}
+		}
+	}
+}

@@ -1,0 +1,150 @@
+using System.IO;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The store (jobs G1-G7), driven as the program is: from the home screen's store button.
+	public class StoreTests
+	{
+		const string Store = "Canvas/UIGUIStoreScreen/";
+		const string Open = "wait 2\nclick Canvas/UGUIHomeScreenPanel/m_StoreBtn\n";
+
+		// A first start saves the new profile; the wallet is then set as a richer save would hold it.
+		static void Seed(GameProcess game, int grind, int premium)
+		{
+			game.Run("wait 2\nquit\n", ("GAME_SKIP_FTUE", "1"));
+			JObject prefs = Prefs(game);
+			prefs["ints"]["Player1GrindCurrency"] = grind;
+			prefs["ints"]["Player1PremiumCurrency"] = premium;
+			File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), prefs.ToString());
+		}
+
+		static JObject Prefs(GameProcess game)
+		{
+			return JObject.Parse(File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json")));
+		}
+
+		static int Int(GameProcess game, string key)
+		{
+			return (int)Prefs(game)["ints"][key];
+		}
+
+		static string Run(GameProcess game, string commands)
+		{
+			return game.Run(Open + commands + "quit\n", ("GAME_SKIP_FTUE", "1"));
+		}
+
+		[Fact]
+		public void G1_Browse_tiles_open_their_state_and_back_returns_home()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Run(game, "show\nclick " + Store + "StoreDefaultScreen/BottomBar/Content/key_store_vehicles\nshow\n"
+					+ "click " + Store + "StoreNavigationScreen/Done\nclick " + Store + "StoreDefaultScreen/Done\nshow\n");
+				string[] shows = output.Split("AudioController\n");
+				Assert.Contains("key_store_weapons [button]", shows[1]);
+				Assert.Contains("m_offerText \"20% OFF\"", shows[1]);
+				Assert.Contains("StoreNavigationScreen", shows[2]);
+				Assert.Contains("veh_high2 [button]", shows[2]);
+				Assert.DoesNotContain("UIGUIStoreScreen", shows[3]);
+				Assert.Contains("UGUIHomeScreenPanel", shows[3]);
+			}
+		}
+
+		[Fact]
+		public void G2_Buy_a_vehicle_then_it_is_equipped_and_not_sold_again()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, 1000, 200);
+				string vehicles = "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_store_vehicles\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/veh_high2\n";
+				string output = Run(game, vehicles + "show\nclick " + Store + "VehicleScreen/BuyButton/Buybtn\nshow\n");
+				Assert.Contains("m_newPrice \"60\"", output);
+				Assert.Equal(140, Int(game, "Player1PremiumCurrency"));
+				Assert.Equal(3, Int(game, "Player1VehicleCount"));
+				output = Run(game, vehicles + "show\n");
+				Assert.DoesNotContain("Buybtn", output);
+				Assert.Contains("m_originalPrice \"Equipped\"", output);
+				Assert.Equal(140, Int(game, "Player1PremiumCurrency"));
+			}
+		}
+
+		[Fact]
+		public void G3_Buy_a_weapon_and_open_its_upgrades()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, 5000, 5);
+				string output = Run(game, "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_store_weapons\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/Bomb\n"
+					+ "click " + Store + "WeaponScreen/BuyButton/Buybtn\nclick " + Store + "WeaponScreen/m_doneButton\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/Machinegun\n"
+					+ "click " + Store + "WeaponScreen/BuyButton/TextBtn\nshow\n");
+				Assert.Equal(3000, Int(game, "Player1GrindCurrency"));
+				Assert.Equal(5, Int(game, "Player1WeaponCount"));
+				Assert.Contains("m_upgradeName \"Damage\"", output);
+				Assert.Contains("m_nextUValue \" 12\"", output);
+			}
+		}
+
+		[Fact]
+		public void G4_Gacha_pays_spins_stops_and_claims_an_item_of_the_pack()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, 1000, 200);
+				string gacha = Store + "GatchaScreen/";
+				string output = Run(game, "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_store_gacha\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/gatcha_1\n"
+					+ "click " + gacha + "BuyButton/Buybtn\nwait 3\nclick " + gacha + "m_stopButton\nwait 3\nshow\nclick " + gacha + "m_claimButton\nwait 2\n");
+				Assert.Equal(180, Int(game, "Player1PremiumCurrency"));
+				Assert.Contains("m_claimButton [button]", output);
+				JObject ints = (JObject)Prefs(game)["ints"];
+				bool grind = (int)ints["Player1GrindCurrency"] == 2000, weapon = (int)ints["Player1WeaponCount"] == 5;
+				Assert.True(grind || weapon || (int)ints["Player1TotalConsumables"] > 0, ints.ToString());
+			}
+		}
+
+		[Fact]
+		public void G5_Premium_slots_listed_an_unpaid_purchase_grants_nothing_and_a_free_slot_pays()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string iap = "Canvas/Viewport/SmartIAPPopup(Clone)/scrollcontainer/";
+				string output = Run(game, "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_premium\nshow\n"
+					+ "click " + iap + "com.rg.shadowstrike2.gold_1/btnBuy\nwait 1\n");
+				Assert.Contains("txtValue \"120\"", output);
+				Assert.Equal(5, Int(game, "Player1PremiumCurrency"));
+				Run(game, "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_premium\nclick " + iap + "TWITTER/btnBuy\nwait 1\n");
+				Assert.Equal(8, Int(game, "Player1PremiumCurrency"));
+			}
+		}
+
+		[Fact]
+		public void G7_Short_of_grind_the_conversion_popup_converts_then_buys()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, 1000, 200);
+				string output = Run(game, "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_store_weapons\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/Bomb\n"
+					+ "click " + Store + "WeaponScreen/BuyButton/Buybtn\nshow\nclick Canvas/Viewport/ConvertGrindCurrencyPopup(Clone)/ConvertBtn\n");
+				Assert.Contains("m_txtMissingAmount \"1000\"", output);
+				Assert.Contains("m_txtPremiumCost \"7\"", output);
+				Assert.Equal(0, Int(game, "Player1GrindCurrency"));
+				Assert.Equal(193, Int(game, "Player1PremiumCurrency"));
+				Assert.Equal(5, Int(game, "Player1WeaponCount"));
+			}
+		}
+
+		[Fact]
+		public void G7_Short_of_premium_for_the_conversion_the_premium_popup_opens()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Run(game, "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_store_weapons\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/Bomb\n"
+					+ "click " + Store + "WeaponScreen/BuyButton/Buybtn\nclick Canvas/Viewport/ConvertGrindCurrencyPopup(Clone)/ConvertBtn\nshow\n");
+				Assert.Contains("SmartIAPPopup(Clone)", output);
+				Assert.Equal(1000, Int(game, "Player1GrindCurrency"));
+				Assert.Equal(4, Int(game, "Player1WeaponCount"));
+			}
+		}
+	}
+}
