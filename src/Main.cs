@@ -70,7 +70,7 @@ public static partial class Program
 	static void BuildBootstrap()
 	{
 		GameObject canvas = BuildCanvas();
-		EngineHost.Place<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
+		EngineHost.Place<PopupController>(canvas, p => { p.m_Popups = PopupTemplates(); p.m_walletHeader = WalletHeaderTemplate(); });
 		EngineHost.Place<AudioController>(new GameObject("AudioController"));
 		// GAME_SKIP_FTUE=1 stands for the prefab's "skip FTUE" box ticked: the game's own m_skipFtue path.
 		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g =>
@@ -79,8 +79,15 @@ public static partial class Program
 			g.m_skipFtue = Environment.GetEnvironmentVariable("GAME_SKIP_FTUE") == "1";
 		});
 		EngineHost.Place<FactoryGameData>(new GameObject("FactoryGameData"), f => f.m_objectToSpawn = globalManager.gameObject);
-		AsyncController.Instance.Init(GlobalManager.Get);
 		GlobalManager.Get.DataWarehouseReady();
+		GlobalManager.Get.StartCoroutine(SignIn());
+	}
+
+	// The boot script signs in once the profile is loaded: at once, or after the update prompt was skipped.
+	static System.Collections.IEnumerator SignIn()
+	{
+		yield return new WaitUntil(() => GlobalManager.Get.m_playerProfile != null);
+		AsyncController.Instance.Init(GlobalManager.Get);
 	}
 
 	// The loading scene: it loads the level that the game named in NextLevelToLoad.
@@ -99,7 +106,7 @@ public static partial class Program
 		GameObject canvas = BuildCanvas();
 		canvas.SetActive(false);
 		UIManager ui = manager.AddComponent<UIManager>();
-		Add<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
+		Add<PopupController>(canvas, p => { p.m_Popups = PopupTemplates(); p.m_walletHeader = WalletHeaderTemplate(); });
 		BuildMenuScreens(canvas, ui);
 		BuildCampaignScreens(canvas, ui);
 		BuildPvpScreens(canvas, ui);
@@ -146,6 +153,50 @@ public static partial class Program
 		});
 	}
 
+	// A button (or a toggle) with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
+	// of the same scene or prefab (a copy made by Instantiate calls the copy's), or opening a popup by name.
+	static GameObject Btn(GameObject go, Component target, string method, string arg = null)
+	{
+		if (go.GetComponent<Selectable>() == null)
+		{
+			Add<Image>(go);
+			Add<Button>(go);
+		}
+		Add<SceneCall>(go, c => { c.m_target = target; c.m_method = method; c.m_arg = arg; });
+		return go;
+	}
+
+	public class SceneCall : MonoBehaviour
+	{
+		[HideInInspector]
+		public Component m_target;
+		public string m_method;
+		public string m_arg;
+
+		void Awake()
+		{
+			if (GetComponent<Button>() != null)
+			{
+				GetComponent<Button>().onClick.AddListener(Call);
+			}
+			else
+			{
+				GetComponent<Toggle>().onValueChanged.AddListener(on => Call());
+			}
+		}
+
+		void Call()
+		{
+			if (m_target == null)
+			{
+				PopupController.Instance.ActivatePopup(m_arg);
+				return;
+			}
+			System.Reflection.MethodInfo method = Array.Find(m_target.GetType().GetMethods(), m => m.Name == m_method && m.GetParameters().Length == (m_arg == null ? 0 : 1));
+			method.Invoke(m_target, m_arg == null ? null : new object[] { Convert.ChangeType(m_arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
+		}
+	}
+
 	static GameObject BuildCanvas()
 	{
 		GameObject canvas = new GameObject("Canvas");
@@ -187,6 +238,9 @@ public static partial class Program
 			{
 				{ "OkPopup", typeof(OKPopup) }, { "SimpleYesNoPopup", typeof(SimpleYesNoPopup) }, { "DoneButtonPopup", typeof(DoneButtonPopup) },
 				{ "ForceUpdatePopup", typeof(ForceUpdatePopup) }, { "LoginPopup", typeof(LoginPopup) }, { "ServerErrorPopUp", typeof(ServerErrorPopup) },
+				{ "SettingsPopup", typeof(SettingsScreenPopup) }, { "HelpPopup", typeof(HelpPopUp) }, { "SupportButtonPopUp", typeof(SupportScreenPopUp) },
+				{ "CreditsButtonPopUp", typeof(DoneButtonPopup) }, { "LegalInfoPopUp", typeof(LegalInfoPopUp) }, { "RevengeLoading", typeof(RevengeLoadingPopUp) },
+				{ "GlobalNavigationPopup", typeof(PlayerProfilePopUp) },
 				{ "SmartIAPPopup", typeof(SmartIAPPopup) }, { "PackPopup", typeof(PackPopUp) }, { "ConvertGrindCurrencyPopup", typeof(ConvertGrindCurrencyPopup) },
 				{ "ConvertIntelCurrencyPopup", typeof(ConvertIntelCurrencyPopup) },
 			})
@@ -195,6 +249,7 @@ public static partial class Program
 				EngineHost.Place(template, popup.Value);
 				s_popups.Add(template);
 			}
+			DressMenuPopups();
 			SetUpStorePopups(s_popups);
 		}
 		return s_popups;

@@ -42,23 +42,23 @@ public static partial class Program
 		});
 		StoreNavigationController nav = StoreState<StoreNavigationController>(store, "StoreNavigationScreen", ui, (c, s) =>
 		{
-			c.nxtBtn = Btn(s, "nxtBtn", c.SwitchToNext).gameObject;
-			c.preBtn = Btn(s, "preBtn", c.SwitchToPrevious).gameObject;
-			c.m_CampaignBtn = Btn(s, "m_CampaignBtn", c.GotoCampaign).GetComponent<RectTransform>();
+			c.nxtBtn = StoreButton(s, "nxtBtn", c.SwitchToNext).gameObject;
+			c.preBtn = StoreButton(s, "preBtn", c.SwitchToPrevious).gameObject;
+			c.m_CampaignBtn = StoreButton(s, "m_CampaignBtn", c.GotoCampaign).GetComponent<RectTransform>();
 			c.m_StoreDefaultScreen = store.transform.Find("StoreDefaultScreen").gameObject;
 		});
 		home.m_NavigationBottomBar = nav.m_bottomBarObject;
 		StoreState<VehicleScreenController>(store, "VehicleScreen", ui, (c, s) =>
 		{
-			c.m_doneButton = Btn(s, "m_doneButton", c.OnDone);
-			c.m_otherButton = Btn(s, "m_otherButton", c.OnFullScreen);
+			c.m_doneButton = StoreButton(s, "m_doneButton", c.OnDone);
+			c.m_otherButton = StoreButton(s, "m_otherButton", c.OnFullScreen);
 			c.iPanel = Panel(s);
 		});
 		StoreState<VehicleFullScreenController>(store, "VehicleFullScreen", ui, (c, s) => c.iPanel = Panel(s));
 		StoreState<WeaponScreenController>(store, "WeaponScreen", ui, (c, s) =>
 		{
-			c.m_doneButton = Btn(s, "m_doneButton", c.OnDone);
-			c.m_otherButton = Btn(s, "m_otherButton", c.OnFulScreenWeapon);
+			c.m_doneButton = StoreButton(s, "m_doneButton", c.OnDone);
+			c.m_otherButton = StoreButton(s, "m_otherButton", c.OnFulScreenWeapon);
 			c.iPanel = Panel(s);
 		});
 		StoreState<FullScreenController>(store, "WeaponFullScreen", ui);
@@ -71,12 +71,12 @@ public static partial class Program
 		});
 		StoreState<GatchaScreenController>(store, "GatchaScreen", ui, (c, s) =>
 		{
-			c.m_doneButton = Btn(s, "m_doneButton", c.OnDone).gameObject;
-			c.m_stopButton = Btn(s, "m_stopButton", c.OnStop).gameObject;
+			c.m_doneButton = StoreButton(s, "m_doneButton", c.OnDone).gameObject;
+			c.m_stopButton = StoreButton(s, "m_stopButton", c.OnStop).gameObject;
 			c.m_stopButton.AddComponent<UIToggleActive>();
 			c.m_stopButton.AddComponent<DG.Tweening.DOTweenAnimation>();
 			c.m_stopButton.SetActive(false);
-			c.m_claimButton = Btn(s, "m_claimButton", c.OnClaim).gameObject;
+			c.m_claimButton = StoreButton(s, "m_claimButton", c.OnClaim).gameObject;
 			c.m_claimButton.AddComponent<DG.Tweening.DOTweenAnimation>();
 			c.m_claimButton.SetActive(false);
 			c.m_claimGratification = Child(s, "m_claimGratification", false);
@@ -104,13 +104,10 @@ public static partial class Program
 			return;
 		}
 		s_modelsProvided = true;
-		foreach (VehicleData vehicle in GlobalManager.Get.m_dataWarehouse.VehicleDataManager.AllVehicleData)
-		{
-			EngineHost.ProvideResource("Prefabs/GameObjects/UI/Vehicles/" + vehicle.ModelName, Prefab<UI3DVehicle>(vehicle.ModelName).gameObject);
-		}
+		VehiclePrefabs();
 		foreach (WeaponData weapon in GlobalManager.Get.m_dataWarehouse.WeaponDataManager.AllWeapons)
 		{
-			EngineHost.ProvideResource("Prefabs/GameObjects/UI/" + weapon.ModelName, Prefab<WeaponScanline>(weapon.ModelName,
+			EngineHost.RegisterPrefab("Prefabs/GameObjects/UI/" + weapon.ModelName, Prefab<WeaponScanline>(weapon.ModelName,
 				w => Child(w.gameObject, "Mesh").AddComponent<MeshRenderer>()).gameObject);
 		}
 	}
@@ -140,7 +137,7 @@ public static partial class Program
 			}
 			if (FindChild(state, "Done") == null && FindChild(state, "m_doneButton") == null)
 			{
-				Btn(state, "Done", c.OnDone);
+				StoreButton(state, "Done", c.OnDone);
 			}
 		});
 	}
@@ -155,7 +152,7 @@ public static partial class Program
 				GameObject slot = PrefabObject("SmartIAPSlot");
 				EngineHost.Place<SmartIAPSlot>(slot, s =>
 				{
-					s.btnBuy = Call(Child(slot, "btnBuy"), s, "BuyButton");
+					s.btnBuy = Btn(Child(slot, "btnBuy"), s, "BuyButton").GetComponent<Button>();
 					s.m_popupRef = iap;
 				});
 				iap.smartIAPSlot = slot;
@@ -165,31 +162,21 @@ public static partial class Program
 					iap.DataAssetsList.Add(new IAPDataAssets { type = type });
 				}
 				iap.m_loadingIndicator.AddComponent<LoadingIndicator>();
-				Call(Child(template, "CloseBtn"), iap, "CloseCurrentPopup");
+				Btn(Child(template, "CloseBtn"), iap, "CloseCurrentPopup");
 			}
 			else if (template.GetComponent<PackPopUp>() is PackPopUp pack)
 			{
 				pack.m_loadingIndicator.AddComponent<LoadingIndicator>();
-				Call(Child(template, "BuyBtn"), pack, "BuyButton");
-				Call(Child(template, "CloseBtn"), pack, "CloseCurrentPopup");
+				Btn(Child(template, "BuyBtn"), pack, "BuyButton");
+				Btn(Child(template, "CloseBtn"), pack, "CloseCurrentPopup");
 			}
 			else if (template.GetComponent<ConvertGrindCurrencyPopup>() is ConvertGrindCurrencyPopup convert)
 			{
-				Call(Child(template, "ConvertBtn"), convert, "ConvertBtnClicked");
-				Call(Child(template, "CloseBtn"), convert, "CloseBtnClicked");
+				Btn(Child(template, "ConvertBtn"), convert, "ConvertBtnClicked");
+				Btn(Child(template, "CloseBtn"), convert, "CloseBtnClicked");
 			}
 		}
 	}
-
-	// A button of a prefab that calls _method of _target (kept through Instantiate).
-	static Button Call(GameObject button, MonoBehaviour target, string method)
-	{
-		ClickCall call = button.AddComponent<ClickCall>();
-		call.m_target = target;
-		call.m_method = method;
-		return button.AddComponent<Button>();
-	}
-
 
 	// A bottom bar button template: a button with its container, a sale tag and an offer badge.
 	static GameObject BarButton<T>(string name) where T : ItemContainer
@@ -234,7 +221,7 @@ public static partial class Program
 	}
 
 	// A button of the scene whose press calls _onClick (what the saved scene's button events hold).
-	static Button Btn(GameObject parent, string name, UnityAction onClick)
+	static Button StoreButton(GameObject parent, string name, UnityAction onClick)
 	{
 		Button button = Child(parent, name).AddComponent<Button>();
 		button.onClick.AddListener(onClick);
@@ -245,18 +232,5 @@ public static partial class Program
 	{
 		Transform found = parent.transform.Find(name);
 		return found != null ? found.gameObject : null;
-	}
-}
-
-// A button's press in a prefab, as the saved prefab holds it: the method named, on a component of the prefab; kept
-// through Instantiate (the copy calls the copy).
-public class ClickCall : MonoBehaviour
-{
-	public MonoBehaviour m_target;
-	public string m_method;
-
-	void Awake()
-	{
-		GetComponent<Button>().onClick.AddListener(() => m_target.SendMessage(m_method));
 	}
 }

@@ -21,7 +21,8 @@ namespace UnityEngine
 	{
 		static readonly string[] s_TextExtensions = { ".txt", ".csv", ".bytes", ".xml", ".json", "" };
 		static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
-		internal static readonly Dictionary<string, Object> s_Provided = new Dictionary<string, Object>();
+		// The prefabs under Resources/ (built by the start, as the missing prefab files would hold them).
+		internal static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -44,9 +45,9 @@ namespace UnityEngine
 
 		static Object Read(string path, Type type)
 		{
-			if (s_Provided.TryGetValue(path, out Object provided) && type.IsInstanceOfType(provided))
+			if (s_Prefabs.TryGetValue(path, out GameObject prefab) && (type == typeof(Object) || type == typeof(GameObject)))
 			{
-				return provided;
+				return prefab;
 			}
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
 			bool isText = type == typeof(Object) || type == typeof(TextAsset);
@@ -121,12 +122,10 @@ namespace UnityEngine
 			return op;
 		}
 
-		internal static void Reset() { s_Loaded.Clear(); }
-	}
-
-	public static partial class EngineHost
-	{
-		// A prefab that the start provides under a Resources path, as the game's missing prefabs (3D models ...) were.
-		public static void ProvideResource(string path, Object asset) { Resources.s_Provided[path] = asset; }
+		internal static void Reset()
+		{
+			s_Loaded.Clear();
+			s_Prefabs.Clear();
+		}
 	}
 }
