@@ -67,6 +67,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("Buybtn", output);
 				Assert.Contains("m_originalPrice \"Equipped\"", output);
 				Assert.Equal(140, Int(game, "Player1PremiumCurrency"));
+				Assert.Contains("m_playerEquipedVehicleName \"key_veh_high2\"", game.Run("wait 2\nshow\nquit\n", ("GAME_SKIP_FTUE", "1")));
 			}
 		}
 
