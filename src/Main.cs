@@ -241,8 +241,8 @@ public static partial class Program
 				{ "SettingsPopup", typeof(SettingsScreenPopup) }, { "HelpPopup", typeof(HelpPopUp) }, { "SupportButtonPopUp", typeof(SupportScreenPopUp) },
 				{ "CreditsButtonPopUp", typeof(DoneButtonPopup) }, { "LegalInfoPopUp", typeof(LegalInfoPopUp) }, { "RevengeLoading", typeof(RevengeLoadingPopUp) },
 				{ "GlobalNavigationPopup", typeof(PlayerProfilePopUp) },
-				{ "SmartIAPPopup", typeof(SmartIAPPopup) }, { "PackPopup", typeof(PackPopUp) }, { "ConvertGrindCurrencyPopup", typeof(ConvertGrindCurrencyPopup) },
-				{ "ConvertIntelCurrencyPopup", typeof(ConvertIntelCurrencyPopup) },
+				{ "SmartIAPPopup", typeof(SmartIAPPopup) }, { "PackPopup", typeof(PackPopUp) }, { "PackPopUp", typeof(PackPopUp) },
+				{ "ConvertGrindCurrencyPopup", typeof(ConvertGrindCurrencyPopup) }, { "ConvertIntelCurrencyPopup", typeof(ConvertIntelCurrencyPopup) },
 			})
 			{
 				GameObject template = PrefabObject(popup.Key);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 // The start, MainUI scene: the store and its states (issue 11).
@@ -42,23 +41,23 @@ public static partial class Program
 		});
 		StoreNavigationController nav = StoreState<StoreNavigationController>(store, "StoreNavigationScreen", ui, (c, s) =>
 		{
-			c.nxtBtn = StoreButton(s, "nxtBtn", c.SwitchToNext).gameObject;
-			c.preBtn = StoreButton(s, "preBtn", c.SwitchToPrevious).gameObject;
-			c.m_CampaignBtn = StoreButton(s, "m_CampaignBtn", c.GotoCampaign).GetComponent<RectTransform>();
+			c.nxtBtn = Btn(Child(s, "nxtBtn"), c, "SwitchToNext");
+			c.preBtn = Btn(Child(s, "preBtn"), c, "SwitchToPrevious");
+			c.m_CampaignBtn = Btn(Child(s, "m_CampaignBtn"), c, "GotoCampaign").GetComponent<RectTransform>();
 			c.m_StoreDefaultScreen = store.transform.Find("StoreDefaultScreen").gameObject;
 		});
 		home.m_NavigationBottomBar = nav.m_bottomBarObject;
 		StoreState<VehicleScreenController>(store, "VehicleScreen", ui, (c, s) =>
 		{
-			c.m_doneButton = StoreButton(s, "m_doneButton", c.OnDone);
-			c.m_otherButton = StoreButton(s, "m_otherButton", c.OnFullScreen);
+			c.m_doneButton = Btn(Child(s, "m_doneButton"), c, "OnDone").GetComponent<Button>();
+			c.m_otherButton = Btn(Child(s, "m_otherButton"), c, "OnFullScreen").GetComponent<Button>();
 			c.iPanel = Panel(s);
 		});
 		StoreState<VehicleFullScreenController>(store, "VehicleFullScreen", ui, (c, s) => c.iPanel = Panel(s));
 		StoreState<WeaponScreenController>(store, "WeaponScreen", ui, (c, s) =>
 		{
-			c.m_doneButton = StoreButton(s, "m_doneButton", c.OnDone);
-			c.m_otherButton = StoreButton(s, "m_otherButton", c.OnFulScreenWeapon);
+			c.m_doneButton = Btn(Child(s, "m_doneButton"), c, "OnDone").GetComponent<Button>();
+			c.m_otherButton = Btn(Child(s, "m_otherButton"), c, "OnFulScreenWeapon").GetComponent<Button>();
 			c.iPanel = Panel(s);
 		});
 		StoreState<FullScreenController>(store, "WeaponFullScreen", ui);
@@ -71,12 +70,14 @@ public static partial class Program
 		});
 		StoreState<GatchaScreenController>(store, "GatchaScreen", ui, (c, s) =>
 		{
-			c.m_doneButton = StoreButton(s, "m_doneButton", c.OnDone).gameObject;
-			c.m_stopButton = StoreButton(s, "m_stopButton", c.OnStop).gameObject;
+			c.m_doneButton = Btn(Child(s, "m_doneButton"), c, "OnDone");
+			GameObject stop = Child(s, "m_stopButton");
+			Child(stop, "Arrow").AddComponent<DG.Tweening.DOTweenAnimation>();
+			c.m_stopButton = Btn(stop, c, "OnStop");
 			c.m_stopButton.AddComponent<UIToggleActive>();
 			c.m_stopButton.AddComponent<DG.Tweening.DOTweenAnimation>();
 			c.m_stopButton.SetActive(false);
-			c.m_claimButton = StoreButton(s, "m_claimButton", c.OnClaim).gameObject;
+			c.m_claimButton = Btn(Child(s, "m_claimButton"), c, "OnClaim");
 			c.m_claimButton.AddComponent<DG.Tweening.DOTweenAnimation>();
 			c.m_claimButton.SetActive(false);
 			c.m_claimGratification = Child(s, "m_claimGratification", false);
@@ -93,22 +94,18 @@ public static partial class Program
 		Screen<StoreScreen>(store, ui, s => s.m_IntialPrefab = home.gameObject);
 	}
 
-	static bool s_modelsProvided;
-
 	// The 3D models that the store's screens load from Resources (the missing prefabs): a vehicle's with its UI script,
 	// a weapon's with its scan line effect.
 	static void ProvideModels()
 	{
-		if (s_modelsProvided)
-		{
-			return;
-		}
-		s_modelsProvided = true;
 		VehiclePrefabs();
 		foreach (WeaponData weapon in GlobalManager.Get.m_dataWarehouse.WeaponDataManager.AllWeapons)
 		{
-			EngineHost.RegisterPrefab("Prefabs/GameObjects/UI/" + weapon.ModelName, Prefab<WeaponScanline>(weapon.ModelName,
-				w => Child(w.gameObject, "Mesh").AddComponent<MeshRenderer>()).gameObject);
+			string path = "Prefabs/GameObjects/UI/" + weapon.ModelName;
+			if (Resources.Load<GameObject>(path) == null)
+			{
+				EngineHost.RegisterPrefab(path, Prefab<WeaponScanline>(weapon.ModelName, w => Child(w.gameObject, "Mesh").AddComponent<MeshRenderer>()).gameObject);
+			}
 		}
 	}
 
@@ -135,9 +132,9 @@ public static partial class Program
 			{
 				setup(c, state);
 			}
-			if (FindChild(state, "Done") == null && FindChild(state, "m_doneButton") == null)
+			if (state.transform.Find("m_doneButton") == null)
 			{
-				StoreButton(state, "Done", c.OnDone);
+				Btn(Child(state, "Done"), c, "OnDone");
 			}
 		});
 	}
@@ -218,19 +215,5 @@ public static partial class Program
 			Child(icons.gameObject, "Icon_" + i).AddComponent<Image>();
 		}
 		return panel;
-	}
-
-	// A button of the scene whose press calls _onClick (what the saved scene's button events hold).
-	static Button StoreButton(GameObject parent, string name, UnityAction onClick)
-	{
-		Button button = Child(parent, name).AddComponent<Button>();
-		button.onClick.AddListener(onClick);
-		return button;
-	}
-
-	static GameObject FindChild(GameObject parent, string name)
-	{
-		Transform found = parent.transform.Find(name);
-		return found != null ? found.gameObject : null;
 	}
 }
