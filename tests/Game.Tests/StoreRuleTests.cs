@@ -20,7 +20,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void G6_Starter_pack_unpaid_grants_nothing_paid_adds_its_items_and_gacha_draws_only_pack_items()
+		public void G6_Pack_and_gold_granted_only_when_billing_answers_paid_and_gacha_draws_only_pack_items()
 		{
 			Boot();
 			PlayerProfile profile = GlobalManager.Get.m_playerProfile;
@@ -35,6 +35,20 @@ namespace Game.Tests
 			EngineHost.Step();
 			Assert.True(profile.IsWeaponBought("mg_2_normal"));
 			Assert.True(profile.GetConsumableCount(TypeInfoScript.ConsumableType.LA_MISSILESTRIKE) > 0);
+			EngineHost.RunFor(1f);
+
+			// Gold: unpaid, nothing; paid (the test's own call to billing), the slot's premium currency.
+			int premium = profile.Wallet.PremiumCurrecny;
+			SmartIAPPopup iap = (SmartIAPPopup)PopupController.Instance.ActivatePopup("SmartIAPPopup");
+			iap.SetPopupInfo();
+			SmartIAPSlot gold = iap.scrollcontainer.Find("com.rg.shadowstrike2.gold_1").GetComponent<SmartIAPSlot>();
+			gold.BuyButton();
+			EngineHost.Step();
+			Assert.Equal(premium, profile.Wallet.PremiumCurrecny);
+			Unibiller.SucceedNextPurchaseForTest();
+			gold.BuyButton();
+			EngineHost.Step();
+			Assert.Equal(premium + 50, profile.Wallet.PremiumCurrecny);
 
 			// A draw of the gacha wheel is always one of the pack's items.
 			GatchaDataPack crate = GlobalManager.Get.m_dataWarehouse.GatchaDataManager.GetGatchaForKey("gatcha_1");
