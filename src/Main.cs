@@ -242,6 +242,8 @@ public static partial class Program
 				{ "SettingsPopup", typeof(SettingsScreenPopup) }, { "HelpPopup", typeof(HelpPopUp) }, { "SupportButtonPopUp", typeof(SupportScreenPopUp) },
 				{ "CreditsButtonPopUp", typeof(DoneButtonPopup) }, { "LegalInfoPopUp", typeof(LegalInfoPopUp) }, { "RevengeLoading", typeof(RevengeLoadingPopUp) },
 				{ "GlobalNavigationPopup", typeof(PlayerProfilePopUp) },
+				{ "SmartIAPPopup", typeof(SmartIAPPopup) }, { "PackPopup", typeof(PackPopUp) }, { "PackPopUp", typeof(PackPopUp) },
+				{ "ConvertGrindCurrencyPopup", typeof(ConvertGrindCurrencyPopup) }, { "ConvertIntelCurrencyPopup", typeof(ConvertIntelCurrencyPopup) },
 				{ "ReFillEnergyPopup", typeof(RefillEnergyPopup) }, { "RateOrLikeUsPopup", typeof(RateOrLikeUsPopup) }, { "PvpUnlockedPopup", typeof(PvpUnlockedPopup) },
 				{ "BattleLogPopup", typeof(BattleLogPopup) }, { "PlayerBaseUpgradePopup", typeof(PlayerBaseUpgradePopup) },
 				{ "PlayerBaseUpgradeCompletePopup", typeof(PlayerBaseUpgradeCompletePopup) }, { "BaseEconomyUpgradedPopUp", typeof(PlayerBaseEconomyUpgradePopUp) },
@@ -252,6 +254,7 @@ public static partial class Program
 				s_popups.Add(template);
 			}
 			DressMenuPopups();
+			SetUpStorePopups(s_popups);
 		}
 		return s_popups;
 	}
