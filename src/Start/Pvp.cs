@@ -203,6 +203,19 @@ public static partial class Program
 		Priced(Btn(upgrade.m_UprightBtn.gameObject, upgrade, "UpContRightBtnclicked"), upgrade.m_UprightBtnCurrencyContainer, eCurrencyType.PREMIUM);
 		Priced(Btn(upgrade.m_SkipTimerRightBtn.gameObject, upgrade, "SkipTimerBtnclicked"), upgrade.m_SkipBtnCurrencyContainer, eCurrencyType.PREMIUM);
 		Btn(Child(upgrade.gameObject, "btnClose"), upgrade, "CloseCurrentPopup");
+		// The prefab's layout: the buy buttons in the upgrade container, the timer and its skip in the skip container, a line in
+		// the gated and maxed containers.
+		upgrade.m_UpgradeCont.SetParent(upgrade.upgradeContainer.transform, false);
+		foreach (Component part in new Component[] { upgrade.m_UpleftBtn, upgrade.m_UpleftBtnCurrencyContainer, upgrade.m_UprightBtn, upgrade.m_UprightBtnCurrencyContainer, upgrade.m_txtInstantUpgrade })
+		{
+			part.transform.SetParent(upgrade.m_UpgradeCont, false);
+		}
+		foreach (Component part in new Component[] { upgrade.m_SkipSlider, upgrade.m_txtSkipTimerValue, upgrade.m_txtUpgrading, upgrade.m_SkipBtnCurrencyContainer, upgrade.m_txtSkipTimer, upgrade.m_SkipTimerRightBtn })
+		{
+			part.transform.SetParent(upgrade.m_SkipCont, false);
+		}
+		Add<Text>(Child(upgrade.gatedContainer, "m_txtGated"), t => t.text = I2.Loc.ScriptLocalization.Get("key_gateddesc"));
+		Add<Text>(Child(upgrade.maxedContainer, "m_txtMaxed"), t => t.text = I2.Loc.ScriptLocalization.Get("key_maxeddesc"));
 		Btn(Child(Template<PopUp>("BaseEconomyUpgradedPopUp").gameObject, "btnClose"), Template<PopUp>("BaseEconomyUpgradedPopUp"), "ClosePopUp");
 	}
 

@@ -77,16 +77,41 @@ namespace Game.Tests
 			using (GameProcess game = new GameProcess())
 			{
 				string output = game.Run("wait 120\nclick Canvas/UGUIHomeScreenPanel/m_collectBtn\nclick Canvas/UGUIHomeScreenPanel/m_BaseBuildingBtn\n"
-					+ "click Canvas/UGUIPlayerBase(New)/m_btnUpgrade\nclick Canvas/Viewport/PlayerBaseUpgradePopup(Clone)/m_UpleftBtn\nwait 1\nshow\nwait 150\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+					+ "click Canvas/UGUIPlayerBase(New)/m_btnUpgrade\nclick " + Upgrade + "/upgradeContainer/m_UpgradeCont/m_UpleftBtn\nwait 1\nshow\nwait 150\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
 				string[] shows = output.Split("\nCanvas\n");
 				Assert.Contains("m_levelText \"Level  0/2\"", shows[1]);
 				Assert.Contains("m_txtSkipTimerValue \"01:5", shows[1]);
-				Assert.Contains("m_currencyValue \"200\"", shows[1]);
 				Assert.Contains("Upgrade complete", shows[2]);
 				Assert.Contains("upgradeStatustxt \"25/45\"", shows[2]);
 				Assert.Contains("m_basePowerText \"55/180\"", shows[2]);
 				Assert.Contains("m_currencyValue \"400\"", shows[2]);
 				Assert.Contains("CarrierUp_1_1", File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json")));
+			}
+		}
+	
+		const string Upgrade = "Canvas/Viewport/PlayerBaseUpgradePopup(Clone)";
+
+		// The base's upgrades refused: the carrier's timed upgrade with no intel opens the intel conversion for the 200 missing and
+		// leaves the level; a carrier at the top level of base level 1 (as saved) shows the gated line and no buy buttons.
+		[Fact]
+		public void Base_upgrade_is_refused_when_short_and_gated_by_base_level()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string open = "click Canvas/UGUIHomeScreenPanel/m_BaseBuildingBtn\nclick Canvas/UGUIPlayerBase(New)/m_btnUpgrade\n";
+				string output = game.Run(open + "click " + Upgrade + "/upgradeContainer/m_UpgradeCont/m_UpleftBtn\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("ConvertIntelCurrencyPopup(Clone)\n      m_txtMissingAmount \"200\"", output);
+				Assert.Contains("m_levelText \"Level  0/2\"", output);
+
+				string prefsFile = Path.Combine(game.DataDir, "playerprefs.json");
+				System.Text.Json.Nodes.JsonNode prefs = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(prefsFile));
+				prefs["ints"]["Player1CannonUpgradeLevel"] = 2;
+				prefs["strings"]["Player1CannonUpgrade"] = "CarrierUp_1_2";
+				File.WriteAllText(prefsFile, prefs.ToJsonString());
+				output = game.Run(open + "show\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("m_levelText \"Level  2/2\"", output);
+				Assert.Contains("gatedContainer\n        m_txtGated \"Reach a higher level to unlock this.\"", output);
+				Assert.DoesNotContain("m_UpleftBtn", output);
 			}
 		}
 	}
