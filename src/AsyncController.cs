@@ -2078,6 +2078,7 @@ public class AsyncController
             string _playerdata = CompressedDataObject(SingletonManager<GlobalManager>.Get.m_playerProfile);
             Dictionary<string, string> myProfile = new Dictionary<string, string>();
             myProfile.Add(constPlayerData, _playerdata);
+            RG_Async.RG_AsyncMultiplayer.Instance.UpdatePlayerSavedData(myProfile, constPlayerData);
             SingletonManager<GlobalManager>.Get.m_playerProfile.SavePlayerCurrency();
         }
     }

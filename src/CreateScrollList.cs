@@ -26,9 +26,9 @@ public class CreateScrollList : MonoBehaviour
 			}
 			_item.m_btnRef = Instantiate(m_buttonTemplate, m_contentPanel);
 			_item.m_btnRef.name = _item.m_btnChildText;
+			_item.m_btnRef.gameObject.SetActive(true);
 			_item.m_btnRef.GetComponentInChildren<Text>().text = _item.m_btnChildText;
 			_item.m_btnRef.onClick.AddListener(() => _item.buttonClickMethod(_item.m_btnChildText));
-			_item.m_btnRef.gameObject.SetActive(true);
 		}
 	}
 }

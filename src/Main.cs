@@ -64,6 +64,7 @@ public static partial class Program
 		EngineHost.RegisterScene("bootstrap", BuildBootstrap);
 		EngineHost.RegisterScene("loading", BuildLoading);
 		EngineHost.RegisterScene("MainUI", BuildMainUI);
+		EngineHost.RegisterScene("AndroidPermission", BuildAndroidPermission);
 	}
 
 	// What the missing boot scene held, and the missing boot script's calls.
@@ -241,6 +242,7 @@ public static partial class Program
 				{ "SettingsPopup", typeof(SettingsScreenPopup) }, { "HelpPopup", typeof(HelpPopUp) }, { "SupportButtonPopUp", typeof(SupportScreenPopUp) },
 				{ "CreditsButtonPopUp", typeof(DoneButtonPopup) }, { "LegalInfoPopUp", typeof(LegalInfoPopUp) }, { "RevengeLoading", typeof(RevengeLoadingPopUp) },
 				{ "GlobalNavigationPopup", typeof(PlayerProfilePopUp) },
+				{ "SocialLoginNotificationPopup", typeof(SocialLoginNotificationPopUp) }, { "EditUserNamePopup", typeof(EditUserNamePopUp) }, { "ProfileSelectionPopup", typeof(ProfileSelectionPopup) },
 			})
 			{
 				GameObject template = PrefabObject(popup.Key);
@@ -248,6 +250,7 @@ public static partial class Program
 				s_popups.Add(template);
 			}
 			DressMenuPopups();
+			DressAccountPopups();
 		}
 		return s_popups;
 	}

@@ -142,13 +142,13 @@ namespace RG_Async
 			}
 		}
 
-		// Every request answers on a later frame; with GAME_SERVER_OFFLINE=1 it answers the network failure instead.
+		// Every request answers on a later frame; with GAME_SERVER_OFFLINE=1 the device is online but the server is not: it answers the server error instead.
 		void Answer(string _request, Action _answer)
 		{
 			if (Environment.GetEnvironmentVariable("GAME_SERVER_OFFLINE") == "1")
 			{
 				Debug.Log("RG_Async: " + _request + ": server unreachable");
-				_answer = () => Fail(OnNetworkFailureEvent, "E_NETWORK", _request);
+				_answer = () => Fail(OnServerErrorEvent, "E_SERVER_UNREACHABLE", _request);
 			}
 			StartCoroutine(NextFrame(_answer));
 		}

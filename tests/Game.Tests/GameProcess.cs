@@ -27,6 +27,9 @@ namespace Game.Tests
 				WorkingDirectory = AppContext.BaseDirectory,
 			};
 			info.Environment["GAME_DATA_DIR"] = DataDir;
+			// Not the settings that an in-process test of this run may have set: only the ones given.
+			info.Environment.Remove("GAME_SKIP_FTUE");
+			info.Environment.Remove("GAME_SERVER_OFFLINE");
 			foreach ((string name, string value) in environment)
 			{
 				info.Environment[name] = value;

@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// The start, the account's part (issue 7): the login, user-name, social-login, server-error and profile-selection popups'
+// buttons, and the permission scene that a game reset goes through.
+public static partial class Program
+{
+	// The phone build's permission scene asks for nothing on this host: it goes on to the boot scene.
+	static void BuildAndroidPermission()
+	{
+		Application.LoadLevel("bootstrap");
+	}
+
+	// What the account's popup prefabs hold beyond the wiring's blanks: their buttons with their calls.
+	static void DressAccountPopups()
+	{
+		LoginPopup login = Template<LoginPopup>("LoginPopup");
+		login.m_OkText.transform.SetParent(Btn(login.m_BtnOK.gameObject, login, "CreateBtnClicked").transform, false);
+		Btn(login.btnFacebook, login, "ButtonClickFaceBook");
+		Btn(login.btngoogle, login, "ButtonClickGooglePlus");
+
+		SocialLoginNotificationPopUp social = Template<SocialLoginNotificationPopUp>("SocialLoginNotificationPopup");
+		Btn(social.m_btnFB, social, "ButtonClickFaceBook");
+		Btn(social.m_btngplus, social, "ButtonClickGooglePlus");
+		Btn(Child(social.gameObject, "m_btnProceed"), social, "ClosePopUp");
+
+		EditUserNamePopUp edit = Template<EditUserNamePopUp>("EditUserNamePopup");
+		Btn(Child(edit.gameObject, "m_btnOk"), edit, "OkBtnClicked");
+		Btn(Child(edit.gameObject, "m_btnClose"), edit, "CloseBtnClicked");
+
+		ServerErrorPopup error = Template<ServerErrorPopup>("ServerErrorPopUp");
+		error.loadingObj.SetActive(false);
+		Btn(Child(error.gameObject, "m_btnRetry"), error, "RetryBtnClick");
+		Btn(Child(error.gameObject, "m_btnQuit"), error, "QuitBtnClick");
+
+		ProfileSelectionPopup profiles = Template<ProfileSelectionPopup>("ProfileSelectionPopup");
+		Add<Text>(Child(profiles.scrollList.m_buttonTemplate.gameObject, "m_txtUserName"));
+		profiles.OkayText.transform.SetParent(Btn(Child(profiles.gameObject, "m_btnOk"), profiles, "NoBtnClicked").transform, false);
+	}
+}
