@@ -35,8 +35,10 @@ namespace Game.Tests
 				Assert.Contains("subTitle \"<color=#39A782FF>Captain1</color>\"", shows[2]);
 				Assert.Contains("SocialLoginNotificationPopup(Clone)", shows[3]);
 				Assert.DoesNotContain("SocialLoginNotificationPopup(Clone)", shows[4]);
-				JToken user = Json(game.DataDir, "rg_async_server.json")["users"].First(u => (string)u["userName"] == "Captain1");
+				JToken user = Json(game.DataDir, "rg_async_server.json")["users"].Single(u => !(bool)u["bIsBot"]);
+				Assert.Equal("Captain1", (string)user["userName"]);
 				Assert.False((bool)user["bIsGuest"]);
+				Assert.False(string.IsNullOrEmpty((string)user["login"]["deviceID"]));
 				Assert.Equal("Captain1", (string)Json(game.DataDir, "playerprefs.json")["strings"]["RG_ASYNC_LOGIN"]);
 			}
 		}
