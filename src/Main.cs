@@ -243,6 +243,8 @@ public static partial class Program
 				{ "CreditsButtonPopUp", typeof(DoneButtonPopup) }, { "LegalInfoPopUp", typeof(LegalInfoPopUp) }, { "RevengeLoading", typeof(RevengeLoadingPopUp) },
 				{ "GlobalNavigationPopup", typeof(PlayerProfilePopUp) },
 				{ "SocialLoginNotificationPopup", typeof(SocialLoginNotificationPopUp) }, { "EditUserNamePopup", typeof(EditUserNamePopUp) }, { "ProfileSelectionPopup", typeof(ProfileSelectionPopup) },
+				{ "SmartIAPPopup", typeof(SmartIAPPopup) }, { "PackPopup", typeof(PackPopUp) }, { "PackPopUp", typeof(PackPopUp) },
+				{ "ConvertGrindCurrencyPopup", typeof(ConvertGrindCurrencyPopup) }, { "ConvertIntelCurrencyPopup", typeof(ConvertIntelCurrencyPopup) },
 			})
 			{
 				GameObject template = PrefabObject(popup.Key);
@@ -251,6 +253,7 @@ public static partial class Program
 			}
 			DressMenuPopups();
 			DressAccountPopups();
+			SetUpStorePopups(s_popups);
 		}
 		return s_popups;
 	}
