@@ -64,6 +64,7 @@ public static partial class Program
 		EngineHost.RegisterScene("bootstrap", BuildBootstrap);
 		EngineHost.RegisterScene("loading", BuildLoading);
 		EngineHost.RegisterScene("MainUI", BuildMainUI);
+		EngineHost.RegisterScene("AndroidPermission", BuildAndroidPermission);
 	}
 
 	// What the missing boot scene held, and the missing boot script's calls.
@@ -242,6 +243,7 @@ public static partial class Program
 				{ "SettingsPopup", typeof(SettingsScreenPopup) }, { "HelpPopup", typeof(HelpPopUp) }, { "SupportButtonPopUp", typeof(SupportScreenPopUp) },
 				{ "CreditsButtonPopUp", typeof(DoneButtonPopup) }, { "LegalInfoPopUp", typeof(LegalInfoPopUp) }, { "RevengeLoading", typeof(RevengeLoadingPopUp) },
 				{ "GlobalNavigationPopup", typeof(PlayerProfilePopUp) },
+				{ "SocialLoginNotificationPopup", typeof(SocialLoginNotificationPopUp) }, { "EditUserNamePopup", typeof(EditUserNamePopUp) }, { "ProfileSelectionPopup", typeof(ProfileSelectionPopup) },
 				{ "SmartIAPPopup", typeof(SmartIAPPopup) }, { "PackPopup", typeof(PackPopUp) }, { "PackPopUp", typeof(PackPopUp) },
 				{ "ConvertGrindCurrencyPopup", typeof(ConvertGrindCurrencyPopup) }, { "ConvertIntelCurrencyPopup", typeof(ConvertIntelCurrencyPopup) },
 				{ "ReFillEnergyPopup", typeof(RefillEnergyPopup) }, { "RateOrLikeUsPopup", typeof(RateOrLikeUsPopup) }, { "PvpUnlockedPopup", typeof(PvpUnlockedPopup) },
@@ -254,6 +256,7 @@ public static partial class Program
 				s_popups.Add(template);
 			}
 			DressMenuPopups();
+			DressAccountPopups();
 			SetUpStorePopups(s_popups);
 		}
 		return s_popups;

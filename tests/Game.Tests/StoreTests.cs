@@ -17,6 +17,8 @@ namespace Game.Tests
 			JObject prefs = Prefs(game);
 			prefs["ints"]["Player1GrindCurrency"] = grind;
 			prefs["ints"]["Player1PremiumCurrency"] = premium;
+			// A change the server has not had yet: the next sign-in keeps the device's profile over the server's copy.
+			prefs["ints"]["SS2GA.HAS_LOCAL_MODIFICATIONS"] = 1;
 			File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), prefs.ToString());
 		}
 
@@ -59,7 +61,8 @@ namespace Game.Tests
 			{
 				Seed(game, 1000, 200);
 				string vehicles = "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_store_vehicles\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/veh_high2\n";
-				string output = Run(game, vehicles + "show\nclick " + Store + "VehicleScreen/BuyButton/Buybtn\nshow\n");
+				// A minute of play (the intel generator) marks the bought vehicle as a change the server has not had yet.
+				string output = Run(game, vehicles + "show\nclick " + Store + "VehicleScreen/BuyButton/Buybtn\nshow\nwait 61\n");
 				Assert.Contains("m_newPrice \"60\"", output);
 				Assert.Equal(140, Int(game, "Player1PremiumCurrency"));
 				Assert.Equal(3, Int(game, "Player1VehicleCount"));
