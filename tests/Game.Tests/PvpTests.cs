@@ -92,7 +92,7 @@ namespace Game.Tests
 		const string Upgrade = "Canvas/Viewport/PlayerBaseUpgradePopup(Clone)";
 
 		// The base's upgrades refused: the carrier's timed upgrade with no intel opens the intel conversion for the 200 missing and
-		// leaves the level; a carrier at the top level of base level 1 (as saved) shows the gated line and no buy buttons.
+		// leaves the level; a carrier at the top level of base level 1 (saved on the device, not yet on the server) shows the gated line and no buy buttons.
 		[Fact]
 		public void Base_upgrade_is_refused_when_short_and_gated_by_base_level()
 		{
@@ -107,6 +107,7 @@ namespace Game.Tests
 				System.Text.Json.Nodes.JsonNode prefs = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(prefsFile));
 				prefs["ints"]["Player1CannonUpgradeLevel"] = 2;
 				prefs["strings"]["Player1CannonUpgrade"] = "CarrierUp_1_2";
+				prefs["ints"]["SS2GA.HAS_LOCAL_MODIFICATIONS"] = 1;
 				File.WriteAllText(prefsFile, prefs.ToJsonString());
 				output = game.Run(open + "show\nquit\n", ("GAME_SKIP_FTUE", "1"));
 				Assert.Contains("m_levelText \"Level  2/2\"", output);
