@@ -174,17 +174,14 @@ public static partial class Program
 		return new System.Collections.Generic.List<TurretUIElement>(Array.ConvertAll(new string[8], _ => new TurretUIElement { turretcomponenet = Add<PlayerBaseUIAnimationTurret>(Child(units, "turret")) }));
 	}
 
-	static bool s_pvpPopups;
-
 	// The PVP popups' buttons and the parts their code asks for (the popups themselves are in the popup table).
 	static void PvpPopups()
 	{
-		if (s_pvpPopups)
+		RefillEnergyPopup energy = Template<RefillEnergyPopup>("ReFillEnergyPopup");
+		if (energy.transform.Find("btnDone") != null)
 		{
 			return;
 		}
-		s_pvpPopups = true;
-		RefillEnergyPopup energy = Template<RefillEnergyPopup>("ReFillEnergyPopup");
 		energy.energyFillObj = Array.ConvertAll(new string[3], _ => { GameObject e = Child(energy.gameObject, "energy", false); Add<DG.Tweening.DOTweenAnimation>(e); return e; });
 		energy.objRefill = Btn(energy.btnRefill.gameObject, energy, "ButtonClickReFill");
 		energy.objWatchAd = Btn(energy.btnWatchAd.gameObject, energy, "ButtonClickWatchAD");
