@@ -161,6 +161,7 @@ public static partial class Program
 		public Component m_target;
 		public string m_method;
 		public string m_arg;
+		[HideInInspector] public GameObject m_argObject;
 
 		void Awake()
 		{
@@ -174,8 +175,8 @@ public static partial class Program
 				PopupController.Instance.ActivatePopup(m_arg);
 				return;
 			}
-			System.Reflection.MethodInfo method = Array.Find(m_target.GetType().GetMethods(), m => m.Name == m_method && m.GetParameters().Length == (m_arg == null ? 0 : 1));
-			method.Invoke(m_target, m_arg == null ? null : new object[] { Convert.ChangeType(m_arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
+			System.Reflection.MethodInfo method = Array.Find(m_target.GetType().GetMethods(), m => m.Name == m_method && m.GetParameters().Length == (m_arg == null && m_argObject == null ? 0 : 1));
+			method.Invoke(m_target, m_arg == null ? (m_argObject == null ? null : new object[] { m_argObject }) : new object[] { Convert.ChangeType(m_arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
 		}
 	}
 
@@ -218,6 +219,10 @@ public static partial class Program
 			s_popups = new List<GameObject>();
 			foreach (KeyValuePair<string, Type> popup in new Dictionary<string, Type>
 			{
+				{ "TierLockedPopUp", typeof(TierLockedPopUp) }, { "TierUnlockedPopUp", typeof(TierUnlockedPopUp) }, { "TierUnlockedPopUp_2", typeof(TierUnlockedPopUp) },
+				{ "VaultLimitLowPopup", typeof(VaultLimitLowPopUp) }, { "WeaponUpgradePopup", typeof(WeaponUpgradePopup) }, { "WeaponUpgradeCompletePopup", typeof(WeaponUpgradeCompletePopup) },
+				{ "SuggestiveSystemPopup", typeof(SuggestiveSystemPopup) }, { "TierRewardPopup", typeof(TierRewardPopup) }, { "LevelUpPopUp", typeof(LevelUpPopUp) },
+				{ "GrindAndTBBUnlockedPopup", typeof(GrindAndTBBUnlockedPopup) }, { "PVEADRewardPopUp", typeof(ADRewardPopup) },
 				{ "OkPopup", typeof(OKPopup) }, { "SimpleYesNoPopup", typeof(SimpleYesNoPopup) }, { "DoneButtonPopup", typeof(DoneButtonPopup) },
 				{ "ForceUpdatePopup", typeof(ForceUpdatePopup) }, { "LoginPopup", typeof(LoginPopup) }, { "ServerErrorPopUp", typeof(ServerErrorPopup) },
 			})
