@@ -146,7 +146,7 @@ public static partial class Program
 		});
 	}
 
-	// A button with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
+	// A button (or an animation's end) with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
 	// of the same scene or prefab (a copy made by Instantiate calls the copy's), or opening a popup by name.
 	static GameObject Btn(GameObject go, Component target, string method, string arg = null)
 	{
@@ -165,7 +165,14 @@ public static partial class Program
 
 		void Awake()
 		{
-			GetComponent<Button>().onClick.AddListener(Call);
+			if (GetComponent<Button>() != null)
+			{
+				GetComponent<Button>().onClick.AddListener(Call);
+			}
+			else
+			{
+				GetComponent<DG.Tweening.DOTweenAnimation>().onComplete.AddListener(Call);
+			}
 		}
 
 		void Call()

@@ -87,7 +87,7 @@ public static partial class Program
 			{
 				GameObject slot = Child(briefState, "m_WeaponSlot" + i);
 				MapScreen.VehicleWeaponSlotsUIDetails details = Filled<MapScreen.VehicleWeaponSlotsUIDetails>(slot);
-				details.m_WeaponMiniLoadOutButton = Btn(Child(slot, "m_WeaponMiniLoadOutButton"), c, "GotoMiniLoadOut", i.ToString()).GetComponent<Button>();
+				OnClick(details.m_WeaponMiniLoadOutButton.gameObject, c, "GotoMiniLoadOut", i.ToString());
 				Add<Image>(details.m_buttonCTA.gameObject);
 				c.m_WeaponSlotsUIOfVehicle.Add(details);
 				c.m_slotIcons.Add(Add<Image>(Child(slot, "m_slotIcon")));
@@ -141,11 +141,12 @@ public static partial class Program
 			{
 				Btn(consumable, c, "Button");
 				consumable.GetComponent<SceneCall>().m_argObject = consumable;
-				s.m_buyBtn = Add<ButtonController>(Btn(Child(consumable, "m_buyBtn"), s, "OnBuy"));
+				s.m_buyBtn = Add<ButtonController>(Btn(Child(consumable, "m_buyBtn"), s, "OnBuy"), b => b.m_currencyIcons = ui.m_currencyIcons);
 				Add<UIToggleActive>(s.m_buyBtn.gameObject);
 				Add<DOTweenAnimation>(Child(s.m_buyBtn.gameObject, "m_buyBtnCTA"));
 				s.m_animText = Add<Text>(Child(consumable, "m_animText", false));
-				Add<DOTweenAnimation>(s.m_animText.gameObject, a => a.id = "ScaleIn");
+				Add<DOTweenAnimation>(s.m_animText.gameObject, a => { a.id = "ScaleIn"; a.target = s.m_animText.transform; });
+				Add<SceneCall>(s.m_animText.gameObject, e => { e.m_target = s; e.m_method = "IncCounter"; });
 			});
 		});
 	}
@@ -278,7 +279,12 @@ public static partial class Program
 			}
 			else if (typeof(Component).IsAssignableFrom(field.FieldType))
 			{
-				field.SetValue(target, EngineHost.Place(Child(owner, field.Name), field.FieldType));
+				GameObject child = Child(owner, field.Name);
+				if (typeof(Selectable).IsAssignableFrom(field.FieldType))
+				{
+					Add<Image>(child);
+				}
+				field.SetValue(target, EngineHost.Place(child, field.FieldType));
 			}
 			else if (field.FieldType.IsArray && typeof(Component).IsAssignableFrom(field.FieldType.GetElementType()))
 			{
