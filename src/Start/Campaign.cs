@@ -127,6 +127,9 @@ public static partial class Program
 			m.m_weaponUpgradeTemplate = UpgradeTemplate();
 			m.m_weaponUpgradePurchasePanel = PurchasePanelTemplate();
 		});
+		// The weapon picture is made from its prefab when the screen first shows.
+		UnityEngine.Object.DestroyImmediate(ui.m_miniLoadOutScreenRef.m_WeaponImageRef.gameObject);
+		ui.m_miniLoadOutScreenRef.m_WeaponImageRef = null;
 
 		GameObject consumables = Child(canvas, "UGUIConsumables", false);
 		GameObject consumable = PrefabObject("Consumable");
@@ -204,11 +207,12 @@ public static partial class Program
 	static GameObject UpgradeTemplate()
 	{
 		GameObject level = PrefabObject("UpgradeLevel");
-		Add<MiniloadoutUpgradeBtnTemplate>(level);
+		Add<MiniloadoutUpgradeBtnTemplate>(level, b => b.m_btnStates = new List<BtnStateRelatedProp>(Array.ConvertAll((UpgradeBtnState[])Enum.GetValues(typeof(UpgradeBtnState)), state => new BtnStateRelatedProp { m_btnState = state })));
 		GameObject row = PrefabObject("UpgradeRow");
 		Add<MiniloadoutWeaponUpgrade>(row, u =>
 		{
 			u.m_upgradeBtnTemplate = level;
+			u.m_weaponUpgradeStates = new List<WeaponUpgradeButtonState>(Array.ConvertAll((UpgradeBtnState[])Enum.GetValues(typeof(UpgradeBtnState)), state => new WeaponUpgradeButtonState { m_btnState = state }));
 			u.m_upgradeBtn = Btn(row, u, "OnUpgradeBtnClicked").GetComponent<Button>();
 		});
 		GameObject panel = PrefabObject("UpgradePanel");
