@@ -87,7 +87,7 @@ public static partial class Program
 			{
 				GameObject slot = Child(briefState, "m_WeaponSlot" + i);
 				MapScreen.VehicleWeaponSlotsUIDetails details = Filled<MapScreen.VehicleWeaponSlotsUIDetails>(slot);
-				OnClick(details.m_WeaponMiniLoadOutButton.gameObject, c, "GotoMiniLoadOut", i.ToString());
+				Btn(details.m_WeaponMiniLoadOutButton.gameObject, c, "GotoMiniLoadOut", i.ToString());
 				Add<Image>(details.m_buttonCTA.gameObject);
 				c.m_WeaponSlotsUIOfVehicle.Add(details);
 				c.m_slotIcons.Add(Add<Image>(Child(slot, "m_slotIcon")));
@@ -172,10 +172,10 @@ public static partial class Program
 		VaultLimitLowPopUp vault = CampaignPopup<VaultLimitLowPopUp>("VaultLimitLowPopup");
 		Btn(Child(vault.gameObject, "m_btnUpgrade"), vault, "UpgradeBtnClickGoToBase");
 		TierUnlockedPopUp complete = CampaignPopup<TierUnlockedPopUp>("TierUnlockedPopUp");
-		OnClick(complete.m_tapToClose.gameObject, complete, "GoToNextPopUpMode");
+		Btn(complete.m_tapToClose.gameObject, complete, "GoToNextPopUpMode");
 		TierUnlockedPopUp unlocked = CampaignPopup<TierUnlockedPopUp>("TierUnlockedPopUp_2");
 		unlocked.m_isTierCompletePopUp = false;
-		OnClick(unlocked.m_tapToClose.gameObject, unlocked, "UnlockContentClicked");
+		Btn(unlocked.m_tapToClose.gameObject, unlocked, "UnlockContentClicked");
 		foreach (TierUnlockedPopUp tier in new[] { complete, unlocked })
 		{
 			tier.m_tierNamePart1Color = tier.m_tierNamePart2Color = Color.white;
@@ -183,8 +183,8 @@ public static partial class Program
 		TierLockedPopUp locked = CampaignPopup<TierLockedPopUp>("TierLockedPopUp");
 		locked.m_tierNamePart1Color = locked.m_tierNamePart2Color = Color.white;
 		TierRewardPopup reward = CampaignPopup<TierRewardPopup>("TierRewardPopup");
-		OnClick(reward.m_claimBtn, reward, "ClaimReward");
-		OnClick(reward.m_doneBtn, reward, "CloseCurrentPopup");
+		Btn(reward.m_claimBtn, reward, "ClaimReward");
+		Btn(reward.m_doneBtn, reward, "CloseCurrentPopup");
 		LevelUpPopUp levelUp = CampaignPopup<LevelUpPopUp>("LevelUpPopUp");
 		Btn(Child(levelUp.gameObject, "m_btnClaim"), levelUp, "ClaimReward");
 		WeaponUpgradePopup upgrade = CampaignPopup<WeaponUpgradePopup>("WeaponUpgradePopup");
@@ -243,20 +243,9 @@ public static partial class Program
 
 	static CurrencyContainer PriceButton(GameObject button, Transform price, Component target, string method, eCurrencyType currency)
 	{
-		OnClick(button, target, method);
+		Btn(button, target, method);
 		Add<CurrencyPriority>(button, p => p.LstCurrencyPriority.Add(currency));
 		return price.GetComponent<CurrencyContainer>() ?? Add<CurrencyContainer>(price.gameObject);
-	}
-
-	// The call saved on a button of the scene or prefab (a button is added where the object has none).
-	static GameObject OnClick(GameObject go, Component target, string method, string arg = null)
-	{
-		if (go.GetComponent<Button>() == null)
-		{
-			return Btn(go, target, method, arg);
-		}
-		Add<SceneCall>(go, c => { c.m_target = target; c.m_method = method; c.m_arg = arg; });
-		return go;
 	}
 
 	// count components of type T, each on its own child of parent.
