@@ -193,6 +193,14 @@ public static partial class Program
 		PriceButton(upgrade.m_UprightBtn.gameObject, upgrade.m_UprightBtnCurrencyContainer, upgrade, "UpContRightBtnclicked", eCurrencyType.PREMIUM);
 		PriceButton(upgrade.m_SkipTimerRightBtn.gameObject, upgrade.m_SkipBtnCurrencyContainer, upgrade, "SkipTimerBtnclicked", eCurrencyType.PREMIUM);
 		Btn(Child(upgrade.gameObject, "m_btnClose"), upgrade, "CloseCurrentPopup");
+		foreach (Component part in new Component[] { upgrade.m_UpleftBtn, upgrade.m_UpleftBtnCurrencyContainer, upgrade.m_UprightBtn, upgrade.m_UprightBtnCurrencyContainer })
+		{
+			part.transform.SetParent(upgrade.m_UpgradeCont, false);
+		}
+		foreach (Component part in new Component[] { upgrade.m_SkipSlider, upgrade.m_txtSkipTimerValue, upgrade.m_SkipBtnCurrencyContainer, upgrade.m_SkipTimerRightBtn })
+		{
+			part.transform.SetParent(upgrade.m_SkipCont, false);
+		}
 		ADRewardPopup video = CampaignPopup<ADRewardPopup>("PVEADRewardPopUp");
 		Btn(Child(video.gameObject, "m_btnWatch"), video, "OnWatchVideo", "true");
 		Btn(Child(video.gameObject, "m_btnLater"), video, "OnLater", "false");

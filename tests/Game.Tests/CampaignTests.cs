@@ -1,0 +1,154 @@
+using System.IO;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+	// C1-C10: the campaign from the start (map, tiers, briefing, mini-loadout, upgrades, consumables, popups).
+	public class CampaignTests
+	{
+		const string Map = "Canvas/UGUIMapScreen";
+		const string Brief = Map + "/UGUICampaignDetailsMissionBreif";
+		const string Mini = Map + "/MiniLoadOut";
+		const string Consumable = "Canvas/UGUIConsumables/m_grid/Consumable(Clone)";
+		const string UpgradePopup = "Canvas/Viewport/WeaponUpgradePopup(Clone)";
+		const string ToMap = "wait 3\nclick Canvas/UGUIHomeScreenPanel/m_GlobeBtn\nwait 3\n";
+		const string ToBriefing = ToMap + "click Canvas/Viewport/TierUnlockedPopUp_2(Clone)/m_tapToClose\nwait 1\n"
+			+ "click " + Map + "/MapPanel/m_contentToMooveForZoom/ftue_1\nclick " + Map + "/MapPanel/m_contentToMooveForZoom/ftue_1\nwait 1\n";
+		const string ToConsumables = ToBriefing + "click " + Brief + "/m_btnLaunchVehicle\nwait 1\n";
+
+		static string Run(GameProcess game, string commands)
+		{
+			return game.Run(commands + "quit\n", ("GAME_SKIP_FTUE", "1"));
+		}
+
+		static JObject Prefs(GameProcess game)
+		{
+			return JObject.Parse(File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json")));
+		}
+
+		// What show printed after the last "show" command's Canvas line for a name.
+		static string After(string output, string marker)
+		{
+			int at = output.LastIndexOf(marker);
+			return at < 0 ? "" : output.Substring(at);
+		}
+
+		[Fact]
+		public void C1_tier_overview_shows_progress_and_a_locked_tier_opens_its_popup()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Run(game, ToMap + "show\nclick Canvas/Viewport/TierUnlockedPopUp_2(Clone)/m_tapToClose\nwait 1\nclick " + Map
+					+ "/TierPanel/m_tierButtonContainer/TierIndex_2\nwait 1\nshow\n");
+				Assert.Contains("TierUnlockedPopUp_2(Clone)", output);
+				Assert.Contains("m_clusterMissionsCount \"0/3\"", output);
+				Assert.Contains("m_lblCampaignProgress \"Tier progress\"", output);
+				string shown = After(output, "TierLockedPopUp(Clone)");
+				Assert.Contains("m_tierMissions \"Tier 2 missions\"", shown);
+				Assert.Contains("m_previousTierName \"Tier 1\"", shown);
+			}
+		}
+
+		[Fact]
+		public void C2_picking_a_mission_on_the_map_opens_its_briefing()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Run(game, ToBriefing + "show\n");
+				Assert.Contains("ftue_1 [on]", output);
+				string brief = After(output, "UGUICampaignDetailsMissionBreif");
+				Assert.Contains("m_missionRewardPlayerXp \"50\"", brief);
+				Assert.Contains("m_missionRequiredTR \"10\"", brief);
+				Assert.Contains("m_missionBrief \"", brief);
+			}
+		}
+
+		[Fact]
+		public void C3_launch_goes_through_the_consumables_and_the_take_off_to_the_mission_scene()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Run(game, ToConsumables + "show\nclick Canvas/UGUIConsumables/m_AttackButton\nwait 5\nshow\n");
+				Assert.Contains("m_halaLabel \"Low altitude\"", output);
+				Assert.Equal("Mission_LA", (string)Prefs(game)["strings"]["NextLevelToLoad"]);
+				Assert.DoesNotContain("UGUIConsumables", After(output, "AudioController"));
+			}
+		}
+
+		[Fact]
+		public void C4_mini_loadout_buys_and_equips_a_weapon_for_the_slot()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Run(game, ToBriefing + "click " + Brief + "/m_WeaponSlot2/m_WeaponMiniLoadOutButton\nwait 1\nshow\nclick " + Mini
+					+ "/m_BuyBtn\nwait 1\nclick " + Mini + "/m_UpgradeDoneBtn\nwait 1\nshow\n");
+				Assert.Contains("m_BuyWeaponDescMsg \"key_amr_1_desc\"", output);
+				Assert.Contains("m_playerGrindCurrency \"200\"", After(output, "AudioController"));
+				Assert.DoesNotContain("    MiniLoadOut\n", After(output, "AudioController"));
+				JObject prefs = Prefs(game);
+				Assert.Equal(200, (int)prefs["ints"]["Player1GrindCurrency"]);
+				Assert.Contains("amr_1_normal", prefs["strings"].ToString());
+			}
+		}
+
+		[Fact]
+		public void C5_weapon_upgrade_with_a_timer_completes_across_a_restart_and_shows_its_popup()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Run(game, ToBriefing + "click " + Brief + "/m_WeaponSlot0/m_WeaponMiniLoadOutButton\nwait 1\nclick " + Mini
+					+ "/m_UpgradeContainer0/UpgradeObj\nwait 1\nclick " + UpgradePopup + "/m_UpgradeCont/m_UpleftBtn\nwait 1\nshow\n");
+				Assert.Contains("m_txtSkipTimerValue \"58\"", output);
+				Assert.Equal(800, (int)Prefs(game)["ints"]["Player1GrindCurrency"]);
+				Assert.Equal("mg_1_dmg_1", (string)Prefs(game)["strings"]["Player1_Weapon_0_pending0"]);
+				output = Run(game, ToMap + "wait 65\nshow\n");
+				Assert.Contains("m_txtPopupMsg \"Damage upgraded\"", After(output, "WeaponUpgradeCompletePopup(Clone)"));
+				Assert.Equal("mg_1_dmg_1", (string)Prefs(game)["strings"]["Player1_Weapon_0_upgrade0"]);
+			}
+		}
+
+		[Fact]
+		public void C5_weapon_upgrade_for_premium_is_instant_and_skipping_a_timer_completes_it()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string popup = "click " + Mini + "/m_UpgradeContainer0/UpgradeObj\nwait 1\n";
+				string output = Run(game, ToBriefing + "click " + Brief + "/m_WeaponSlot0/m_WeaponMiniLoadOutButton\nwait 1\n" + popup + "click " + UpgradePopup
+					+ "/m_UpgradeCont/m_UprightBtn\nwait 1\nshow\nclick " + UpgradePopup + "/m_btnClose\nwait 1\n" + popup + "click " + UpgradePopup
+					+ "/m_UpgradeCont/m_UpleftBtn\nwait 1\nclick " + UpgradePopup + "/m_SkipCont/m_SkipTimerRightBtn\nwait 1\nshow\n");
+				Assert.Contains("m_txtPower \"Power   12/", output);
+				Assert.Contains("m_txtPower \"Power   14/", After(output, "AudioController"));
+				JObject prefs = Prefs(game);
+				Assert.Equal("mg_1_dmg_2", (string)prefs["strings"]["Player1_Weapon_0_upgrade0"]);
+				Assert.Equal(600, (int)prefs["ints"]["Player1GrindCurrency"]);
+				Assert.Equal(1, (int)prefs["ints"]["Player1PremiumCurrency"]);
+			}
+		}
+
+		[Fact]
+		public void C6_bought_consumable_is_picked_and_attack_takes_it_into_the_mission()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Run(game, ToConsumables + "click " + Consumable + "/m_buyBtn\nwait 2\nclick " + Consumable + "\nwait 1\nshow\n");
+				string screen = After(output, "UGUIConsumables");
+				Assert.Contains("m_count \"4\"", screen);
+				Assert.Contains("m_selectedConsumableCount \"1/2\"", screen);
+				Assert.Equal(0, (int)Prefs(game)["ints"]["Player1GrindCurrency"]);
+			}
+		}
+
+		[Fact]
+		public void Rule_a_purchase_without_enough_currency_is_refused()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Run(game, ToConsumables + "click " + Consumable + "/m_buyBtn\nwait 2\nclick " + Consumable + "/m_buyBtn\nwait 1\nshow\n");
+				Assert.Contains("ConvertGrindCurrencyPopup(Clone)", output);
+				Assert.Contains("m_count \"4\"", After(output, "UGUIConsumables"));
+				Assert.Equal(0, (int)Prefs(game)["ints"]["Player1GrindCurrency"]);
+			}
+		}
+	}
+}
