@@ -236,7 +236,7 @@ public static partial class Program
 	// The popups that PopupController opens by name, each with the class the code finds on it.
 	static List<GameObject> PopupTemplates()
 	{
-		if (s_popups == null)
+		if (s_popups == null || s_popups[0] == null)
 		{
 			s_popups = new List<GameObject>();
 			foreach (KeyValuePair<string, Type> popup in new Dictionary<string, Type>

@@ -154,16 +154,16 @@ public static partial class Program
 		});
 	}
 
-	static bool s_campaignPopups;
+	static GameObject s_campaignPopups;
 
 	// The campaign popups' buttons and the parts their code asks for (the popups themselves are in the popup table).
 	static void CampaignPopups()
 	{
-		if (s_campaignPopups)
+		if (s_campaignPopups == PopupTemplates()[0])
 		{
 			return;
 		}
-		s_campaignPopups = true;
+		s_campaignPopups = PopupTemplates()[0];
 		foreach (string name in new[] { "TierLockedPopUp", "VaultLimitLowPopup", "WeaponUpgradeCompletePopup", "SuggestiveSystemPopup", "GrindAndTBBUnlockedPopup" })
 		{
 			PopUp popup = CampaignPopup<PopUp>(name);

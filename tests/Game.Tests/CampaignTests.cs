@@ -150,5 +150,55 @@ namespace Game.Tests
 				Assert.Equal(0, (int)Prefs(game)["ints"]["Player1GrindCurrency"]);
 			}
 		}
+
+		// A saved game changed between two runs (what the profile keeps in the prefs), then the game started without the network
+		// (one load of the menu: the sign-in's reload of the menu would drop the popups that the first load opened).
+		static string Resume(GameProcess game, System.Action<JObject> change, string commands)
+		{
+			Run(game, "wait 3\n");
+			JObject prefs = Prefs(game);
+			change(prefs);
+			File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), prefs.ToString());
+			return game.Run(commands + "quit\n", ("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1"));
+		}
+
+		[Fact]
+		public void C8_tier_reward_of_a_completed_tier_is_claimed_once()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string reward = "click " + Map + "/TierPanel/m_btnTierReward\nwait 1\n";
+				string output = Resume(game, prefs =>
+				{
+					string[] done = { "ftue_1", "ftue_2", "ftue_3", "t1_boss" };
+					prefs["ints"]["Player10MissionCount"] = done.Length;
+					for (int i = 0; i < done.Length; i++)
+					{
+						prefs["strings"]["Player10Mission" + i] = done[i];
+					}
+				}, ToMap + reward + "show\nclick Canvas/Viewport/TierRewardPopup(Clone)/m_claimBtn\nwait 1\nshow\n");
+				Assert.Contains("m_header \"Congratulations!\"", After(output, "TierRewardPopup(Clone)"));
+				Assert.DoesNotContain("m_btnTierReward", After(output, "AudioController"));
+				Assert.Equal(25, (int)Prefs(game)["ints"]["Player1PremiumCurrency"]);
+				output = game.Run(ToMap + reward + "quit\n", ("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1"));
+				Assert.Contains("no active object at " + Map + "/TierPanel/m_btnTierReward", output);
+				Assert.Equal(25, (int)Prefs(game)["ints"]["Player1PremiumCurrency"]);
+			}
+		}
+
+		[Fact]
+		public void C9_enough_xp_raises_the_level_and_its_reward_is_added()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Resume(game, prefs => prefs["ints"]["Player1XP"] = 650, "wait 3\nshow\nclick Canvas/Viewport/LevelUpPopUp(Clone)/m_btnClaim\nwait 1\n");
+				Assert.Contains("GrindAndTBBUnlockedPopup(Clone)", output);
+				Assert.Contains("m_txtlevelUp \"3\"", After(output, "LevelUpPopUp(Clone)"));
+				JObject prefs = Prefs(game);
+				Assert.Equal(4, (int)prefs["ints"]["Player1Level"]);
+				Assert.Equal(2500, (int)prefs["ints"]["Player1GrindCurrency"]);
+				Assert.Equal(9, (int)prefs["ints"]["Player1PremiumCurrency"]);
+			}
+		}
 	}
 }
