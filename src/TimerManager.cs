@@ -29,7 +29,8 @@ public class TimerManager
 	}
 
 	/// <summary>
-	/// The timer whose time-over call is running.
+	/// The timer whose time-over call is running, or the one ended early by RemoveTimerForKey (its caller then runs the
+	/// time-over call itself, as the grind unlock does).
 	/// </summary>
 	public Timeobject Current
 	{
@@ -101,7 +102,12 @@ public class TimerManager
 
 	public void RemoveTimerForKey(string _key)
 	{
-		m_timers.Remove(GetTimer(_key));
+		Timeobject timer = GetTimer(_key);
+		if (timer != null)
+		{
+			m_timers.Remove(timer);
+			m_current = timer;
+		}
 	}
 
 	public bool IsKeyExist(ref string _key)

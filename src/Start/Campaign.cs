@@ -92,9 +92,12 @@ public static partial class Program
 				c.m_WeaponSlotsUIOfVehicle.Add(details);
 				c.m_slotIcons.Add(Add<Image>(Child(slot, "m_slotIcon")));
 			}
-			c.m_grindMissionUnlockContainer = Add<CurrencyContainer>(Btn(Child(briefState, "m_btnUnlockGrind"), c, "UnlockGrindByCurrency"));
-			c.m_weaponMissionUnlockContainer = Add<CurrencyContainer>(Btn(Child(briefState, "m_btnBuyWeapon"), c, "BuyWeaponByCurrency"));
-			c.m_perkMissionUnlockContainer = Add<CurrencyContainer>(Btn(Child(briefState, "m_btnBuyPerk"), c, "BuyPerkByCurrency"));
+			c.m_timerLockedPanel = Child(briefState, "m_timerLockedPanel");
+			c.m_grindMissionUnlockContainer = Add<CurrencyContainer>(Btn(Child(c.m_timerLockedPanel, "m_btnUnlockGrind"), c, "UnlockGrindByCurrency"));
+			c.m_tbbWeaponNotPurPanel = Child(briefState, "m_tbbWeaponNotPurPanel");
+			c.m_weaponMissionUnlockContainer = Add<CurrencyContainer>(Btn(Child(c.m_tbbWeaponNotPurPanel, "m_btnBuyWeapon"), c, "BuyWeaponByCurrency"));
+			c.m_tbbPerkNotPurPanel = Child(briefState, "m_tbbPerkNotPurPanel");
+			c.m_perkMissionUnlockContainer = Add<CurrencyContainer>(Btn(Child(c.m_tbbPerkNotPurPanel, "m_btnBuyPerk"), c, "BuyPerkByCurrency"));
 		});
 		GameObject description = Child(briefState, "m_missionDetailsDescription");
 		ui.m_missionDetailsDescription = description;

@@ -200,5 +200,52 @@ namespace Game.Tests
 				Assert.Equal(9, (int)prefs["ints"]["Player1PremiumCurrency"]);
 			}
 		}
+
+		// Level 4 (grind missions on the map), then the grind mission picked (two taps: the map may have focused it already).
+		static void Level4(JObject prefs)
+		{
+			prefs["ints"]["Player1XP"] = 650;
+			prefs["ints"]["Player1Level"] = 4;
+		}
+
+		const string ToGrind = ToMap + "click " + Map + "/MapPanel/m_contentToMooveForZoom/t1_grind_la\nclick " + Map + "/MapPanel/m_contentToMooveForZoom/t1_grind_la\nwait 1\n";
+
+		[Fact]
+		public void C2_vault_warning_when_the_mission_intel_would_overflow()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Resume(game, prefs => { Level4(prefs); prefs["ints"]["Player1IntelCurrency"] = 1980; }, ToGrind + "show\n");
+				Assert.Contains("m_intelAmtToLose \"30\"", After(output, "VaultLimitLowPopup(Clone)"));
+				Assert.Contains("m_missionName \"key_t1_grind_la\"", output);
+			}
+		}
+
+		[Fact]
+		public void C3_grind_mission_unlocked_with_currency_only_when_there_is_enough()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string unlock = ToGrind + "click " + Brief + "/m_timerLockedPanel/m_btnUnlockGrind\nwait 1\nshow\n";
+				string output = Resume(game, prefs =>
+				{
+					Level4(prefs);
+					prefs["ints"]["Player10LAGrindTimer"] = 0;
+					JArray timers = JArray.Parse((string)prefs["strings"]["TimerManager"]);
+					System.DateTime clock = System.DateTime.Parse((string)prefs["strings"]["TimerManagerClock"], null, System.Globalization.DateTimeStyles.RoundtripKind);
+					timers.Add(new JObject { ["m_key"] = "GrindLA|Player1LAGrindTimer_1", ["m_regTime"] = clock, ["m_endTime"] = clock.AddMinutes(10) });
+					prefs["strings"]["TimerManager"] = timers.ToString();
+				}, unlock);
+				Assert.Contains("m_txtTimer \"00:09:", output);
+				Assert.Contains("SmartIAPPopup(Clone)", output);
+				Assert.Equal(0, (int)Prefs(game)["ints"]["Player10LAGrindTimer"]);
+				JObject rich = Prefs(game);
+				rich["ints"]["Player1PremiumCurrency"] = 20;
+				File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), rich.ToString());
+				game.Run(unlock + "quit\n", ("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1"));
+				Assert.Equal(3, (int)Prefs(game)["ints"]["Player10LAGrindTimer"]);
+				Assert.Equal(10, (int)Prefs(game)["ints"]["Player1PremiumCurrency"]);
+			}
+		}
 	}
 }
