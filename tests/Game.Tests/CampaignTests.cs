@@ -247,5 +247,28 @@ namespace Game.Tests
 				Assert.Equal(10, (int)Prefs(game)["ints"]["Player1PremiumCurrency"]);
 			}
 		}
+
+		[Fact]
+		public void C3_try_before_buy_weapon_bought_from_the_briefing()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				// The trial needs every other slot of the vehicle armed: the rifle first, from the mini-loadout.
+				Run(game, ToBriefing + "click " + Brief + "/m_WeaponSlot2/m_WeaponMiniLoadOutButton\nwait 1\nclick " + Mini + "/m_BuyBtn\nwait 1\n");
+				JObject prefs = Prefs(game);
+				Level4(prefs);
+				prefs["ints"]["Player1GrindCurrency"] = 3000;
+				prefs["ints"]["Player10MissionCount"] = 1;
+				prefs["strings"]["Player10Mission0"] = "t1_tbb";
+				File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), prefs.ToString());
+				string tbb = "click " + Map + "/MapPanel/m_contentToMooveForZoom/t1_tbb\n";
+				string output = game.Run(ToMap + tbb + tbb + "wait 1\nshow\nclick " + Brief + "/m_tbbWeaponNotPurPanel/m_btnBuyWeapon\nwait 1\nshow\nquit\n",
+					("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1"));
+				Assert.Contains("m_weaponTBBName \"Get Machine gun\"", output);
+				Assert.Contains("m_weaponFulltUpgradeText \"Fully upgraded Machine gun\"", After(output, "AudioController"));
+				Assert.Equal(1800, (int)Prefs(game)["ints"]["Player1GrindCurrency"]);
+				Assert.Contains("mg_2_normal", Prefs(game)["strings"].ToString());
+			}
+		}
 	}
 }
