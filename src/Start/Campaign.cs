@@ -21,7 +21,7 @@ public static partial class Program
 		ui.m_currencyIcons = new[] { Resources.Load<Sprite>("grind"), Resources.Load<Sprite>("premium"), Resources.Load<Sprite>("intel") };
 		ui.m_mainCanvas = Add<Canvas>(canvas);
 		ui.m_nonInteractiveTansparentPanel = Child(canvas, "m_nonInteractiveTansparentPanel", false);
-		CinematicClips();
+		TakeOffClips();
 
 		GameObject mapState = Child(canvas, "UGUIMapScreen", false);
 		ui.m_mapScreenRef = Screen<MapScreen>(mapState, ui);
@@ -155,6 +155,13 @@ public static partial class Program
 				Add<SceneCall>(s.m_animText.gameObject, e => { e.m_target = s; e.m_method = "IncCounter"; });
 			});
 		});
+		// These screens have no first state of their own (their states are shown by the code).
+		foreach (BaseUIController screen in mapState.GetComponentsInChildren<BaseUIController>(true))
+		{
+			UnityEngine.Object.DestroyImmediate(screen.m_IntialPrefab);
+			screen.m_IntialPrefab = null;
+		}
+		UnityEngine.Object.DestroyImmediate(consumables.GetComponent<ConsumableEquipScreen>().m_IntialPrefab);
 	}
 
 	static GameObject s_campaignPopups;
@@ -305,7 +312,7 @@ public static partial class Program
 
 	// The take-off clips (Resources/InGameCinematics/<model>_<model>_TAKEOFF_<time of day>): each an animation whose last
 	// frame's event tells its camera handler that the clip has ended.
-	static void CinematicClips()
+	static void TakeOffClips()
 	{
 		foreach (VehicleData vehicle in GlobalManager.Get.m_dataWarehouse.VehicleDataManager.AllVehicleData)
 		{

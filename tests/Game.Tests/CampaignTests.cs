@@ -242,7 +242,9 @@ namespace Game.Tests
 				JObject rich = Prefs(game);
 				rich["ints"]["Player1PremiumCurrency"] = 20;
 				File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), rich.ToString());
-				game.Run(unlock + "quit\n", ("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1"));
+				output = After(game.Run(unlock + "quit\n", ("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1")), "UGUICampaignDetailsMissionBreif");
+				Assert.Contains("m_btnLaunchVehicle [button]", output);
+				Assert.DoesNotContain("m_timerLockedPanel", output);
 				Assert.Equal(3, (int)Prefs(game)["ints"]["Player10LAGrindTimer"]);
 				Assert.Equal(10, (int)Prefs(game)["ints"]["Player1PremiumCurrency"]);
 			}
