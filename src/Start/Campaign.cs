@@ -113,11 +113,13 @@ public static partial class Program
 				Btn(container.UpgradeObj.gameObject, m, "UpgradeContainerClicked", i.ToString());
 				m.m_UpgradeContainer.Add(container);
 			}
-			m.m_BuyBtn = Btn(Child(miniState, "m_BuyBtn"), m, "BuyBtnClicked").GetComponent<Button>();
-			Add<CurrencyPriority>(m.m_BuyBtn.gameObject, p => p.LstCurrencyPriority.Add(eCurrencyType.GRIND));
+			m.m_BuyContainer = Child(miniState, "m_BuyContainer").transform;
+			m.m_BuyBtn = Btn(Child(m.m_BuyContainer.gameObject, "m_BuyBtn"), m, "BuyBtnClicked").GetComponent<Button>();
+			Add<CurrencyPriority>(m.m_BuyBtn.gameObject, p => p.LstCurrencyPriority.AddRange(new[] { eCurrencyType.GRIND, eCurrencyType.PREMIUM }));
 			m.m_BuyBtnCurencyContainer = Add<CurrencyContainer>(Child(m.m_BuyBtn.gameObject, "m_BuyBtnCurencyContainer"));
-			m.m_UnlockBtn = Btn(Child(miniState, "m_UnlockBtn"), m, "UnlockedBtnClicked").GetComponent<Button>();
-			Add<CurrencyPriority>(m.m_UnlockBtn.gameObject, p => p.LstCurrencyPriority.Add(eCurrencyType.PREMIUM));
+			m.m_LockedContainer = Child(miniState, "m_LockedContainer").transform;
+			m.m_UnlockBtn = Btn(Child(m.m_LockedContainer.gameObject, "m_UnlockBtn"), m, "UnlockedBtnClicked").GetComponent<Button>();
+			Add<CurrencyPriority>(m.m_UnlockBtn.gameObject, p => p.LstCurrencyPriority.AddRange(new[] { eCurrencyType.PREMIUM, eCurrencyType.GRIND }));
 			m.m_UnlockBtnCurencyContainer = Add<CurrencyContainer>(Child(m.m_UnlockBtn.gameObject, "m_UnlockBtnCurencyContainer"));
 			m.m_DoneBtn = Btn(Child(miniState, "m_DoneBtn"), m, "DoneBtnClicked").GetComponent<Button>();
 			m.m_DoneBtnText = Add<Text>(Child(m.m_DoneBtn.gameObject, "m_DoneBtnText"));

@@ -77,18 +77,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void C4_mini_loadout_buys_and_equips_a_weapon_for_the_slot()
+		public void C4_mini_loadout_unlocks_buys_and_equips_a_weapon_for_the_slot()
 		{
 			using (GameProcess game = new GameProcess())
 			{
-				string output = Run(game, ToBriefing + "click " + Brief + "/m_WeaponSlot2/m_WeaponMiniLoadOutButton\nwait 1\nshow\nclick " + Mini
-					+ "/m_BuyBtn\nwait 1\nclick " + Mini + "/m_UpgradeDoneBtn\nwait 1\nshow\n");
-				Assert.Contains("m_BuyWeaponDescMsg \"key_amr_1_desc\"", output);
-				Assert.Contains("m_playerGrindCurrency \"200\"", After(output, "AudioController"));
+				string slot = ToBriefing + "click " + Brief + "/m_WeaponSlot2/m_WeaponMiniLoadOutButton\nwait 1\nshow\n";
+				string output = Run(game, slot + "click " + Mini + "/m_LockedContainer/m_UnlockBtn\nwait 1\nclick " + Mini + "/m_UpgradeDoneBtn\nwait 1\nshow\n");
+				Assert.Contains("m_UnlockConditionMsg \"Required level 2\"", output);
 				Assert.DoesNotContain("    MiniLoadOut\n", After(output, "AudioController"));
 				JObject prefs = Prefs(game);
-				Assert.Equal(200, (int)prefs["ints"]["Player1GrindCurrency"]);
+				Assert.Equal(2, (int)prefs["ints"]["Player1PremiumCurrency"]);
 				Assert.Contains("amr_1_normal", prefs["strings"].ToString());
+			}
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Resume(game, Level4, ToGrind + "click " + Brief
+					+ "/m_WeaponSlot2/m_WeaponMiniLoadOutButton\nwait 1\nclick " + Mini + "/m_BuyContainer/m_BuyBtn\nwait 1\nshow\n");
+				Assert.Contains("m_BuyWeaponDescMsg \"key_amr_1_desc\"", output);
+				Assert.Contains("m_playerGrindCurrency \"200\"", After(output, "AudioController"));
+				Assert.Contains("amr_1_normal", Prefs(game)["strings"].ToString());
 			}
 		}
 
@@ -256,7 +263,7 @@ namespace Game.Tests
 			using (GameProcess game = new GameProcess())
 			{
 				// The trial needs every other slot of the vehicle armed: the rifle first, from the mini-loadout.
-				Run(game, ToBriefing + "click " + Brief + "/m_WeaponSlot2/m_WeaponMiniLoadOutButton\nwait 1\nclick " + Mini + "/m_BuyBtn\nwait 1\n");
+				Run(game, ToBriefing + "click " + Brief + "/m_WeaponSlot2/m_WeaponMiniLoadOutButton\nwait 1\nclick " + Mini + "/m_LockedContainer/m_UnlockBtn\nwait 1\n");
 				JObject prefs = Prefs(game);
 				Level4(prefs);
 				prefs["ints"]["Player1GrindCurrency"] = 3000;
