@@ -1,31 +1,38 @@
 using System.Collections.Generic;
+using ZalreLia.InboxSystem;
 
 /// <summary>
-/// The player's inbox: reward messages sent to the player (kept in the prefs until claimed), handed to the inbox screen.
+/// The player's inbox: the reward messages that the inbox server holds for the player, handed to the inbox screen.
 /// </summary>
 public class InboxSystemManager
 {
-	private const string SaveKey = "InboxRewards";
-
 	public List<RewardsContainer> m_rewardsContainerList;
 
 	public void Initialize()
 	{
-		string json = DataSaveUtility.Instance.GetString(SaveKey);
-		m_rewardsContainerList = string.IsNullOrEmpty(json) ? new List<RewardsContainer>() : DataSaveUtility.Instance.Create<List<RewardsContainer>>(json);
+		m_rewardsContainerList = new List<RewardsContainer>();
 	}
 
 	/// <summary>
-	/// Drops the claimed messages, saves the rest and tells the inbox screen they are ready.
+	/// Asks the inbox server for the player's unclaimed messages; when they come, tells the inbox screen they are ready.
 	/// </summary>
 	public void GetRewards()
 	{
-		if (m_rewardsContainerList == null)
+		InboxSystem.GetRewards(OnRewardsReceived);
+	}
+
+	void OnRewardsReceived(List<Reward> _rewards)
+	{
+		m_rewardsContainerList = new List<RewardsContainer>();
+		foreach (Reward reward in _rewards)
 		{
-			Initialize();
+			RewardsContainer container = DataSaveUtility.Instance.Create<RewardsContainer>(reward.DeveloperData);
+			container.m_Sender = reward.Sender;
+			container.m_rewardMessage = reward.Message;
+			container.m_rewardDescription = reward.Description;
+			container.m_reward = reward;
+			m_rewardsContainerList.Add(container);
 		}
-		m_rewardsContainerList.RemoveAll(r => r.m_isClaimed);
-		DataSaveUtility.Instance.SetString(SaveKey, DataSaveUtility.Instance.ToJson(m_rewardsContainerList));
 		MessageManagerScript.InboxInitialisedEvent();
 	}
 }

@@ -146,6 +146,14 @@ public static partial class Program
 		});
 	}
 
+	// A button whose click calls a method of a component by name, with an optional argument (a saved scene's persistent call).
+	static Button OnClick(GameObject button, Component target, string method, UnityEngine.Object argument = null)
+	{
+		Button b = button.GetComponent<Button>() ?? Add<Button>(button);
+		Add<SceneCall>(button, c => { c.m_target = target; c.m_method = method; c.m_argument = argument; });
+		return b;
+	}
+
 	static GameObject BuildCanvas()
 	{
 		GameObject canvas = new GameObject("Canvas");
@@ -187,12 +195,14 @@ public static partial class Program
 			{
 				{ "OkPopup", typeof(OKPopup) }, { "SimpleYesNoPopup", typeof(SimpleYesNoPopup) }, { "DoneButtonPopup", typeof(DoneButtonPopup) },
 				{ "ForceUpdatePopup", typeof(ForceUpdatePopup) }, { "LoginPopup", typeof(LoginPopup) }, { "ServerErrorPopUp", typeof(ServerErrorPopup) },
+				{ "RevengeLoading", typeof(RevengeLoadingPopUp) },
 			})
 			{
 				GameObject template = PrefabObject(popup.Key);
 				EngineHost.Place(template, popup.Value);
 				s_popups.Add(template);
 			}
+			BuildInboxPopups(s_popups);
 		}
 		return s_popups;
 	}
@@ -331,5 +341,19 @@ public static partial class Program
 		input.text = text;
 		input.onEndEdit.Invoke(text);
 		EngineHost.Step();
+	}
+}
+
+// A button's click as a saved scene holds it (a persistent call): target, method and argument are serialized, so the copy
+// that Instantiate makes of a template calls its own copy of the target.
+public class SceneCall : MonoBehaviour
+{
+	[HideInInspector] public Component m_target;
+	[HideInInspector] public string m_method;
+	[HideInInspector] public UnityEngine.Object m_argument;
+
+	void Awake()
+	{
+		GetComponent<Button>().onClick.AddListener(() => m_target.GetType().GetMethod(m_method).Invoke(m_target, m_argument == null ? null : new object[] { m_argument }));
 	}
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// One message in the inbox list: who sent it, when, its text and what it holds; its button claims the rewards or opens
-// the message (InboxScreenController fills it).
+// One message in the inbox list: who sent it, when, its text and what it holds; its button claims the rewards (once: the
+// button is then off) or opens the message (InboxScreenController fills it).
 public class RewardPanelData : MonoBehaviour
 {
 	public Text m_leftText;
@@ -21,5 +21,6 @@ public class RewardPanelData : MonoBehaviour
 	{
 		AudioController.Instance.PlayUISound("button_click", false);
 		m_screenController.OnClickOpenClaimButton(m_rewardContainer, this);
+		m_claimButton.interactable = m_rewardContainer.m_rewardItemList[0].ItemType == TypeInfoScript.eItemType.Message;
 	}
 }
