@@ -75,7 +75,7 @@ public static partial class Program
 		// GAME_SKIP_FTUE=1 stands for the prefab's "skip FTUE" box ticked: the game's own m_skipFtue path.
 		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g =>
 		{
-			g.tutorialManagerprefab = Prefab<TutorialManager>("TutorialManager").gameObject;
+			g.tutorialManagerprefab = TutorialManagerPrefab();
 			g.m_skipFtue = Environment.GetEnvironmentVariable("GAME_SKIP_FTUE") == "1";
 		});
 		EngineHost.Place<FactoryGameData>(new GameObject("FactoryGameData"), f => f.m_objectToSpawn = globalManager.gameObject);
@@ -146,14 +146,6 @@ public static partial class Program
 		});
 	}
 
-	// A button whose click calls a method of a component by name, with an optional argument (a saved scene's persistent call).
-	static Button OnClick(GameObject button, Component target, string method, UnityEngine.Object argument = null)
-	{
-		Button b = button.GetComponent<Button>() ?? Add<Button>(button);
-		Add<SceneCall>(button, c => { c.m_target = target; c.m_method = method; c.m_argument = argument; });
-		return b;
-	}
-
 	static GameObject BuildCanvas()
 	{
 		GameObject canvas = new GameObject("Canvas");
@@ -195,7 +187,6 @@ public static partial class Program
 			{
 				{ "OkPopup", typeof(OKPopup) }, { "SimpleYesNoPopup", typeof(SimpleYesNoPopup) }, { "DoneButtonPopup", typeof(DoneButtonPopup) },
 				{ "ForceUpdatePopup", typeof(ForceUpdatePopup) }, { "LoginPopup", typeof(LoginPopup) }, { "ServerErrorPopUp", typeof(ServerErrorPopup) },
-				{ "RevengeLoading", typeof(RevengeLoadingPopUp) },
 			})
 			{
 				GameObject template = PrefabObject(popup.Key);
@@ -341,19 +332,5 @@ public static partial class Program
 		input.text = text;
 		input.onEndEdit.Invoke(text);
 		EngineHost.Step();
-	}
-}
-
-// A button's click as a saved scene holds it (a persistent call): target, method and argument are serialized, so the copy
-// that Instantiate makes of a template calls its own copy of the target.
-public class SceneCall : MonoBehaviour
-{
-	[HideInInspector] public Component m_target;
-	[HideInInspector] public string m_method;
-	[HideInInspector] public UnityEngine.Object m_argument;
-
-	void Awake()
-	{
-		GetComponent<Button>().onClick.AddListener(() => m_target.GetType().GetMethod(m_method).Invoke(m_target, m_argument == null ? null : new object[] { m_argument }));
 	}
 }

@@ -27,6 +27,12 @@ public static partial class Program
 	// The inbox and redeem popups, with the controls that their classes fill and the buttons' calls.
 	static void BuildInboxPopups(List<GameObject> popups)
 	{
+		if (!popups.Exists(p => p.name == "RevengeLoading"))
+		{
+			GameObject loading = PrefabObject("RevengeLoading");
+			EngineHost.Place<RevengeLoadingPopUp>(loading);
+			popups.Add(loading);
+		}
 		GameObject closed = PrefabObject("InboxClosedPopup");
 		EngineHost.Place<InboxScreenController>(closed, c =>
 		{
@@ -88,6 +94,15 @@ public static partial class Program
 			r.m_doneButton = LabelButton(redeemed, "m_doneButton", r, "OnDoneButtonClicked", "Done");
 		});
 		popups.Add(redeemed);
+		BuildTutorialPopups(popups);
+	}
+
+	// A button whose click calls a method of a component by name, with an optional argument (a saved scene's persistent call).
+	static Button OnClick(GameObject button, Component target, string method, UnityEngine.Object argument = null)
+	{
+		Button b = button.GetComponent<Button>() ?? Add<Button>(button);
+		Add<ButtonCall>(button, c => { c.m_target = target; c.m_method = method; c.m_argument = argument; });
+		return b;
 	}
 
 	static Text Label(GameObject parent, string name, string text = "")
@@ -96,11 +111,11 @@ public static partial class Program
 	}
 
 	// A button with its label, calling target's method.
-	static Button LabelButton(GameObject parent, string name, Component target, string method, string text = "")
+	static Button LabelButton(GameObject parent, string name, Component target, string method, string text = "", Object argument = null)
 	{
 		GameObject button = Child(parent, name);
 		Label(button, "Text", text);
-		return OnClick(button, target, method);
+		return OnClick(button, target, method, argument);
 	}
 
 	// An item icon: an image with its count or name under it.
@@ -110,5 +125,19 @@ public static partial class Program
 		Add<Image>(icon);
 		Label(icon, "Text");
 		return icon;
+	}
+}
+
+// A button's click as a saved scene holds it (a persistent call, here with an object argument): target, method and
+// argument are serialized, so the copy that Instantiate makes of a template calls its own copy of the target.
+public class ButtonCall : MonoBehaviour
+{
+	[HideInInspector] public Component m_target;
+	[HideInInspector] public string m_method;
+	[HideInInspector] public UnityEngine.Object m_argument;
+
+	void Awake()
+	{
+		GetComponent<Button>().onClick.AddListener(() => m_target.GetType().GetMethod(m_method).Invoke(m_target, m_argument == null ? null : new object[] { m_argument }));
 	}
 }
