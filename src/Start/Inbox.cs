@@ -15,13 +15,11 @@ public static partial class Program
 		{
 			Add<ColorManager>(Child(canvas, "ColorManager"));
 		}
-		// The home screen's inbox button (with its badge) and redeem button open their popups.
-		Transform home = canvas.transform.Find("UGUIHomeScreenPanel");
-		GameObject parent = home != null ? home.gameObject : canvas;
-		GameObject inbox = Child(parent, "m_InboxBtn");
+		// The menu's inbox button (with its badge) and redeem button open their popups.
+		GameObject inbox = Child(canvas, "m_InboxBtn");
 		Add<Button>(inbox).onClick.AddListener(() => PopupController.Instance.ActivatePopup("InboxClosedPopup"));
 		Add<NotificationBadgeHandler>(inbox, b => { b.m_badgeImage = Add<Image>(Child(inbox, "Badge")); b.m_itemTypeMask = NotificationManager.eNotItems.Inbox; });
-		Add<Button>(Child(parent, "m_RedeemBtn")).onClick.AddListener(() => PopupController.Instance.ActivatePopup("RedeemPopup"));
+		Add<Button>(Child(canvas, "m_RedeemBtn")).onClick.AddListener(() => PopupController.Instance.ActivatePopup("RedeemPopup"));
 	}
 
 	// The inbox and redeem popups, with the controls that their classes fill and the buttons' calls.
