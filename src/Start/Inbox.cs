@@ -7,30 +7,17 @@ public static partial class Program
 {
 	static void BuildInboxScreens(GameObject canvas, UIManager ui)
 	{
-		if (ui.m_currencyIcons == null || ui.m_currencyIcons.Length < 3)
-		{
-			ui.m_currencyIcons = new[] { Resources.Load<Sprite>("UIIcons/Currency/grind"), Resources.Load<Sprite>("UIIcons/Currency/premium"), Resources.Load<Sprite>("UIIcons/Currency/intel") };
-		}
-		if (canvas.GetComponentInChildren<ColorManager>(true) == null)
-		{
-			Add<ColorManager>(Child(canvas, "ColorManager"));
-		}
+		// The UI's colours, which the inbox and redeem popups read while the store (which holds one too) is hidden.
+		Add<ColorManager>(Child(canvas, "ColorManager"));
 		// The menu's inbox button (with its badge) and redeem button open their popups.
-		GameObject inbox = Child(canvas, "m_InboxBtn");
-		Add<Button>(inbox).onClick.AddListener(() => PopupController.Instance.ActivatePopup("InboxClosedPopup"));
+		GameObject inbox = Btn(Child(canvas, "m_InboxBtn"), null, null, "InboxClosedPopup");
 		Add<NotificationBadgeHandler>(inbox, b => { b.m_badgeImage = Add<Image>(Child(inbox, "Badge")); b.m_itemTypeMask = NotificationManager.eNotItems.Inbox; });
-		Add<Button>(Child(canvas, "m_RedeemBtn")).onClick.AddListener(() => PopupController.Instance.ActivatePopup("RedeemPopup"));
+		Btn(Child(canvas, "m_RedeemBtn"), null, null, "RedeemPopup");
 	}
 
 	// The inbox and redeem popups, with the controls that their classes fill and the buttons' calls.
 	static void BuildInboxPopups(List<GameObject> popups)
 	{
-		if (!popups.Exists(p => p.name == "RevengeLoading"))
-		{
-			GameObject loading = PrefabObject("RevengeLoading");
-			EngineHost.Place<RevengeLoadingPopUp>(loading);
-			popups.Add(loading);
-		}
 		GameObject closed = PrefabObject("InboxClosedPopup");
 		EngineHost.Place<InboxScreenController>(closed, c =>
 		{
@@ -65,8 +52,8 @@ public static partial class Program
 			s.m_itemIcon2 = Icon(open, "m_itemIcon2");
 			s.m_itemIcon3 = Icon(open, "m_itemIcon3");
 			s.m_claimButton = LabelButton(open, "m_claimButton", s, "OnClaimButtonClicked");
-			s.m_prevMessageButton = OnClick(Child(open, "m_prevMessageButton"), s, "OnPrevMessageClicked");
-			s.m_nextMessageButton = OnClick(Child(open, "m_nextMessageButton"), s, "OnNextMessageClicked");
+			s.m_prevMessageButton = Btn(Child(open, "m_prevMessageButton"), s, "OnPrevMessageClicked").GetComponent<Button>();
+			s.m_nextMessageButton = Btn(Child(open, "m_nextMessageButton"), s, "OnNextMessageClicked").GetComponent<Button>();
 			LabelButton(open, "m_doneButton", s, "OnDoneClicked", "Done");
 		});
 		popups.Add(open);
@@ -95,25 +82,17 @@ public static partial class Program
 		BuildTutorialPopups(popups);
 	}
 
-	// A button whose click calls a method of a component by name, with an optional argument (a saved scene's persistent call).
-	static Button OnClick(GameObject button, Component target, string method, UnityEngine.Object argument = null)
-	{
-		Button b = button.GetComponent<Button>() ?? Add<Button>(button);
-		Add<ButtonCall>(button, c => { c.m_target = target; c.m_method = method; c.m_argument = argument; });
-		return b;
-	}
-
 	static Text Label(GameObject parent, string name, string text = "")
 	{
 		return Add<Text>(Child(parent, name), t => t.text = text);
 	}
 
 	// A button with its label, calling target's method.
-	static Button LabelButton(GameObject parent, string name, Component target, string method, string text = "", Object argument = null)
+	static Button LabelButton(GameObject parent, string name, Component target, string method, string text = "")
 	{
 		GameObject button = Child(parent, name);
 		Label(button, "Text", text);
-		return OnClick(button, target, method, argument);
+		return Btn(button, target, method).GetComponent<Button>();
 	}
 
 	// An item icon: an image with its count or name under it.
@@ -126,16 +105,3 @@ public static partial class Program
 	}
 }
 
-// A button's click as a saved scene holds it (a persistent call, here with an object argument): target, method and
-// argument are serialized, so the copy that Instantiate makes of a template calls its own copy of the target.
-public class ButtonCall : MonoBehaviour
-{
-	[HideInInspector] public Component m_target;
-	[HideInInspector] public string m_method;
-	[HideInInspector] public UnityEngine.Object m_argument;
-
-	void Awake()
-	{
-		GetComponent<Button>().onClick.AddListener(() => m_target.GetType().GetMethod(m_method).Invoke(m_target, m_argument == null ? null : new object[] { m_argument }));
-	}
-}

@@ -40,8 +40,22 @@ public static partial class Program
 			r.m_HeaderText = Label(reward, "m_HeaderText", "Rewards");
 			r.m_VehicleRewards = Child(reward, "m_VehicleRewards");
 			r.m_ConsumableRewards = Child(reward, "m_ConsumableRewards");
-			r.m_ContinueButton = LabelButton(reward, "m_ContinueButton", r, "ButtonClickContinue", "Continue", reward).gameObject;
+			r.m_ContinueButton = Child(reward, "m_ContinueButton");
+			Label(r.m_ContinueButton, "Text", "Continue");
+			Add<Button>(r.m_ContinueButton);
+			Add<ContinueCall>(r.m_ContinueButton, c => c.m_screen = r);
 		});
 		popups.Add(reward);
+	}
+}
+
+// The reward screen's continue button as its prefab holds it: ButtonClickContinue with the screen's own object to destroy.
+public class ContinueCall : MonoBehaviour
+{
+	[HideInInspector] public FTUERewardScreen m_screen;
+
+	void Awake()
+	{
+		GetComponent<Button>().onClick.AddListener(() => m_screen.ButtonClickContinue(m_screen.gameObject));
 	}
 }
