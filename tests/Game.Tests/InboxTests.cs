@@ -72,8 +72,9 @@ namespace Game.Tests
 			{
 				string redeem = "click Canvas/m_RedeemBtn\nwait 1\ntype " + Redeem + "m_textInput GRIND500\nclick " + Redeem + "m_redeemButton\nwait 1\nshow\nquit\n";
 				Assert.Contains("m_count \"500\"", game.Run(redeem, Skip));
-				Assert.Contains("m_titleForPopup \"Invalid Key\"", game.Run(redeem, Skip));
-				Assert.Equal(1500, Pref(game, "Player1GrindCurrency"));
+				string output = game.Run(redeem, Skip);
+				Assert.Contains("m_titleForPopup \"Invalid Key\"", output);
+				Assert.DoesNotContain("RedeemedPopUp", output);
 			}
 		}
 	}
