@@ -76,7 +76,7 @@ public static partial class Program
 		// GAME_SKIP_FTUE=1 stands for the prefab's "skip FTUE" box ticked: the game's own m_skipFtue path.
 		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g =>
 		{
-			g.tutorialManagerprefab = Prefab<TutorialManager>("TutorialManager").gameObject;
+			g.tutorialManagerprefab = TutorialManagerPrefab();
 			g.m_skipFtue = Environment.GetEnvironmentVariable("GAME_SKIP_FTUE") == "1";
 		});
 		EngineHost.Place<FactoryGameData>(new GameObject("FactoryGameData"), f => f.m_objectToSpawn = globalManager.gameObject);
@@ -254,6 +254,7 @@ public static partial class Program
 			DressMenuPopups();
 			DressAccountPopups();
 			SetUpStorePopups(s_popups);
+			BuildInboxPopups(s_popups);
 		}
 		return s_popups;
 	}
