@@ -224,7 +224,7 @@ namespace Game.Tests
 			{
 				string output = Resume(game, prefs => { Level4(prefs); prefs["ints"]["Player1IntelCurrency"] = 1980; }, ToGrind + "show\n");
 				Assert.Contains("m_intelAmtToLose \"30\"", After(output, "VaultLimitLowPopup(Clone)"));
-				Assert.Contains("m_missionName \"key_t1_grind_la\"", output);
+				Assert.Contains("m_missionName \"Patrol (low altitude)\"", output);
 			}
 		}
 
