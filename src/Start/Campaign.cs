@@ -325,7 +325,8 @@ public static partial class Program
 				if (Resources.Load<GameObject>(path) == null)
 				{
 					GameObject clip = PrefabObject(path.Substring(17));
-					Add<CinematicCameraHandler>(clip, h => h.m_CinematicCamera = Child(clip, "CinematicCamera", false));
+					CinematicCameraHandler handler = Add<CinematicCameraHandler>(clip, h => h.m_CinematicCamera = Child(clip, "CinematicCamera", false));
+					UnityEngine.Object.DestroyImmediate(handler.m_CinemactiController.gameObject);
 					Add<ClipEndEvent>(clip, e => e.m_clipID = (int)CinematicController.CinematicConfiguration.ClipID.TAKEOFF);
 					EngineHost.RegisterPrefab(path, clip);
 				}
