@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,21 +8,7 @@ public static partial class Program
 	static void BuildPvpScreens(GameObject canvas, UIManager ui)
 	{
 		PvpPopups();
-		GameObject map = canvas.transform.Find("UGUIMapScreen")?.gameObject ?? Screen<MapScreen>(Child(canvas, "UGUIMapScreen", false), ui).gameObject;
-
-		if (ui.GetComponent<ColorManager>() == null)
-		{
-			Add<ColorManager>(ui.gameObject);
-		}
-		ui.m_arrVehicleClassIcon ??= new Image[] { Add<Image>(Child(ui.gameObject, "m_haClassIcon")), Add<Image>(Child(ui.gameObject, "m_laClassIcon")) };
-		ui.m_arrWeaponClassIcon ??= Array.ConvertAll(new string[6], _ => Add<Image>(Child(ui.gameObject, "m_weaponClassIcon")));
-		ui.m_currencyIcons ??= Array.ConvertAll(new string[3], _ => Sprite.Create(null, default(Rect), default(Vector2)));
-		ui.m_consumableImages ??= Array.ConvertAll((TypeInfoScript.ConsumableType[])Enum.GetValues(typeof(TypeInfoScript.ConsumableType)), t =>
-		{
-			Sprite icon = Sprite.Create(null, default(Rect), default(Vector2));
-			icon.name = t.ToString().ToLower();
-			return icon;
-		});
+		GameObject map = canvas.transform.Find("UGUIMapScreen").gameObject;
 		GameObject lobby = Child(map, "UGUIPVPScreenPanel", false);
 		Screen<PVPScreenUIController>(lobby, ui, c =>
 		{
@@ -70,8 +55,8 @@ public static partial class Program
 		Screen<ConsumablePvpScreen>(consumables, ui, c =>
 		{
 			c.m_CinematicController = canvas.transform.Find("CinematicController")?.GetComponent<CinematicController>();
-			c.m_laSection = Section(consumables, "m_laSection", "SelectButtonLA", c);
-			c.m_haSection = Section(consumables, "m_haSection", "SelectButtonHA", c);
+			c.m_laSection = Section(consumables, "m_laSection", "SelectButtonLA", c, ui);
+			c.m_haSection = Section(consumables, "m_haSection", "SelectButtonHA", c, ui);
 			Btn(Child(consumables, "m_btnAttack"), c, "OnAttack");
 		});
 
@@ -126,6 +111,15 @@ public static partial class Program
 			c.m_ObjectiveTemplate = Template<ResultScreenObjectiveTemplate>(result, "m_ObjectiveTemplate");
 			c.m_ObjectiveGrid = Child(result, "m_ObjectiveGrid").transform;
 		});
+		// These screens have no first state of their own (their states are shown by the code).
+		foreach (GameObject screen in new[] { lobby, findMatch, battleLog, consumables, playerBase, result })
+		{
+			foreach (BaseUIController controller in screen.GetComponents<BaseUIController>())
+			{
+				UnityEngine.Object.DestroyImmediate(controller.m_IntialPrefab);
+				controller.m_IntialPrefab = null;
+			}
+		}
 	}
 
 	// A template the code instantiates: an inactive child with its component.
@@ -134,14 +128,23 @@ public static partial class Program
 		return Add<T>(Child(parent, name, false), setup);
 	}
 
-	// A vehicle class's consumables: the slot template (a button calling the screen's select method) and its grid.
-	static ConsumableSection Section(GameObject screen, string name, string select, ConsumablePvpScreen c)
+	// A vehicle class's consumables: the slot template (its button calls the screen's select method with the slot) and its grid.
+	static ConsumableSection Section(GameObject screen, string name, string select, ConsumablePvpScreen c, UIManager ui)
 	{
-		ConsumableSection s = PartOf<ConsumableSection>(screen, name);
-		s.m_consumable.SetActive(false);
-		SavedCall.On(Add<Button>(s.m_consumable), c, select, s.m_consumable);
-		Add<ConsumableSelectController>(s.m_consumable);
-		return s;
+		ConsumableSection section = PartOf<ConsumableSection>(screen, name);
+		GameObject consumable = section.m_consumable;
+		consumable.SetActive(false);
+		Add<ConsumableSelectController>(consumable, s =>
+		{
+			Btn(consumable, c, select).GetComponent<SceneCall>().m_argObject = consumable;
+			s.m_buyBtn = Add<ButtonController>(Btn(Child(consumable, "m_buyBtn"), s, "OnBuy"), b => b.m_currencyIcons = ui.m_currencyIcons);
+			Add<UIToggleActive>(s.m_buyBtn.gameObject);
+			Add<DG.Tweening.DOTweenAnimation>(Child(s.m_buyBtn.gameObject, "m_buyBtnCTA"));
+			s.m_animText = Add<Text>(Child(consumable, "m_animText", false));
+			Add<DG.Tweening.DOTweenAnimation>(s.m_animText.gameObject, a => { a.id = "ScaleIn"; a.target = s.m_animText.transform; });
+			Add<SceneCall>(s.m_animText.gameObject, e => { e.m_target = s; e.m_method = "IncCounter"; });
+		});
+		return section;
 	}
 
 	// A [Serializable] part of a screen, wired as the scene holds it, under a child object of that name.
@@ -222,31 +225,5 @@ public static partial class Program
 		Add<CurrencyPriority>(button).LstCurrencyPriority.Add(currency);
 		Add<CurrencyContainer>(price.gameObject);
 		return button;
-	}
-
-	// A button's call saved with the scene or prefab (Unity's persistent listener): copied by Instantiate with its target pointed
-	// at the copy, and added to the button when it wakes.
-	public class SavedCall : MonoBehaviour
-	{
-		public Component m_target;
-		public string m_method;
-		public GameObject m_argument;
-
-		public static void On(Button button, Component target, string method, GameObject argument = null)
-		{
-			SavedCall call = button.gameObject.AddComponent<SavedCall>();
-			call.m_target = target;
-			call.m_method = method;
-			call.m_argument = argument;
-		}
-
-		void Awake()
-		{
-			GetComponent<Button>().onClick.AddListener(() =>
-			{
-				MethodInfo method = m_target.GetType().GetMethod(m_method);
-				method.Invoke(m_target, method.GetParameters().Length == 0 ? null : new object[] { m_argument });
-			});
-		}
 	}
 }
