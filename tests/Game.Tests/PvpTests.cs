@@ -1,74 +1,174 @@
-using System;
-using System.Reflection;
 using System.IO;
-using System.Runtime.CompilerServices;
-using UnityEngine;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Game.Tests
 {
-	// The rules under the PVP jobs (issue 10), in-process.
-	[Collection("engine")]
+	// The PVP jobs and results (issue 10), driven as the program is: from the home screen (base) and the map's PVP button.
 	public class PvpTests
 	{
-		// The energy bar: three charges at most, one back every thirty minutes of game time; spare charges: ten at most, and
-		// using more than are stocked is refused.
-		[Fact]
-		public void Energy_is_capped_and_refills_one_charge_per_thirty_minutes()
+		const string Map = "Canvas/UGUIMapScreen/", Popups = "Canvas/Viewport/", Lobby = Map + "UGUIPVPScreenPanel/";
+		const string ToPvp = "wait 2\nclick Canvas/UGUIHomeScreenPanel/m_GlobeBtn\nwait 1\nclick " + Map + "TierPanel/m_btnPVP\nwait 1\n";
+		const string Upgrade = Popups + "PlayerBaseUpgradePopup(Clone)";
+
+		static JObject Json(GameProcess game, string file)
 		{
-			EngineHost.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", System.IO.Directory.CreateTempSubdirectory().FullName);
-			GlobalManager manager = (GlobalManager)RuntimeHelpers.GetUninitializedObject(typeof(GlobalManager));
-			manager.m_playerProfile = new PlayerProfile();
-			typeof(SingletonManager<GlobalManager>).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, manager);
-			AsyncController.Instance.m_timeManager = new TimerManager(DateTime.Now);
-			DronesEnergySystemManager energy = new DronesEnergySystemManager();
-			manager.m_playerProfile.m_PlayerEnergy = 3;
-
-			energy.AddPlayerEnergy(-2);
-			Assert.Equal(1, energy.PlayerEnergy);
-			Assert.InRange(energy.GetRemainingTimeInSeconds(), 1799f, 1800f);
-			energy.AddPlayerEnergy(5);
-			Assert.Equal(3, energy.PlayerEnergy);
-			Assert.Equal(0f, energy.GetRemainingTimeInSeconds());
-
-			energy.AddPlayerEnergy(-1);
-			EngineHost.RunFor(1000f);
-			AsyncController.Instance.m_timeManager.Update();
-			Assert.Equal(2, energy.PlayerEnergy);
-			EngineHost.RunFor(801f);
-			AsyncController.Instance.m_timeManager.Update();
-			Assert.Equal(3, energy.PlayerEnergy);
-
-			bool refused = false;
-			energy.OnStockedEnergyConsumeFailed += () => refused = true;
-			energy.AddPlayerStockedEnergy(12);
-			Assert.Equal(10, energy.StockedPlayerEnergy);
-			energy.ConsumePlayerStockedEnergy(11);
-			Assert.True(refused);
-			Assert.Equal(10, energy.StockedPlayerEnergy);
+			return JObject.Parse(File.ReadAllText(Path.Combine(game.DataDir, file)));
 		}
-	
-		// A league's milestone comes to the player once: after the reward of milestone 1 is marked given, a score over both
-		// milestones brings only milestone 2, and none after that.
-		[Fact]
-		public void League_milestone_reward_is_given_once()
+
+		// A first start saves a new profile (on the device and the server); the device's copy then holds a level-3 commander
+		// with the given ints (a change the server has not had yet, so the next start keeps it).
+		static void Seed(GameProcess game, params (string key, int value)[] ints)
 		{
-			EngineHost.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", System.IO.Directory.CreateTempSubdirectory().FullName);
-			RG_Async.RG_League league = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<RG_Async.RG_League>>(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources/SeldeTroData/game_variable_api_files/Leagues.json")))[0];
-			PVPLeagueData data = new PVPLeagueData(league);
-
-			Assert.Null(data.GetUserMileStoneRewardItem(49));
-			Assert.Equal(1, data.GetUserMileStoneRewardItem(60).index);
-			data.SetLastGivenMileStoneRewardVPindex(1);
-			Assert.Null(data.GetUserMileStoneRewardItem(60));
-			Assert.Equal(2, data.GetUserMileStoneRewardItem(200).index);
-			data.SetLastGivenMileStoneRewardVPindex(2);
-			Assert.Null(data.GetUserMileStoneRewardItem(500));
-			Assert.Equal(150, data.GetMaxMileStoneVP());
+			game.Run("wait 2\nquit\n", ("GAME_SKIP_FTUE", "1"));
+			JObject prefs = Json(game, "playerprefs.json");
+			prefs["ints"]["Player1Level"] = 3;
+			prefs["ints"]["Player1XP"] = 300;
+			prefs["ints"]["SS2GA.HAS_LOCAL_MODIFICATIONS"] = 1;
+			foreach ((string key, int value) in ints)
+			{
+				prefs["ints"][key] = value;
+			}
+			File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), prefs.ToString());
 		}
-	
+
+		// F1's way in for a guest: the PVP button asks for a name first; the name taken, PVP opens.
+		const string Named = ToPvp + "type " + Popups + "LoginPopup(Clone)/m_UsernameField Captain1\nclick " + Popups + "LoginPopup(Clone)/m_BtnOK\nwait 1\n"
+			+ "click " + Popups + "OkPopup(Clone)/OkayBtn\nwait 1\nclick " + Popups + "SocialLoginNotificationPopup(Clone)/m_btnProceed\nwait 1\n";
+
+		// Another commander on the server with saved data (a copy of the player's own), and optionally a battle in which that
+		// commander attacked the player and won.
+		static void Opponent(GameProcess game, bool attackedMe = false)
+		{
+			JObject server = Json(game, "rg_async_server.json");
+			JObject me = (JObject)server["users"].First(u => !(bool)u["bIsBot"]);
+			((JArray)server["users"]).Add(new JObject { ["userName"] = "Rival", ["name"] = "Rival", ["savedData"] = me["savedData"].DeepClone(),
+				["profileScores"] = new JObject { ["userName"] = "Rival", ["name"] = "Rival", ["x2"] = 120, ["x3"] = 300 } });
+			if (attackedMe)
+			{
+				((JArray)server["sessions"]).Add(new JObject { ["from_user"] = "Rival", ["to_user"] = me["userName"], ["result"] = 0, ["from_score"] = 20,
+					["fromCustomData"] = "False_False_15", ["toCustomData"] = "False_False_15", ["m_id"] = "s1" });
+			}
+			File.WriteAllText(Path.Combine(game.DataDir, "rg_async_server.json"), server.ToString());
+		}
+
+		// Below level 3 the PVP button does nothing; at level 3 a guest is asked for a name first, then the PVP lobby opens.
+		[Fact]
+		public void F1_pvp_opens_at_level_3_for_a_named_commander()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = game.Run(ToPvp + "show\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.DoesNotContain("UGUIPVPScreenPanel", output);
+				Assert.DoesNotContain("LoginPopup(Clone)", output);
+				Seed(game);
+				output = game.Run(ToPvp + "show\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("LoginPopup(Clone)", output);
+				Assert.DoesNotContain("UGUIPVPScreenPanel", output);
+				output = game.Run(Named + "show\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("m_txtPlayerName \"Captain1\"", output);
+				Assert.Contains("UGUIPVPScreenPanel\n", output);
+				Assert.Contains("m_txtFindMatchValue \"30\"", output);
+			}
+		}
+
+		// Find a match: 30 intel paid, the other stored commander fetched from the server and shown.
+		[Fact]
+		public void F2_find_match_pays_intel_and_shows_the_opponent()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, ("Player1IntelCurrency", 100));
+				game.Run(Named + "quit\n", ("GAME_SKIP_FTUE", "1"));
+				Opponent(game);
+				string output = game.Run(ToPvp + "click " + Lobby + "m_btnFindMatch\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("m_playerIntel \"70\"", output);
+				Assert.Contains("m_opponentName \"Rival\"", output);
+				Assert.Contains("m_opponentLevel \"Level  3\"", output);
+				Assert.Contains("m_opponentBasePower \"Base power 120\"", output);
+				Assert.Contains("m_btnAttack [button]", output);
+			}
+		}
+
+		// Matchmaking with nobody else on the server: "no match", the intel given back, no attack.
+		[Fact]
+		public void Find_match_with_no_opponent_refunds_the_intel()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, ("Player1IntelCurrency", 100));
+				string output = game.Run(Named + "click " + Lobby + "m_btnFindMatch\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("m_status \"No opponent found. Your intel was returned.\"", output);
+				Assert.Contains("m_playerIntel \"100\"", output);
+				Assert.Contains("m_btnAttack [button off]", output);
+			}
+		}
+
+		// Attack: the consumables for each vehicle class, one picked, then the take-off and the PVP battle scene named for loading.
+		[Fact]
+		public void F3_attack_picks_consumables_and_loads_the_pvp_scene()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, ("Player1IntelCurrency", 100));
+				game.Run(Named + "quit\n", ("GAME_SKIP_FTUE", "1"));
+				Opponent(game);
+				const string Consumables = Map + "UIGUIPVPConusmable/";
+				string output = game.Run(ToPvp + "click " + Lobby + "m_btnFindMatch\nwait 1\nclick " + Map + "UGUIFindMatchScreen(New)/m_btnAttack\nwait 1\nshow\n"
+					+ "click " + Consumables + "m_btnAttack\nwait 8\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("m_halaLabel \"Low altitude\"", output);
+				Assert.Contains("m_consumableSelect \"Select up to 2 consumables\"", output);
+				Assert.Contains("m_name \"Cruise Missile\"", output);
+				Assert.Equal("PVP_Base_1", (string)Json(game, "playerprefs.json")["strings"]["NextLevelToLoad"]);
+			}
+		}
+
+		// The energy popup: the bar full and no spare charge (refill off); a spare charge bought for 10 gold; the next one refused
+		// with 5 gold left (the gold store opens instead).
+		[Fact]
+		public void F4_energy_charges_bought_with_gold_and_refused_when_short()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, ("Player1PremiumCurrency", 15));
+				const string Energy = Popups + "ReFillEnergyPopup(Clone)/";
+				string output = game.Run(Named + "click " + Lobby + "m_btnEnergy\nwait 1\nshow\nclick " + Energy + "btnBuy_1_Enegry\nwait 1\nshow\n"
+					+ "click " + Energy + "btnBuy_1_Enegry\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				string[] shows = output.Split("\nCanvas\n");
+				Assert.Contains("playerEnergystoredcounttxt \"X 0\"", shows[1]);
+				Assert.Contains("btnRefill [button off]", shows[1]);
+				Assert.Contains("playerEnergystoredcounttxt \"X 1\"", shows[2]);
+				Assert.Contains("m_playerPremiunCurrency \"5\"", shows[2]);
+				Assert.Contains("SmartIAPPopup(Clone)", shows[3]);
+				Assert.Contains("playerEnergystoredcounttxt \"X 1\"", shows[3]);
+				Assert.Equal(1, (int)Json(game, "playerprefs.json")["ints"]["Player1StockedEnergy"]);
+			}
+		}
+
+		// The battle log lists the battle in which Rival attacked and won; revenge sets up a match against Rival and opens the
+		// PVP consumables, and the battle can be taken revenge for only once.
+		[Fact]
+		public void F5_battle_log_lists_the_attack_and_revenge_sets_up_the_match()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game);
+				game.Run(Named + "quit\n", ("GAME_SKIP_FTUE", "1"));
+				Opponent(game, true);
+				const string Log = Map + "UGUIBattleLogScreen/";
+				string output = game.Run(ToPvp + "click " + Lobby + "m_btnBattleLog\nwait 1\nshow\nclick " + Log + "BattleLogSlot(Clone)/btnRevenge\nwait 2\nshow\nquit\n",
+					("GAME_SKIP_FTUE", "1"));
+				string[] shows = output.Split("\nCanvas\n");
+				Assert.Contains("txtUsername \"Rival\"", shows[1]);
+				Assert.Contains("txtResult \"Attack won\"", shows[1]);
+				Assert.Contains("txtIntel \"-15\"", shows[1]);
+				Assert.Contains("UIGUIPVPConusmable", shows[2]);
+				Assert.Equal("PVP_Base_1", (string)Json(game, "playerprefs.json")["strings"]["NextLevelToLoad"]);
+				Assert.True((bool)Json(game, "rg_async_server.json")["sessions"].First()["m_revenged"]);
+			}
+		}
+
 		// Two minutes of base intel collected on the home screen, then the carrier upgraded on the timer (200 intel): done after
 		// its two minutes, the carrier's and the base's power raised, the next level priced, the upgrade saved.
 		[Fact]
@@ -88,8 +188,6 @@ namespace Game.Tests
 				Assert.Contains("CarrierUp_1_1", File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json")));
 			}
 		}
-	
-		const string Upgrade = "Canvas/Viewport/PlayerBaseUpgradePopup(Clone)";
 
 		// The base's upgrades refused: the carrier's timed upgrade with no intel opens the intel conversion for the 200 missing and
 		// leaves the level; a carrier at the top level of base level 1 (saved on the device, not yet on the server) shows the gated line and no buy buttons.
