@@ -2,6 +2,8 @@ using System;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using UnityEngine.UI;
+using System.IO;
 using Xunit;
 
 namespace Game.Tests
@@ -66,6 +68,84 @@ namespace Game.Tests
 			data.SetLastGivenMileStoneRewardVPindex(2);
 			Assert.Null(data.GetUserMileStoneRewardItem(500));
 			Assert.Equal(150, data.GetMaxMileStoneVP());
+		}
+	
+		// Boots the game in process (tutorial skipped), as the start does.
+		static GlobalManager Boot(params (string key, int value)[] prefs)
+		{
+			EngineHost.Reset();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
+			foreach ((string key, int value) in prefs)
+			{
+				PlayerPrefs.SetInt(key, value);
+			}
+			Environment.SetEnvironmentVariable("GAME_SKIP_FTUE", "1");
+			typeof(Program).GetMethod("RegisterScenes", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+			EngineHost.LoadScene("bootstrap");
+			EngineHost.RunFor(5f);
+			Environment.SetEnvironmentVariable("GAME_SKIP_FTUE", null);
+			return GlobalManager.Get;
+		}
+
+		// The way back from a won mission (the kills that win one come only from the absent gameplay): MainUI opens on the
+		// result state, which shows the win and the reward.
+		static Transform WonMission(GlobalManager game, string mission)
+		{
+			game.m_CurrentSelectedMission = game.m_dataWarehouse.MissionDataManager.GetMissionForKey(mission);
+			game.lastmissionState = MissionManagerScript.MissionState.Completed;
+			MissionManagerScript.SetMissionState(MissionManagerScript.MissionState.Completed);
+			RawDataHandler.Instance.ForceState = "UGUIResultScreenPanel";
+			EngineHost.LoadScene("MainUI");
+			EngineHost.RunFor(3f);
+			return GameObject.Find("Canvas").transform;
+		}
+
+		// E1: the tier boss won: the result says so and offers its reward; continue gives the grind and XP, records the mission,
+		// unlocks the next tier, saves, and goes to the map.
+		[Fact]
+		public void E1_won_mission_reward_given_on_continue()
+		{
+			GlobalManager game = Boot();
+			int grind = game.m_playerProfile.Wallet.GrindCurrency, xp = game.m_playerProfile.PlayerData.XPAmount;
+			Transform canvas = WonMission(game, "t1_boss");
+			Transform result = canvas.Find("UGUIResultScreenPanel");
+			Assert.True(result.gameObject.activeSelf);
+			Assert.Equal("Mission complete", result.Find("m_WonorLoseText").GetComponent<Text>().text);
+			Assert.Equal(500, result.GetComponent<RewardScreenController>().rewardGrindValue);
+
+			result.Find("continueBtn").GetComponent<Button>().onClick.Invoke();
+			EngineHost.RunFor(1f);
+			Assert.Equal(grind + 500, game.m_playerProfile.Wallet.GrindCurrency);
+			Assert.Equal(xp + 150, game.m_playerProfile.PlayerData.XPAmount);
+			Assert.Contains("t1_boss", game.m_playerProfile.MissionProgressList[0].CompletedMissions);
+			Assert.Equal(2, game.m_playerProfile.MissionProgressList.Count);
+			Assert.True(canvas.Find("UGUIMapScreen").gameObject.activeSelf);
+			Assert.False(result.gameObject.activeSelf);
+			Assert.Equal(grind + 500, PlayerPrefs.GetInt("Player1GrindCurrency"));
+		}
+
+		// E3: after enough sessions a won mission asks for a rating; yes gives the 3 gold once, opens the rating page and is
+		// not asked again; "later" starts the session count again.
+		[Fact]
+		public void E3_rate_us_asked_after_sessions_and_rewarded_once()
+		{
+			GlobalManager game = Boot(("Rate_SessionCount", 5));
+			int gold = game.m_playerProfile.Wallet.PremiumCurrecny;
+			Transform canvas = WonMission(game, "ftue_1");
+			Transform popup = canvas.Find("Viewport/RateOrLikeUsPopup(Clone)");
+			Assert.Equal("Are you enjoying the game?", popup.Find("title").GetComponent<Text>().text);
+			popup.Find("btnYes").GetComponent<Button>().onClick.Invoke();
+			EngineHost.RunFor(1f);
+			Assert.Equal(gold + 3, game.m_playerProfile.Wallet.PremiumCurrecny);
+			Assert.True(DataSaveUtility.Instance.GetBool("Rate_DONE"));
+			Assert.False(game.m_AppRatingManager.ValidateConditions(true));
+
+			game.m_AppLikeUsManager.RatingSystemInvoke = () => PopupController.Instance.ActivatePopup("RateOrLikeUsPopup").GetComponent<RateOrLikeUsPopup>().SetPopUpInformation("FacebookLike", "key_Likeus_confirmation", "key_LIKE_US");
+			Assert.True(game.m_AppLikeUsManager.ValidateConditions(true));
+			EngineHost.RunFor(1f);
+			canvas.Find("Viewport/RateOrLikeUsPopup(Clone)/btnNo").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(0, game.m_AppLikeUsManager.SessionCount);
+			Assert.Equal(gold + 3, game.m_playerProfile.Wallet.PremiumCurrecny);
 		}
 	}
 }
