@@ -1127,6 +1127,7 @@ public class AsyncController
                         rewardBoxList = new List<LeagueReward>();
                     }
                     rewardBoxList.Add(mile);
+                    currentleaguedata.SetLastGivenMileStoneRewardVPindex(milestonerewardobj.index);
                 }
             }
         }

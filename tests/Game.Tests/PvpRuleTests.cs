@@ -147,5 +147,54 @@ namespace Game.Tests
 			Assert.Equal(0, game.m_AppLikeUsManager.SessionCount);
 			Assert.Equal(gold + 3, game.m_playerProfile.Wallet.PremiumCurrecny);
 		}
+	
+		// F6 and F7 for a named level-3 commander (their rows are data for views that this code base does not hold): the running
+		// league from the server with its prizes and milestones; a league win's 60 VP makes the first milestone due once; the
+		// leaderboard lists the player first with 60.
+		[Fact]
+		public void F6_F7_league_prizes_milestones_and_leaderboard_from_the_server()
+		{
+			GlobalManager game = Boot();
+			game.m_playerProfile.PlayerData.Level = 3;
+			game.m_playerProfile.PlayerData.XPAmount = 300;
+			game.m_playerProfile.PlayerData.IsPvpFtueVisited = true;
+			RG_Async.RG_AsyncMultiplayer.Instance.UpdateUserName("Captain1", "test");
+			EngineHost.RunFor(1f);
+			AsyncController.Instance.RunningLeagues_RG();
+			EngineHost.RunFor(1f);
+			PVPLeagueData league = AsyncController.Instance.Currentleaguedata;
+			Assert.Equal("Weekly League", league.currentSelectedleague.name);
+			RG_Async.RG_AsyncMultiplayer.Instance.SendSession(new RG_Async.RG_Session { from_user = "Captain1", to_user = "TutorialRival01",
+				leagueId = league.currentSelectedleague.id, from_score = 60 }, "test");
+			EngineHost.RunFor(1f);
+			double mine = -1;
+			RG_Async.RG_AsyncMultiplayer.OnGetMyGameScoreSuccessEvent += (sc, t) => mine = sc.score;
+			league.GetMyScore();
+			EngineHost.RunFor(1f);
+			Assert.Equal(60, mine);
+			league.GetMyScore();
+			EngineHost.RunFor(1f);
+			Assert.Single(AsyncController.Instance.RewardBoxList, r => r.RewardType == "MILESTONE REWARD" && r.currentleagueVP == 60);
+
+			GameObject.Find("Canvas").GetComponent<Mainscript>().SwitchState("UGUIMapScreen");
+			UnityEngine.Object.FindObjectOfType<UIManager>().m_mapScreenRef.GoTo("UGUIPVPScreenPanel");
+			EngineHost.RunFor(1f);
+			Transform panel = GameObject.Find("Canvas").transform.Find("UGUIMapScreen/UGUIPVPScreenPanel/m_leagueEventPanel");
+			foreach (string screen in new[] { "PVPLeagueMilestoneScreen", "PVPLeaguePrizeScreen", "PVPLeagueLeaderBoardScreen" })
+			{
+				panel.Find("m_btn" + screen).GetComponent<Button>().onClick.Invoke();
+			}
+			EngineHost.RunFor(1f);
+			PVPLeaguePrizeScreen prizes = panel.GetComponentInChildren<PVPLeaguePrizeScreen>();
+			Assert.Equal(new[] { "Rank 1", "Rank 2 - 10" }, prizes.prizes.ConvertAll(p => p.headerTitle));
+			PVPLeagueMilestoneScreen milestones = panel.GetComponentInChildren<PVPLeagueMilestoneScreen>();
+			Assert.Equal(new[] { 50, 150 }, milestones.prizes.ConvertAll(p => p.targetVP));
+			Assert.Equal(60, milestones.userVP);
+			PVPLeagueLeaderBoardScreen board = panel.GetComponentInChildren<PVPLeagueLeaderBoardScreen>();
+			Assert.Equal("Captain1", board.userName);
+			Assert.Equal("1", board.userRank);
+			Assert.Single(board.playersTopTen);
+			Assert.True(board.playersTopTen[0].isPlayer);
+		}
 	}
 }
