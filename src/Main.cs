@@ -71,7 +71,7 @@ public static partial class Program
 	{
 		GameObject canvas = BuildCanvas();
 		EngineHost.Place<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
-		EngineHost.Place<AudioController>(new GameObject("AudioController"));
+		BuildAudio();
 		// GAME_SKIP_FTUE=1 stands for the prefab's "skip FTUE" box ticked: the game's own m_skipFtue path.
 		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g =>
 		{
@@ -251,6 +251,11 @@ public static partial class Program
 		if (input != null)
 		{
 			sb.Append(" [input \"").Append(input.text ?? "").Append("\"]");
+		}
+		foreach (AudioSource source in t.GetComponents<AudioSource>())
+		{
+			sb.Append(" [audio \"").Append(source.clip != null ? source.clip.name : "").Append(source.isPlaying ? "\" playing " : "\" stopped ");
+			sb.Append(source.volume.ToString(System.Globalization.CultureInfo.InvariantCulture)).Append(']');
 		}
 		sb.Append('\n');
 		for (int i = 0; i < t.childCount; i++)

@@ -38,8 +38,31 @@ namespace UnityEngine
 			}
 		}
 
+		// A clip that data names: a blank clip of that name and length, e.g. {"name": "button_click", "length": 0.2}.
+		sealed class ClipConverter : JsonConverter
+		{
+			public override bool CanWrite { get { return false; } }
+			public override bool CanConvert(Type objectType) { return objectType == typeof(AudioClip); }
+
+			public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+			{
+				if (reader.TokenType == JsonToken.Null)
+				{
+					return null;
+				}
+				Newtonsoft.Json.Linq.JObject o = Newtonsoft.Json.Linq.JObject.Load(reader);
+				AudioClip clip = (AudioClip)Activator.CreateInstance(objectType, true);
+				clip.name = (string)o["name"] ?? "";
+				clip.length = (float?)o["length"] ?? 0f;
+				return clip;
+			}
+
+			public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { throw new NotSupportedException(); }
+		}
+
 		static readonly JsonSerializerSettings s_Settings = new JsonSerializerSettings
 		{
+			Converters = { new ClipConverter() },
 			ContractResolver = FieldResolver.Instance,
 			ObjectCreationHandling = ObjectCreationHandling.Replace,
 			ReferenceLoopHandling = ReferenceLoopHandling.Ignore,

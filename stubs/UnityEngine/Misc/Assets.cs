@@ -30,7 +30,7 @@ namespace UnityEngine
 	public sealed class AudioClip : Object
 	{
 		AudioClip() { }
-		public float length { get; private set; }
+		public float length { get; internal set; }
 	}
 
 	public class Material : Object
