@@ -72,6 +72,7 @@ public static partial class Program
 		GameObject canvas = BuildCanvas();
 		EngineHost.Place<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
 		BuildAudio();
+		BuildMoreGamesManager();
 		// GAME_SKIP_FTUE=1 stands for the prefab's "skip FTUE" box ticked: the game's own m_skipFtue path.
 		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g =>
 		{

@@ -1,0 +1,51 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using ZalreLia.MoreGames;
+
+// The start: the more-games kit (B8) and the news feed on the home screen (B7) (issue 13).
+public static partial class Program
+{
+	// Boot scene: the more-games manager (it keeps itself across scenes) with its popup prefabs, set up as the missing boot
+	// script does for a landscape game.
+	static void BuildMoreGamesManager()
+	{
+		GameObject item = Prefab<MoreGameUIItem>("MoreGameItem").gameObject;
+		Add<Text>(Child(item.transform.Find("_downloadBtn").gameObject, "m_txtDownload"));
+		GameObject dot = Prefab<Toggle>("MoreGameDot").gameObject;
+		EngineHost.Place<RGMoreGameManger>(new GameObject("RGMoreGamesManger"), m =>
+		{
+			SetField(m, "m_objMoreGamesVPrefab", MoreGamesPrefab("MoreGamesV", item, dot));
+			SetField(m, "m_objMoreGamesHPrefab", MoreGamesPrefab("MoreGamesH", item, dot));
+		});
+		RGMoreGameManger.Initialize(MOREGAMES_ORIENTATION.LANDSCAPE);
+	}
+
+	// The popup: close and arrow buttons, the games' row (the snap controller pages through it) and its dots.
+	static GameObject MoreGamesPrefab(string name, GameObject item, GameObject dot)
+	{
+		MoreGameScreen screen = Prefab<MoreGameScreen>(name, s =>
+		{
+			SetField(s, "m_MoreGameCanvas", s.gameObject);
+			SetField(s, "m_objMoreGaMePrefab", item);
+			SetField(s, "m_ToggleObj", dot);
+		});
+		screen.GetComponentInChildren<SnapController>(true).m_Content = screen.transform.Find("m_ScrollViewParent");
+		return screen.gameObject;
+	}
+
+	// The home screen's news feed and more-games button. The more-games kit shows itself at launch as its config says, a
+	// second after the menu opens (the boot loads MainUI twice in a row; the kit's popup does not outlive a scene).
+	static void BuildNewsAndMoreGames(GameObject homeState, HomeScreenUIController home)
+	{
+		Button moreGames = Add<Button>(Child(homeState, "m_btnMoreGames"));
+		moreGames.onClick.AddListener(() => RGMoreGameManger.Instance.ShowMoreGames());
+		RGMoreGameManger.Instance.Invoke("ShowMoreGamesOnLaunch", 1f);
+	}
+
+	// A private serialized field of a prefab's component, as the prefab file sets it.
+	static void SetField(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+}
