@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using ZalreLia.MoreGames;
+
+namespace Game.Tests
+{
+	// J1 audio, K2 analytics, B8 more games, B7 news feed (issue 13).
+	public class AudioTests
+	{
+		const string Music = "AudioSource_Music ";
+
+		static string Line(string output, string start, int nth = 0)
+		{
+			string[] lines = output.Split('\n');
+			foreach (string line in lines)
+			{
+				if (line.TrimStart().StartsWith(start) && nth-- == 0)
+				{
+					return line.Trim();
+				}
+			}
+			return null;
+		}
+
+		static void SavePrefs(GameProcess game, string ints)
+		{
+			File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), "{\"ints\":{" + ints + "}}");
+		}
+
+		[Fact]
+		public void J1_menu_music_plays_its_intro_then_its_action_track()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = game.Run("show\nwait 10\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Equal(Music + "[audio \"menu_intro\" playing 1] [audio \"menu_action\" stopped 1]", Line(output, Music));
+				Assert.Equal(Music + "[audio \"menu_intro\" stopped 1] [audio \"menu_action\" playing 1]", Line(output, Music, 1));
+			}
+		}
+
+		[Fact]
+		public void J1_music_off_in_the_settings_means_nothing_plays()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				SavePrefs(game, "\"GameData_MusicEnabled\":0");
+				string output = game.Run("show\nwait 10\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Equal(Music + "[audio \"\" stopped 1] [audio \"\" stopped 1]", Line(output, Music));
+				Assert.Equal(Music + "[audio \"\" stopped 1] [audio \"\" stopped 1]", Line(output, Music, 1));
+			}
+		}
+
+		[Fact]
+		public void B8_more_games_show_at_the_third_launch_and_page_through_the_games()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				SavePrefs(game, "\"RG_MG_LAUCH_CNT\":1");
+				Assert.DoesNotContain("MoreGamesH", game.Run("wait 2\nshow\nquit\n", ("GAME_SKIP_FTUE", "1")));
+				string output = game.Run("wait 2\nshow\nclick MoreGamesH/m_btnRight\nshow\nclick MoreGamesH/m_btnClose\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				string[] shows = output.Split("AudioController\n");
+				Assert.Equal(2, shows[1].Split("m_txtDownload \"DOWNLOAD\"").Length - 1);
+				Assert.Matches(@"m_dotTrasform\n\s*MoreGameDot\(Clone\) \[on\][^\[]*MoreGameDot\(Clone\) \[off\]", shows[1]);
+				Assert.Matches(@"m_dotTrasform\n\s*MoreGameDot\(Clone\) \[off\][^\[]*MoreGameDot\(Clone\) \[on\]", shows[2]);
+				Assert.DoesNotContain("MoreGamesH", shows[3]);
+				string prefs = File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json"));
+				Assert.Contains("\"RG_MG_LAUCH_CNT\": 0", prefs);
+				Assert.Contains("\"RG_MG_INDEX\": 2", prefs);
+			}
+		}
+	}
+
+	// The rules under K2 and B8, in-process: what reaches the log.
+	[Collection("engine")]
+	public class AudioRuleTests
+	{
+		static string Logged(Action action)
+		{
+			TextWriter error = Console.Error;
+			StringWriter log = new StringWriter();
+			Console.SetError(log);
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Console.SetError(error);
+			}
+			return log.ToString();
+		}
+
+		[Fact]
+		public void K2_an_event_reaches_the_SDK_with_its_name_and_parameters()
+		{
+			RGAEvent e = new RGAEvent { EventName = "Main_Menu", Param_0 = "Home", Param_5 = "m_1_1", currencyID = "Grind", currencyAmount = "50", accountBalance = "1050" };
+			string log = Logged(e.SendEvent);
+			Assert.Equal("Analytics event: Main_Menu [Home;;;;;m_1_1;;;;;] currency=Grind amount=50 balance=1050", log.Trim());
+		}
+
+		[Fact]
+		public void B8_a_games_button_opens_its_store_URL()
+		{
+			EngineHost.Reset();
+			MoreGameUIItem item = EngineHost.Place<MoreGameUIItem>(new GameObject("MoreGameItem"));
+			new GameObject("m_txtDownload").AddComponent<Text>().transform.SetParent(item.transform.Find("_downloadBtn"), false);
+			item.Init(new StructGameInfo { StoerURL = "https://store.example/skyraid", DownloadBtnTxt = "GET" }, item.GetComponent<RectTransform>());
+			EngineHost.Step();
+			Assert.Equal("GET", item.GetComponentInChildren<Text>().text);
+			string log = Logged(() => item.transform.Find("_downloadBtn").GetComponent<Button>().onClick.Invoke());
+			Assert.StartsWith("OpenURL https://store.example/skyraid\n", log);
+		}
+	}
+}
