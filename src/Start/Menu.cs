@@ -44,6 +44,7 @@ public static partial class Program
 			Add<SwipeAndRotate>(home.m_3DVehicleRawImage, s => s.m_rotateHorizontally = true);
 			home.m_sliderIntelCurrency = Add<Slider>(Child(homeState, "m_sliderIntelCurrency"));
 			Add<CounterIncrementDecrement>(home.m_sliderIntelCurrency.gameObject);
+			BuildNewsAndMoreGames(homeState, home);
 		});
 	}
 

@@ -34,12 +34,34 @@ public static partial class Program
 		return screen.gameObject;
 	}
 
-	// The home screen's news feed and more-games button. The more-games kit shows itself at launch as its config says, a
-	// second after the menu opens (the boot loads MainUI twice in a row; the kit's popup does not outlive a scene).
+	// The home screen's news feed and more-games button. The news feed shows once the tutorial is over (the home screen
+	// shows it): its cards come from the SDK's news list, a card turns to show its call to action. The more-games kit shows
+	// itself at launch as its config says, a second after the menu opens (the boot loads MainUI twice in a row, and the
+	// kit's popup does not outlive a scene).
 	static void BuildNewsAndMoreGames(GameObject homeState, HomeScreenUIController home)
 	{
-		Button moreGames = Add<Button>(Child(homeState, "m_btnMoreGames"));
-		moreGames.onClick.AddListener(() => RGMoreGameManger.Instance.ShowMoreGames());
+		home.m_newsFeed = Child(homeState, "m_newsFeed", false);
+		NewsFeedController controller = Add<NewsFeedController>(home.m_newsFeed, c =>
+		{
+			c.m_parentContentPanel = Child(home.m_newsFeed, "m_content");
+			RolloutGroup rollout = Add<RolloutGroup>(c.m_parentContentPanel);
+			rollout.m_onFocus.AddListener(c.OnFocus);
+			rollout.m_outFocus.AddListener(c.SpecificOutOfFocus);
+			c.m_pipController = Add<PipController>(Child(home.m_newsFeed, "m_pipController"), p => p.m_pipTemplate = Add<Toggle>(Child(p.gameObject, "m_pipTemplate")));
+			c.m_newsUIItem = Prefab<NewsFeedUIItem>("NewsFeedItem", i =>
+			{
+				Btn(i.gameObject, i, "OnClick");
+				i.m_firstImage = Add<RawImage>(Child(i.gameObject, "m_firstImage"));
+				i.m_flipImage = Add<RawImage>(Child(i.gameObject, "m_flipImage"));
+				i.m_callToActionText = Add<Text>(Child(i.gameObject, "m_callToActionText"));
+				i.m_button = Btn(Child(i.gameObject, "m_button"), i, "OnClickBtn").GetComponent<Button>();
+				Add<Text>(Child(i.m_button.gameObject, "m_txtButton"));
+				i.m_fSpeed = 2f;
+				i.m_controller = c;
+			});
+		});
+		home.m_newsFeedMgr = Add<NewsFeedManager>(Child(homeState, "m_newsFeedMgr", false), m => m.m_controller = controller).gameObject;
+		Btn(Child(homeState, "m_btnMoreGames"), RGMoreGameManger.Instance, "ShowMoreGames");
 		RGMoreGameManger.Instance.Invoke("ShowMoreGamesOnLaunch", 1f);
 	}
 

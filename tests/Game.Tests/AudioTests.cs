@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -41,15 +42,40 @@ namespace Game.Tests
 			}
 		}
 
+		const string Settings = "click Canvas/UIHeader/globalNavigationObj\nclick Canvas/Viewport/GlobalNavigationPopup(Clone)/m_btnSettings\nwait 1\n";
+		const string Popup = "Canvas/Viewport/SettingsPopup(Clone)/";
+
 		[Fact]
-		public void J1_music_off_in_the_settings_means_nothing_plays()
+		public void J1_music_off_in_the_settings_means_nothing_plays_even_after_a_restart()
 		{
 			using (GameProcess game = new GameProcess())
 			{
-				SavePrefs(game, "\"GameData_MusicEnabled\":0");
-				string output = game.Run("show\nwait 10\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				string output = game.Run(Settings + "click " + Popup + "m_musicToggleScript\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Equal(Music + "[audio \"menu_intro\" stopped 1] [audio \"menu_action\" stopped 1]", Line(output, Music));
+				Assert.StartsWith("AudioSource_UI [audio \"button_click\" playing 1]", Line(output, "AudioSource_UI"));
+				Assert.Contains("\"GameData_MusicEnabled\": 0", File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json")));
+
+				output = game.Run("show\nwait 10\nshow\n" + Settings + "click " + Popup + "m_sfxToggleScript\nwait 1\nclick " + Popup + "m_musicToggleScript\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
 				Assert.Equal(Music + "[audio \"\" stopped 1] [audio \"\" stopped 1]", Line(output, Music));
 				Assert.Equal(Music + "[audio \"\" stopped 1] [audio \"\" stopped 1]", Line(output, Music, 1));
+				Assert.Equal(Music + "[audio \"menu_intro\" playing 1] [audio \"menu_action\" stopped 1]", Line(output, Music, 2));
+				Assert.StartsWith("AudioSource_UI [audio \"button_click\" stopped 1]", Line(output, "AudioSource_UI", 2));
+			}
+		}
+
+		[Fact]
+		public void B7_news_cards_turn_to_their_call_to_action_which_opens_its_popup()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				const string Card = "Canvas/UGUIHomeScreenPanel/m_newsFeed/m_content/NewsFeedItem(Clone)";
+				string output = game.Run("wait 2\nshow\nclick " + Card + "\nwait 1\nshow\nclick " + Card + "/m_button\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				string[] shows = output.Split("AudioController\n");
+				Assert.Equal(4, Regex.Matches(shows[1], @"NewsFeedItem\(Clone\) \[button\]\n[^\[]*?m_firstImage\n").Count);
+				Assert.Contains("Pip3", shows[1]);
+				Assert.Matches(@"NewsFeedItem\(Clone\) \[button\]\n[^\[]*?m_flipImage\n\s+m_callToActionText ""Set the music and sounds to your liking.""\n\s+m_button \[button\]", shows[2]);
+				Assert.DoesNotContain("SettingsPopup(Clone)", shows[2]);
+				Assert.Contains("SettingsPopup(Clone)", shows[3]);
 			}
 		}
 
@@ -99,6 +125,16 @@ namespace Game.Tests
 			RGAEvent e = new RGAEvent { EventName = "Main_Menu", Param_0 = "Home", Param_5 = "m_1_1", currencyID = "Grind", currencyAmount = "50", accountBalance = "1050" };
 			string log = Logged(e.SendEvent);
 			Assert.Equal("Analytics event: Main_Menu [Home;;;;;m_1_1;;;;;] currency=Grind amount=50 balance=1050", log.Trim());
+		}
+
+		[Fact]
+		public void B7_a_link_card_opens_its_URL()
+		{
+			EngineHost.Reset();
+			new GameObject("Canvas").AddComponent<Mainscript>();
+			NewsFeedController controller = new GameObject("m_newsFeed").AddComponent<NewsFeedController>();
+			string log = Logged(() => controller.OnClickCallToActionBtn(new CallToActionNewsFeed { m_callType = TypeInfoScript.eCallType.URLLink, m_linkURL = "https://game.example/news" }, null));
+			Assert.Contains("OpenURL https://game.example/news\n", log);
 		}
 
 		[Fact]
