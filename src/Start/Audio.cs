@@ -24,6 +24,42 @@ public static partial class Program
 		AudioController.Instance.LoadUISounds();
 	}
 
+	// What the missing level scripts do with the music: MainUI loads the menu's music, a battle scene its own (PVP, or a
+	// campaign level at high or low altitude); each plays it when music is on in the settings.
+	static void PlayMenuMusic()
+	{
+		AudioController.Instance.LoadMenuMusic();
+		PlayMusicIfOn(AudioController.Instance.PlayLevelMusic());
+	}
+
+	static void PlayBattleMusic(bool pvp, bool highAltitude)
+	{
+		AudioController audio = AudioController.Instance;
+		if (pvp)
+		{
+			audio.LoadPVPMusic();
+			PlayMusicIfOn(highAltitude ? audio.PlayPVPLevelMusicHA() : audio.PlayPVPLevelMusicLA());
+			return;
+		}
+		if (highAltitude)
+		{
+			audio.LoadPVEHAMusic();
+		}
+		else
+		{
+			audio.LoadPVELAMusic();
+		}
+		PlayMusicIfOn(audio.PlayLevelMusic());
+	}
+
+	static void PlayMusicIfOn(System.Collections.IEnumerator play)
+	{
+		if (GlobalManager.Get.m_gameData.MusicEnabled)
+		{
+			AudioController.Instance.StartCoroutine(play);
+		}
+	}
+
 	static GameObject AudioSources(AudioController audio, string name, int count, AudioMixerGroup group)
 	{
 		GameObject go = Child(audio.gameObject, name);

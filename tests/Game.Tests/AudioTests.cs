@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -117,6 +118,67 @@ namespace Game.Tests
 				Console.SetError(error);
 			}
 			return log.ToString();
+		}
+
+		// The boot scene's AudioController as the start builds it.
+		static AudioController Audio()
+		{
+			EngineHost.Reset();
+			typeof(Program).GetMethod("BuildAudio", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+			return AudioController.Instance;
+		}
+
+		static string State(AudioSource source)
+		{
+			return source.clip.name + (source.isPlaying ? " playing " : " stopped ") + source.volume;
+		}
+
+		[Fact]
+		public void J1_battle_music_follows_the_mode_and_the_altitude()
+		{
+			AudioController audio = Audio();
+			audio.LoadPVEHAMusic();
+			audio.StartCoroutine(audio.PlayLevelMusic());
+			EngineHost.Step();
+			Assert.Equal("pve_ha_intro playing 1", State(audio.MusicAudioSource[0]));
+			Assert.Equal("pve_ha_action stopped 1", State(audio.MusicAudioSource[1]));
+			EngineHost.RunFor(10f);
+			Assert.Equal("pve_ha_action playing 1", State(audio.MusicAudioSource[1]));
+
+			audio.LoadPVPMusic();
+			audio.StartCoroutine(audio.PlayPVPLevelMusicLA());
+			EngineHost.RunFor(0.3f);
+			Assert.True(audio.MusicAudioSource[1].volume < 1f);
+			EngineHost.RunFor(1.5f);
+			Assert.Equal("pvp_intro_la playing 1", State(audio.MusicAudioSource[0]));
+			Assert.Equal("pvp_action_la stopped 0", State(audio.MusicAudioSource[1]));
+			audio.StartCoroutine(audio.PlayPVPLevelMusicHA(true));
+			EngineHost.RunFor(1.5f);
+			Assert.Equal("pvp_action_ha playing 1", State(audio.MusicAudioSource[1]));
+			Assert.False(audio.MusicAudioSource[0].isPlaying);
+		}
+
+		[Fact]
+		public void J1_a_voice_over_waits_for_the_one_speaking_and_the_tutorial_speaks_its_steps()
+		{
+			AudioController audio = Audio();
+			VOAudioClips lines = ScriptableObject.CreateInstance<VOAudioClips>();
+			JsonUtility.FromJsonOverwrite("{\"audioclips\":[{\"name\":\"vo_inbound\",\"length\":2},{\"name\":\"vo_destroyed\",\"length\":1.5}]}", lines);
+			audio.InitializeVOAudio(lines);
+			audio.PlayVO("vo_inbound");
+			audio.PlayVO("vo_destroyed");
+			EngineHost.RunFor(1f);
+			Assert.Equal("vo_inbound playing 1", State(audio.VOAudioSource));
+			EngineHost.RunFor(2.5f);
+			Assert.Equal("vo_destroyed playing 1", State(audio.VOAudioSource));
+			EngineHost.RunFor(2f);
+			Assert.False(audio.VOAudioSource.isPlaying);
+
+			audio.LoadFtueVO();
+			audio.PlayFTUEVo(TutorialManager.TutorialState.S3_HOMESCREEN_MSG_1);
+			Assert.Equal("vo_ftue_s3_homescreen_msg_1 playing 1", State(audio.FTUEVoAudioSource));
+			audio.SkipFtueVo(TutorialManager.TutorialState.S3_HOMESCREEN_MSG_1);
+			Assert.False(audio.FTUEVoAudioSource.isPlaying);
 		}
 
 		[Fact]
