@@ -81,18 +81,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void B8_more_games_show_at_the_third_launch_and_page_through_the_games()
+		public void B8_more_games_show_at_the_third_launch_and_from_their_button()
 		{
 			using (GameProcess game = new GameProcess())
 			{
 				SavePrefs(game, "\"RG_MG_LAUCH_CNT\":1");
 				Assert.DoesNotContain("MoreGamesH", game.Run("wait 2\nshow\nquit\n", ("GAME_SKIP_FTUE", "1")));
-				string output = game.Run("wait 2\nshow\nclick MoreGamesH/m_btnRight\nshow\nclick MoreGamesH/m_btnClose\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				string output = game.Run("wait 2\nshow\nclick MoreGamesH/m_btnRight\nshow\nclick MoreGamesH/m_btnClose\nwait 1\nshow\nclick Canvas/UGUIHomeScreenPanel/m_btnMoreGames\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
 				string[] shows = output.Split("AudioController\n");
 				Assert.Equal(2, shows[1].Split("m_txtDownload \"DOWNLOAD\"").Length - 1);
 				Assert.Matches(@"m_dotTrasform\n\s*MoreGameDot\(Clone\) \[on\][^\[]*MoreGameDot\(Clone\) \[off\]", shows[1]);
 				Assert.Matches(@"m_dotTrasform\n\s*MoreGameDot\(Clone\) \[off\][^\[]*MoreGameDot\(Clone\) \[on\]", shows[2]);
 				Assert.DoesNotContain("MoreGamesH", shows[3]);
+				Assert.Equal(2, shows[4].Split("m_txtDownload \"DOWNLOAD\"").Length - 1);
 				string prefs = File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json"));
 				Assert.Contains("\"RG_MG_LAUCH_CNT\": 0", prefs);
 				Assert.Contains("\"RG_MG_INDEX\": 2", prefs);
