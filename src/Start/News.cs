@@ -55,7 +55,7 @@ public static partial class Program
 				i.m_flipImage = Add<RawImage>(Child(i.gameObject, "m_flipImage"));
 				i.m_callToActionText = Add<Text>(Child(i.gameObject, "m_callToActionText"));
 				i.m_button = Btn(Child(i.gameObject, "m_button"), i, "OnClickBtn").GetComponent<Button>();
-				Add<Text>(Child(i.m_button.gameObject, "m_txtButton"));
+				Add<Text>(Child(i.m_button.gameObject, "m_txtButton"), t => t.text = "GO");
 				i.m_fSpeed = 2f;
 				i.m_controller = c;
 			});
