@@ -117,7 +117,7 @@ public static partial class Program
 		Add<Mainscript>(canvas, m => { m.m_uiManagerRef = ui; m.m_IntialPrefab = canvas.transform.Find("UGUIHomeScreenPanel")?.gameObject; });
 		manager.SetActive(true);
 		canvas.SetActive(true);
-		PlayMenuMusic();
+		MenuAudio(canvas);
 	}
 
 	// A child object (a screen's state starts hidden: its screen shows it).

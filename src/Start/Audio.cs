@@ -1,7 +1,8 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
 
-// The start, boot scene: the AudioController with its sources, each routed to its mixer group (issue 13).
+// The start's audio (issue 13): the boot scene's AudioController with its sources, MainUI's voice-over manager and music, battle music.
 public static partial class Program
 {
 	// Two music sources (the intro, then the looping action track), three for UI sounds, one each for voice-over, tutorial
@@ -24,13 +25,21 @@ public static partial class Program
 		AudioController.Instance.LoadUISounds();
 	}
 
-	// What the missing level scripts do with the music: MainUI loads the menu's music, a battle scene its own (PVP, or a
-	// campaign level at high or low altitude); each plays it when music is on in the settings.
-	static void PlayMenuMusic()
+	// MainUI's audio: the scene's voice-over manager, whose lines are the tier popups' intros and outros (AudioSO/VO/MenuVO,
+	// each clip named after its event), and the menu's music, loaded and played as the missing menu script did.
+	static void MenuAudio(GameObject canvas)
 	{
+		VOAudioClips clips = Resources.Load<VOAudioClips>("AudioSO/VO/MenuVO");
+		Add<MissionVOManager>(Child(canvas, "MissionVOManager"), m => m.m_voLines = System.Array.ConvertAll(clips.audioclips, c => new MissionVOManager.VOLines
+		{
+			m_voEvent = (MissionVOManager.VOEvent)System.Enum.Parse(typeof(MissionVOManager.VOEvent), c.name),
+			m_clips = new[] { c },
+		}).ToList());
 		AudioController.Instance.LoadMenuMusic();
 		PlayMusicIfOn(AudioController.Instance.PlayLevelMusic());
 	}
+
+	// A battle scene's music, as its missing level script loads it: PVP, or a campaign level at high or low altitude.
 
 	static void PlayBattleMusic(bool pvp, bool highAltitude)
 	{

@@ -160,19 +160,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J1_a_voice_over_waits_for_the_one_speaking_and_the_tutorial_speaks_its_steps()
+		public void J1_the_tier_voice_overs_speak_one_after_the_other_and_the_tutorial_speaks_its_steps()
 		{
 			AudioController audio = Audio();
-			VOAudioClips lines = ScriptableObject.CreateInstance<VOAudioClips>();
-			JsonUtility.FromJsonOverwrite("{\"audioclips\":[{\"name\":\"vo_inbound\",\"length\":2},{\"name\":\"vo_destroyed\",\"length\":1.5}]}", lines);
-			audio.InitializeVOAudio(lines);
-			audio.PlayVO("vo_inbound");
-			audio.PlayVO("vo_destroyed");
+			AudioClip[] clips = Resources.Load<VOAudioClips>("AudioSO/VO/MenuVO").audioclips;
+			MissionVOManager lines = new GameObject("MissionVOManager").AddComponent<MissionVOManager>();
+			lines.m_voLines.Add(new MissionVOManager.VOLines { m_voEvent = MissionVOManager.VOEvent.TierOutro_1, m_clips = new[] { clips[2] } });
+			lines.m_voLines.Add(new MissionVOManager.VOLines { m_voEvent = MissionVOManager.VOEvent.TierIntro_2, m_clips = new[] { clips[1] } });
+			EngineHost.Step();
+			audio.StartCoroutine(audio.NotifyVOEventCoroutine(MissionVOManager.VOEvent.TierOutro_1));
+			audio.StartCoroutine(audio.NotifyVOEventCoroutine(MissionVOManager.VOEvent.TierIntro_2));
 			EngineHost.RunFor(1f);
-			Assert.Equal("vo_inbound playing 1", State(audio.VOAudioSource));
-			EngineHost.RunFor(2.5f);
-			Assert.Equal("vo_destroyed playing 1", State(audio.VOAudioSource));
-			EngineHost.RunFor(2f);
+			Assert.Equal("TierOutro_1 playing 1", State(audio.VOAudioSource));
+			EngineHost.RunFor(5.5f);
+			Assert.Equal("TierIntro_2 playing 1", State(audio.VOAudioSource));
+			EngineHost.RunFor(6f);
 			Assert.False(audio.VOAudioSource.isPlaying);
 
 			audio.LoadFtueVO();
