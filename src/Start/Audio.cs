@@ -39,12 +39,13 @@ public static partial class Program
 		PlayMusicIfOn(AudioController.Instance.PlayLevelMusic());
 	}
 
-	// A battle scene's music, as its missing level script loads it: PVP, or a campaign level at high or low altitude.
-
-	static void PlayBattleMusic(bool pvp, bool highAltitude)
+	// A battle scene's music, as its missing level script loads it: PVP or a campaign level, at the altitude of the player's
+	// vehicle (the pause menu's own choice when the music is turned back on).
+	static void PlayBattleMusic()
 	{
 		AudioController audio = AudioController.Instance;
-		if (pvp)
+		bool highAltitude = GlobalManager.Get.m_inGamePlayerVehicle.MyType == eVehicleType.HIGHALTITUDE;
+		if (GlobalManager.Get.IsPVP)
 		{
 			audio.LoadPVPMusic();
 			PlayMusicIfOn(highAltitude ? audio.PlayPVPLevelMusicHA() : audio.PlayPVPLevelMusicLA());
