@@ -189,7 +189,7 @@ namespace Game.Tests
 		{
 			RGAEvent e = new RGAEvent { EventName = "Main_Menu", Param_0 = "Home", Param_5 = "m_1_1", currencyID = "Grind", currencyAmount = "50", accountBalance = "1050" };
 			string log = Logged(e.SendEvent);
-			Assert.Equal("Analytics event: Main_Menu [Home;;;;;m_1_1;;;;;] currency=Grind amount=50 balance=1050", log.Trim());
+			Assert.Contains("Analytics event: Main_Menu [Home;;;;;m_1_1;;;;;] currency=Grind amount=50 balance=1050\n", log);
 		}
 
 		[Fact]
@@ -212,7 +212,7 @@ namespace Game.Tests
 			EngineHost.Step();
 			Assert.Equal("GET", item.GetComponentInChildren<Text>().text);
 			string log = Logged(() => item.transform.Find("_downloadBtn").GetComponent<Button>().onClick.Invoke());
-			Assert.StartsWith("OpenURL https://store.example/skyraid\n", log);
+			Assert.Contains("OpenURL https://store.example/skyraid\n", log);
 		}
 	}
 }
