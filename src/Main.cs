@@ -64,6 +64,7 @@ public static partial class Program
 		EngineHost.RegisterScene("bootstrap", BuildBootstrap);
 		EngineHost.RegisterScene("loading", BuildLoading);
 		EngineHost.RegisterScene("MainUI", BuildMainUI);
+		EngineHost.RegisterScene("AndroidPermission", BuildAndroidPermission);
 	}
 
 	// What the missing boot scene held, and the missing boot script's calls.
@@ -76,7 +77,7 @@ public static partial class Program
 		// GAME_SKIP_FTUE=1 stands for the prefab's "skip FTUE" box ticked: the game's own m_skipFtue path.
 		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g =>
 		{
-			g.tutorialManagerprefab = Prefab<TutorialManager>("TutorialManager").gameObject;
+			g.tutorialManagerprefab = TutorialManagerPrefab();
 			g.m_skipFtue = Environment.GetEnvironmentVariable("GAME_SKIP_FTUE") == "1";
 		});
 		EngineHost.Place<FactoryGameData>(new GameObject("FactoryGameData"), f => f.m_objectToSpawn = globalManager.gameObject);
@@ -243,6 +244,7 @@ public static partial class Program
 				{ "SettingsPopup", typeof(SettingsScreenPopup) }, { "HelpPopup", typeof(HelpPopUp) }, { "SupportButtonPopUp", typeof(SupportScreenPopUp) },
 				{ "CreditsButtonPopUp", typeof(DoneButtonPopup) }, { "LegalInfoPopUp", typeof(LegalInfoPopUp) }, { "RevengeLoading", typeof(RevengeLoadingPopUp) },
 				{ "GlobalNavigationPopup", typeof(PlayerProfilePopUp) },
+				{ "SocialLoginNotificationPopup", typeof(SocialLoginNotificationPopUp) }, { "EditUserNamePopup", typeof(EditUserNamePopUp) }, { "ProfileSelectionPopup", typeof(ProfileSelectionPopup) },
 				{ "SmartIAPPopup", typeof(SmartIAPPopup) }, { "PackPopup", typeof(PackPopUp) }, { "PackPopUp", typeof(PackPopUp) },
 				{ "ConvertGrindCurrencyPopup", typeof(ConvertGrindCurrencyPopup) }, { "ConvertIntelCurrencyPopup", typeof(ConvertIntelCurrencyPopup) },
 			})
@@ -252,7 +254,9 @@ public static partial class Program
 				s_popups.Add(template);
 			}
 			DressMenuPopups();
+			DressAccountPopups();
 			SetUpStorePopups(s_popups);
+			BuildInboxPopups(s_popups);
 		}
 		return s_popups;
 	}
