@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -135,19 +136,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J1_battle_music_follows_the_mode_and_the_altitude()
+		public void J1_battle_music_follows_the_mode_and_the_altitude_and_stays_off_when_music_is_off()
 		{
 			AudioController audio = Audio();
-			audio.LoadPVEHAMusic();
-			audio.StartCoroutine(audio.PlayLevelMusic());
+			GlobalManager game = new GameObject("GlobalManager").AddComponent<GlobalManager>();
+			game.m_gameData = new GameDataManager();
+			List<VehicleData> vehicles = Resources.Load<WarehouseData>("GameData/DataWarehouse_GM").VehicleDataManager.AllVehicleData;
+			MethodInfo battle = typeof(Program).GetMethod("PlayBattleMusic", BindingFlags.NonPublic | BindingFlags.Static);
+			game.m_inGamePlayerVehicle = vehicles.Find(v => v.MyType == eVehicleType.HIGHALTITUDE);
+			battle.Invoke(null, null);
 			EngineHost.Step();
 			Assert.Equal("pve_ha_intro playing 1", State(audio.MusicAudioSource[0]));
 			Assert.Equal("pve_ha_action stopped 1", State(audio.MusicAudioSource[1]));
 			EngineHost.RunFor(10f);
 			Assert.Equal("pve_ha_action playing 1", State(audio.MusicAudioSource[1]));
 
-			audio.LoadPVPMusic();
-			audio.StartCoroutine(audio.PlayPVPLevelMusicLA());
+			game.IsPVP = true;
+			game.m_inGamePlayerVehicle = vehicles.Find(v => v.MyType == eVehicleType.LOWALITITUDE);
+			battle.Invoke(null, null);
 			EngineHost.RunFor(0.3f);
 			Assert.True(audio.MusicAudioSource[1].volume < 1f);
 			EngineHost.RunFor(1.5f);
@@ -157,6 +163,13 @@ namespace Game.Tests
 			EngineHost.RunFor(1.5f);
 			Assert.Equal("pvp_action_ha playing 1", State(audio.MusicAudioSource[1]));
 			Assert.False(audio.MusicAudioSource[0].isPlaying);
+
+			game.m_gameData.MusicEnabled = false;
+			audio.StopAllMusic();
+			game.IsPVP = false;
+			battle.Invoke(null, null);
+			EngineHost.RunFor(10f);
+			Assert.False(audio.MusicAudioSource[0].isPlaying || audio.MusicAudioSource[1].isPlaying);
 		}
 
 		[Fact]
