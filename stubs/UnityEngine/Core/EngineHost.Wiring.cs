@@ -55,7 +55,9 @@ namespace UnityEngine
 					// A hidden field is still serialized: it gets its data (lists, [Serializable] classes), not placeholder objects.
 					if (IsSerialized(f) && f.GetValue(target) == null && (!f.IsDefined(typeof(HideInInspector), true) || !typeof(Object).IsAssignableFrom(f.FieldType)))
 					{
-						object blank = Blank(f.FieldType, f.Name, depth, owner, open);
+						// A button's target graphic is the Image on its own object, as Unity sets it when the button is added.
+						object blank = target is UI.Selectable && f.FieldType == typeof(UI.Graphic) && owner != null && owner.GetComponent<UI.Graphic>() != null
+							? owner.GetComponent<UI.Graphic>() : Blank(f.FieldType, f.Name, depth, owner, open);
 						if (blank != null)
 						{
 							f.SetValue(target, blank);
