@@ -104,6 +104,8 @@ public static partial class Program
 			c.m_PVPRewardScreen = Add<PVPRewardScreen>(c.PVP_Container = Child(result, "PVP_Container", false), p =>
 			{
 				p.rewardcontroller = c;
+				p.UsercompareArrow = Add<Image>(Child(p.gameObject, "UsercompareArrow")).gameObject;
+				p.oppUsercompareArrow = Add<Image>(Child(p.gameObject, "oppUsercompareArrow")).gameObject;
 				p.videoshareBtn = Btn(Child(p.gameObject, "videoshareBtn"), p, "VideoShareButtonClicked");
 				p.ButtonsContainer = Child(p.gameObject, "ButtonsContainer");
 				Btn(Child(p.ButtonsContainer, "btnContinue"), p, "GoToMapScreen");

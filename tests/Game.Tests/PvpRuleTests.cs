@@ -73,8 +73,13 @@ namespace Game.Tests
 		// Boots the game in process (tutorial skipped), as the start does.
 		static GlobalManager Boot(params (string key, int value)[] prefs)
 		{
+			return Boot(Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")), prefs);
+		}
+
+		static GlobalManager Boot(string dir, params (string key, int value)[] prefs)
+		{
 			EngineHost.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
 			foreach ((string key, int value) in prefs)
 			{
 				PlayerPrefs.SetInt(key, value);
@@ -195,6 +200,62 @@ namespace Game.Tests
 			Assert.Equal("1", board.userRank);
 			Assert.Single(board.playersTopTen);
 			Assert.True(board.playersTopTen[0].isPlayer);
+		}
+	
+		// E2: a PVP attack won (the battle and its end are the absent gameplay's): a match found from the lobby, the battle's end
+		// sends the session, MainUI opens on the PVP result (opponent, victory stamp); continue adds the victory points and the
+		// stolen intel, sends the scores to the server and goes to the map.
+		[Fact]
+		public void E2_won_pvp_attack_adds_victory_points_and_intel()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			GlobalManager other = Boot();
+			other.AddCurrency(new CurrencyHolder { IntelCurrency = 200 });
+			string rival = AsyncController.CompressedDataObject(other.m_playerProfile);
+			File.WriteAllText(Path.Combine(dir, "rg_async_server.json"), "{'users':[{'userName':'Rival','name':'Rival','savedData':{'PLAYERGAMEDATA':'" + rival
+				+ "'},'profileScores':{'userName':'Rival','name':'Rival','x2':120,'x3':300},'login':{'userName':'Rival'}}]}");
+			GlobalManager game = Boot(dir);
+			game.m_playerProfile.PlayerData.Level = 3;
+			game.m_playerProfile.PlayerData.XPAmount = 300;
+			game.AddCurrency(new CurrencyHolder { IntelCurrency = 100 });
+			Transform canvas = GameObject.Find("Canvas").transform;
+			AsyncController.Instance.PVP_Unlocked_GuestChangeprocess(null);
+			EngineHost.RunFor(1f);
+			LoginPopup login = canvas.Find("Viewport/LoginPopup(Clone)").GetComponent<LoginPopup>();
+			login.m_UsernameField.text = "Captain1";
+			login.m_BtnOK.onClick.Invoke();
+			EngineHost.RunFor(1f);
+			canvas.GetComponent<Mainscript>().SwitchState("UGUIMapScreen");
+			UnityEngine.Object.FindObjectOfType<UIManager>().m_mapScreenRef.GoTo("UGUIPVPScreenPanel");
+			EngineHost.RunFor(1f);
+			canvas.Find("UGUIMapScreen/UGUIPVPScreenPanel/m_btnFindMatch").GetComponent<Button>().onClick.Invoke();
+			EngineHost.RunFor(1f);
+			canvas.Find("UGUIMapScreen/UGUIFindMatchScreen(New)/m_btnAttack").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal("Rival", AsyncController.Instance.CurrentSession.OppnInfo.name);
+
+			int intel = game.m_playerProfile.Wallet.IntelCurrency, vp = game.m_playerProfile.m_pvpVictoryPoints;
+			int reward = game.PlayerWinIntelReward(game.m_currentOpponentProfile), points = game.PlayerWinVictoryPoints();
+			game.IsPVP = true;
+			game.lastmissionState = MissionManagerScript.MissionState.Completed;
+			AsyncController.Instance.SendSession(game.m_currentOpponentProfile, RG_Async.RG_AsyncMultiplayer.RG_Result_Type.Win, false, false);
+			RawDataHandler.Instance.ForceState = "UGUIResultScreenPanel";
+			EngineHost.LoadScene("MainUI");
+			EngineHost.RunFor(3f);
+			Transform pvp = GameObject.Find("Canvas").transform.Find("UGUIResultScreenPanel/PVP_Container");
+			Assert.True(pvp.gameObject.activeInHierarchy);
+			Assert.Equal("Rival", pvp.Find("oppUsernametxt").GetComponent<Text>().text);
+			Assert.Equal("Victory", pvp.Find("playerStampText").GetComponent<Text>().text);
+
+			pvp.Find("ButtonsContainer/btnContinue").GetComponent<Button>().onClick.Invoke();
+			EngineHost.RunFor(1f);
+			Assert.True(points > 0 && reward > 0);
+			Assert.Equal(intel + reward, game.m_playerProfile.Wallet.IntelCurrency);
+			Assert.Equal(vp + points, game.m_playerProfile.m_pvpVictoryPoints);
+			Assert.True(GameObject.Find("Canvas").transform.Find("UGUIMapScreen").gameObject.activeSelf);
+			Newtonsoft.Json.Linq.JObject server = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(dir, "rg_async_server.json")));
+			Assert.Equal("Captain1", (string)server["sessions"][0]["from_user"]);
+			Assert.Equal(vp + points, (double)server.SelectToken("users[?(@.userName == 'Captain1')].profileScores.rp"));
 		}
 	}
 }
