@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input, KeyCode, Screen and device enums (no keys, no touches: nothing is pressed).
+// Stand-in for the Unity engine: Input, KeyCode, Screen and device enums (no touches; a key is only let go when the host says so).
 namespace UnityEngine
 {
 	public enum KeyCode { None = 0, Escape = 27, A = 97 }
@@ -11,11 +11,23 @@ namespace UnityEngine
 	{
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKeyUp(KeyCode key) { return false; }
+		internal static KeyCode s_Released;
+		public static bool GetKeyUp(KeyCode key) { return key != KeyCode.None && key == s_Released; }
 		public static bool GetKeyUp(string name) { return false; }
 		public static bool GetButtonUp(string buttonName) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
+	}
+
+	public static partial class EngineHost
+	{
+		// A key let go during one frame (the phone's back key is Escape).
+		public static void ReleaseKey(KeyCode key)
+		{
+			Input.s_Released = key;
+			Step();
+			Input.s_Released = KeyCode.None;
+		}
 	}
 
 	public sealed class SleepTimeout
