@@ -92,6 +92,7 @@ public static partial class Program
 		update.m_ToggleBtn.transform.SetParent(update.m_forceUpdateOptional.transform, false);
 
 		SettingsScreenPopup settings = Template<SettingsScreenPopup>("SettingsPopup");
+		settings.m_resolutionSlider.maxValue = 10f;
 		Btn(settings.m_musicToggleScript.gameObject, settings, "EventMusicButtonToggle");
 		Btn(settings.m_sfxToggleScript.gameObject, settings, "EventSFXButtonToggle");
 		Btn(settings.m_notificationToggleScript.gameObject, settings, "EventNotificationButtonToggle");

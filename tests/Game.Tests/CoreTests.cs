@@ -44,7 +44,7 @@ namespace Game.Tests
 		[Fact]
 		public void K1_catalogue_lookups_and_a_price_from_the_pricing_tool()
 		{
-			EngineHost.Reset();
+			MenuRuleTests.Reset();
 			WarehouseData data = (WarehouseData)Resources.Load("GameData/DataWarehouse_GM", typeof(WarehouseData));
 			data.WeaponDataManager.RefreshWeaponData();
 			Assert.Equal(TypeInfoScript.WeaponGroup.Machinegun, data.WeaponDataManager.GetWeaponForKey("mg_1_normal").MyType);
@@ -67,7 +67,7 @@ namespace Game.Tests
 		[Fact]
 		public void Spending_more_than_the_wallet_holds_is_refused()
 		{
-			EngineHost.Reset();
+			MenuRuleTests.Reset();
 			PlayerProfile profile = new PlayerProfile();
 			profile.Wallet.GrindCurrency = 100;
 			CurrencyItem price = new CurrencyItem(eCurrencyType.GRIND, 60);
@@ -85,7 +85,7 @@ namespace Game.Tests
 		[Fact]
 		public void A_timer_saved_and_restored_runs_out_on_time_and_calls_its_new_owner()
 		{
-			EngineHost.Reset();
+			MenuRuleTests.Reset();
 			DateTime start = new DateTime(2026, 1, 1, 12, 0, 0);
 			TimerManager timers = new TimerManager(start);
 			timers.RegisterTimeEvent("upgrade", () => { }, TimerManager.eUnitType.MINUTES, 2f);

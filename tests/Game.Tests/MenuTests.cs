@@ -1,0 +1,254 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Issue 6: the menu shell from the start (home, header, popups, settings, update prompt), then its rules.
+	public class MenuTests
+	{
+		const string Home = "Canvas/UGUIHomeScreenPanel/";
+		const string Nav = "click Canvas/UIHeader/globalNavigationObj\n";
+		const string Settings = "click Canvas/Viewport/GlobalNavigationPopup(Clone)/m_btnSettings\n";
+		const string SettingsPopup = "Canvas/Viewport/SettingsPopup(Clone)/";
+		static readonly (string, string) SkipFtue = ("GAME_SKIP_FTUE", "1");
+
+		// What the game printed between the "---" lines of the commands (an unknown command, printed as such).
+		static string[] Shows(string output)
+		{
+			return output.Split("unknown command: ---\n");
+		}
+
+		[Fact]
+		public void A2_update_prompt_skip_saves_the_version_and_quit_ends_the_game()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				File.WriteAllText(Path.Combine(game.DataDir, "GameVariables"), "FORCE_GAME_UPDATE=1\n");
+				string prompt = "Canvas/Viewport/ForceUpdatePopup(Clone)/";
+				string output = game.Run("show\nclick " + prompt + "m_forceUpdateOptional/m_ToggleBtn\nclick " + prompt + "m_forceUpdateOptional/m_btnSkip\nwait 3\nshow\n", SkipFtue);
+				Assert.Contains("bodyMessage \"A new version of the game is available.\"", output);
+				Assert.Contains("m_btnSkip [button]", output);
+				Assert.Contains("UGUIHomeScreenPanel", output);
+				Assert.Equal("1.0", CoreTests.Pref(game, "SavedGameVersion"));
+				Assert.DoesNotContain("ForceUpdatePopup", game.Run("show\n", SkipFtue));
+
+				File.WriteAllText(Path.Combine(game.DataDir, "GameUpdateData"), "IsForceUpdate=1\n");
+				string[] shows = Shows(game.Run("click " + prompt + "m_forceUpdate/m_btnUpdate\nshow\n---\nclick " + prompt + "m_forceUpdate/m_btnQuit\nshow\n", SkipFtue));
+				Assert.Contains("m_forceUpdate\n        m_btnUpdate [button]\n          m_TargetGraphic\n        m_btnQuit [button]", shows[0]);
+				Assert.DoesNotContain("UGUIHomeScreenPanel", shows[0]);
+				Assert.Equal("", shows[1]);
+			}
+		}
+
+		[Fact]
+		public void B1_popups_open_over_each_other_and_close_from_the_top()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = game.Run("wait 3\n" + Nav + Settings + "click " + SettingsPopup + "m_btnCredits\nshow\n"
+					+ "---\nclick Canvas/Viewport/CreditsButtonPopUp(Clone)/m_btnDone\nwait 1\nshow\n---\n"
+					+ "click " + SettingsPopup + "m_btnDone\nclick Canvas/Viewport/GlobalNavigationPopup(Clone)/m_btnClose\nwait 1\nshow\nquit\n", SkipFtue);
+				string[] shows = Shows(output);
+				Assert.Contains("CreditsButtonPopUp(Clone)", shows[0]);
+				Assert.Contains("SettingsPopup(Clone)", shows[0]);
+				Assert.DoesNotContain("CreditsButtonPopUp(Clone)", shows[1]);
+				Assert.Contains("SettingsPopup(Clone)", shows[1]);
+				Assert.Contains("Canvas\n  Viewport\n  UIHeader\n", shows[2]);
+			}
+		}
+
+		[Fact]
+		public void B3_home_screen_shows_the_vehicle_its_ratings_and_the_intel()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = game.Run("wait 3\nshow\n", SkipFtue);
+				Assert.Contains("m_playerEquipedVehicleName \"key_veh_high1\"", output);
+				Assert.Contains("m_playerEquipedVehicleThreatRating \"40\"", output);
+				Assert.Contains("m_playerBaseDefenseRating \"40\"", output);
+				Assert.Contains("m_intelCollectedPerHour \"300\"", output);
+				Assert.Contains("m_playerCollectibleIntelInfo \"/500\"", output);
+				Assert.Contains("\nveh_high1\n", output);
+				foreach (string button in new[] { "m_StoreBtn", "m_GlobeBtn", "m_BaseBuildingBtn", "m_collectBtn" })
+				{
+					Assert.Contains("    " + button + " [button]\n", output);
+				}
+			}
+		}
+
+		[Fact]
+		public void B4_intel_builds_up_with_time_and_collect_moves_it_to_the_wallet()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = game.Run("wait 3\nclick " + Home + "m_collectBtn\nwait 1\nshow\n---\nwait 120\nshow\n", SkipFtue);
+				string[] shows = Shows(output);
+				Assert.Contains("m_playerIntelVal \"0\"", shows[0]);
+				Assert.Contains("m_collectBtn [button off]", shows[0]);
+				Assert.Contains("m_playerIntel \"200\"", shows[0]);
+				Assert.Contains("m_playerIntelVal \"10\"", shows[1]);
+				Assert.Contains("m_sliderIntelCurrency [10]", shows[1]);
+				Assert.Contains("m_collectBtn [button]", shows[1]);
+				Assert.Equal("200", CoreTests.Pref(game, "Player1IntelCurrency"));
+			}
+		}
+
+		[Fact]
+		public void B5_header_keeps_the_wallet_and_the_profile_card_shows_the_player()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = game.Run("wait 3\nshow\n---\nclick " + Home + "m_collectBtn\nwait 1\n" + Nav + "show\n", SkipFtue);
+				string[] shows = Shows(output);
+				foreach (string text in new[] { "m_txtPlayerName \"Guest\"", "m_txtPlayerLevelValue \"1\"", "m_playerGrindCurrency \"1K\"", "m_playerPremiunCurrency \"5\"", "m_playerIntel \"0\"" })
+				{
+					Assert.Contains(text, shows[0]);
+				}
+				string card = shows[1].Substring(shows[1].IndexOf("GlobalNavigationPopup(Clone)"));
+				Assert.Contains("m_vehiclesOwnedValue \"2\"", card);
+				Assert.Contains("WalletHeader(Clone)\n        m_lblMaxedForVault \"\"\n        m_playerGrindCurrency \"1K\"\n        m_playerPremiunCurrency \"5\"\n        m_playerIntel \"200\"", card);
+				Assert.Contains("m_playerIntel \"200\"", shows[1].Substring(shows[1].IndexOf("UIHeader")));
+			}
+		}
+
+		[Fact]
+		public void B6_store_button_shows_the_offer_badge_until_pressed()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = game.Run("wait 3\nshow\nclick " + Home + "m_StoreBtn\n", SkipFtue);
+				Assert.Contains("m_StoreBtn [button]\n      m_TargetGraphic\n      m_badge\n        m_badgeImage\n", output);
+				Assert.Contains("m_iapBtn [button]\n      m_TargetGraphic\n      m_badge\n        m_animation\n", output);
+				Assert.Equal("1", CoreTests.Pref(game, "StoreBtn"));
+			}
+		}
+
+		[Fact]
+		public void B9_settings_toggles_help_pages_and_support()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string help = "Canvas/Viewport/HelpPopup(Clone)/";
+				string support = "Canvas/Viewport/SupportButtonPopUp(Clone)/";
+				string output = game.Run("wait 3\n" + Nav + Settings + "click " + SettingsPopup + "m_musicToggleScript\nclick " + SettingsPopup + "m_sfxToggleScript\n"
+					+ "click " + SettingsPopup + "m_btnHelp\nclick " + help + "m_btnNext\nshow\n---\nclick " + help + "m_btnDone\n"
+					+ "click " + SettingsPopup + "m_btnSupport\nclick " + support + "m_btnTechSupport\nshow\n---\nclick " + support + "m_btnForum\nwait 1\nshow\n", SkipFtue);
+				string[] shows = Shows(output);
+				Assert.Contains("m_musicToggleScript [button]\n        m_offObject\n        m_stateText \"key_off\"", shows[0]);
+				Assert.Contains("m_sfxToggleScript [button]\n        m_offObject\n        m_stateText \"key_off\"", shows[0]);
+				Assert.Contains("Pip0 [off]\n        Pip1 [on]\n        Pip2 [off]", shows[0]);
+				Assert.Contains("SupportButtonPopUp(Clone)", shows[1]);
+				Assert.DoesNotContain("SupportButtonPopUp(Clone)", shows[2]);
+				Assert.Equal("0", CoreTests.Pref(game, "GameData_MusicEnabled"));
+			}
+		}
+
+		[Fact]
+		public void Settings_survive_a_restart()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				game.Run("wait 3\n" + Nav + Settings + "click " + SettingsPopup + "m_musicToggleScript\nclick " + SettingsPopup + "m_lowQuality\n"
+					+ "click " + SettingsPopup + "m_highSensitivity\nclick " + SettingsPopup + "m_btnDone\n", SkipFtue);
+				string output = game.Run("wait 3\n" + Nav + Settings + "show\n", SkipFtue);
+				Assert.Contains("m_lowQuality [on]", output);
+				Assert.Contains("m_mediumQuality [off]", output);
+				Assert.Contains("m_highSensitivity [on]", output);
+				Assert.Contains("m_musicToggleScript [button]\n        m_offObject\n        m_stateText \"key_off\"", output);
+			}
+		}
+
+		[Fact]
+		public void Collecting_intel_stops_at_the_vault_capacity()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				game.Run("wait 3\n", SkipFtue);
+				string prefs = Path.Combine(game.DataDir, "playerprefs.json");
+				File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"Player1IntelCurrency\": 0", "\"Player1IntelCurrency\": 1900"));
+				string output = game.Run("wait 3\nclick " + Home + "m_collectBtn\nwait 1\nshow\nclick " + Home + "m_collectBtn\nwait 1\n", SkipFtue);
+				Assert.Contains("m_playerIntelVal \"100\"", output);
+				Assert.Contains("m_playerIntel \"2000\"", output);
+				Assert.Equal("2000", CoreTests.Pref(game, "Player1IntelCurrency"));
+				Assert.StartsWith("100", CoreTests.Pref(game, "Player1UncollectedIntel"));
+			}
+		}
+	}
+
+	[Collection("engine")]
+	public class MenuRuleTests
+	{
+		// A fresh engine with its saved data in a folder of its own.
+		internal static void Reset()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+			EngineHost.Reset();
+		}
+
+		static GameObject Canvas(params GameObject[] popups)
+		{
+			EngineHost.Place<GlobalManager>(new GameObject("GlobalManager"), g => g.m_gameData = new GameDataManager());
+			EngineHost.Place<AudioController>(new GameObject("AudioController"));
+			GameObject canvas = new GameObject("Canvas") { tag = "Canvas" };
+			new GameObject("Viewport").transform.SetParent(canvas.transform, false);
+			EngineHost.Place<PopupController>(canvas, p => p.m_Popups = new List<GameObject>(popups));
+			return canvas;
+		}
+
+		[Fact]
+		public void Back_key_closes_the_top_popup_first_then_goes_back_a_screen()
+		{
+			Reset();
+			GameObject template = new GameObject("DoneButtonPopup");
+			EngineHost.Place<DoneButtonPopup>(template);
+			GameObject canvas = Canvas(template);
+			GameObject home = new GameObject("Home"), map = new GameObject("Map");
+			home.transform.SetParent(canvas.transform, false);
+			map.transform.SetParent(canvas.transform, false);
+			home.SetActive(false);
+			map.SetActive(false);
+			Mainscript.OverrideBackKey = false;
+			Mainscript main = EngineHost.Place<Mainscript>(canvas, m => m.m_IntialPrefab = home);
+			EngineHost.Step();
+			main.SwitchState("Map");
+			PopupController.Instance.ActivatePopup("DoneButtonPopup");
+			PopupController.Instance.ActivatePopup("DoneButtonPopup");
+			EngineHost.ReleaseKey(KeyCode.Escape);
+			Assert.Single(PopupController.Instance.popUpHistory);
+			EngineHost.ReleaseKey(KeyCode.Escape);
+			Assert.Empty(PopupController.Instance.popUpHistory);
+			Assert.True(map.activeSelf);
+			EngineHost.ReleaseKey(KeyCode.Escape);
+			Assert.False(map.activeSelf);
+			Assert.True(home.activeSelf);
+		}
+
+		[Fact]
+		public void A7_legal_terms_hold_until_accepted()
+		{
+			Reset();
+			GameObject template = new GameObject("LegalInfoPopUp");
+			EngineHost.Place<LegalInfoPopUp>(template, l => l.m_EULAContent = new List<string> { "EULA 1", "EULA 2" });
+			Canvas(template);
+			LegalInfoPopUp legal = (LegalInfoPopUp)PopupController.Instance.ActivatePopup("LegalInfoPopUp", null, SlideFrom.NONE);
+			bool closed = false;
+			legal.OnClosed = () => closed = true;
+			legal.OnEULABtnClick();
+			Assert.Equal("EULA 1", legal.m_scrollContent.text);
+			legal.OnNextBtnClick();
+			Assert.Equal("EULA 2", legal.m_scrollContent.text);
+			Assert.False(legal.m_nextBtn.activeSelf);
+			legal.OnBackBtnClick();
+			EngineHost.ReleaseKey(KeyCode.Escape);
+			Assert.False(closed);
+			Assert.Equal(0, PlayerPrefs.GetInt("LegalInfoPopUpAccepted"));
+			legal.OnAcceptBtnClick();
+			Assert.True(closed);
+			Assert.Equal(1, PlayerPrefs.GetInt("LegalInfoPopUpAccepted"));
+		}
+	}
+}
