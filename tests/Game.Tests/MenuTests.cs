@@ -228,6 +228,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void B2_the_menu_opens_on_the_state_that_the_scene_before_forced()
+		{
+			Reset();
+			GameObject canvas = Canvas();
+			GameObject home = new GameObject("UGUIHomeScreenPanel"), result = new GameObject("UGUIResultScreenPanel");
+			foreach (GameObject state in new[] { home, result })
+			{
+				state.transform.SetParent(canvas.transform, false);
+				state.SetActive(false);
+			}
+			RawDataHandler.Instance.ForceState = "UGUIResultScreenPanel";
+			Mainscript main = EngineHost.Place<Mainscript>(canvas, m => m.m_IntialPrefab = home);
+			EngineHost.Step();
+			Assert.True(result.activeSelf);
+			Assert.False(home.activeSelf);
+			Assert.Null(RawDataHandler.Instance.ForceState);
+			main.SwitchState("UGUIHomeScreenPanel");
+			Assert.False(result.activeSelf);
+			Assert.True(home.activeSelf);
+			Assert.Equal("UGUIHomeScreenPanel", Mainscript.ActiveScreen);
+		}
+
+		[Fact]
 		public void A7_legal_terms_hold_until_accepted()
 		{
 			Reset();
