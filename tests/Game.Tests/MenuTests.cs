@@ -60,6 +60,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void B2_the_menu_opens_on_the_home_screen_whose_buttons_switch_screens()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string[] shows = Shows(game.Run("wait 3\nshow\n---\nclick " + Home + "m_StoreBtn\nwait 1\nshow\n", SkipFtue));
+				Assert.Contains("\n  UGUIHomeScreenPanel\n", shows[0]);
+				Assert.DoesNotContain("\n  UIGUIStoreScreen\n", shows[0]);
+				Assert.Contains("\n  UIGUIStoreScreen\n", shows[1]);
+				Assert.DoesNotContain("\n  UGUIHomeScreenPanel\n", shows[1]);
+			}
+		}
+
+		[Fact]
 		public void B3_home_screen_shows_the_vehicle_its_ratings_and_the_intel()
 		{
 			using (GameProcess game = new GameProcess())
@@ -180,9 +193,17 @@ namespace Game.Tests
 	[Collection("engine")]
 	public class MenuRuleTests
 	{
-		// A fresh engine with its saved data in a folder of its own.
+		// A fresh engine with its saved data in a folder of its own, and no subscribers left on the game's event bus by the
+		// objects of an earlier test.
 		internal static void Reset()
 		{
+			foreach (System.Reflection.FieldInfo f in typeof(MessageManagerScript).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+			{
+				if (typeof(System.Delegate).IsAssignableFrom(f.FieldType))
+				{
+					f.SetValue(null, null);
+				}
+			}
 			string dir = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
