@@ -180,7 +180,8 @@ namespace Game.Tests
 			{
 				game.Run("wait 3\n", SkipFtue);
 				string prefs = Path.Combine(game.DataDir, "playerprefs.json");
-				File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"Player1IntelCurrency\": 0", "\"Player1IntelCurrency\": 1900"));
+				File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"Player1IntelCurrency\": 0", "\"Player1IntelCurrency\": 1900")
+					.Replace("\"SS2GA.HAS_LOCAL_MODIFICATIONS\": 0", "\"SS2GA.HAS_LOCAL_MODIFICATIONS\": 1"));
 				string output = game.Run("wait 3\nclick " + Home + "m_collectBtn\nwait 1\nshow\nclick " + Home + "m_collectBtn\nwait 1\n", SkipFtue);
 				Assert.Contains("m_playerIntelVal \"100\"", output);
 				Assert.Contains("m_playerIntel \"2000\"", output);
