@@ -72,7 +72,8 @@ public static partial class Program
 	{
 		GameObject canvas = BuildCanvas();
 		EngineHost.Place<PopupController>(canvas, p => { p.m_Popups = PopupTemplates(); p.m_walletHeader = WalletHeaderTemplate(); });
-		EngineHost.Place<AudioController>(new GameObject("AudioController"));
+		BuildAudio();
+		BuildMoreGamesManager();
 		// GAME_SKIP_FTUE=1 stands for the prefab's "skip FTUE" box ticked: the game's own m_skipFtue path.
 		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g =>
 		{
@@ -117,6 +118,7 @@ public static partial class Program
 		Add<Mainscript>(canvas, m => { m.m_uiManagerRef = ui; m.m_IntialPrefab = canvas.transform.Find("UGUIHomeScreenPanel")?.gameObject; });
 		manager.SetActive(true);
 		canvas.SetActive(true);
+		MenuAudio(canvas);
 	}
 
 	// A child object (a screen's state starts hidden: its screen shows it).
@@ -154,7 +156,7 @@ public static partial class Program
 		});
 	}
 
-	// A button (or a toggle) with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
+	// A button (or a toggle, or an animation's end) with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
 	// of the same scene or prefab (a copy made by Instantiate calls the copy's), or opening a popup by name.
 	static GameObject Btn(GameObject go, Component target, string method, string arg = null)
 	{
@@ -173,6 +175,7 @@ public static partial class Program
 		public Component m_target;
 		public string m_method;
 		public string m_arg;
+		[HideInInspector] public GameObject m_argObject;
 
 		void Awake()
 		{
@@ -180,9 +183,13 @@ public static partial class Program
 			{
 				GetComponent<Button>().onClick.AddListener(Call);
 			}
-			else
+			else if (GetComponent<Toggle>() != null)
 			{
 				GetComponent<Toggle>().onValueChanged.AddListener(on => Call());
+			}
+			else
+			{
+				GetComponent<DG.Tweening.DOTweenAnimation>().onComplete.AddListener(Call);
 			}
 		}
 
@@ -193,8 +200,8 @@ public static partial class Program
 				PopupController.Instance.ActivatePopup(m_arg);
 				return;
 			}
-			System.Reflection.MethodInfo method = Array.Find(m_target.GetType().GetMethods(), m => m.Name == m_method && m.GetParameters().Length == (m_arg == null ? 0 : 1));
-			method.Invoke(m_target, m_arg == null ? null : new object[] { Convert.ChangeType(m_arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
+			System.Reflection.MethodInfo method = Array.Find(m_target.GetType().GetMethods(), m => m.Name == m_method && m.GetParameters().Length == (m_arg == null && m_argObject == null ? 0 : 1));
+			method.Invoke(m_target, m_arg == null ? (m_argObject == null ? null : new object[] { m_argObject }) : new object[] { Convert.ChangeType(m_arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
 		}
 	}
 
@@ -232,11 +239,15 @@ public static partial class Program
 	// The popups that PopupController opens by name, each with the class the code finds on it.
 	static List<GameObject> PopupTemplates()
 	{
-		if (s_popups == null)
+		if (s_popups == null || s_popups[0] == null)
 		{
 			s_popups = new List<GameObject>();
 			foreach (KeyValuePair<string, Type> popup in new Dictionary<string, Type>
 			{
+				{ "TierLockedPopUp", typeof(TierLockedPopUp) }, { "TierUnlockedPopUp", typeof(TierUnlockedPopUp) }, { "TierUnlockedPopUp_2", typeof(TierUnlockedPopUp) },
+				{ "VaultLimitLowPopup", typeof(VaultLimitLowPopUp) }, { "WeaponUpgradePopup", typeof(WeaponUpgradePopup) }, { "WeaponUpgradeCompletePopup", typeof(WeaponUpgradeCompletePopup) },
+				{ "SuggestiveSystemPopup", typeof(SuggestiveSystemPopup) }, { "TierRewardPopup", typeof(TierRewardPopup) }, { "LevelUpPopUp", typeof(LevelUpPopUp) },
+				{ "GrindAndTBBUnlockedPopup", typeof(GrindAndTBBUnlockedPopup) }, { "PVEADRewardPopUp", typeof(ADRewardPopup) },
 				{ "OkPopup", typeof(OKPopup) }, { "SimpleYesNoPopup", typeof(SimpleYesNoPopup) }, { "DoneButtonPopup", typeof(DoneButtonPopup) },
 				{ "ForceUpdatePopup", typeof(ForceUpdatePopup) }, { "LoginPopup", typeof(LoginPopup) }, { "ServerErrorPopUp", typeof(ServerErrorPopup) },
 				{ "SettingsPopup", typeof(SettingsScreenPopup) }, { "HelpPopup", typeof(HelpPopUp) }, { "SupportButtonPopUp", typeof(SupportScreenPopUp) },
@@ -313,6 +324,11 @@ public static partial class Program
 		if (input != null)
 		{
 			sb.Append(" [input \"").Append(input.text ?? "").Append("\"]");
+		}
+		foreach (AudioSource source in t.GetComponents<AudioSource>())
+		{
+			sb.Append(" [audio \"").Append(source.clip != null ? source.clip.name : "").Append(source.isPlaying ? "\" playing " : "\" stopped ");
+			sb.Append(source.volume.ToString(System.Globalization.CultureInfo.InvariantCulture)).Append(']');
 		}
 		sb.Append('\n');
 		for (int i = 0; i < t.childCount; i++)
