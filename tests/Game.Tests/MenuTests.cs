@@ -36,7 +36,7 @@ namespace Game.Tests
 
 				File.WriteAllText(Path.Combine(game.DataDir, "GameUpdateData"), "IsForceUpdate=1\n");
 				string[] shows = Shows(game.Run("click " + prompt + "m_forceUpdate/m_btnUpdate\nshow\n---\nclick " + prompt + "m_forceUpdate/m_btnQuit\nshow\n", SkipFtue));
-				Assert.Contains("m_forceUpdate\n        m_btnUpdate [button]\n          m_TargetGraphic\n        m_btnQuit [button]", shows[0]);
+				Assert.Contains("m_forceUpdate\n        m_btnUpdate [button]\n        m_btnQuit [button]", shows[0]);
 				Assert.DoesNotContain("UGUIHomeScreenPanel", shows[0]);
 				Assert.Equal("", shows[1]);
 			}
@@ -132,8 +132,8 @@ namespace Game.Tests
 			using (GameProcess game = new GameProcess())
 			{
 				string output = game.Run("wait 3\nshow\nclick " + Home + "m_StoreBtn\n", SkipFtue);
-				Assert.Contains("m_StoreBtn [button]\n      m_TargetGraphic\n      m_badge\n        m_badgeImage\n", output);
-				Assert.Contains("m_iapBtn [button]\n      m_TargetGraphic\n      m_badge\n        m_animation\n", output);
+				Assert.Contains("m_StoreBtn [button]\n      m_badge\n        m_badgeImage\n", output);
+				Assert.Contains("m_iapBtn [button]\n      m_badge\n        m_animation\n", output);
 				Assert.Equal("1", CoreTests.Pref(game, "StoreBtn"));
 			}
 		}
