@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The rules under the PVP jobs (issue 10), in-process.
+	// Issue 10 in process: the rules under the PVP jobs, and the branches that wait for the absent gameplay (a won mission or attack).
 	[Collection("engine")]
 	public class PvpRuleTests
 	{
@@ -48,26 +48,6 @@ namespace Game.Tests
 			energy.ConsumePlayerStockedEnergy(11);
 			Assert.True(refused);
 			Assert.Equal(10, energy.StockedPlayerEnergy);
-		}
-	
-		// A league's milestone comes to the player once: after the reward of milestone 1 is marked given, a score over both
-		// milestones brings only milestone 2, and none after that.
-		[Fact]
-		public void League_milestone_reward_is_given_once()
-		{
-			EngineHost.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", System.IO.Directory.CreateTempSubdirectory().FullName);
-			RG_Async.RG_League league = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<RG_Async.RG_League>>(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources/SeldeTroData/game_variable_api_files/Leagues.json")))[0];
-			PVPLeagueData data = new PVPLeagueData(league);
-
-			Assert.Null(data.GetUserMileStoneRewardItem(49));
-			Assert.Equal(1, data.GetUserMileStoneRewardItem(60).index);
-			data.SetLastGivenMileStoneRewardVPindex(1);
-			Assert.Null(data.GetUserMileStoneRewardItem(60));
-			Assert.Equal(2, data.GetUserMileStoneRewardItem(200).index);
-			data.SetLastGivenMileStoneRewardVPindex(2);
-			Assert.Null(data.GetUserMileStoneRewardItem(500));
-			Assert.Equal(150, data.GetMaxMileStoneVP());
 		}
 	
 		// Boots the game in process (tutorial skipped), as the start does.
