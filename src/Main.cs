@@ -39,6 +39,9 @@ public static partial class Program
 				case "type":
 					Type(rest);
 					break;
+				case "back":
+					EngineHost.ReleaseKey(KeyCode.Escape);
+					break;
 				case "wait":
 					float seconds;
 					if (float.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))

@@ -56,6 +56,12 @@ namespace Game.Tests
 				Assert.DoesNotContain("CreditsButtonPopUp(Clone)", shows[1]);
 				Assert.Contains("SettingsPopup(Clone)", shows[1]);
 				Assert.Contains("Canvas\n  Viewport\n  UIHeader\n", shows[2]);
+
+				// The back key asks before quitting; yes saves and ends the game.
+				shows = Shows(game.Run("wait 3\nclick " + Home + "m_collectBtn\nback\nshow\n---\nclick Canvas/Viewport/SimpleYesNoPopup(Clone)/m_btnYes\nshow\n", SkipFtue));
+				Assert.Contains("title \"Are you sure you want to quit?\"", shows[0]);
+				Assert.Equal("", shows[1]);
+				Assert.Equal("200", CoreTests.Pref(game, "Player1IntelCurrency"));
 			}
 		}
 
