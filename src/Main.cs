@@ -64,6 +64,10 @@ public static partial class Program
 		EngineHost.RegisterScene("bootstrap", BuildBootstrap);
 		EngineHost.RegisterScene("loading", BuildLoading);
 		EngineHost.RegisterScene("MainUI", BuildMainUI);
+		EngineHost.RegisterScene("Mission_LA", BuildMissionLA);
+		EngineHost.RegisterScene("Mission_HA", BuildMissionHA);
+		EngineHost.RegisterScene("PVP_Base_1", BuildPvpBattle);
+		Resources.RegisterPrefabs("InGameCinematics", CinematicClip);
 	}
 
 	// What the missing boot scene held, and the missing boot script's calls.

@@ -62,6 +62,30 @@ public static class MessageManagerScript
 			SetStatEventList(_stat, _value);
 	}
 
+	public static void PauseGameEvent()
+	{
+		if (PauseGameEventList != null)
+			PauseGameEventList();
+	}
+
+	public static void ShieldActivate(bool _activate)
+	{
+		if (ShieldActivateEvent != null)
+			ShieldActivateEvent(_activate);
+	}
+
+	public static void SpecialWeaponReloadTimer(TypeInfoScript.ConsumableType _type, float _reloadTime)
+	{
+		if (SpecialWeaponReloadTimerEventList != null)
+			SpecialWeaponReloadTimerEventList(_type, _reloadTime);
+	}
+
+	public static void ReloadedSpecialWeapon(TypeInfoScript.ConsumableType _type)
+	{
+		if (ReloadedSpecialWeaponEventList != null)
+			ReloadedSpecialWeaponEventList(_type);
+	}
+
 	public static void UnPauseGameEvent()
 	{
 		if (UnPauseGameEventList != null)

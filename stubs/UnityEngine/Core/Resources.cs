@@ -21,6 +21,10 @@ namespace UnityEngine
 	{
 		static readonly string[] s_TextExtensions = { ".txt", ".csv", ".bytes", ".xml", ".json", "" };
 		static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
+		static readonly Dictionary<string, Func<string, GameObject>> s_Prefabs = new Dictionary<string, Func<string, GameObject>>();
+
+		// The prefabs of a Resources folder that the code base does not hold: the start builds each one when first loaded.
+		public static void RegisterPrefabs(string folder, Func<string, GameObject> build) { s_Prefabs[folder] = build; }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -55,6 +59,14 @@ namespace UnityEngine
 				}
 				// Missing art comes back blank, as if the art were there.
 				return typeof(ScriptableObject).IsAssignableFrom(type) || type.IsAbstract ? null : (Object)Activator.CreateInstance(type, true);
+			}
+			foreach (KeyValuePair<string, Func<string, GameObject>> p in s_Prefabs)
+			{
+				if (!isText && path.StartsWith(p.Key + "/"))
+				{
+					GameObject prefab = p.Value(path);
+					return type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
+				}
 			}
 			if (isText)
 			{
