@@ -67,14 +67,13 @@ public static partial class Program
 		EngineHost.RegisterScene("Mission_LA", BuildMissionLA);
 		EngineHost.RegisterScene("Mission_HA", BuildMissionHA);
 		EngineHost.RegisterScene("PVP_Base_1", BuildPvpBattle);
-		Resources.RegisterPrefabs("InGameCinematics", CinematicClip);
 	}
 
 	// What the missing boot scene held, and the missing boot script's calls.
 	static void BuildBootstrap()
 	{
 		GameObject canvas = BuildCanvas();
-		EngineHost.Place<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
+		EngineHost.Place<PopupController>(canvas, p => { p.m_Popups = PopupTemplates(); p.m_walletHeader = WalletHeaderTemplate(); });
 		EngineHost.Place<AudioController>(new GameObject("AudioController"));
 		// GAME_SKIP_FTUE=1 stands for the prefab's "skip FTUE" box ticked: the game's own m_skipFtue path.
 		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g =>
@@ -83,8 +82,15 @@ public static partial class Program
 			g.m_skipFtue = Environment.GetEnvironmentVariable("GAME_SKIP_FTUE") == "1";
 		});
 		EngineHost.Place<FactoryGameData>(new GameObject("FactoryGameData"), f => f.m_objectToSpawn = globalManager.gameObject);
-		AsyncController.Instance.Init(GlobalManager.Get);
 		GlobalManager.Get.DataWarehouseReady();
+		GlobalManager.Get.StartCoroutine(SignIn());
+	}
+
+	// The boot script signs in once the profile is loaded: at once, or after the update prompt was skipped.
+	static System.Collections.IEnumerator SignIn()
+	{
+		yield return new WaitUntil(() => GlobalManager.Get.m_playerProfile != null);
+		AsyncController.Instance.Init(GlobalManager.Get);
 	}
 
 	// The loading scene: it loads the level that the game named in NextLevelToLoad.
@@ -103,7 +109,7 @@ public static partial class Program
 		GameObject canvas = BuildCanvas();
 		canvas.SetActive(false);
 		UIManager ui = manager.AddComponent<UIManager>();
-		Add<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
+		Add<PopupController>(canvas, p => { p.m_Popups = PopupTemplates(); p.m_walletHeader = WalletHeaderTemplate(); });
 		BuildMenuScreens(canvas, ui);
 		BuildCampaignScreens(canvas, ui);
 		BuildPvpScreens(canvas, ui);
@@ -150,6 +156,50 @@ public static partial class Program
 		});
 	}
 
+	// A button (or a toggle) with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
+	// of the same scene or prefab (a copy made by Instantiate calls the copy's), or opening a popup by name.
+	static GameObject Btn(GameObject go, Component target, string method, string arg = null)
+	{
+		if (go.GetComponent<Selectable>() == null)
+		{
+			Add<Image>(go);
+			Add<Button>(go);
+		}
+		Add<SceneCall>(go, c => { c.m_target = target; c.m_method = method; c.m_arg = arg; });
+		return go;
+	}
+
+	public class SceneCall : MonoBehaviour
+	{
+		[HideInInspector]
+		public Component m_target;
+		public string m_method;
+		public string m_arg;
+
+		void Awake()
+		{
+			if (GetComponent<Button>() != null)
+			{
+				GetComponent<Button>().onClick.AddListener(Call);
+			}
+			else
+			{
+				GetComponent<Toggle>().onValueChanged.AddListener(on => Call());
+			}
+		}
+
+		void Call()
+		{
+			if (m_target == null)
+			{
+				PopupController.Instance.ActivatePopup(m_arg);
+				return;
+			}
+			System.Reflection.MethodInfo method = Array.Find(m_target.GetType().GetMethods(), m => m.Name == m_method && m.GetParameters().Length == (m_arg == null ? 0 : 1));
+			method.Invoke(m_target, m_arg == null ? null : new object[] { Convert.ChangeType(m_arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
+		}
+	}
+
 	static GameObject BuildCanvas()
 	{
 		GameObject canvas = new GameObject("Canvas");
@@ -191,12 +241,16 @@ public static partial class Program
 			{
 				{ "OkPopup", typeof(OKPopup) }, { "SimpleYesNoPopup", typeof(SimpleYesNoPopup) }, { "DoneButtonPopup", typeof(DoneButtonPopup) },
 				{ "ForceUpdatePopup", typeof(ForceUpdatePopup) }, { "LoginPopup", typeof(LoginPopup) }, { "ServerErrorPopUp", typeof(ServerErrorPopup) },
+				{ "SettingsPopup", typeof(SettingsScreenPopup) }, { "HelpPopup", typeof(HelpPopUp) }, { "SupportButtonPopUp", typeof(SupportScreenPopUp) },
+				{ "CreditsButtonPopUp", typeof(DoneButtonPopup) }, { "LegalInfoPopUp", typeof(LegalInfoPopUp) }, { "RevengeLoading", typeof(RevengeLoadingPopUp) },
+				{ "GlobalNavigationPopup", typeof(PlayerProfilePopUp) },
 			})
 			{
 				GameObject template = PrefabObject(popup.Key);
 				EngineHost.Place(template, popup.Value);
 				s_popups.Add(template);
 			}
+			DressMenuPopups();
 		}
 		return s_popups;
 	}

@@ -93,6 +93,7 @@ public static partial class Program
 	// What every battle scene held. Built inactive, then shown, as MainUI is.
 	static void BuildBattle<T>(ClipID intro, Action<T, CinematicController> setup) where T : MissionManagerScript
 	{
+		BattleClips();
 		GameObject others = new GameObject("Mission");
 		others.SetActive(false);
 		Add<ColorManager>(Child(others, "ColorManager"));
@@ -233,24 +234,39 @@ public static partial class Program
 		return configs.ToArray();
 	}
 
-	// A clip prefab of Resources/InGameCinematics (named drone_folder_CLIP...): its camera, and its animation, which ends
-	// the clip after four seconds through the camera handler, as the clip's last animation event does.
-	static GameObject CinematicClip(string path)
+	// The clip prefabs of Resources/InGameCinematics that the battle scenes play: a drone's intro, win and lose clips
+	// (<model>_<class>_<CLIP>), and the PVP intro and drone switch of each pair of drones (<HA model>_AND_<LA model>_<CLIP>).
+	static void BattleClips()
 	{
-		ClipID id = ClipID.NONE;
-		foreach (ClipID clip in Enum.GetValues(typeof(ClipID)))
+		List<VehicleData> vehicles = GlobalManager.Get.m_dataWarehouse.VehicleDataManager.AllVehicleData;
+		foreach (VehicleData vehicle in vehicles)
 		{
-			if (path.EndsWith("_" + clip) || clip == ClipID.TAKEOFF && path.Contains("_TAKEOFF_"))
+			string[] model = vehicle.ModelName.Split('/');
+			foreach (ClipID id in new[] { ClipID.PVE_INTRO, ClipID.WIN, ClipID.LOSE })
 			{
-				id = clip;
+				BattleClip(model[1] + "_" + model[0] + "_" + id, id);
+			}
+			foreach (VehicleData low in vehicles.FindAll(v => v.MyType == eVehicleType.LOWALITITUDE && vehicle.MyType == eVehicleType.HIGHALTITUDE))
+			{
+				BattleClip(model[1] + "_AND_" + low.ModelName.Split('/')[1] + "_" + ClipID.PVP_INTRO, ClipID.PVP_INTRO);
+				BattleClip(model[1] + "_AND_" + low.ModelName.Split('/')[1] + "_" + ClipID.HA_TO_LA, ClipID.HA_TO_LA);
 			}
 		}
-		GameObject prefab = PrefabObject(path.Substring(path.LastIndexOf('/') + 1));
+	}
+
+	// A clip: its camera, and its animation, whose last event (after four seconds) ends the clip through the camera handler.
+	static void BattleClip(string name, ClipID id)
+	{
+		if (Resources.Load<GameObject>("InGameCinematics/" + name) != null)
+		{
+			return;
+		}
+		GameObject prefab = PrefabObject(name);
 		CinematicCameraHandler handler = EngineHost.Place<CinematicCameraHandler>(prefab, h => h.m_CinematicCamera = Child(prefab, "CinematicCamera", false));
 		UnityEngine.Object.DestroyImmediate(handler.m_CinemactiController.gameObject);
 		AnimationClip animation = new AnimationClip();
 		animation.AddEvent(new AnimationEvent { time = 4f, functionName = "EndCinematic", intParameter = (int)id });
 		EngineHost.Place<Animation>(prefab, a => a.clip = animation);
-		return prefab;
+		EngineHost.RegisterPrefab("InGameCinematics/" + name, prefab);
 	}
 }

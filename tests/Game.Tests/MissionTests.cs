@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using State = MissionManagerScript.MissionState;
+
+namespace Game.Tests
+{
+	// D: the rules under the mission jobs: each objective's win and fail branches, through the first-commit handlers
+	// (CheckForDone) of the events that only the missing gameplay code raises (a unit gone, a shot fired, a unit at a point).
+	[Collection("engine")]
+	public class MissionRuleTests : IDisposable
+	{
+		readonly MissionManagerScript m_manager;
+
+		public MissionRuleTests()
+		{
+			EngineHost.Reset();
+			GameObject level = new GameObject("MissionManager");
+			level.SetActive(false);
+			m_manager = level.AddComponent<MissionManagerScript>();
+			MissionManagerScript.SetMissionState(State.InProgress);
+		}
+
+		public void Dispose()
+		{
+			EngineHost.Reset();
+		}
+
+		static T Objective<T>(string json) where T : MissionObjectiveBase
+		{
+			T objective = ScriptableObject.CreateInstance<T>();
+			JsonUtility.FromJsonOverwrite(json, objective);
+			return objective;
+		}
+
+		static GameObject Unit(string tag, TypeInfoScript.UnitType type, Vector3 position = default)
+		{
+			GameObject unit = new GameObject(tag + type);
+			unit.tag = tag;
+			unit.AddComponent<TypeInfoScript>().m_UnitType = type;
+			unit.AddComponent<SphereCollider>();
+			unit.transform.position = position;
+			return unit;
+		}
+
+		[Fact]
+		public void D3_KillObjective_counts_enemies_of_its_type_then_wins_or_fails()
+		{
+			KillObjective win = Objective<KillObjective>("{m_unitToKill:'AnyVehicle',m_killCount:2}");
+			win.Init(m_manager);
+			win.CheckForDone(Unit("Ally", TypeInfoScript.UnitType.AnyVehicle));
+			win.CheckForDone(Unit("Enemy", TypeInfoScript.UnitType.AnyAircraft));
+			win.CheckForDone(Unit("Enemy", TypeInfoScript.UnitType.AnyVehicle));
+			Assert.Equal(State.InProgress, MissionManagerScript.GetMissionState());
+			win.CheckForDone(Unit("Enemy", TypeInfoScript.UnitType.AnyVehicle));
+			Assert.Equal(State.Completed, MissionManagerScript.GetMissionState());
+			Assert.Equal(2f, win.AcquiredCount);
+
+			MissionManagerScript.SetMissionState(State.InProgress);
+			KillObjective lose = Objective<KillObjective>("{m_unitToKill:'Any',m_killCount:1,m_isLoseObjective:true}");
+			lose.Init(m_manager);
+			lose.CheckForDone(Unit("Enemy", TypeInfoScript.UnitType.SAM));
+			Assert.Equal(State.Failed_EnemyAtPoint, MissionManagerScript.GetMissionState());
+		}
+
+		[Fact]
+		public void D3_DefendObjective_fails_when_too_many_allies_are_lost()
+		{
+			DefendObjective defend = Objective<DefendObjective>("{m_maxKillLimit:2}");
+			defend.Init(m_manager);
+			defend.CheckForDone(Unit("Enemy", TypeInfoScript.UnitType.AnyVehicle));
+			defend.CheckForDone(Unit("Ally", TypeInfoScript.UnitType.AnyVehicle));
+			Assert.Equal(State.InProgress, MissionManagerScript.GetMissionState());
+			defend.CheckForDone(Unit("Ally", TypeInfoScript.UnitType.AnyInfantry));
+			Assert.Equal(State.Failed_AlliesKilled, MissionManagerScript.GetMissionState());
+		}
+
+		[Fact]
+		public void D3_PointObjective_wins_when_allies_reach_the_point_and_fails_when_enemies_do()
+		{
+			new GameObject("Point").transform.position = new Vector3(100f, 0f, 0f);
+			PointObjective rescue = Objective<PointObjective>("{m_threshold:1,m_pointRadius:10,IsAllies:true,m_pointNames:['Point'],m_unitType:'Any',m_deactivateUnitAtPoint:false}");
+			rescue.Init(m_manager);
+			Unit("Ally", TypeInfoScript.UnitType.AnyVehicle, new Vector3(50f, 0f, 0f));
+			rescue.CheckForDone(0f);
+			Assert.Equal(State.InProgress, MissionManagerScript.GetMissionState());
+			Unit("Ally", TypeInfoScript.UnitType.AnyVehicle, new Vector3(95f, 0f, 0f));
+			rescue.CheckForDone(0f);
+			Assert.Equal(State.Completed, MissionManagerScript.GetMissionState());
+
+			MissionManagerScript.SetMissionState(State.InProgress);
+			PointObjective guard = Objective<PointObjective>("{m_threshold:1,m_pointRadius:10,m_pointNames:['Point'],m_unitType:'Any',m_deactivateUnitAtPoint:false}");
+			guard.Init(m_manager);
+			Unit("Enemy", TypeInfoScript.UnitType.AnyVehicle, new Vector3(104f, 0f, 0f));
+			guard.CheckForDone(0f);
+			Assert.Equal(State.Failed_EnemyAtPoint, MissionManagerScript.GetMissionState());
+		}
+
+		[Fact]
+		public void D3_ProjFiredObjective_counts_its_projectile_then_wins_or_fails()
+		{
+			ProjFiredObjective win = Objective<ProjFiredObjective>("{m_projFired:'Missile',m_count:2,m_isWin:true}");
+			win.Init(m_manager);
+			win.CheckForDone("Rocket", null);
+			win.CheckForDone("Missile", null);
+			Assert.Equal(State.InProgress, MissionManagerScript.GetMissionState());
+			win.CheckForDone("Missile", null);
+			Assert.Equal(State.Completed, MissionManagerScript.GetMissionState());
+
+			MissionManagerScript.SetMissionState(State.InProgress);
+			ProjFiredObjective lose = Objective<ProjFiredObjective>("{m_projFired:'Scud',m_count:1}");
+			lose.Init(m_manager);
+			lose.CheckForDone("Scud", null);
+			Assert.Equal(State.Failed_ProjFired, MissionManagerScript.GetMissionState());
+		}
+
+		[Fact]
+		public void D3_TimeObjective_shows_the_time_left_and_fails_once_it_runs_out()
+		{
+			string shown = null;
+			Action<string, string, int> hud = (current, target, slot) => shown = current;
+			MessageManagerScript.MissionUpdateInfoEventList += hud;
+			TimeObjective time = Objective<TimeObjective>("{m_timeLimit:60}");
+			time.Init(m_manager);
+			MessageManagerScript.SetStatEvent("MissionDuration", 45f);
+			Assert.Equal("0:15", shown);
+			MessageManagerScript.SetStatEvent("FiredRocket", 99f);
+			Assert.Equal(State.InProgress, MissionManagerScript.GetMissionState());
+			MessageManagerScript.SetStatEvent("MissionDuration", 61f);
+			Assert.Equal(State.Failed_TimeExpired, MissionManagerScript.GetMissionState());
+			MessageManagerScript.MissionUpdateInfoEventList -= hud;
+		}
+
+		[Fact]
+		public void D3_UnitsRemaining_wins_when_the_enemies_are_down_and_fails_when_the_allies_are()
+		{
+			UnitsRemaining enemies = Objective<UnitsRemaining>("{m_threshold:0,m_unitType:'AnyVehicle'}");
+			enemies.Init(m_manager);
+			MessageManagerScript.SetStatEvent("AllVehicleEnemiesRemaining", 1f);
+			enemies.CheckForDone(null);
+			Assert.Equal(State.InProgress, MissionManagerScript.GetMissionState());
+			MessageManagerScript.SetStatEvent("AllVehicleEnemiesRemaining", 0f);
+			enemies.CheckForDone(null);
+			Assert.Equal(State.Completed, MissionManagerScript.GetMissionState());
+
+			MissionManagerScript.SetMissionState(State.InProgress);
+			UnitsRemaining allies = Objective<UnitsRemaining>("{m_threshold:1,m_isAllies:true,m_unitType:'AnyInfantry'}");
+			allies.Init(m_manager);
+			MessageManagerScript.SetStatEvent("AllSoldierAlliesRemaining", 1f);
+			allies.CheckForDone(null);
+			Assert.Equal(State.Failed_AlliesDefeated, MissionManagerScript.GetMissionState());
+		}
+	
+		[Fact]
+		public void D2_a_consumable_with_none_left_is_refused()
+		{
+			GameObject global = new GameObject("GlobalManager");
+			GlobalManager manager = global.AddComponent<GlobalManager>();
+			global.AddComponent<ColorManager>();
+			manager.m_playerProfile = new PlayerProfile();
+			manager.m_playerProfile.AddConsumables(TypeInfoScript.ConsumableType.LA_MISSILESTRIKE, 1);
+			manager.SetLastUsedVehicleType(eVehicleType.LOWALITITUDE);
+			manager.m_CurrentSelectedMission = new MissionData();
+			manager.m_equippedConsumables = new List<TypeInfoScript.ConsumableType> { TypeInfoScript.ConsumableType.LA_MISSILESTRIKE, TypeInfoScript.ConsumableType.HA_AIRSTRIKE };
+			GameObject hud = new GameObject("HUD");
+			hud.SetActive(false);
+			GameObject template = new GameObject("Active");
+			template.transform.SetParent(hud.transform, false);
+			template.SetActive(false);
+			EngineHost.Place<DOTweenAnimation>(template, a => a.id = "ScaleUp");
+			HUDConsumableContainer active = EngineHost.Place<HUDConsumableContainer>(template, c => { });
+			HUDConsumableManager consumables = EngineHost.Place<HUDConsumableManager>(hud, h => h.m_Activeconsumable = active);
+			hud.SetActive(true);
+			MessageManagerScript.SpecialWeaponReloadTimer(TypeInfoScript.ConsumableType.LA_MISSILESTRIKE, 5f);
+			Assert.Equal(0, consumables.m_HaGrid.childCount);
+			HUDConsumableContainer missile = consumables.m_LaGrid.GetChild(0).GetComponent<HUDConsumableContainer>();
+			Assert.Equal("1", missile.m_CountValue.text);
+			string fired = null;
+			Action<string> onFire = drone => fired = drone;
+			MessageManagerScript.PlayerFireSpecialWeaponEventList += onFire;
+			missile.m_ActiveSelBtn.onClick.Invoke();
+			MessageManagerScript.PlayerFireSpecialWeaponEventList -= onFire;
+			Assert.Equal("SOLCannon", fired);
+			Assert.Equal(0, manager.m_playerProfile.GetConsumableCount(TypeInfoScript.ConsumableType.LA_MISSILESTRIKE));
+			Assert.False(missile.m_ActiveSelBtn.interactable);
+			MessageManagerScript.ReloadedSpecialWeapon(TypeInfoScript.ConsumableType.LA_MISSILESTRIKE);
+			Assert.Equal("0", missile.m_CountValue.text);
+			Assert.False(missile.m_ActiveSelBtn.interactable);
+			UnityEngine.Object.DestroyImmediate(hud);
+		}
+	}
+}
