@@ -140,7 +140,8 @@ public class MissionManagerScript : MonoBehaviour
 		SetMissionState(_endState);
 		GlobalManager _globalManager = SingletonManager<GlobalManager>.Get;
 		_globalManager.lastmissionState = _endState;
-		_globalManager.SetMissionWonOrLoss(_endState == MissionState.Completed || _endState == MissionState.Completed_Survival);
+		bool _won = _endState == MissionState.Completed || _endState == MissionState.Completed_Survival;
+		_globalManager.SetMissionWonOrLoss(_won);
 		_globalManager.m_ResultScreenObjectives.Clear();
 		foreach (MissionObjectiveBase _objective in m_objectives)
 		{
@@ -154,6 +155,10 @@ public class MissionManagerScript : MonoBehaviour
 			}
 		}
 		m_resultScreen.SetPlayEndAnimation(_endState);
+		if (!_won)
+		{
+			m_resultScreen.ShowReasonToLose(m_resultScreen.ingameToresultdelay_lost);
+		}
 	}
 
 	protected virtual void OnDestroy()

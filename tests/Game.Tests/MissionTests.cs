@@ -26,6 +26,7 @@ namespace Game.Tests
 
 		public void Dispose()
 		{
+			UnityEngine.Object.DestroyImmediate(m_manager.gameObject);
 			EngineHost.Reset();
 		}
 
@@ -190,6 +191,36 @@ namespace Game.Tests
 			Assert.Equal("0", missile.m_CountValue.text);
 			Assert.False(missile.m_ActiveSelBtn.interactable);
 			UnityEngine.Object.DestroyImmediate(hud);
+		}
+	
+		[Fact]
+		public void D6_a_won_mission_shows_the_victory_banner_then_opens_the_menu_on_the_result_state()
+		{
+			GameObject global = new GameObject("GlobalManager");
+			GlobalManager manager = global.AddComponent<GlobalManager>();
+			global.SetActive(false);
+			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<PostProcessingScriptable>();
+			GameObject banner = new GameObject("ResultScreen");
+			banner.SetActive(false);
+			ResultScreen result = EngineHost.Place<ResultScreen>(banner, r => { });
+			result.missionStateWinText.gameObject.AddComponent<DOTweenAnimation>();
+			KillObjective kill = Objective<KillObjective>("{m_unitToKill:'Any',m_killCount:1,m_descriptionKey:'key_obj_destroy_vehicles'}");
+			m_manager.m_resultScreen = result;
+			m_manager.m_objectiveSlots = new[] { new GameObject("Objective1").AddComponent<Text>() };
+			m_manager.m_objectives.Add(kill);
+			m_manager.gameObject.SetActive(true);
+			EngineHost.Step();
+			Assert.Equal("Enemy vehicles destroyed 00/01", m_manager.m_objectiveSlots[0].text);
+			kill.CheckForDone(Unit("Enemy", TypeInfoScript.UnitType.AnyVehicle));
+			Assert.Equal(State.Completed, manager.lastmissionState);
+			Assert.True(manager.m_isPVEMissionWon);
+			Assert.Equal(1f, manager.m_ResultScreenObjectives[0].ProgressVal);
+			EngineHost.RunFor(1.5f);
+			Assert.True(banner.activeSelf);
+			Assert.Equal("Victory", result.missionStateWinText.text);
+			RawDataHandler.Instance.ForceState = null;
+			EngineHost.RunFor(5f);
+			Assert.Equal("UGUIResultScreenPanel", RawDataHandler.Instance.ForceState);
 		}
 	}
 }
