@@ -49,6 +49,7 @@ public class MissionManagerScript : MonoBehaviour
 
 	void Awake()
 	{
+		Time.timeScale = 1f;
 		SetMissionState(MissionState.InitializingMissionState);
 		MessageManagerScript.MissionUpdateInfoEventList += OnMissionUpdateInfo;
 		MessageManagerScript.MissionEndEventList += MissionEnded;
