@@ -222,5 +222,64 @@ namespace Game.Tests
 			EngineHost.RunFor(5f);
 			Assert.Equal("UGUIResultScreenPanel", RawDataHandler.Instance.ForceState);
 		}
+	
+		static void Died(Component unit)
+		{
+			unit.GetType().GetMethod("OnDied", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(unit, new object[] { null, false });
+		}
+
+		static T Ship<T>(GameObject parent, string name) where T : Component
+		{
+			GameObject ship = new GameObject(name);
+			ship.transform.SetParent(parent.transform, false);
+			ship.AddComponent<HealthScript>();
+			ship.AddComponent<UIUnitScript>().m_buildingReticle = new GameObject("Reticle");
+			return ship.AddComponent<T>();
+		}
+
+		[Fact]
+		public void D4_the_base_units_react_to_shields_death_and_the_carrier_reaching_its_point()
+		{
+			new GameObject("GlobalManager").AddComponent<GlobalManager>().gameObject.SetActive(false);
+			EngineHost.Place<AudioController>(new GameObject("AudioController"));
+			int units = 0;
+			List<State> ends = new List<State>();
+			Action<int> onUnits = count => units += count;
+			Action<State> onEnd = ends.Add;
+			MessageManagerScript.PVPUnitAddedEventList += onUnits;
+			MessageManagerScript.MissionEndEventList += onEnd;
+			GameObject carrierRoot = new GameObject("Carrier");
+			GameObject hull = new GameObject("CarrierShip");
+			hull.SetActive(false);
+			hull.transform.SetParent(carrierRoot.transform, false);
+			hull.AddComponent<HealthScript>();
+			CarrierShip carrier = EngineHost.Place<CarrierShip>(hull, c => c.m_DestinationPoint = new GameObject("Point") { transform = { position = new Vector3(0f, 0f, 300f) } }.transform);
+			carrier.m_ShieldEffect.AddComponent<Renderer>();
+			carrier.m_ProfilePicture.AddComponent<Renderer>();
+			hull.SetActive(true);
+			CarrierShipBridge bridge = Ship<CarrierShipBridge>(hull, "Bridge");
+			DestroyerShip destroyer = Ship<DestroyerShip>(new GameObject("Destroyer"), "DestroyerShip");
+			EngineHost.Step();
+			Assert.Equal(1, units);
+			MessageManagerScript.ShieldActivate(true);
+			Assert.True(carrier.m_ShieldEffect.activeSelf);
+			EngineHost.RunFor(2f);
+			Assert.Equal(0f, carrierRoot.transform.position.z);
+			MessageManagerScript.ShieldActivate(false);
+			EngineHost.RunFor(2f);
+			Assert.False(carrier.m_ShieldEffect.activeSelf);
+			Assert.True(carrierRoot.transform.position.z > 10f);
+			Died(bridge);
+			Assert.Equal(0, units);
+			Assert.False(bridge.GetComponent<UIUnitScript>().m_buildingReticle.activeSelf);
+			Died(destroyer);
+			Assert.NotNull(destroyer.transform.parent.GetComponent<Rigidbody>());
+			EngineHost.RunFor(15f);
+			Assert.Equal(new[] { State.Failed_EnemyAtPoint }, ends);
+			Died(carrier);
+			Assert.Equal(State.Completed, ends[1]);
+			MessageManagerScript.PVPUnitAddedEventList -= onUnits;
+			MessageManagerScript.MissionEndEventList -= onEnd;
+		}
 	}
 }
