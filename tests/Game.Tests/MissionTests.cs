@@ -281,5 +281,19 @@ namespace Game.Tests
 			MessageManagerScript.PVPUnitAddedEventList -= onUnits;
 			MessageManagerScript.MissionEndEventList -= onEnd;
 		}
+	
+		[Fact]
+		public void D3_unit_health_and_damage_come_from_the_missions_health_data()
+		{
+			GlobalManager manager = new GameObject("GlobalManager").AddComponent<GlobalManager>();
+			manager.m_CurrentSelectedMission = new MissionData { HealthDataKey = "Tier1" };
+			float health = 1f, damage = 1f, unknown = 7f;
+			manager.SetHealthValueForUnitType("Tank", 16, ref health);
+			manager.SetDamageValueForUnitType("Convoy", 8, ref damage);
+			manager.SetHealthValueForUnitType("Tank", 8, ref unknown);
+			Assert.Equal(200f, health);
+			Assert.Equal(10f, damage);
+			Assert.Equal(7f, unknown);
+		}
 	}
 }
