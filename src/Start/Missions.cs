@@ -104,17 +104,12 @@ public static partial class Program
 		Add<PostProcessingScriptable>(camera);
 		GameObject canvas = BuildCanvas();
 		canvas.SetActive(false);
-		Add<PopupController>(canvas, p => p.m_Popups = new List<GameObject>(PopupTemplates()) { PauseMenuTemplate() });
+		Add<PopupController>(canvas, p => { p.m_Popups = new List<GameObject>(PopupTemplates()) { PauseMenuTemplate() }; p.m_walletHeader = WalletHeaderTemplate(); });
 		GameObject hud = Child(canvas, "HUD");
 		OnClick(Child(hud, "m_PauseBtn"), () =>
 		{
 			MessageManagerScript.PauseGameEvent();
-			PauseMenuPopup pause = (PauseMenuPopup)PopupController.Instance.ActivatePopup("PauseMenuPopup");
-			OnClick(pause.m_BtnResume, pause.UnpauseGame);
-			OnClick(pause.m_BtnRestart, pause.ResetGame);
-			OnClick(pause.m_BtnQuit, pause.QuitClicked);
-			OnClick(pause.m_SndContainer.transform.Find("Music").gameObject, () => pause.ToggleSound("Music"));
-			OnClick(pause.m_SndContainer.transform.Find("Sound").gameObject, () => pause.ToggleSound("Sound"));
+			PopupController.Instance.ActivatePopup("PauseMenuPopup");
 		});
 		GameObject objectives = Child(hud, "Objectives");
 		Text[] slots = new Text[3];
@@ -202,12 +197,11 @@ public static partial class Program
 				p.m_BtnRestart = Child(p.m_PauseContainer, "m_BtnRestart");
 				p.m_BtnQuit = Child(p.m_PauseContainer, "m_BtnQuit");
 				p.m_SndContainer = Child(p.m_PauseContainer, "m_SndContainer");
-				p.Music_indicator = Add<Image>(Child(p.m_SndContainer, "Music"));
-				p.Sfx_indicator = Add<Image>(Child(p.m_SndContainer, "Sound"));
-				foreach (GameObject button in new[] { p.m_BtnResume, p.m_BtnRestart, p.m_BtnQuit, p.Music_indicator.gameObject, p.Sfx_indicator.gameObject })
-				{
-					Add<Button>(button);
-				}
+				Btn(p.m_BtnResume, p, "UnpauseGame");
+				Btn(p.m_BtnRestart, p, "ResetGame");
+				Btn(p.m_BtnQuit, p, "QuitClicked");
+				p.Music_indicator = Add<Image>(Child(Btn(Child(p.m_SndContainer, "Music"), p, "ToggleSound", "Music"), "Music_indicator"));
+				p.Sfx_indicator = Add<Image>(Child(Btn(Child(p.m_SndContainer, "Sound"), p, "ToggleSound", "Sound"), "Sfx_indicator"));
 			});
 		}
 		return s_pauseMenu;
