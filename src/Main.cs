@@ -67,6 +67,7 @@ public static partial class Program
 		EngineHost.RegisterScene("Mission_LA", BuildMissionLA);
 		EngineHost.RegisterScene("Mission_HA", BuildMissionHA);
 		EngineHost.RegisterScene("PVP_Base_1", BuildPvpBattle);
+		EngineHost.RegisterScene("AndroidPermission", BuildAndroidPermission);
 	}
 
 	// What the missing boot scene held, and the missing boot script's calls.
@@ -78,7 +79,7 @@ public static partial class Program
 		// GAME_SKIP_FTUE=1 stands for the prefab's "skip FTUE" box ticked: the game's own m_skipFtue path.
 		GlobalManager globalManager = Prefab<GlobalManager>("GlobalManager", g =>
 		{
-			g.tutorialManagerprefab = Prefab<TutorialManager>("TutorialManager").gameObject;
+			g.tutorialManagerprefab = TutorialManagerPrefab();
 			g.m_skipFtue = Environment.GetEnvironmentVariable("GAME_SKIP_FTUE") == "1";
 		});
 		EngineHost.Place<FactoryGameData>(new GameObject("FactoryGameData"), f => f.m_objectToSpawn = globalManager.gameObject);
@@ -156,7 +157,7 @@ public static partial class Program
 		});
 	}
 
-	// A button (or a toggle) with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
+	// A button (or a toggle, or an animation's end) with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
 	// of the same scene or prefab (a copy made by Instantiate calls the copy's), or opening a popup by name.
 	static GameObject Btn(GameObject go, Component target, string method, string arg = null)
 	{
@@ -175,6 +176,7 @@ public static partial class Program
 		public Component m_target;
 		public string m_method;
 		public string m_arg;
+		[HideInInspector] public GameObject m_argObject;
 
 		void Awake()
 		{
@@ -182,9 +184,13 @@ public static partial class Program
 			{
 				GetComponent<Button>().onClick.AddListener(Call);
 			}
-			else
+			else if (GetComponent<Toggle>() != null)
 			{
 				GetComponent<Toggle>().onValueChanged.AddListener(on => Call());
+			}
+			else
+			{
+				GetComponent<DG.Tweening.DOTweenAnimation>().onComplete.AddListener(Call);
 			}
 		}
 
@@ -195,8 +201,8 @@ public static partial class Program
 				PopupController.Instance.ActivatePopup(m_arg);
 				return;
 			}
-			System.Reflection.MethodInfo method = Array.Find(m_target.GetType().GetMethods(), m => m.Name == m_method && m.GetParameters().Length == (m_arg == null ? 0 : 1));
-			method.Invoke(m_target, m_arg == null ? null : new object[] { Convert.ChangeType(m_arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
+			System.Reflection.MethodInfo method = Array.Find(m_target.GetType().GetMethods(), m => m.Name == m_method && m.GetParameters().Length == (m_arg == null && m_argObject == null ? 0 : 1));
+			method.Invoke(m_target, m_arg == null ? (m_argObject == null ? null : new object[] { m_argObject }) : new object[] { Convert.ChangeType(m_arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
 		}
 	}
 
@@ -234,16 +240,21 @@ public static partial class Program
 	// The popups that PopupController opens by name, each with the class the code finds on it.
 	static List<GameObject> PopupTemplates()
 	{
-		if (s_popups == null)
+		if (s_popups == null || s_popups[0] == null)
 		{
 			s_popups = new List<GameObject>();
 			foreach (KeyValuePair<string, Type> popup in new Dictionary<string, Type>
 			{
+				{ "TierLockedPopUp", typeof(TierLockedPopUp) }, { "TierUnlockedPopUp", typeof(TierUnlockedPopUp) }, { "TierUnlockedPopUp_2", typeof(TierUnlockedPopUp) },
+				{ "VaultLimitLowPopup", typeof(VaultLimitLowPopUp) }, { "WeaponUpgradePopup", typeof(WeaponUpgradePopup) }, { "WeaponUpgradeCompletePopup", typeof(WeaponUpgradeCompletePopup) },
+				{ "SuggestiveSystemPopup", typeof(SuggestiveSystemPopup) }, { "TierRewardPopup", typeof(TierRewardPopup) }, { "LevelUpPopUp", typeof(LevelUpPopUp) },
+				{ "GrindAndTBBUnlockedPopup", typeof(GrindAndTBBUnlockedPopup) }, { "PVEADRewardPopUp", typeof(ADRewardPopup) },
 				{ "OkPopup", typeof(OKPopup) }, { "SimpleYesNoPopup", typeof(SimpleYesNoPopup) }, { "DoneButtonPopup", typeof(DoneButtonPopup) },
 				{ "ForceUpdatePopup", typeof(ForceUpdatePopup) }, { "LoginPopup", typeof(LoginPopup) }, { "ServerErrorPopUp", typeof(ServerErrorPopup) },
 				{ "SettingsPopup", typeof(SettingsScreenPopup) }, { "HelpPopup", typeof(HelpPopUp) }, { "SupportButtonPopUp", typeof(SupportScreenPopUp) },
 				{ "CreditsButtonPopUp", typeof(DoneButtonPopup) }, { "LegalInfoPopUp", typeof(LegalInfoPopUp) }, { "RevengeLoading", typeof(RevengeLoadingPopUp) },
 				{ "GlobalNavigationPopup", typeof(PlayerProfilePopUp) },
+				{ "SocialLoginNotificationPopup", typeof(SocialLoginNotificationPopUp) }, { "EditUserNamePopup", typeof(EditUserNamePopUp) }, { "ProfileSelectionPopup", typeof(ProfileSelectionPopup) },
 				{ "SmartIAPPopup", typeof(SmartIAPPopup) }, { "PackPopup", typeof(PackPopUp) }, { "PackPopUp", typeof(PackPopUp) },
 				{ "ConvertGrindCurrencyPopup", typeof(ConvertGrindCurrencyPopup) }, { "ConvertIntelCurrencyPopup", typeof(ConvertIntelCurrencyPopup) },
 			})
@@ -253,7 +264,9 @@ public static partial class Program
 				s_popups.Add(template);
 			}
 			DressMenuPopups();
+			DressAccountPopups();
 			SetUpStorePopups(s_popups);
+			BuildInboxPopups(s_popups);
 		}
 		return s_popups;
 	}

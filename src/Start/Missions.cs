@@ -248,7 +248,7 @@ public static partial class Program
 		}
 	}
 
-	// A clip: its camera, and its animation, whose last event (after four seconds) ends the clip through the camera handler.
+	// A clip: its camera, and the event at the end of its animation (four seconds), which ends the clip (ClipEndEvent).
 	static void BattleClip(string name, ClipID id)
 	{
 		if (Resources.Load<GameObject>("InGameCinematics/" + name) != null)
@@ -258,9 +258,7 @@ public static partial class Program
 		GameObject prefab = PrefabObject(name);
 		CinematicCameraHandler handler = EngineHost.Place<CinematicCameraHandler>(prefab, h => h.m_CinematicCamera = Child(prefab, "CinematicCamera", false));
 		UnityEngine.Object.DestroyImmediate(handler.m_CinemactiController.gameObject);
-		AnimationClip animation = new AnimationClip();
-		animation.AddEvent(new AnimationEvent { time = 4f, functionName = "EndCinematic", intParameter = (int)id });
-		EngineHost.Place<Animation>(prefab, a => a.clip = animation);
+		EngineHost.Place<ClipEndEvent>(prefab, e => { e.m_clipID = (int)id; e.m_length = 4f; });
 		EngineHost.RegisterPrefab("InGameCinematics/" + name, prefab);
 	}
 }
