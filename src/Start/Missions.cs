@@ -148,6 +148,7 @@ public static partial class Program
 		camera.SetActive(true);
 		canvas.SetActive(true);
 		level.SetActive(true);
+		PlayBattleMusic();
 	}
 
 	// A consumable of the HUD's lists (copied per consumable): its button, count, icons and reload ring; scaled up once reloaded.

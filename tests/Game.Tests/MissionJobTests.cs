@@ -23,7 +23,7 @@ namespace Game.Tests
 		// What the n-th show printed (from 1).
 		static string Shown(string output, int n)
 		{
-			return ("\n" + output).Split("\nAudioController\n")[n];
+			return System.Text.RegularExpressions.Regex.Split("\n" + output, "\nAudioController[^\n]*\n")[n];
 		}
 
 		static string Prefs(GameProcess game)
