@@ -159,7 +159,9 @@ public static partial class Program
 		return Add<HUDConsumableContainer>(template, c =>
 		{
 			c.m_ActiveCont = Child(template, "m_ActiveCont");
-			c.m_ActiveSelBtn = Add<Button>(Child(c.m_ActiveCont, "m_ActiveSelBtn"));
+			GameObject button = Child(c.m_ActiveCont, "m_ActiveSelBtn");
+			Add<Image>(button);
+			c.m_ActiveSelBtn = Add<Button>(button);
 			c.m_CountValue = Add<Text>(Child(c.m_ActiveCont, "m_CountValue"));
 			c.m_CirularProgressCont = Child(template, "m_CirularProgressCont", false);
 			c.m_CirProgressbar = Add<Image>(c.m_CirularProgressCont);
@@ -178,8 +180,8 @@ public static partial class Program
 			Add<DOTweenAnimation>(r.missionText.gameObject, a => a.endValueString = ScriptLocalization.Get("key_missionFailed"));
 			r.failedTextInfo = Add<Text>(Child(banner, "failedTextInfo", false));
 			r.missionFailedbuttoncontainer = Child(banner, "missionFailedbuttoncontainer", false);
-			OnClick(Child(r.missionFailedbuttoncontainer, "ReplayBtn"), r.ButtonReplayClick);
-			OnClick(Child(r.missionFailedbuttoncontainer, "ProceedBtn"), r.ButtonProceedClick);
+			Btn(Child(r.missionFailedbuttoncontainer, "ReplayBtn"), r, "ButtonReplayClick");
+			Btn(Child(r.missionFailedbuttoncontainer, "ProceedBtn"), r, "ButtonProceedClick");
 		});
 	}
 
@@ -208,11 +210,11 @@ public static partial class Program
 		return s_pauseMenu;
 	}
 
-	// A button of the scene and what pressing it calls (the listener a saved scene or prefab holds).
+	// A button of the scene and what pressing it calls (the listeners a saved scene holds).
 	static void OnClick(GameObject go, UnityAction call)
 	{
-		Button button = go.GetComponent<Button>() ?? Add<Button>(go);
-		button.onClick.AddListener(call);
+		Add<Image>(go);
+		Add<Button>(go).onClick.AddListener(call);
 	}
 
 	// The cinematics of a scene, each clip with one camera set-up; the clips load from Resources/InGameCinematics.

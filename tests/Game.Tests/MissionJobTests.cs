@@ -49,10 +49,10 @@ namespace Game.Tests
 			using (GameProcess game = new GameProcess())
 			{
 				string output = Run(game, ToMission + "show\nclick " + Missile + "m_ActiveSelBtn\nshow\nclick " + Missile + "m_ActiveSelBtn\nwait 11\nshow\n");
-				Assert.Contains("m_ActiveSelBtn [button]\n              m_TargetGraphic\n            m_CountValue \"4\"", Shown(output, 1));
-				Assert.Contains("m_ActiveSelBtn [button off]\n              m_TargetGraphic\n            m_CountValue \"3\"\n          m_CirularProgressCont", Shown(output, 2));
+				Assert.Contains("m_ActiveSelBtn [button]\n            m_CountValue \"4\"", Shown(output, 1));
+				Assert.Contains("m_ActiveSelBtn [button off]\n            m_CountValue \"3\"\n          m_CirularProgressCont", Shown(output, 2));
 				Assert.Contains("not interactable: " + Missile + "m_ActiveSelBtn", output);
-				Assert.Contains("m_ActiveSelBtn [button]\n              m_TargetGraphic\n            m_CountValue \"3\"", Shown(output, 3));
+				Assert.Contains("m_ActiveSelBtn [button]\n            m_CountValue \"3\"", Shown(output, 3));
 				Assert.Contains("\"Player1_Consumable_0\": 2,\n    \"Player1_Consumable_0ConsumableCount\": 3", Prefs(game));
 			}
 		}
