@@ -387,13 +387,26 @@ public static partial class Program
 		}
 		else if (button != null)
 		{
-			button.onClick.Invoke();
+			Tap(() => button.onClick.Invoke());
 		}
 		else
 		{
-			toggle.isOn = !toggle.isOn;
+			Tap(() => toggle.isOn = !toggle.isOn);
 		}
 		EngineHost.Step();
+	}
+
+	// As Unity's event system does, an exception in a handler is logged and the game goes on.
+	static void Tap(Action handler)
+	{
+		try
+		{
+			handler();
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
 	}
 
 	static void Type(string rest)
@@ -412,8 +425,11 @@ public static partial class Program
 			Console.WriteLine("no input field at " + path);
 			return;
 		}
-		input.text = text;
-		input.onEndEdit.Invoke(text);
+		Tap(() =>
+		{
+			input.text = text;
+			input.onEndEdit.Invoke(text);
+		});
 		EngineHost.Step();
 	}
 }
