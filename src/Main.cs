@@ -67,6 +67,9 @@ public static partial class Program
 		EngineHost.RegisterScene("bootstrap", BuildBootstrap);
 		EngineHost.RegisterScene("loading", BuildLoading);
 		EngineHost.RegisterScene("MainUI", BuildMainUI);
+		EngineHost.RegisterScene("Mission_LA", BuildMissionLA);
+		EngineHost.RegisterScene("Mission_HA", BuildMissionHA);
+		EngineHost.RegisterScene("PVP_Base_1", BuildPvpBattle);
 		EngineHost.RegisterScene("AndroidPermission", BuildAndroidPermission);
 	}
 
@@ -388,13 +391,26 @@ public static partial class Program
 		}
 		else if (button != null)
 		{
-			button.onClick.Invoke();
+			Tap(() => button.onClick.Invoke());
 		}
 		else
 		{
-			toggle.isOn = !toggle.isOn;
+			Tap(() => toggle.isOn = !toggle.isOn);
 		}
 		EngineHost.Step();
+	}
+
+	// As Unity's event system does, an exception in a handler is logged and the game goes on.
+	static void Tap(Action handler)
+	{
+		try
+		{
+			handler();
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
 	}
 
 	static void Type(string rest)
@@ -413,8 +429,11 @@ public static partial class Program
 			Console.WriteLine("no input field at " + path);
 			return;
 		}
-		input.text = text;
-		input.onEndEdit.Invoke(text);
+		Tap(() =>
+		{
+			input.text = text;
+			input.onEndEdit.Invoke(text);
+		});
 		EngineHost.Step();
 	}
 }
