@@ -213,5 +213,52 @@ namespace Game.Tests
 				Assert.DoesNotContain("m_UpleftBtn", output);
 			}
 		}
+
+		// E1 from the start: a mission launched from the briefing and lost on time (winning one takes the absent gameplay's kills):
+		// MainUI opens on the result, which lists the mission's objectives and the loss; continue records it and goes to the map.
+		[Fact]
+		public void E1_lost_mission_result_lists_the_objectives_then_the_map()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				const string Pick = "Canvas/UGUIConsumables/m_grid/Consumable(Clone)";
+				string output = game.Run("wait 3\nclick Canvas/UGUIHomeScreenPanel/m_GlobeBtn\nwait 3\nclick " + Popups + "TierUnlockedPopUp_2(Clone)/m_tapToClose\nwait 1\n"
+					+ "click " + Map + "MapPanel/m_contentToMooveForZoom/ftue_1\nclick " + Map + "MapPanel/m_contentToMooveForZoom/ftue_1\nwait 1\n"
+					+ "click " + Map + "UGUICampaignDetailsMissionBreif/m_btnLaunchVehicle\nwait 1\nclick " + Pick + "/m_buyBtn\nwait 2\nclick " + Pick + "\nwait 1\n"
+					+ "click Canvas/UGUIConsumables/m_AttackButton\nwait 629\nclick Canvas/ResultScreen/missionFailedbuttoncontainer/ProceedBtn\nwait 3\nshow\n"
+					+ "click Canvas/UGUIResultScreenPanel/continueBtn\nwait 2\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				string[] shows = output.Split("\nCanvas\n");
+				Assert.Contains("m_WonorLoseText \"Mission failed\"", shows[1]);
+				Assert.Contains("m_pveLoseText \"Time ran out.\"", shows[1]);
+				Assert.Contains("m_ObjectiveDescText \"Enemy vehicles destroyed\"", shows[1]);
+				Assert.Contains("m_ObjectiveDescText \"Convoy trucks lost\"", shows[1]);
+				Assert.DoesNotContain("UGUIResultScreenPanel", shows[2]);
+				Assert.Contains("\n  UGUIMapScreen\n", shows[2]);
+				Assert.Equal("LOSE", (string)Json(game, "playerprefs.json")["strings"]["Player1LastMissionResult"]);
+			}
+		}
+
+		// E2 from the start: a PVP attack left from the pause menu (a win takes the absent gameplay's kills) comes back to the PVP
+		// result (the player defeated by Rival, no reward); continue goes to the map.
+		[Fact]
+		public void E2_left_pvp_attack_shows_the_pvp_result_then_the_map()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, ("Player1IntelCurrency", 100));
+				game.Run(Named + "quit\n", ("GAME_SKIP_FTUE", "1"));
+				Opponent(game);
+				string output = game.Run(ToPvp + "click " + Lobby + "m_btnFindMatch\nwait 1\nclick " + Map + "UGUIFindMatchScreen(New)/m_btnAttack\nwait 1\n"
+					+ "click " + Map + "UIGUIPVPConusmable/m_btnAttack\nwait 12\nclick Canvas/HUD/m_PauseBtn\nclick " + Popups + "PauseMenuPopup(Clone)/m_PauseContainer/m_BtnQuit\n"
+					+ "wait 30\nshow\nclick Canvas/UGUIResultScreenPanel/PVP_Container/ButtonsContainer/btnContinue\nwait 2\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				string[] shows = output.Split("\nCanvas\n");
+				Assert.Contains("playerStampText \"Defeat\"", shows[1]);
+				Assert.Contains("userNametxt \"Captain1\"", shows[1]);
+				Assert.Contains("oppUsernametxt \"Rival\"", shows[1]);
+				Assert.Contains("m_playerIntel \"70\"", shows[1]);
+				Assert.DoesNotContain("UGUIResultScreenPanel", shows[2]);
+				Assert.Contains("\n  UGUIMapScreen\n", shows[2]);
+			}
+		}
 	}
 }
