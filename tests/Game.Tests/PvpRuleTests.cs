@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 using System.IO;
@@ -17,15 +16,8 @@ namespace Game.Tests
 		[Fact]
 		public void Energy_is_capped_and_refills_one_charge_per_thirty_minutes()
 		{
-			EngineHost.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", System.IO.Directory.CreateTempSubdirectory().FullName);
-			GlobalManager manager = (GlobalManager)RuntimeHelpers.GetUninitializedObject(typeof(GlobalManager));
-			manager.m_playerProfile = new PlayerProfile();
-			typeof(SingletonManager<GlobalManager>).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, manager);
-			AsyncController.Instance.m_timeManager = new TimerManager(DateTime.Now);
-			DronesEnergySystemManager energy = new DronesEnergySystemManager();
-			manager.m_playerProfile.m_PlayerEnergy = 3;
-
+			DronesEnergySystemManager energy = Boot().EnergySystem;
+			Assert.Equal(3, energy.PlayerEnergy);
 			energy.AddPlayerEnergy(-2);
 			Assert.Equal(1, energy.PlayerEnergy);
 			Assert.InRange(energy.GetRemainingTimeInSeconds(), 1799f, 1800f);
@@ -34,11 +26,9 @@ namespace Game.Tests
 			Assert.Equal(0f, energy.GetRemainingTimeInSeconds());
 
 			energy.AddPlayerEnergy(-1);
-			EngineHost.RunFor(1000f);
-			AsyncController.Instance.m_timeManager.Update();
+			EngineHost.RunFor(1790f);
 			Assert.Equal(2, energy.PlayerEnergy);
-			EngineHost.RunFor(801f);
-			AsyncController.Instance.m_timeManager.Update();
+			EngineHost.RunFor(20f);
 			Assert.Equal(3, energy.PlayerEnergy);
 
 			bool refused = false;
@@ -49,7 +39,7 @@ namespace Game.Tests
 			Assert.True(refused);
 			Assert.Equal(10, energy.StockedPlayerEnergy);
 		}
-	
+
 		// Boots the game in process (tutorial skipped), as the start does.
 		static GlobalManager Boot(params (string key, int value)[] prefs)
 		{
@@ -132,7 +122,7 @@ namespace Game.Tests
 			Assert.Equal(0, game.m_AppLikeUsManager.SessionCount);
 			Assert.Equal(gold + 3, game.m_playerProfile.Wallet.PremiumCurrecny);
 		}
-	
+
 		// F6 and F7 for a named level-3 commander (their rows are data for views that this code base does not hold): the running
 		// league from the server with its prizes and milestones; a league win's 60 VP makes the first milestone due once; the
 		// leaderboard lists the player first with 60.
@@ -181,7 +171,7 @@ namespace Game.Tests
 			Assert.Single(board.playersTopTen);
 			Assert.True(board.playersTopTen[0].isPlayer);
 		}
-	
+
 		// E2: a PVP attack won (the battle and its end are the absent gameplay's): a match found from the lobby, the battle's end
 		// sends the session, MainUI opens on the PVP result (opponent, victory stamp); continue adds the victory points and the
 		// stolen intel, sends the scores to the server and goes to the map.
