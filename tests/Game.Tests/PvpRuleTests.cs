@@ -11,7 +11,7 @@ namespace Game.Tests
 	[Collection("engine")]
 	public class PvpRuleTests
 	{
-		// The energy bar: three charges at most, one back every thirty minutes of game time; spare charges: ten at most, and
+		// The energy bar: three charges at most, one back thirty minutes after one is spent (the clock moved on as after a pause); spare charges: ten at most, and
 		// using more than are stocked is refused.
 		[Fact]
 		public void Energy_is_capped_and_refills_one_charge_per_thirty_minutes()
@@ -26,9 +26,12 @@ namespace Game.Tests
 			Assert.Equal(0f, energy.GetRemainingTimeInSeconds());
 
 			energy.AddPlayerEnergy(-1);
-			EngineHost.RunFor(1790f);
+			TimerManager clock = AsyncController.Instance.m_timeManager;
+			clock.RefreshCurrentTime(clock.CurrentTime.AddSeconds(1790));
+			clock.Update();
 			Assert.Equal(2, energy.PlayerEnergy);
-			EngineHost.RunFor(20f);
+			clock.RefreshCurrentTime(clock.CurrentTime.AddSeconds(20));
+			clock.Update();
 			Assert.Equal(3, energy.PlayerEnergy);
 
 			bool refused = false;
