@@ -1,0 +1,217 @@
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The PVP jobs and results (issue 10), driven as the program is: from the home screen (base) and the map's PVP button.
+	public class PvpTests
+	{
+		const string Map = "Canvas/UGUIMapScreen/", Popups = "Canvas/Viewport/", Lobby = Map + "UGUIPVPScreenPanel/";
+		const string ToPvp = "wait 2\nclick Canvas/UGUIHomeScreenPanel/m_GlobeBtn\nwait 1\nclick " + Map + "TierPanel/m_btnPVP\nwait 1\n";
+		const string Upgrade = Popups + "PlayerBaseUpgradePopup(Clone)";
+
+		static JObject Json(GameProcess game, string file)
+		{
+			return JObject.Parse(File.ReadAllText(Path.Combine(game.DataDir, file)));
+		}
+
+		// A first start saves a new profile (on the device and the server); the device's copy then holds a level-3 commander
+		// with the given ints (a change the server has not had yet, so the next start keeps it).
+		static void Seed(GameProcess game, params (string key, int value)[] ints)
+		{
+			game.Run("wait 2\nquit\n", ("GAME_SKIP_FTUE", "1"));
+			JObject prefs = Json(game, "playerprefs.json");
+			prefs["ints"]["Player1Level"] = 3;
+			prefs["ints"]["Player1XP"] = 300;
+			prefs["ints"]["SS2GA.HAS_LOCAL_MODIFICATIONS"] = 1;
+			foreach ((string key, int value) in ints)
+			{
+				prefs["ints"][key] = value;
+			}
+			File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), prefs.ToString());
+		}
+
+		// F1's way in for a guest: the PVP button asks for a name first; the name taken, PVP opens.
+		const string Named = ToPvp + "type " + Popups + "LoginPopup(Clone)/m_UsernameField Captain1\nclick " + Popups + "LoginPopup(Clone)/m_BtnOK\nwait 1\n"
+			+ "click " + Popups + "OkPopup(Clone)/OkayBtn\nwait 1\nclick " + Popups + "SocialLoginNotificationPopup(Clone)/m_btnProceed\nwait 1\n";
+
+		// Another commander on the server with saved data (a copy of the player's own), and optionally a battle in which that
+		// commander attacked the player and won.
+		static void Opponent(GameProcess game, bool attackedMe = false)
+		{
+			JObject server = Json(game, "rg_async_server.json");
+			JObject me = (JObject)server["users"].First(u => !(bool)u["bIsBot"]);
+			((JArray)server["users"]).Add(new JObject { ["userName"] = "Rival", ["name"] = "Rival", ["savedData"] = me["savedData"].DeepClone(),
+				["profileScores"] = new JObject { ["userName"] = "Rival", ["name"] = "Rival", ["x2"] = 120, ["x3"] = 300 } });
+			if (attackedMe)
+			{
+				((JArray)server["sessions"]).Add(new JObject { ["from_user"] = "Rival", ["to_user"] = me["userName"], ["result"] = 0, ["from_score"] = 20,
+					["fromCustomData"] = "False_False_15", ["toCustomData"] = "False_False_15", ["m_id"] = "s1" });
+			}
+			File.WriteAllText(Path.Combine(game.DataDir, "rg_async_server.json"), server.ToString());
+		}
+
+		// Below level 3 the PVP button does nothing; at level 3 a guest is asked for a name first, then the PVP lobby opens.
+		[Fact]
+		public void F1_pvp_opens_at_level_3_for_a_named_commander()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = game.Run(ToPvp + "show\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.DoesNotContain("UGUIPVPScreenPanel", output);
+				Assert.DoesNotContain("LoginPopup(Clone)", output);
+				Seed(game);
+				output = game.Run(ToPvp + "show\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("LoginPopup(Clone)", output);
+				Assert.DoesNotContain("UGUIPVPScreenPanel", output);
+				output = game.Run(Named + "show\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("m_txtPlayerName \"Captain1\"", output);
+				Assert.Contains("UGUIPVPScreenPanel\n", output);
+				Assert.Contains("m_txtFindMatchValue \"30\"", output);
+			}
+		}
+
+		// Find a match: 30 intel paid, the other stored commander fetched from the server and shown.
+		[Fact]
+		public void F2_find_match_pays_intel_and_shows_the_opponent()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, ("Player1IntelCurrency", 100));
+				game.Run(Named + "quit\n", ("GAME_SKIP_FTUE", "1"));
+				Opponent(game);
+				string output = game.Run(ToPvp + "click " + Lobby + "m_btnFindMatch\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("m_playerIntel \"70\"", output);
+				Assert.Contains("m_opponentName \"Rival\"", output);
+				Assert.Contains("m_opponentLevel \"Level  3\"", output);
+				Assert.Contains("m_opponentBasePower \"Base power 120\"", output);
+				Assert.Contains("m_btnAttack [button]", output);
+			}
+		}
+
+		// Matchmaking with nobody else on the server: "no match", the intel given back, no attack.
+		[Fact]
+		public void Find_match_with_no_opponent_refunds_the_intel()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, ("Player1IntelCurrency", 100));
+				string output = game.Run(Named + "click " + Lobby + "m_btnFindMatch\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("m_status \"No opponent found. Your intel was returned.\"", output);
+				Assert.Contains("m_playerIntel \"100\"", output);
+				Assert.Contains("m_btnAttack [button off]", output);
+			}
+		}
+
+		// Attack: the consumables for each vehicle class, one picked, then the take-off and the PVP battle scene named for loading.
+		[Fact]
+		public void F3_attack_picks_consumables_and_loads_the_pvp_scene()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, ("Player1IntelCurrency", 100));
+				game.Run(Named + "quit\n", ("GAME_SKIP_FTUE", "1"));
+				Opponent(game);
+				const string Consumables = Map + "UIGUIPVPConusmable/";
+				string output = game.Run(ToPvp + "click " + Lobby + "m_btnFindMatch\nwait 1\nclick " + Map + "UGUIFindMatchScreen(New)/m_btnAttack\nwait 1\nshow\n"
+					+ "click " + Consumables + "m_btnAttack\nwait 8\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("m_halaLabel \"Low altitude\"", output);
+				Assert.Contains("m_consumableSelect \"Select up to 2 consumables\"", output);
+				Assert.Contains("m_name \"Cruise Missile\"", output);
+				Assert.Equal("PVP_Base_1", (string)Json(game, "playerprefs.json")["strings"]["NextLevelToLoad"]);
+			}
+		}
+
+		// The energy popup: the bar full and no spare charge (refill off); a spare charge bought for 10 gold; the next one refused
+		// with 5 gold left (the gold store opens instead).
+		[Fact]
+		public void F4_energy_charges_bought_with_gold_and_refused_when_short()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game, ("Player1PremiumCurrency", 15));
+				const string Energy = Popups + "ReFillEnergyPopup(Clone)/";
+				string output = game.Run(Named + "click " + Lobby + "m_btnEnergy\nwait 1\nshow\nclick " + Energy + "btnBuy_1_Enegry\nwait 1\nshow\n"
+					+ "click " + Energy + "btnBuy_1_Enegry\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				string[] shows = output.Split("\nCanvas\n");
+				Assert.Contains("playerEnergystoredcounttxt \"X 0\"", shows[1]);
+				Assert.Contains("btnRefill [button off]", shows[1]);
+				Assert.Contains("playerEnergystoredcounttxt \"X 1\"", shows[2]);
+				Assert.Contains("m_playerPremiunCurrency \"5\"", shows[2]);
+				Assert.Contains("SmartIAPPopup(Clone)", shows[3]);
+				Assert.Contains("playerEnergystoredcounttxt \"X 1\"", shows[3]);
+				Assert.Equal(1, (int)Json(game, "playerprefs.json")["ints"]["Player1StockedEnergy"]);
+			}
+		}
+
+		// The battle log lists the battle in which Rival attacked and won; revenge sets up a match against Rival and opens the
+		// PVP consumables, and the battle can be taken revenge for only once.
+		[Fact]
+		public void F5_battle_log_lists_the_attack_and_revenge_sets_up_the_match()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game);
+				game.Run(Named + "quit\n", ("GAME_SKIP_FTUE", "1"));
+				Opponent(game, true);
+				const string Log = Map + "UGUIBattleLogScreen/";
+				string output = game.Run(ToPvp + "click " + Lobby + "m_btnBattleLog\nwait 1\nshow\nclick " + Log + "BattleLogSlot(Clone)/btnRevenge\nwait 2\nshow\nquit\n",
+					("GAME_SKIP_FTUE", "1"));
+				string[] shows = output.Split("\nCanvas\n");
+				Assert.Contains("txtUsername \"Rival\"", shows[1]);
+				Assert.Contains("txtResult \"Attack won\"", shows[1]);
+				Assert.Contains("txtIntel \"-15\"", shows[1]);
+				Assert.Contains("UIGUIPVPConusmable", shows[2]);
+				Assert.Equal("PVP_Base_1", (string)Json(game, "playerprefs.json")["strings"]["NextLevelToLoad"]);
+				Assert.True((bool)Json(game, "rg_async_server.json")["sessions"].First()["m_revenged"]);
+			}
+		}
+
+		// Two minutes of base intel collected on the home screen, then the carrier upgraded on the timer (200 intel): done after
+		// its two minutes, the carrier's and the base's power raised, the next level priced, the upgrade saved.
+		[Fact]
+		public void F8_carrier_upgrade_completes_after_its_timer()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = game.Run("wait 120\nclick Canvas/UGUIHomeScreenPanel/m_collectBtn\nclick Canvas/UGUIHomeScreenPanel/m_BaseBuildingBtn\n"
+					+ "click Canvas/UGUIPlayerBase(New)/m_btnUpgrade\nclick " + Upgrade + "/upgradeContainer/m_UpgradeCont/m_UpleftBtn\nwait 1\nshow\nwait 150\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				string[] shows = output.Split("\nCanvas\n");
+				Assert.Contains("m_levelText \"Level  0/2\"", shows[1]);
+				Assert.Contains("m_txtSkipTimerValue \"01:5", shows[1]);
+				Assert.Contains("Upgrade complete", shows[2]);
+				Assert.Contains("upgradeStatustxt \"25/45\"", shows[2]);
+				Assert.Contains("m_basePowerText \"55/180\"", shows[2]);
+				Assert.Contains("m_currencyValue \"400\"", shows[2]);
+				Assert.Contains("CarrierUp_1_1", File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json")));
+			}
+		}
+
+		// The base's upgrades refused: the carrier's timed upgrade with no intel opens the intel conversion for the 200 missing and
+		// leaves the level; a carrier at the top level of base level 1 (saved on the device, not yet on the server) shows the gated line and no buy buttons.
+		[Fact]
+		public void Base_upgrade_is_refused_when_short_and_gated_by_base_level()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string open = "click Canvas/UGUIHomeScreenPanel/m_BaseBuildingBtn\nclick Canvas/UGUIPlayerBase(New)/m_btnUpgrade\n";
+				string output = game.Run(open + "click " + Upgrade + "/upgradeContainer/m_UpgradeCont/m_UpleftBtn\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("ConvertIntelCurrencyPopup(Clone)\n      m_txtMissingAmount \"200\"", output);
+				Assert.Contains("m_levelText \"Level  0/2\"", output);
+
+				string prefsFile = Path.Combine(game.DataDir, "playerprefs.json");
+				System.Text.Json.Nodes.JsonNode prefs = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(prefsFile));
+				prefs["ints"]["Player1CannonUpgradeLevel"] = 2;
+				prefs["strings"]["Player1CannonUpgrade"] = "CarrierUp_1_2";
+				prefs["ints"]["SS2GA.HAS_LOCAL_MODIFICATIONS"] = 1;
+				File.WriteAllText(prefsFile, prefs.ToJsonString());
+				output = game.Run(open + "show\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("m_levelText \"Level  2/2\"", output);
+				Assert.Contains("gatedContainer\n        m_txtGated \"Reach a higher level to unlock this.\"", output);
+				Assert.DoesNotContain("m_UpleftBtn", output);
+			}
+		}
+	}
+}
