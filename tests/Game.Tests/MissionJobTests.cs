@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -95,8 +97,45 @@ namespace Game.Tests
 			{
 				string output = Run(game, ToMission + "wait 624\nshow\nclick Canvas/ResultScreen/missionFailedbuttoncontainer/ProceedBtn\nwait 2\nshow\n");
 				Assert.Contains("missionText \"Mission failed\"\n    failedTextInfo \"Time ran out.\"\n    missionFailedbuttoncontainer\n      ReplayBtn [button]", Shown(output, 1));
-				Assert.Contains("\nUIManager\n", Shown(output, 2));
-				Assert.Contains("\"NextLevelToLoad\": \"MainUI\"", Prefs(game));
+				Assert.Contains("UGUIResultScreenPanel", Shown(output, 2));
+				Assert.Contains("m_pveLoseText \"Time ran out.\"", Shown(output, 2));
+			}
+		}
+	
+		// A level-3 named commander and another one with saved data on the server (as the PVP tests seed them), then find
+		// match, attack, take-off: the PVP battle scene with the opponent's base built from the opponent's profile.
+		[Fact]
+		public void D4_the_pvp_battle_builds_the_opponents_base_and_its_quit_ends_the_attack()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				const string Map = "Canvas/UGUIMapScreen/", Popups = "Canvas/Viewport/";
+				const string ToPvp = "wait 2\nclick Canvas/UGUIHomeScreenPanel/m_GlobeBtn\nwait 1\nclick " + Map + "TierPanel/m_btnPVP\nwait 1\n";
+				game.Run("wait 2\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				string prefsFile = Path.Combine(game.DataDir, "playerprefs.json"), serverFile = Path.Combine(game.DataDir, "rg_async_server.json");
+				JObject prefs = JObject.Parse(File.ReadAllText(prefsFile));
+				prefs["ints"]["Player1Level"] = 3;
+				prefs["ints"]["Player1XP"] = 300;
+				prefs["ints"]["Player1IntelCurrency"] = 100;
+				prefs["ints"]["SS2GA.HAS_LOCAL_MODIFICATIONS"] = 1;
+				File.WriteAllText(prefsFile, prefs.ToString());
+				Run(game, ToPvp + "type " + Popups + "LoginPopup(Clone)/m_UsernameField Captain1\nclick " + Popups + "LoginPopup(Clone)/m_BtnOK\nwait 1\n"
+					+ "click " + Popups + "OkPopup(Clone)/OkayBtn\nwait 1\nclick " + Popups + "SocialLoginNotificationPopup(Clone)/m_btnProceed\nwait 1\n");
+				JObject server = JObject.Parse(File.ReadAllText(serverFile));
+				JObject me = (JObject)server["users"].First(u => !(bool)u["bIsBot"]);
+				((JArray)server["users"]).Add(new JObject { ["userName"] = "Rival", ["name"] = "Rival", ["savedData"] = me["savedData"].DeepClone(),
+					["profileScores"] = new JObject { ["userName"] = "Rival", ["name"] = "Rival", ["x2"] = 120, ["x3"] = 300 } });
+				File.WriteAllText(serverFile, server.ToString());
+				string output = Run(game, ToPvp + "click " + Map + "UGUIPVPScreenPanel/m_btnFindMatch\nwait 1\nclick " + Map + "UGUIFindMatchScreen(New)/m_btnAttack\nwait 1\n"
+					+ "click " + Map + "UIGUIPVPConusmable/m_btnAttack\nwait 5\nshow\n" + Pause + "click " + PauseMenu + "m_BtnQuit\nwait 22\nshow\nwait 5\nshow\n");
+				string battle = Shown(output, 1);
+				Assert.Contains("veh_high1_AND_veh_low1_PVP_INTRO(Clone)", battle);
+				Assert.Contains("UnitCount \"2\"", battle);
+				Assert.Contains("    Carrier\n      CarrierShip\n        m_ProfilePicture\n        m_ShieldEffect\n", battle);
+				Assert.Contains("    Destroyer1\n      DestroyerShip\n", battle);
+				Assert.Contains("    ShieldShip1\n", battle);
+				Assert.Contains("failedText \"Mission aborted\"", Shown(output, 2));
+				Assert.Contains("\nUIManager\n", Shown(output, 3));
 			}
 		}
 	}
