@@ -115,6 +115,8 @@ public static partial class Program
 		GameObject canvas = BuildCanvas();
 		canvas.SetActive(false);
 		UIManager ui = manager.AddComponent<UIManager>();
+		// The UI's colours, which every screen and popup reads.
+		Add<ColorManager>(manager);
 		Add<PopupController>(canvas, p => { p.m_Popups = PopupTemplates(); p.m_walletHeader = WalletHeaderTemplate(); });
 		BuildMenuScreens(canvas, ui);
 		BuildCampaignScreens(canvas, ui);

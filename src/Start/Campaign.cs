@@ -11,10 +11,6 @@ public static partial class Program
 {
 	static void BuildCampaignScreens(GameObject canvas, UIManager ui)
 	{
-		if (ui.GetComponent<ColorManager>() == null)
-		{
-			Add<ColorManager>(ui.gameObject);
-		}
 		ui.m_arrWeaponClassIcon = Many<Image>(ui.gameObject, "m_arrWeaponClassIcon", 6);
 		ui.m_arrVehicleClassIcon = Many<Image>(ui.gameObject, "m_arrVehicleClassIcon", 2);
 		ui.m_consumableImages = Array.ConvertAll(Enum.GetNames(typeof(TypeInfoScript.ConsumableType)), n => Resources.Load<Sprite>(n.ToLower()));

@@ -7,8 +7,6 @@ public static partial class Program
 {
 	static void BuildInboxScreens(GameObject canvas, UIManager ui)
 	{
-		// The UI's colours, which the inbox and redeem popups read while the store (which holds one too) is hidden.
-		Add<ColorManager>(Child(canvas, "ColorManager"));
 		// The menu's inbox button (with its badge) and redeem button open their popups.
 		GameObject inbox = Btn(Child(canvas, "m_InboxBtn"), null, null, "InboxClosedPopup");
 		Add<NotificationBadgeHandler>(inbox, b => { b.m_badgeImage = Add<Image>(Child(inbox, "Badge")); b.m_itemTypeMask = NotificationManager.eNotItems.Inbox; });

@@ -29,10 +29,6 @@ public static partial class Program
 		GameObject store = Child(canvas, "UIGUIStoreScreen", false);
 		store.AddComponent<CanvasGroup>();
 		Add<LoadingManager>(Child(store, "LoadingManager"), l => l.m_indicator = Child(l.gameObject, "LoadingIndicator", false));
-		if (UnityEngine.Object.FindObjectOfType<ColorManager>() == null)
-		{
-			Add<ColorManager>(Child(store, "ColorManager"));
-		}
 		ProvideModels();
 		StoreDefaultScreen home = StoreState<StoreDefaultScreen>(store, "StoreDefaultScreen", ui, (c, s) =>
 		{
