@@ -76,6 +76,24 @@ namespace Game.Tests
 			}
 		}
 
+		// C7: each mission lost on time (proceed, continue to the map) counts; after Succesive_NLosses (2) the briefing suggests upgrading.
+		[Fact]
+		public void C7_suggestion_after_the_losses_the_game_variables_set()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string lose = "click " + Brief + "/m_btnLaunchVehicle\nwait 1\nclick Canvas/UGUIConsumables/m_AttackButton\nwait 628\n"
+					+ "click Canvas/ResultScreen/missionFailedbuttoncontainer/ProceedBtn\nwait 3\nshow\nclick Canvas/UGUIResultScreenPanel/continueBtn\nwait 2\n";
+				string again = "click " + Map + "/MapPanel/m_contentToMooveForZoom/ftue_1\nclick " + Map + "/MapPanel/m_contentToMooveForZoom/ftue_1\nwait 1\nshow\n";
+				string output = Run(game, ToBriefing + lose + again + lose + again);
+				string[] shown = ("\n" + output).Split("\nAudioController");
+				Assert.Contains("m_WonorLoseText \"Mission failed\"", shown[1]);
+				Assert.DoesNotContain("SuggestiveSystemPopup", shown[2]);
+				Assert.Contains("SuggestiveSystemPopup(Clone)", shown[4]);
+				Assert.Contains("m_contentForPopup \"Upgrade recommended\"", shown[4]);
+			}
+		}
+
 		[Fact]
 		public void C4_mini_loadout_unlocks_buys_and_equips_a_weapon_for_the_slot()
 		{
