@@ -85,6 +85,7 @@ public static partial class Program
 		{
 			g.tutorialManagerprefab = TutorialManagerPrefab();
 			g.m_skipFtue = Environment.GetEnvironmentVariable("GAME_SKIP_FTUE") == "1";
+			g.m_PVPScenes = new[] { new PVPMissionData { m_SceneName = "PVP_Base_1" } };
 		});
 		EngineHost.Place<FactoryGameData>(new GameObject("FactoryGameData"), f => f.m_objectToSpawn = globalManager.gameObject);
 		GlobalManager.Get.DataWarehouseReady();
@@ -262,6 +263,9 @@ public static partial class Program
 				{ "SocialLoginNotificationPopup", typeof(SocialLoginNotificationPopUp) }, { "EditUserNamePopup", typeof(EditUserNamePopUp) }, { "ProfileSelectionPopup", typeof(ProfileSelectionPopup) },
 				{ "SmartIAPPopup", typeof(SmartIAPPopup) }, { "PackPopup", typeof(PackPopUp) }, { "PackPopUp", typeof(PackPopUp) },
 				{ "ConvertGrindCurrencyPopup", typeof(ConvertGrindCurrencyPopup) }, { "ConvertIntelCurrencyPopup", typeof(ConvertIntelCurrencyPopup) },
+				{ "ReFillEnergyPopup", typeof(RefillEnergyPopup) }, { "RateOrLikeUsPopup", typeof(RateOrLikeUsPopup) }, { "PvpUnlockedPopup", typeof(PvpUnlockedPopup) },
+				{ "BattleLogPopup", typeof(BattleLogPopup) }, { "PlayerBaseUpgradePopup", typeof(PlayerBaseUpgradePopup) },
+				{ "PlayerBaseUpgradeCompletePopup", typeof(PlayerBaseUpgradeCompletePopup) }, { "BaseEconomyUpgradedPopUp", typeof(PlayerBaseEconomyUpgradePopUp) },
 			})
 			{
 				GameObject template = PrefabObject(popup.Key);
