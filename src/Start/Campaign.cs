@@ -157,18 +157,6 @@ public static partial class Program
 				Add<SceneCall>(s.m_animText.gameObject, e => { e.m_target = s; e.m_method = "IncCounter"; });
 			});
 		});
-		// The result screen a mission's banner proceeds to: the result, then continue to the map.
-		GameObject result = Child(canvas, "UGUIResultScreenPanel", false);
-		Screen<RewardScreenController>(result, ui, r =>
-		{
-			r.m_WonorLoseText = Add<Text>(Child(result, "m_WonorLoseText"));
-			r.continueBtn = Btn(Child(result, "continueBtn"), r, "GoToPVP");
-			r.videoshareBtn = Btn(Child(result, "videoshareBtn", false), r, "VideoShareButtonClicked");
-			r.PVP_Container = Child(result, "PVP_Container", false);
-			r.m_PVPRewardScreen = Add<PVPRewardScreen>(Child(r.PVP_Container, "m_PVPRewardScreen"));
-			r.m_ObjectiveTemplate = Add<ResultScreenObjectiveTemplate>(Child(result, "m_ObjectiveTemplate", false));
-		});
-		UnityEngine.Object.DestroyImmediate(result.GetComponent<RewardScreenController>().m_IntialPrefab);
 		// These screens have no first state of their own (their states are shown by the code).
 		foreach (BaseUIController screen in mapState.GetComponentsInChildren<BaseUIController>(true))
 		{
