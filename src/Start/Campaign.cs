@@ -63,6 +63,7 @@ public static partial class Program
 			Add<DOTweenAnimation>(p.m_jiggleAnimation);
 			Add<TransitionHandler>(p.m_jiggleAnimation);
 			Btn(Child(tierPanel, "m_btnPVP"), p, "OnPVPButtonClickEvent");
+			p.m_pvpStartedPack = Btn(Child(tierPanel, "m_pvpStartedPack"), p, "ShowStarterPack");
 		});
 
 		GameObject briefState = Child(mapState, "UGUICampaignDetailsMissionBreif", false);

@@ -91,6 +91,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void G6_Starter_pack_from_the_map_opens_in_the_store_and_unpaid_grants_nothing()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				string output = game.Run("wait 3\nclick Canvas/UGUIHomeScreenPanel/m_GlobeBtn\nwait 3\nclick Canvas/Viewport/TierUnlockedPopUp_2(Clone)/m_tapToClose\nwait 1\n"
+					+ "click Canvas/UGUIMapScreen/TierPanel/m_pvpStartedPack\nwait 1\nshow\nclick Canvas/Viewport/PackPopup(Clone)/BuyBtn\nwait 2\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("PackPopup(Clone)\n      m_currency \"Get\"\n      m_discount \"20%\"", output);
+				Assert.Contains("\n  UIGUIStoreScreen\n", output);
+				Assert.Equal(4, Int(game, "Player1WeaponCount"));
+				Assert.Equal(1000, Int(game, "Player1GrindCurrency"));
+			}
+		}
+
+		[Fact]
 		public void G4_Gacha_pays_spins_stops_and_claims_an_item_of_the_pack()
 		{
 			using (GameProcess game = new GameProcess())
