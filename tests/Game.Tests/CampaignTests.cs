@@ -22,10 +22,6 @@ namespace Game.Tests
 			return game.Run(commands + "quit\n", ("GAME_SKIP_FTUE", "1"));
 		}
 
-		static JObject Prefs(GameProcess game)
-		{
-			return JObject.Parse(File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json")));
-		}
 
 		// What show printed after the last "show" command's Canvas line for a name.
 		static string After(string output, string marker)
@@ -71,7 +67,7 @@ namespace Game.Tests
 			{
 				string output = Run(game, ToConsumables + "show\nclick Canvas/UGUIConsumables/m_AttackButton\nwait 5\nshow\n");
 				Assert.Contains("m_halaLabel \"Low altitude\"", output);
-				Assert.Equal("Mission_LA", (string)Prefs(game)["strings"]["NextLevelToLoad"]);
+				Assert.Equal("Mission_LA", (string)game.Prefs()["strings"]["NextLevelToLoad"]);
 				Assert.DoesNotContain("UGUIConsumables", After(output, "AudioController"));
 			}
 		}
@@ -103,7 +99,7 @@ namespace Game.Tests
 				string output = Run(game, slot + "click " + Mini + "/m_LockedContainer/m_UnlockBtn\nwait 1\nclick " + Mini + "/m_UpgradeDoneBtn\nwait 1\nshow\n");
 				Assert.Contains("m_UnlockConditionMsg \"Required level 2\"", output);
 				Assert.DoesNotContain("    MiniLoadOut\n", After(output, "AudioController"));
-				JObject prefs = Prefs(game);
+				JObject prefs = game.Prefs();
 				Assert.Equal(2, (int)prefs["ints"]["Player1PremiumCurrency"]);
 				Assert.Contains("amr_1_normal", prefs["strings"].ToString());
 			}
@@ -113,7 +109,7 @@ namespace Game.Tests
 					+ "/m_WeaponSlot2/m_WeaponMiniLoadOutButton\nwait 1\nclick " + Mini + "/m_BuyContainer/m_BuyBtn\nwait 1\nshow\n");
 				Assert.Contains("m_BuyWeaponDescMsg \"key_amr_1_desc\"", output);
 				Assert.Contains("m_playerGrindCurrency \"200\"", After(output, "AudioController"));
-				Assert.Contains("amr_1_normal", Prefs(game)["strings"].ToString());
+				Assert.Contains("amr_1_normal", game.Prefs()["strings"].ToString());
 			}
 		}
 
@@ -125,11 +121,11 @@ namespace Game.Tests
 				string output = Run(game, ToBriefing + "click " + Brief + "/m_WeaponSlot0/m_WeaponMiniLoadOutButton\nwait 1\nclick " + Mini
 					+ "/m_UpgradeContainer0/UpgradeObj\nwait 1\nclick " + UpgradePopup + "/m_UpgradeCont/m_UpleftBtn\nwait 1\nshow\n");
 				Assert.Contains("m_txtSkipTimerValue \"58\"", output);
-				Assert.Equal(800, (int)Prefs(game)["ints"]["Player1GrindCurrency"]);
-				Assert.Equal("mg_1_dmg_1", (string)Prefs(game)["strings"]["Player1_Weapon_0_pending0"]);
+				Assert.Equal(800, (int)game.Prefs()["ints"]["Player1GrindCurrency"]);
+				Assert.Equal("mg_1_dmg_1", (string)game.Prefs()["strings"]["Player1_Weapon_0_pending0"]);
 				output = Run(game, ToMap + "wait 65\nshow\n");
 				Assert.Contains("m_txtPopupMsg \"Damage upgraded\"", After(output, "WeaponUpgradeCompletePopup(Clone)"));
-				Assert.Equal("mg_1_dmg_1", (string)Prefs(game)["strings"]["Player1_Weapon_0_upgrade0"]);
+				Assert.Equal("mg_1_dmg_1", (string)game.Prefs()["strings"]["Player1_Weapon_0_upgrade0"]);
 			}
 		}
 
@@ -144,7 +140,7 @@ namespace Game.Tests
 					+ "/m_UpgradeCont/m_UpleftBtn\nwait 1\nclick " + UpgradePopup + "/m_SkipCont/m_SkipTimerRightBtn\nwait 1\nshow\n");
 				Assert.Contains("m_txtPower \"Power   12/", output);
 				Assert.Contains("m_txtPower \"Power   14/", After(output, "AudioController"));
-				JObject prefs = Prefs(game);
+				JObject prefs = game.Prefs();
 				Assert.Equal("mg_1_dmg_2", (string)prefs["strings"]["Player1_Weapon_0_upgrade0"]);
 				Assert.Equal(600, (int)prefs["ints"]["Player1GrindCurrency"]);
 				Assert.Equal(1, (int)prefs["ints"]["Player1PremiumCurrency"]);
@@ -160,7 +156,7 @@ namespace Game.Tests
 				string screen = After(output, "UGUIConsumables");
 				Assert.Contains("m_count \"4\"", screen);
 				Assert.Contains("m_selectedConsumableCount \"1/2\"", screen);
-				Assert.Equal(0, (int)Prefs(game)["ints"]["Player1GrindCurrency"]);
+				Assert.Equal(0, (int)game.Prefs()["ints"]["Player1GrindCurrency"]);
 			}
 		}
 
@@ -172,7 +168,7 @@ namespace Game.Tests
 				string output = Run(game, ToConsumables + "click " + Consumable + "/m_buyBtn\nwait 2\nclick " + Consumable + "/m_buyBtn\nwait 1\nshow\n");
 				Assert.Contains("ConvertGrindCurrencyPopup(Clone)", output);
 				Assert.Contains("m_count \"4\"", After(output, "UGUIConsumables"));
-				Assert.Equal(0, (int)Prefs(game)["ints"]["Player1GrindCurrency"]);
+				Assert.Equal(0, (int)game.Prefs()["ints"]["Player1GrindCurrency"]);
 			}
 		}
 
@@ -181,9 +177,9 @@ namespace Game.Tests
 		static string Resume(GameProcess game, System.Action<JObject> change, string commands)
 		{
 			Run(game, "wait 3\n");
-			JObject prefs = Prefs(game);
+			JObject prefs = game.Prefs();
 			change(prefs);
-			File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), prefs.ToString());
+			game.SavePrefs(prefs);
 			return game.Run(commands + "quit\n", ("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1"));
 		}
 
@@ -204,10 +200,10 @@ namespace Game.Tests
 				}, ToMap + reward + "show\nclick Canvas/Viewport/TierRewardPopup(Clone)/m_claimBtn\nwait 1\nshow\n");
 				Assert.Contains("m_header \"Congratulations!\"", After(output, "TierRewardPopup(Clone)"));
 				Assert.DoesNotContain("m_btnTierReward", After(output, "AudioController"));
-				Assert.Equal(25, (int)Prefs(game)["ints"]["Player1PremiumCurrency"]);
+				Assert.Equal(25, (int)game.Prefs()["ints"]["Player1PremiumCurrency"]);
 				output = game.Run(ToMap + reward + "quit\n", ("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1"));
 				Assert.Contains("no active object at " + Map + "/TierPanel/m_btnTierReward", output);
-				Assert.Equal(25, (int)Prefs(game)["ints"]["Player1PremiumCurrency"]);
+				Assert.Equal(25, (int)game.Prefs()["ints"]["Player1PremiumCurrency"]);
 			}
 		}
 
@@ -219,7 +215,7 @@ namespace Game.Tests
 				string output = Resume(game, prefs => prefs["ints"]["Player1XP"] = 650, "wait 3\nshow\nclick Canvas/Viewport/LevelUpPopUp(Clone)/m_btnClaim\nwait 1\n");
 				Assert.Contains("GrindAndTBBUnlockedPopup(Clone)", output);
 				Assert.Contains("m_txtlevelUp \"3\"", After(output, "LevelUpPopUp(Clone)"));
-				JObject prefs = Prefs(game);
+				JObject prefs = game.Prefs();
 				Assert.Equal(4, (int)prefs["ints"]["Player1Level"]);
 				Assert.Equal(2500, (int)prefs["ints"]["Player1GrindCurrency"]);
 				Assert.Equal(9, (int)prefs["ints"]["Player1PremiumCurrency"]);
@@ -263,15 +259,15 @@ namespace Game.Tests
 				}, unlock);
 				Assert.Contains("m_txtTimer \"00:09:", output);
 				Assert.Contains("SmartIAPPopup(Clone)", output);
-				Assert.Equal(0, (int)Prefs(game)["ints"]["Player10LAGrindTimer"]);
-				JObject rich = Prefs(game);
+				Assert.Equal(0, (int)game.Prefs()["ints"]["Player10LAGrindTimer"]);
+				JObject rich = game.Prefs();
 				rich["ints"]["Player1PremiumCurrency"] = 20;
-				File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), rich.ToString());
+				game.SavePrefs(rich);
 				output = After(game.Run(unlock + "quit\n", ("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1")), "UGUICampaignDetailsMissionBreif");
 				Assert.Contains("m_btnLaunchVehicle [button]", output);
 				Assert.DoesNotContain("m_timerLockedPanel", output);
-				Assert.Equal(3, (int)Prefs(game)["ints"]["Player10LAGrindTimer"]);
-				Assert.Equal(10, (int)Prefs(game)["ints"]["Player1PremiumCurrency"]);
+				Assert.Equal(3, (int)game.Prefs()["ints"]["Player10LAGrindTimer"]);
+				Assert.Equal(10, (int)game.Prefs()["ints"]["Player1PremiumCurrency"]);
 			}
 		}
 
@@ -282,19 +278,19 @@ namespace Game.Tests
 			{
 				// The trial needs every other slot of the vehicle armed: the rifle first, from the mini-loadout.
 				Run(game, ToBriefing + "click " + Brief + "/m_WeaponSlot2/m_WeaponMiniLoadOutButton\nwait 1\nclick " + Mini + "/m_LockedContainer/m_UnlockBtn\nwait 1\n");
-				JObject prefs = Prefs(game);
+				JObject prefs = game.Prefs();
 				Level4(prefs);
 				prefs["ints"]["Player1GrindCurrency"] = 3000;
 				prefs["ints"]["Player10MissionCount"] = 1;
 				prefs["strings"]["Player10Mission0"] = "t1_tbb";
-				File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), prefs.ToString());
+				game.SavePrefs(prefs);
 				string tbb = "click " + Map + "/MapPanel/m_contentToMooveForZoom/t1_tbb\n";
 				string output = game.Run(ToMap + tbb + tbb + "wait 1\nshow\nclick " + Brief + "/m_tbbWeaponNotPurPanel/m_btnBuyWeapon\nwait 1\nshow\nquit\n",
 					("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1"));
 				Assert.Contains("m_weaponTBBName \"Get Machine gun\"", output);
 				Assert.Contains("m_weaponFulltUpgradeText \"Fully upgraded Machine gun\"", After(output, "AudioController"));
-				Assert.Equal(1800, (int)Prefs(game)["ints"]["Player1GrindCurrency"]);
-				Assert.Contains("mg_2_normal", Prefs(game)["strings"].ToString());
+				Assert.Equal(1800, (int)game.Prefs()["ints"]["Player1GrindCurrency"]);
+				Assert.Contains("mg_2_normal", game.Prefs()["strings"].ToString());
 			}
 		}
 	}

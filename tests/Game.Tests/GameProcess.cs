@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using Newtonsoft.Json.Linq;
 
 namespace Game.Tests
 {
@@ -52,6 +53,31 @@ namespace Game.Tests
 				}
 				return output;
 			}
+		}
+
+		// The saved PlayerPrefs of this data folder.
+		public JObject Prefs()
+		{
+			return JObject.Parse(File.ReadAllText(Path.Combine(DataDir, "playerprefs.json")));
+		}
+
+		public void SavePrefs(JObject prefs)
+		{
+			File.WriteAllText(Path.Combine(DataDir, "playerprefs.json"), prefs.ToString());
+		}
+
+		// A first start saves a new profile; the device's copy then holds the given ints, as a change the server has not had
+		// yet (so the next sign-in keeps the device's copy over the server's).
+		public void Seed(params (string key, int value)[] ints)
+		{
+			Run("wait 2\nquit\n", ("GAME_SKIP_FTUE", "1"));
+			JObject prefs = Prefs();
+			prefs["ints"]["SS2GA.HAS_LOCAL_MODIFICATIONS"] = 1;
+			foreach ((string key, int value) in ints)
+			{
+				prefs["ints"][key] = value;
+			}
+			SavePrefs(prefs);
 		}
 
 		public void Dispose()

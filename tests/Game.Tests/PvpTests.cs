@@ -17,20 +17,10 @@ namespace Game.Tests
 			return JObject.Parse(File.ReadAllText(Path.Combine(game.DataDir, file)));
 		}
 
-		// A first start saves a new profile (on the device and the server); the device's copy then holds a level-3 commander
-		// with the given ints (a change the server has not had yet, so the next start keeps it).
+		// A level-3 commander with the given ints, saved on the device.
 		static void Seed(GameProcess game, params (string key, int value)[] ints)
 		{
-			game.Run("wait 2\nquit\n", ("GAME_SKIP_FTUE", "1"));
-			JObject prefs = Json(game, "playerprefs.json");
-			prefs["ints"]["Player1Level"] = 3;
-			prefs["ints"]["Player1XP"] = 300;
-			prefs["ints"]["SS2GA.HAS_LOCAL_MODIFICATIONS"] = 1;
-			foreach ((string key, int value) in ints)
-			{
-				prefs["ints"][key] = value;
-			}
-			File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), prefs.ToString());
+			game.Seed(new[] { ("Player1Level", 3), ("Player1XP", 300) }.Concat(ints).ToArray());
 		}
 
 		// F1's way in for a guest: the PVP button asks for a name first; the name taken, PVP opens.

@@ -13,23 +13,12 @@ namespace Game.Tests
 		// A first start saves the new profile; the wallet is then set as a richer save would hold it.
 		static void Seed(GameProcess game, int grind, int premium)
 		{
-			game.Run("wait 2\nquit\n", ("GAME_SKIP_FTUE", "1"));
-			JObject prefs = Prefs(game);
-			prefs["ints"]["Player1GrindCurrency"] = grind;
-			prefs["ints"]["Player1PremiumCurrency"] = premium;
-			// A change the server has not had yet: the next sign-in keeps the device's profile over the server's copy.
-			prefs["ints"]["SS2GA.HAS_LOCAL_MODIFICATIONS"] = 1;
-			File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), prefs.ToString());
-		}
-
-		static JObject Prefs(GameProcess game)
-		{
-			return JObject.Parse(File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json")));
+			game.Seed(("Player1GrindCurrency", grind), ("Player1PremiumCurrency", premium));
 		}
 
 		static int Int(GameProcess game, string key)
 		{
-			return (int)Prefs(game)["ints"][key];
+			return (int)game.Prefs()["ints"][key];
 		}
 
 		static string Run(GameProcess game, string commands)
@@ -115,7 +104,7 @@ namespace Game.Tests
 					+ "click " + gacha + "BuyButton/Buybtn\nwait 3\nclick " + gacha + "m_stopButton\nwait 3\nshow\nclick " + gacha + "m_claimButton\nwait 2\n");
 				Assert.Equal(180, Int(game, "Player1PremiumCurrency"));
 				Assert.Contains("m_claimButton [button]", output);
-				JObject ints = (JObject)Prefs(game)["ints"];
+				JObject ints = (JObject)game.Prefs()["ints"];
 				bool grind = (int)ints["Player1GrindCurrency"] == 2000, weapon = (int)ints["Player1WeaponCount"] == 5;
 				Assert.True(grind || weapon || (int)ints["Player1TotalConsumables"] > 0, ints.ToString());
 			}
