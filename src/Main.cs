@@ -89,6 +89,13 @@ public static partial class Program
 		});
 		EngineHost.Place<FactoryGameData>(new GameObject("FactoryGameData"), f => f.m_objectToSpawn = globalManager.gameObject);
 		GlobalManager.Get.DataWarehouseReady();
+		// The phone build asks for the legal terms once the game's data is up: until they are accepted the permission scene
+		// comes next (it loads this scene again on accepting).
+		if (PlayerPrefs.GetInt("LegalInfoPopUpAccepted") != 1)
+		{
+			Application.LoadLevel("AndroidPermission");
+			return;
+		}
 		GlobalManager.Get.StartCoroutine(SignIn());
 	}
 

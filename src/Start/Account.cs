@@ -5,10 +5,21 @@ using UnityEngine.UI;
 // buttons, and the permission scene that a game reset goes through.
 public static partial class Program
 {
-	// The phone build's permission scene asks for nothing on this host: it goes on to the boot scene.
+	// The phone build's permission scene: the permission plug-in (it asks for nothing on this host) goes on to the boot scene
+	// once the legal terms are accepted; until then the terms are shown, and their accept hands on to the plug-in.
 	static void BuildAndroidPermission()
 	{
-		Application.LoadLevel("bootstrap");
+		GameObject canvas = BuildCanvas();
+		EngineHost.Place<PopupController>(canvas, p => p.m_Popups = PopupTemplates());
+		RGPermissionPlugin plugin = Add<RGPermissionPlugin>(new GameObject("RGPermissionPlugin"));
+		if (PlayerPrefs.GetInt("LegalInfoPopUpAccepted") == 1)
+		{
+			plugin.StartToLoadScene();
+		}
+		else
+		{
+			PopupController.Instance.ActivatePopup("LegalInfoPopUp");
+		}
 	}
 
 	// What the account's popup prefabs hold beyond the wiring's blanks: their buttons with their calls.

@@ -7,9 +7,13 @@ using ZalreLia.MoreGames;
 public static partial class Program
 {
 	// Boot scene: the more-games manager (it keeps itself across scenes) with its popup prefabs, set up as the missing boot
-	// script does for a landscape game.
+	// script does for a landscape game; once, though the boot scene loads again after the legal terms or a reset.
 	static void BuildMoreGamesManager()
 	{
+		if (GameObject.Find("RGMoreGamesManger") != null)
+		{
+			return;
+		}
 		GameObject item = Prefab<MoreGameUIItem>("MoreGameItem").gameObject;
 		Add<Text>(Child(item.transform.Find("_downloadBtn").gameObject, "m_txtDownload"));
 		GameObject dot = Prefab<Toggle>("MoreGameDot").gameObject;

@@ -28,11 +28,6 @@ namespace Game.Tests
 			return null;
 		}
 
-		static void SavePrefs(GameProcess game, string ints)
-		{
-			File.WriteAllText(Path.Combine(game.DataDir, "playerprefs.json"), "{\"ints\":{" + ints + "}}");
-		}
-
 		[Fact]
 		public void J1_menu_music_plays_its_intro_then_its_action_track()
 		{
@@ -86,7 +81,9 @@ namespace Game.Tests
 		{
 			using (GameProcess game = new GameProcess())
 			{
-				SavePrefs(game, "\"RG_MG_LAUCH_CNT\":1");
+				Newtonsoft.Json.Linq.JObject prefs = game.Prefs();
+				prefs["ints"]["RG_MG_LAUCH_CNT"] = 1;
+				game.SavePrefs(prefs);
 				Assert.DoesNotContain("MoreGamesH", game.Run("wait 2\nshow\nquit\n", ("GAME_SKIP_FTUE", "1")));
 				string output = game.Run("wait 2\nshow\nclick MoreGamesH/m_btnRight\nshow\nclick MoreGamesH/m_btnClose\nwait 1\nshow\nclick Canvas/UGUIHomeScreenPanel/m_btnMoreGames\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
 				string[] shows = output.Split("AudioController\n");
@@ -95,9 +92,9 @@ namespace Game.Tests
 				Assert.Matches(@"m_dotTrasform\n\s*MoreGameDot\(Clone\) \[off\][^\[]*MoreGameDot\(Clone\) \[on\]", shows[2]);
 				Assert.DoesNotContain("MoreGamesH", shows[3]);
 				Assert.Equal(2, shows[4].Split("m_txtDownload \"DOWNLOAD\"").Length - 1);
-				string prefs = File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json"));
-				Assert.Contains("\"RG_MG_LAUCH_CNT\": 0", prefs);
-				Assert.Contains("\"RG_MG_INDEX\": 2", prefs);
+				string saved = File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json"));
+				Assert.Contains("\"RG_MG_LAUCH_CNT\": 0", saved);
+				Assert.Contains("\"RG_MG_INDEX\": 2", saved);
 			}
 		}
 	}

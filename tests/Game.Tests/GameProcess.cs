@@ -11,9 +11,14 @@ namespace Game.Tests
 	{
 		public readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
-		public GameProcess()
+		// A device on which the legal terms were accepted, unless the test is about them (A7).
+		public GameProcess(bool termsAccepted = true)
 		{
 			Directory.CreateDirectory(DataDir);
+			if (termsAccepted)
+			{
+				SavePrefs(new JObject { ["ints"] = new JObject { ["LegalInfoPopUpAccepted"] = 1 } });
+			}
 		}
 
 		public string Run(string commands, params (string name, string value)[] environment)

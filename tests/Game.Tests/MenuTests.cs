@@ -42,6 +42,26 @@ namespace Game.Tests
 			}
 		}
 
+		// A first start shows the legal terms once the game's data is up; reading them, the back key and waiting leave the game
+		// there; accepting saves it and the game goes on to the menu; the next start does not ask again.
+		[Fact]
+		public void A7_legal_terms_hold_until_accepted()
+		{
+			using (GameProcess game = new GameProcess(termsAccepted: false))
+			{
+				const string Legal = "Canvas/Viewport/LegalInfoPopUp(Clone)/";
+				string[] shows = Shows(game.Run("click " + Legal + "m_buttonsContainer/m_btnEULA\nclick " + Legal + "m_contentContainer/m_previousNextBtnContainer/m_nextBtn\nshow\n---\n"
+					+ "click " + Legal + "m_backBtn\nback\nwait 5\nshow\n---\nclick " + Legal + "m_buttonsContainer/m_btnAccept\nwait 3\nshow\n", SkipFtue));
+				Assert.Contains("m_scrollContent \"End User License Agreement (2/2)", shows[0]);
+				Assert.Contains("m_btnAccept [button]", shows[1]);
+				Assert.DoesNotContain("UGUIHomeScreenPanel", shows[1]);
+				Assert.Equal("1", CoreTests.Pref(game, "LegalInfoPopUpAccepted"));
+				Assert.DoesNotContain("LegalInfoPopUp", shows[2]);
+				Assert.Contains("UGUIHomeScreenPanel", shows[2]);
+				Assert.DoesNotContain("LegalInfoPopUp", game.Run("show\n", SkipFtue));
+			}
+		}
+
 		[Fact]
 		public void B1_popups_open_over_each_other_and_close_from_the_top()
 		{
@@ -276,30 +296,6 @@ namespace Game.Tests
 			Assert.False(result.activeSelf);
 			Assert.True(home.activeSelf);
 			Assert.Equal("UGUIHomeScreenPanel", Mainscript.ActiveScreen);
-		}
-
-		[Fact]
-		public void A7_legal_terms_hold_until_accepted()
-		{
-			Reset();
-			GameObject template = new GameObject("LegalInfoPopUp");
-			EngineHost.Place<LegalInfoPopUp>(template, l => l.m_EULAContent = new List<string> { "EULA 1", "EULA 2" });
-			Canvas(template);
-			LegalInfoPopUp legal = (LegalInfoPopUp)PopupController.Instance.ActivatePopup("LegalInfoPopUp", null, SlideFrom.NONE);
-			bool closed = false;
-			legal.OnClosed = () => closed = true;
-			legal.OnEULABtnClick();
-			Assert.Equal("EULA 1", legal.m_scrollContent.text);
-			legal.OnNextBtnClick();
-			Assert.Equal("EULA 2", legal.m_scrollContent.text);
-			Assert.False(legal.m_nextBtn.activeSelf);
-			legal.OnBackBtnClick();
-			EngineHost.ReleaseKey(KeyCode.Escape);
-			Assert.False(closed);
-			Assert.Equal(0, PlayerPrefs.GetInt("LegalInfoPopUpAccepted"));
-			legal.OnAcceptBtnClick();
-			Assert.True(closed);
-			Assert.Equal(1, PlayerPrefs.GetInt("LegalInfoPopUpAccepted"));
 		}
 	}
 }

@@ -53,6 +53,7 @@ namespace Game.Tests
 		{
 			EngineHost.Reset();
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+			PlayerPrefs.SetInt("LegalInfoPopUpAccepted", 1);
 			foreach ((string key, int value) in prefs)
 			{
 				PlayerPrefs.SetInt(key, value);

@@ -14,6 +14,7 @@ namespace Game.Tests
 		{
 			EngineHost.Reset();
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
+			PlayerPrefs.SetInt("LegalInfoPopUpAccepted", 1);
 			typeof(Program).GetMethod("RegisterScenes", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 			EngineHost.LoadScene("bootstrap");
 			EngineHost.RunFor(5f);
