@@ -617,6 +617,7 @@ public class GlobalManager : SingletonManager<GlobalManager>
             GlobalManager.Get.m_playerProfile.PlayerData.TutorialCompleted = true;
             GlobalManager.Get.m_playerProfile.PlayerData.IsPvpFtueVisited = true;
             GlobalManager.Get.m_playerProfile.PlayerData.IsBaseVisited = true;
+            GlobalManager.Get.m_playerProfile.SavePlayerFTUEState();
 			
             // ftue mission completed
             MissionData data = GlobalManager.Get.m_dataWarehouse.MissionDataManager.GetMissionForKey("ftue_1");

@@ -1,4 +1,5 @@
 using System;
+using Galtelor.Unity3d.Bindings;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -31,7 +32,20 @@ public static partial class Program
 			{
 				GameObject panel = Child(league, screen.Name, false);
 				Add<Button>(Child(league, "m_btn" + screen.Name)).onClick.AddListener(() => panel.SetActive(!panel.activeSelf));
-				EngineHost.Wire(panel.AddComponent(screen));
+				Component view = panel.AddComponent(screen);
+				Add<Bindable>(panel, b => b.DataContext = view);
+				if (view is PVPLeagueLeaderBoardScreen board)
+				{
+					board.toggleButton = Btn(Child(panel, "toggleButton"), board, "OnToggleTopTen").GetComponent<Button>();
+					Texts(panel, "title subTitle timeRemainingStr userName userRank userScore");
+					Rows(panel, "players", "m_rank m_name m_score");
+				}
+				else
+				{
+					Texts(panel, view is PVPLeagueMilestoneScreen ? "progressStatus" : string.Empty);
+					Rows(Rows(panel, "prizes", "headerTitle headerSubTitle tailerTitle"), "subItems", "amount");
+				}
+				EngineHost.Wire(view);
 			}
 		});
 
@@ -122,6 +136,26 @@ public static partial class Program
 				controller.m_IntialPrefab = null;
 			}
 		}
+	}
+
+	// The league screens' data-bound views (the scene's binding components): a text per member path, separated by spaces,
+	// and a list's rows (the template row, which holds its item, with its own texts).
+	static void Texts(GameObject view, string paths)
+	{
+		foreach (string path in paths.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+		{
+			Add<TextBinding>(Add<Text>(Child(view, path)).gameObject, b => b.path = path);
+		}
+	}
+
+	static GameObject Rows(GameObject view, string path, string texts)
+	{
+		GameObject list = Child(view, path);
+		Add<ListBinding>(list, b => b.path = path);
+		GameObject row = Child(list, "Row", false);
+		Add<Bindable>(row);
+		Texts(row, texts);
+		return row;
 	}
 
 	// A template the code instantiates: an inactive child with its component.
