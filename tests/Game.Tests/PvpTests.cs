@@ -10,7 +10,7 @@ namespace Game.Tests
 	{
 		const string Map = "Canvas/UGUIMapScreen/", Popups = "Canvas/Viewport/", Lobby = Map + "UGUIPVPScreenPanel/";
 		const string ToPvp = "wait 2\nclick Canvas/UGUIHomeScreenPanel/m_GlobeBtn\nwait 1\nclick " + Map + "TierPanel/m_btnPVP\nwait 1\n";
-		const string Upgrade = Popups + "PlayerBaseUpgradePopup(Clone)";
+		const string Upgrade = Popups + "PlayerBaseUpgradePopup(Clone)", League = Lobby + "m_leagueEventPanel/";
 
 		static JObject Json(GameProcess game, string file)
 		{
@@ -156,6 +156,61 @@ namespace Game.Tests
 				Assert.Contains("UIGUIPVPConusmable", shows[2]);
 				Assert.Equal("PVP_Base_1", (string)Json(game, "playerprefs.json")["strings"]["NextLevelToLoad"]);
 				Assert.True((bool)Json(game, "rg_async_server.json")["sessions"].First()["m_revenged"]);
+			}
+		}
+
+		// The lobby's league panels for a level-3 named commander, from the league that the server started from its league config:
+		// the leaderboard's league name and type, the milestones (VP targets and rewards, none reached at 0 VP) and the prizes (rank
+		// ranges and rewards; a single reward in the row's titles, several listed by amount).
+		[Fact]
+		public void F6_league_panels_show_the_running_leagues_milestones_and_prizes()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game);
+				game.Run(Named + "quit\n", ("GAME_SKIP_FTUE", "1"));
+				string output = game.Run(ToPvp + "click " + League + "m_btnPVPLeagueMilestoneScreen\nclick " + League + "m_btnPVPLeaguePrizeScreen\nclick " + League
+					+ "m_btnPVPLeagueLeaderBoardScreen\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				const string Row = "\n              ";
+				Assert.Contains("title \"Weekly League\"\n          subTitle \"Bronze League\"", output);
+				Assert.Contains("progressStatus \"Victory points <color=#FFFFFFFF>0/150</color>\"", output);
+				Assert.Contains("headerTitle \"Victory points <color=#FFFFFFFF>50</color>\"" + Row + "headerSubTitle \"x200\"" + Row + "tailerTitle \"Intel\"", output);
+				Assert.Contains("tailerTitle \"150 VP\"" + Row + "subItems" + Row + "  Row(Clone)" + Row + "    amount \"50\"", output);
+				Assert.Contains("headerTitle \"Rank 1\"" + Row + "headerSubTitle \"\"" + Row + "tailerTitle \"Champion\"", output);
+				Assert.Contains("headerTitle \"Rank 2 - 10\"" + Row + "headerSubTitle \"x100\"" + Row + "tailerTitle \"Gold\"", output);
+			}
+		}
+
+		// The running league's leaderboard from the server's scores (Rival and ten more above the player): the top ten without the
+		// player, the player's rank; the toggle shows the near-me list, the five above and the player.
+		[Fact]
+		public void F7_leaderboard_lists_the_top_ten_and_the_players_neighbours()
+		{
+			using (GameProcess game = new GameProcess())
+			{
+				Seed(game);
+				game.Run(Named + "quit\n", ("GAME_SKIP_FTUE", "1"));
+				game.Run("wait 2\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Opponent(game);
+				JObject server = Json(game, "rg_async_server.json");
+				JObject board = new JObject { ["Rival"] = 500, [(string)server["users"].First(u => !(bool)u["bIsBot"])["userName"]] = 40 };
+				for (int i = 1; i <= 10; i++)
+				{
+					board["Ace" + i] = 100 + i;
+				}
+				server["scores"][(string)server["leagues"][0]["leaderboardConfigs"][0]["id"]] = board;
+				File.WriteAllText(Path.Combine(game.DataDir, "rg_async_server.json"), server.ToString());
+				string output = game.Run(ToPvp + "click " + League + "m_btnPVPLeagueLeaderBoardScreen\nwait 1\nshow\nclick " + League
+					+ "PVPLeagueLeaderBoardScreen/toggleButton\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				string[] shows = output.Split("\nCanvas\n");
+				const string Row = "\n              ";
+				Assert.Contains("userName \"Captain1\"\n          userRank \"12\"", shows[1]);
+				Assert.Contains("m_rank \"1\"" + Row + "m_name \"Rival\"" + Row + "m_score \"500\"", shows[1]);
+				Assert.Contains("m_rank \"10\"" + Row + "m_name \"Ace2\"", shows[1]);
+				Assert.DoesNotContain("m_name \"Captain1\"", shows[1]);
+				Assert.Contains("m_rank \"7\"" + Row + "m_name \"Ace5\"", shows[2]);
+				Assert.Contains("m_rank \"12\"" + Row + "m_name \"Captain1\"" + Row + "m_score \"40\"", shows[2]);
+				Assert.DoesNotContain("m_name \"Rival\"", shows[2]);
 			}
 		}
 
