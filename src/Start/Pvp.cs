@@ -42,8 +42,17 @@ public static partial class Program
 				}
 				else
 				{
-					Texts(panel, view is PVPLeagueMilestoneScreen ? "progressStatus" : string.Empty);
-					Rows(Rows(panel, "prizes", "headerTitle headerSubTitle tailerTitle"), "subItems", "amount");
+					GameObject row = Rows(panel, "prizes", "headerTitle headerSubTitle tailerTitle");
+					Rows(row, "subItems", "amount");
+					if (view is PVPLeagueMilestoneScreen)
+					{
+						// A milestone's row view: its target against the player's VP, reached or not.
+						Texts(panel, "progressStatus");
+						Add<PVPEventItem>(row, e => e.m_vfxForLevelUp = Child(row, "m_vfxForLevelUp", false));
+						Add<Binding>(row, b => { b.path = "targetVP"; b.target = "PVPEventItem.targetVP"; });
+						Add<Binding>(row, b => { b.path = "^userVP"; b.target = "PVPEventItem.userVP"; });
+						Texts(row, "PVPEventItem.acheived");
+					}
 				}
 				EngineHost.Wire(view);
 			}
@@ -138,13 +147,13 @@ public static partial class Program
 		}
 	}
 
-	// The league screens' data-bound views (the scene's binding components): a text per member path, separated by spaces,
-	// and a list's rows (the template row, which holds its item, with its own texts).
+	// The league screens' data-bound views (the scene's binding components): a text per member path (named after its last
+	// member), separated by spaces, and a list's rows (the template row, which holds its item, with its own texts).
 	static void Texts(GameObject view, string paths)
 	{
 		foreach (string path in paths.Split(' ', StringSplitOptions.RemoveEmptyEntries))
 		{
-			Add<TextBinding>(Add<Text>(Child(view, path)).gameObject, b => b.path = path);
+			Add<Binding>(Add<Text>(Child(view, path.Substring(path.LastIndexOf('.') + 1))).gameObject, b => b.path = path);
 		}
 	}
 

@@ -1,9 +1,9 @@
-// Stand-in for the Galtelor Unity3d Bindings library: a Bindable holds the data item that its view shows; a text binding shows a member path of it, a list binding lays a list member out as rows.
+// Stand-in for the Galtelor Unity3d Bindings library: a Bindable holds the data item that its view shows; a binding writes a member path of it into a component's member, a list binding lays a list member out as rows.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Galtelor.Unity3d.Bindings
 {
@@ -16,23 +16,48 @@ namespace Galtelor.Unity3d.Bindings
 			DataContext = null;
 		}
 
-		// The value at a member path (names joined by '.', public or not) of the nearest data item at or above a view.
+		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+		// The value at a member path (names joined by '.', public or not) of the nearest data item at or above a view; each
+		// leading '^' goes one data item further out; a path that starts with a component's type name starts at that component.
 		public static object Read(Component view, string path)
 		{
-			Bindable bindable = view.GetComponentInParent<Bindable>();
-			object value = bindable != null ? bindable.DataContext : null;
-			foreach (string name in path.Split('.'))
+			string[] names = path.TrimStart('^').Split('.');
+			int up = path.Length - path.TrimStart('^').Length, first = 0;
+			object value = null;
+			for (Transform t = view.transform; t != null && value == null; t = t.parent)
 			{
-				if (value == null)
-				{
-					return null;
-				}
-				const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-				FieldInfo field = value.GetType().GetField(name, all);
-				PropertyInfo property = field == null ? value.GetType().GetProperty(name, all) : null;
+				Component named = Array.Find(t.GetComponents<Component>(), c => c.GetType().Name == names[0]);
+				Bindable bindable = t.GetComponent<Bindable>();
+				value = named != null ? named : bindable != null && up-- == 0 ? bindable.DataContext : null;
+				first = named != null ? 1 : 0;
+			}
+			for (int i = first; i < names.Length && value != null; i++)
+			{
+				FieldInfo field = value.GetType().GetField(names[i], All);
+				PropertyInfo property = field == null ? value.GetType().GetProperty(names[i], All) : null;
 				value = field != null ? field.GetValue(value) : property != null ? property.GetValue(value) : null;
 			}
 			return value;
+		}
+
+		// Sets a member ("Type.member") of a component on a view's object.
+		public static void Write(Component view, string target, object value)
+		{
+			string[] names = target.Split('.');
+			Component component = Array.Find(view.GetComponents<Component>(), c => c.GetType().Name == names[0]);
+			FieldInfo field = component.GetType().GetField(names[1], All);
+			PropertyInfo property = field == null ? component.GetType().GetProperty(names[1], All) : null;
+			Type type = field != null ? field.FieldType : property.PropertyType;
+			value = type == typeof(string) ? (value != null ? value.ToString() : string.Empty) : value == null || type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type);
+			if (field != null)
+			{
+				field.SetValue(component, value);
+			}
+			else
+			{
+				property.SetValue(component, value);
+			}
 		}
 	}
 
@@ -40,15 +65,15 @@ namespace Galtelor.Unity3d.Bindings
 	{
 	}
 
-	// Writes the bound member into the Text on its object each frame.
-	public class TextBinding : MonoBehaviour
+	// Writes the bound value into its target each frame: a member of a component on its object, by default the Text's text.
+	public class Binding : MonoBehaviour
 	{
 		public string path;
+		public string target = "Text.text";
 
 		void Update()
 		{
-			object value = Bindable.Read(this, path);
-			GetComponent<Text>().text = value != null ? value.ToString() : string.Empty;
+			Bindable.Write(this, target, Bindable.Read(this, path));
 		}
 	}
 

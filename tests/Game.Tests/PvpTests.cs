@@ -161,7 +161,7 @@ namespace Game.Tests
 
 		// The lobby's league panels for a level-3 named commander, from the league that the server started from its league config:
 		// the leaderboard's league name and type, the milestones (VP targets and rewards, none reached at 0 VP) and the prizes (rank
-		// ranges and rewards; a single reward in the row's titles, several listed by amount).
+		// ranges and rewards; a single reward in the row's titles, several listed by amount); a milestone reached once its VP are had.
 		[Fact]
 		public void F6_league_panels_show_the_running_leagues_milestones_and_prizes()
 		{
@@ -178,6 +178,18 @@ namespace Game.Tests
 				Assert.Contains("tailerTitle \"150 VP\"" + Row + "subItems" + Row + "  Row(Clone)" + Row + "    amount \"50\"", output);
 				Assert.Contains("headerTitle \"Rank 1\"" + Row + "headerSubTitle \"\"" + Row + "tailerTitle \"Champion\"", output);
 				Assert.Contains("headerTitle \"Rank 2 - 10\"" + Row + "headerSubTitle \"x100\"" + Row + "tailerTitle \"Gold\"", output);
+				Assert.Contains("acheived \"False\"", output);
+				Assert.DoesNotContain("acheived \"True\"", output);
+
+				// 60 VP recorded on the device (as after won battles, which the start can't play): the 50 VP milestone reached.
+				JObject prefs = game.Prefs();
+				prefs["ints"]["GIVENMILESTONEREWARDVP"] = 60;
+				game.SavePrefs(prefs);
+				output = game.Run(ToPvp + "click " + League + "m_btnPVPLeagueMilestoneScreen\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
+				Assert.Contains("progressStatus \"Victory points <color=#FFFFFFFF>60/150</color>\"", output);
+				Assert.Contains("tailerTitle \"Intel\"" + Row + "subItems" + Row + "  Row(Clone)" + Row + "    amount \"\"" + Row + "acheived \"True\"", output);
+				Assert.Contains("tailerTitle \"150 VP\"", output);
+				Assert.Contains("acheived \"False\"", output);
 			}
 		}
 
