@@ -1,8 +1,9 @@
 using System;
+using Galtelor.Unity3d.Bindings;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The start, MainUI scene: the PVP lobby, find match, battle log, player base, PVP consumables, the result screen (issue 10).
+// The start, MainUI scene: the PVP lobby, find match, battle log, player base, PVP consumables, the result screen, the league panels (issue 10).
 public static partial class Program
 {
 	static void BuildPvpScreens(GameObject canvas, UIManager ui)
@@ -31,7 +32,29 @@ public static partial class Program
 			{
 				GameObject panel = Child(league, screen.Name, false);
 				Add<Button>(Child(league, "m_btn" + screen.Name)).onClick.AddListener(() => panel.SetActive(!panel.activeSelf));
-				EngineHost.Wire(panel.AddComponent(screen));
+				Component view = panel.AddComponent(screen);
+				Add<Bindable>(panel, b => b.DataContext = view);
+				if (view is PVPLeagueLeaderBoardScreen board)
+				{
+					board.toggleButton = Btn(Child(panel, "toggleButton"), board, "OnToggleTopTen").GetComponent<Button>();
+					Texts(panel, "title subTitle timeRemainingStr userName userRank userScore");
+					Rows(panel, "players", "m_rank m_name m_score");
+				}
+				else
+				{
+					GameObject row = Rows(panel, "prizes", "headerTitle headerSubTitle tailerTitle");
+					Rows(row, "subItems", "amount");
+					if (view is PVPLeagueMilestoneScreen)
+					{
+						// A milestone's row view: its target against the player's VP, reached or not.
+						Texts(panel, "progressStatus");
+						Add<PVPEventItem>(row, e => e.m_vfxForLevelUp = Child(row, "m_vfxForLevelUp", false));
+						Add<Binding>(row, b => { b.path = "targetVP"; b.target = "PVPEventItem.targetVP"; });
+						Add<Binding>(row, b => { b.path = "^userVP"; b.target = "PVPEventItem.userVP"; });
+						Texts(row, "PVPEventItem.acheived");
+					}
+				}
+				EngineHost.Wire(view);
 			}
 		});
 
@@ -122,6 +145,26 @@ public static partial class Program
 				controller.m_IntialPrefab = null;
 			}
 		}
+	}
+
+	// The league screens' data-bound views (the scene's binding components): a text per member path (named after its last
+	// member), separated by spaces, and a list's rows (the template row, which holds its item, with its own texts).
+	static void Texts(GameObject view, string paths)
+	{
+		foreach (string path in paths.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+		{
+			Add<Binding>(Add<Text>(Child(view, path.Substring(path.LastIndexOf('.') + 1))).gameObject, b => b.path = path);
+		}
+	}
+
+	static GameObject Rows(GameObject view, string path, string texts)
+	{
+		GameObject list = Child(view, path);
+		Add<ListBinding>(list, b => b.path = path);
+		GameObject row = Child(list, "Row", false);
+		Add<Bindable>(row);
+		Texts(row, texts);
+		return row;
 	}
 
 	// A template the code instantiates: an inactive child with its component.
