@@ -232,7 +232,7 @@ public static partial class Program
 		}
 		energy.energyFillObj = Array.ConvertAll(new string[3], _ => { GameObject e = Child(energy.gameObject, "energy", false); Add<DG.Tweening.DOTweenAnimation>(e); return e; });
 		energy.objRefill = Btn(energy.btnRefill.gameObject, energy, "ButtonClickReFill");
-		energy.objWatchAd = Btn(energy.btnWatchAd.gameObject, energy, "ButtonClickWatchAD");
+		energy.objWatchAd = Btn(energy.btnWatchAd.gameObject, energy, "OnVideoClick");
 		energy.objBuy_1_Enegry = Priced(Btn(energy.btnBuy_1_Enegry.gameObject, energy, "ButtonClickBUY_1_Energy"), energy.m_buy_1_Energy_CurrencyContainer, eCurrencyType.PREMIUM);
 		energy.objBuy_3_Energy = Priced(Btn(energy.btnBuy_3_Energy.gameObject, energy, "ButtonClickBUY_3_Energy"), energy.m_buy_3_Energy_CurrencyContainer, eCurrencyType.PREMIUM);
 		Btn(Child(energy.gameObject, "btnDone"), energy, "ButtonClickDone");

@@ -114,8 +114,8 @@ namespace Game.Tests
 			}
 		}
 
-		// The energy popup: the bar full and no spare charge (refill off); a spare charge bought for 10 gold; the next one refused
-		// with 5 gold left (the gold store opens instead).
+		// The energy popup: the bar full and no spare charge (refill off); the video option gives nothing (no ad); a spare charge
+		// bought for 10 gold; the next one refused with 5 gold left (the gold store opens instead).
 		[Fact]
 		public void F4_energy_charges_bought_with_gold_and_refused_when_short()
 		{
@@ -123,7 +123,7 @@ namespace Game.Tests
 			{
 				Seed(game, ("Player1PremiumCurrency", 15));
 				const string Energy = Popups + "ReFillEnergyPopup(Clone)/";
-				string output = game.Run(Named + "click " + Lobby + "m_btnEnergy\nwait 1\nshow\nclick " + Energy + "btnBuy_1_Enegry\nwait 1\nshow\n"
+				string output = game.Run(Named + "click " + Lobby + "m_btnEnergy\nwait 1\nshow\nclick " + Energy + "btnWatchAd\nclick " + Energy + "btnBuy_1_Enegry\nwait 1\nshow\n"
 					+ "click " + Energy + "btnBuy_1_Enegry\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
 				string[] shows = output.Split("\nCanvas\n");
 				Assert.Contains("playerEnergystoredcounttxt \"X 0\"", shows[1]);
