@@ -60,6 +60,7 @@ public static partial class Program
 		StoreState<UpgradeScreen>(store, "UpgradeScreen", ui, (c, s) =>
 		{
 			c.iPanel = Panel(s);
+			c.m_parentGrid = Add<HorizontalLayoutGroup>(Child(s, "m_parentGrid")).gameObject;
 			c.m_upgradeContainer = PrefabObject("UpgradeStoreContainer");
 			EngineHost.Place<UpgradeStoreContainer>(c.m_upgradeContainer, u => u.m_upgradeLevelIndication = Array.ConvertAll(new int[5],
 				i => Child(u.gameObject, "Level").AddComponent<Image>()));
