@@ -66,6 +66,12 @@ namespace Game.Tests
 			return JObject.Parse(File.ReadAllText(Path.Combine(DataDir, "playerprefs.json")));
 		}
 
+		// A saved int of this data folder's PlayerPrefs.
+		public int Int(string key)
+		{
+			return (int)Prefs()["ints"][key];
+		}
+
 		public void SavePrefs(JObject prefs)
 		{
 			File.WriteAllText(Path.Combine(DataDir, "playerprefs.json"), prefs.ToString());

@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -13,11 +11,6 @@ namespace Game.Tests
 		const string Open = "Canvas/Viewport/InboxOpenPopup(Clone)/";
 		const string Redeem = "Canvas/Viewport/RedeemPopup(Clone)/";
 		static readonly (string, string) Skip = ("GAME_SKIP_FTUE", "1");
-
-		static int Pref(GameProcess game, string key)
-		{
-			return int.Parse(Regex.Match(File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json")), "\"" + key + "\": (-?\\d+)").Groups[1].Value);
-		}
 
 		[Fact]
 		public void H1_Inbox_lists_the_server_messages_claims_one_and_moves_between_them()
@@ -32,7 +25,7 @@ namespace Game.Tests
 				Assert.Contains("m_messageCount \"3/\"", output);
 				Assert.Contains("m_rewardName \"Supply drop\"", output);
 				Assert.Contains("m_messageCount \"2/\"", output);
-				Assert.Equal(1500, Pref(game, "Player1GrindCurrency"));
+				Assert.Equal(1500, game.Int("Player1GrindCurrency"));
 			}
 		}
 
@@ -44,7 +37,7 @@ namespace Game.Tests
 				string output = game.Run("click Canvas/m_InboxBtn\nwait 1\nclick " + List + "Welcome aboard, Commander/m_claimButton\nwait 1\nclick "
 					+ List + "Welcome aboard, Commander/m_claimButton\nquit\n", Skip);
 				Assert.Contains("not interactable: " + List + "Welcome aboard, Commander/m_claimButton", output);
-				Assert.Equal(55, Pref(game, "Player1PremiumCurrency"));
+				Assert.Equal(55, game.Int("Player1PremiumCurrency"));
 				output = game.Run("click Canvas/m_InboxBtn\nwait 1\nshow\nquit\n", Skip);
 				Assert.DoesNotContain("Welcome aboard, Commander", output);
 				Assert.Contains("m_rewardNameText \"Supply drop\"", output);
@@ -61,7 +54,7 @@ namespace Game.Tests
 				Assert.Contains("not interactable: " + Redeem + "m_redeemButton", output);
 				Assert.Contains("m_contentForPopup \"Incorrect Redeem code / Invalid Key.\"", output);
 				Assert.Contains("RedeemedPopUp(Clone)\n      m_reward\n        Text \"\"\n      m_centreText \"Code redeemed\"\n      m_count \"100\"", output);
-				Assert.Equal(105, Pref(game, "Player1PremiumCurrency"));
+				Assert.Equal(105, game.Int("Player1PremiumCurrency"));
 			}
 		}
 

@@ -110,7 +110,7 @@ namespace Game.Tests
 				Assert.Contains("m_halaLabel \"Low altitude\"", output);
 				Assert.Contains("m_consumableSelect \"Select up to 2 consumables\"", output);
 				Assert.Contains("m_name \"Cruise Missile\"", output);
-				Assert.Equal("PVP_Base_1", (string)Json(game, "playerprefs.json")["strings"]["NextLevelToLoad"]);
+				Assert.Equal("PVP_Base_1", (string)game.Prefs()["strings"]["NextLevelToLoad"]);
 			}
 		}
 
@@ -132,7 +132,7 @@ namespace Game.Tests
 				Assert.Contains("m_playerPremiunCurrency \"5\"", shows[2]);
 				Assert.Contains("SmartIAPPopup(Clone)", shows[3]);
 				Assert.Contains("playerEnergystoredcounttxt \"X 1\"", shows[3]);
-				Assert.Equal(1, (int)Json(game, "playerprefs.json")["ints"]["Player1StockedEnergy"]);
+				Assert.Equal(1, game.Int("Player1StockedEnergy"));
 			}
 		}
 
@@ -154,7 +154,7 @@ namespace Game.Tests
 				Assert.Contains("txtResult \"Attack won\"", shows[1]);
 				Assert.Contains("txtIntel \"-15\"", shows[1]);
 				Assert.Contains("UIGUIPVPConusmable", shows[2]);
-				Assert.Equal("PVP_Base_1", (string)Json(game, "playerprefs.json")["strings"]["NextLevelToLoad"]);
+				Assert.Equal("PVP_Base_1", (string)game.Prefs()["strings"]["NextLevelToLoad"]);
 				Assert.True((bool)Json(game, "rg_async_server.json")["sessions"].First()["m_revenged"]);
 			}
 		}
@@ -291,7 +291,7 @@ namespace Game.Tests
 				Assert.Contains("m_ObjectiveDescText \"Convoy trucks lost\"", shows[1]);
 				Assert.DoesNotContain("UGUIResultScreenPanel", shows[2]);
 				Assert.Contains("\n  UGUIMapScreen\n", shows[2]);
-				Assert.Equal("LOSE", (string)Json(game, "playerprefs.json")["strings"]["Player1LastMissionResult"]);
+				Assert.Equal("LOSE", (string)game.Prefs()["strings"]["Player1LastMissionResult"]);
 			}
 		}
 

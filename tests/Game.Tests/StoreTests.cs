@@ -1,4 +1,3 @@
-using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -14,11 +13,6 @@ namespace Game.Tests
 		static void Seed(GameProcess game, int grind, int premium)
 		{
 			game.Seed(("Player1GrindCurrency", grind), ("Player1PremiumCurrency", premium));
-		}
-
-		static int Int(GameProcess game, string key)
-		{
-			return (int)game.Prefs()["ints"][key];
 		}
 
 		static string Run(GameProcess game, string commands)
@@ -53,12 +47,12 @@ namespace Game.Tests
 				// A minute of play (the intel generator) marks the bought vehicle as a change the server has not had yet.
 				string output = Run(game, vehicles + "show\nclick " + Store + "VehicleScreen/BuyButton/Buybtn\nshow\nwait 61\n");
 				Assert.Contains("m_newPrice \"60\"", output);
-				Assert.Equal(140, Int(game, "Player1PremiumCurrency"));
-				Assert.Equal(3, Int(game, "Player1VehicleCount"));
+				Assert.Equal(140, game.Int("Player1PremiumCurrency"));
+				Assert.Equal(3, game.Int("Player1VehicleCount"));
 				output = Run(game, vehicles + "show\n");
 				Assert.DoesNotContain("Buybtn", output);
 				Assert.Contains("m_originalPrice \"Equipped\"", output);
-				Assert.Equal(140, Int(game, "Player1PremiumCurrency"));
+				Assert.Equal(140, game.Int("Player1PremiumCurrency"));
 				Assert.Contains("m_playerEquipedVehicleName \"key_veh_high2\"", game.Run("wait 2\nshow\nquit\n", ("GAME_SKIP_FTUE", "1")));
 			}
 		}
@@ -72,8 +66,8 @@ namespace Game.Tests
 				string output = Run(game, "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_store_weapons\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/Bomb\n"
 					+ "click " + Store + "WeaponScreen/BuyButton/Buybtn\nclick " + Store + "WeaponScreen/m_doneButton\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/Machinegun\n"
 					+ "click " + Store + "WeaponScreen/BuyButton/TextBtn\nshow\n");
-				Assert.Equal(3000, Int(game, "Player1GrindCurrency"));
-				Assert.Equal(5, Int(game, "Player1WeaponCount"));
+				Assert.Equal(3000, game.Int("Player1GrindCurrency"));
+				Assert.Equal(5, game.Int("Player1WeaponCount"));
 				Assert.Contains("m_upgradeName \"Damage\"", output);
 				Assert.Contains("m_nextUValue \" 12\"", output);
 			}
@@ -88,8 +82,8 @@ namespace Game.Tests
 					+ "click Canvas/UGUIMapScreen/TierPanel/m_pvpStartedPack\nwait 1\nshow\nclick Canvas/Viewport/PackPopup(Clone)/BuyBtn\nwait 2\nquit\n", ("GAME_SKIP_FTUE", "1"));
 				Assert.Contains("PackPopup(Clone)\n      m_currency \"Get\"\n      m_discount \"20%\"", output);
 				Assert.Contains("\n  UIGUIStoreScreen\n", output);
-				Assert.Equal(4, Int(game, "Player1WeaponCount"));
-				Assert.Equal(1000, Int(game, "Player1GrindCurrency"));
+				Assert.Equal(4, game.Int("Player1WeaponCount"));
+				Assert.Equal(1000, game.Int("Player1GrindCurrency"));
 			}
 		}
 
@@ -102,7 +96,7 @@ namespace Game.Tests
 				string gacha = Store + "GatchaScreen/";
 				string output = Run(game, "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_store_gacha\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/gatcha_1\n"
 					+ "click " + gacha + "BuyButton/Buybtn\nwait 3\nclick " + gacha + "m_stopButton\nwait 3\nshow\nclick " + gacha + "m_claimButton\nwait 2\n");
-				Assert.Equal(180, Int(game, "Player1PremiumCurrency"));
+				Assert.Equal(180, game.Int("Player1PremiumCurrency"));
 				Assert.Contains("m_claimButton [button]", output);
 				JObject ints = (JObject)game.Prefs()["ints"];
 				bool grind = (int)ints["Player1GrindCurrency"] == 2000, weapon = (int)ints["Player1WeaponCount"] == 5;
@@ -119,9 +113,9 @@ namespace Game.Tests
 				string output = Run(game, "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_premium\nshow\n"
 					+ "click " + iap + "com.rg.shadowstrike2.gold_1/btnBuy\nwait 1\n");
 				Assert.Contains("txtValue \"120\"", output);
-				Assert.Equal(5, Int(game, "Player1PremiumCurrency"));
+				Assert.Equal(5, game.Int("Player1PremiumCurrency"));
 				Run(game, "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_premium\nclick " + iap + "TWITTER/btnBuy\nwait 1\n");
-				Assert.Equal(8, Int(game, "Player1PremiumCurrency"));
+				Assert.Equal(8, game.Int("Player1PremiumCurrency"));
 			}
 		}
 
@@ -135,9 +129,9 @@ namespace Game.Tests
 					+ "click " + Store + "WeaponScreen/BuyButton/Buybtn\nshow\nclick Canvas/Viewport/ConvertGrindCurrencyPopup(Clone)/ConvertBtn\n");
 				Assert.Contains("m_txtMissingAmount \"1000\"", output);
 				Assert.Contains("m_txtPremiumCost \"7\"", output);
-				Assert.Equal(0, Int(game, "Player1GrindCurrency"));
-				Assert.Equal(193, Int(game, "Player1PremiumCurrency"));
-				Assert.Equal(5, Int(game, "Player1WeaponCount"));
+				Assert.Equal(0, game.Int("Player1GrindCurrency"));
+				Assert.Equal(193, game.Int("Player1PremiumCurrency"));
+				Assert.Equal(5, game.Int("Player1WeaponCount"));
 			}
 		}
 
@@ -149,8 +143,8 @@ namespace Game.Tests
 				string output = Run(game, "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_store_weapons\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/Bomb\n"
 					+ "click " + Store + "WeaponScreen/BuyButton/Buybtn\nclick Canvas/Viewport/ConvertGrindCurrencyPopup(Clone)/ConvertBtn\nshow\n");
 				Assert.Contains("SmartIAPPopup(Clone)", output);
-				Assert.Equal(1000, Int(game, "Player1GrindCurrency"));
-				Assert.Equal(4, Int(game, "Player1WeaponCount"));
+				Assert.Equal(1000, game.Int("Player1GrindCurrency"));
+				Assert.Equal(4, game.Int("Player1WeaponCount"));
 			}
 		}
 	}
