@@ -27,16 +27,15 @@ namespace Galtelor.Unity3d.Bindings
 			object value = null;
 			for (Transform t = view.transform; t != null && value == null; t = t.parent)
 			{
-				Component named = Array.Find(t.GetComponents<Component>(), c => c.GetType().Name == names[0]);
+				Component named = Named(t, names[0]);
 				Bindable bindable = t.GetComponent<Bindable>();
 				value = named != null ? named : bindable != null && up-- == 0 ? bindable.DataContext : null;
 				first = named != null ? 1 : 0;
 			}
 			for (int i = first; i < names.Length && value != null; i++)
 			{
-				FieldInfo field = value.GetType().GetField(names[i], All);
-				PropertyInfo property = field == null ? value.GetType().GetProperty(names[i], All) : null;
-				value = field != null ? field.GetValue(value) : property != null ? property.GetValue(value) : null;
+				MemberInfo member = Member(value, names[i]);
+				value = member is FieldInfo field ? field.GetValue(value) : member is PropertyInfo property ? property.GetValue(value) : null;
 			}
 			return value;
 		}
@@ -45,10 +44,10 @@ namespace Galtelor.Unity3d.Bindings
 		public static void Write(Component view, string target, object value)
 		{
 			string[] names = target.Split('.');
-			Component component = Array.Find(view.GetComponents<Component>(), c => c.GetType().Name == names[0]);
-			FieldInfo field = component.GetType().GetField(names[1], All);
-			PropertyInfo property = field == null ? component.GetType().GetProperty(names[1], All) : null;
-			Type type = field != null ? field.FieldType : property.PropertyType;
+			Component component = Named(view, names[0]);
+			MemberInfo member = Member(component, names[1]);
+			FieldInfo field = member as FieldInfo;
+			Type type = field != null ? field.FieldType : ((PropertyInfo)member).PropertyType;
 			value = type == typeof(string) ? (value != null ? value.ToString() : string.Empty) : value == null || type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type);
 			if (field != null)
 			{
@@ -56,8 +55,19 @@ namespace Galtelor.Unity3d.Bindings
 			}
 			else
 			{
-				property.SetValue(component, value);
+				((PropertyInfo)member).SetValue(component, value);
 			}
+		}
+
+		// The component of a type name on a view's object; a member (a field, else a property, public or not) of an object.
+		static Component Named(Component view, string type)
+		{
+			return Array.Find(view.GetComponents<Component>(), c => c.GetType().Name == type);
+		}
+
+		static MemberInfo Member(object target, string name)
+		{
+			return (MemberInfo)target.GetType().GetField(name, All) ?? target.GetType().GetProperty(name, All);
 		}
 	}
 
