@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The start: registers the scene builders that stand in for the game's missing scenes and boot script, loads `bootstrap`,
-// runs frames until the game waits for the player, then reads the host's commands (show, click, type, wait, quit) from standard input.
+// runs frames until the game waits for the player, then reads the host's commands (show, click, type, back, tap, wait, quit) from standard input.
 public static partial class Program
 {
 	public static int Main(string[] args)
@@ -41,6 +41,9 @@ public static partial class Program
 					break;
 				case "back":
 					EngineHost.ReleaseKey(KeyCode.Escape);
+					break;
+				case "tap":
+					EngineHost.Tap();
 					break;
 				case "wait":
 					float seconds;

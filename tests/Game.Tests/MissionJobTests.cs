@@ -34,11 +34,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void D1_take_off_then_the_mission_intro_plays_and_ends()
+		public void D1_take_off_skipped_by_a_tap_then_the_mission_intro_plays_and_ends()
 		{
 			using (GameProcess game = new GameProcess())
 			{
-				string output = Run(game, Launch + "show\nwait 4\nshow\nwait 6\nshow\n");
+				string output = Run(game, Launch + "show\ntap\nwait 0.5\nshow\nwait 6\nshow\n");
 				Assert.Contains("veh_low1_LA_TAKEOFF_DAY(Clone)", Shown(output, 1));
 				Assert.Contains("CinematicController\n    veh_low1_LA_PVE_INTRO(Clone)\n      CinematicCamera", Shown(output, 2));
 				Assert.Contains("CinematicController\nMain Camera", Shown(output, 3));

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input, KeyCode, Screen and device enums (no touches; a key is only let go when the host says so).
+// Stand-in for the Unity engine: Input, KeyCode, Screen and device enums (a key is only let go, and the screen only tapped, when the host says so).
 namespace UnityEngine
 {
 	public enum KeyCode { None = 0, Escape = 27, A = 97 }
@@ -15,8 +15,9 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return key != KeyCode.None && key == s_Released; }
 		public static bool GetKeyUp(string name) { return false; }
 		public static bool GetButtonUp(string buttonName) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		internal static bool s_Tapped;
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Tapped; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Tapped; }
 	}
 
 	public static partial class EngineHost
@@ -27,6 +28,14 @@ namespace UnityEngine
 			Input.s_Released = key;
 			Step();
 			Input.s_Released = KeyCode.None;
+		}
+
+		// A tap on the screen: the first mouse button (a finger) pressed and let go during one frame.
+		public static void Tap()
+		{
+			Input.s_Tapped = true;
+			Step();
+			Input.s_Tapped = false;
 		}
 	}
 
