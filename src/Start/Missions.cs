@@ -69,6 +69,7 @@ public static partial class Program
 			level.m_shieldShipTemplate = Unit(templates, "ShieldShip", TypeInfoScript.UnitType.ShieldShip);
 			Add<Animator>(Child(level.gameObject, "CameraIntro"));
 			Add<CameraIntroHandler>(level.transform.Find("CameraIntro").gameObject);
+			TutorialBattle(level, cinematics);
 		});
 	}
 

@@ -1,10 +1,11 @@
+using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
 // The start: the tutorial (issue 12): the TutorialManager prefab with its steps from Resources/Tutorial/TutorialStepsData,
-// its tutorial popup and arrow, and the tutorial's reward popup.
+// its tutorial popup and arrow, the tutorial's reward popup, and what the PVP battle scene holds for the tutorial's first battle.
 public static partial class Program
 {
 	static GameObject TutorialManagerPrefab()
@@ -23,6 +24,8 @@ public static partial class Program
 				p.MessageText = Add<Text>(message);
 				p.m_textAnim = Add<DOTweenAnimation>(message);
 				p.TapToContinueText = Label(p.m_InformationContainer, "TapToContinueText");
+				p.m_TapToSkipIntro = Child(popup, "m_TapToSkipIntro", false);
+				Label(p.m_TapToSkipIntro, "Text", I2.Loc.ScriptLocalization.Get("key_skip"));
 			});
 			t.tutorialPopUp = new[] { popup };
 		});
@@ -30,6 +33,26 @@ public static partial class Program
 		Object.DestroyImmediate(tutorial.FTUEPOpUp.gameObject);
 		tutorial.FTUEPOpUp = null;
 		return tutorial.gameObject;
+	}
+
+	// The tutorial's first battle (its first checkpoint, PVP_LEVEL_1, loads the PVP battle scene), as that scene held it: the
+	// tutorial's mission manager with the player's drone (which it keeps alive) and the scenery it hides later; the base is
+	// the one of the tutorial's rival, TutorialRival01 (its profile in Resources/Tutorial), built as for any opponent; the intro
+// camera's animation moves the intro's steps on.
+	static void TutorialBattle(PVPLevelController level, CinematicController cinematics)
+	{
+		TutorialManager tutorial = SingletonManager<TutorialManager>.Get;
+		if (tutorial == null || tutorial.CurrentState() >= TutorialManager.TutorialState.PVP_LEVEL_2)
+		{
+			return;
+		}
+		GlobalManager.Get.m_currentOpponentProfile = DataSaveUtility.Instance.Create<PlayerProfile>(Resources.Load<TextAsset>("Tutorial/TutorialRival01").text);
+		Add<TutorialMissionManager>(Child(level.gameObject, "TutorialMissionManager"), t =>
+		{
+			t.m_PlayerDroneControllerScript = cinematics.transform.parent.Find("PlayerDrone").GetComponent<PlayerDroneControllerScript>();
+			t.m_Environment = new[] { Child(level.gameObject, "Environment") };
+		});
+		Add<CameraIntroEvents>(level.transform.Find("CameraIntro").gameObject);
 	}
 
 	static void BuildTutorialPopups(List<GameObject> popups)
@@ -57,5 +80,43 @@ public class ContinueCall : MonoBehaviour
 	void Awake()
 	{
 		GetComponent<Button>().onClick.AddListener(() => m_screen.ButtonClickContinue(m_screen.gameObject));
+	}
+}
+
+// The tutorial battle's camera intro animation, as its events call CameraIntroHandler: every few seconds the intro's next step
+// (CarrierBreifStage1, then AnimClipChangesState) up to CINE_SHOW_INDICATORS; a skip (the animator's SkipIntroTrigger) leaves it.
+public class CameraIntroEvents : MonoBehaviour
+{
+	public float m_shotLength = 3f;
+
+	bool m_skipped;
+
+	IEnumerator Start()
+	{
+		MessageManagerScript.SkipIntroEventList += OnSkipIntro;
+		CameraIntroHandler intro = GetComponent<CameraIntroHandler>();
+		yield return new WaitForSeconds(m_shotLength);
+		if (!m_skipped)
+		{
+			intro.CarrierBreifStage1();
+		}
+		while (!m_skipped && SingletonManager<TutorialManager>.Get.CurrentState() < TutorialManager.TutorialState.CINE_SHOW_INDICATORS)
+		{
+			yield return new WaitForSeconds(m_shotLength);
+			if (!m_skipped)
+			{
+				intro.AnimClipChangesState();
+			}
+		}
+	}
+
+	void OnSkipIntro(TutorialManager.TutorialState _toState)
+	{
+		m_skipped = true;
+	}
+
+	void OnDestroy()
+	{
+		MessageManagerScript.SkipIntroEventList -= OnSkipIntro;
 	}
 }

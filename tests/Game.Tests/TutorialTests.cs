@@ -1,13 +1,11 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-	// I1, I2: the tutorial's steps from its data file and the achievements from Resources/Achievements, in-process.
+	// I1 from the start: the tutorial's first battle; I2 in-process: the achievements from Resources/Achievements.
 	[Collection("engine")]
 	public class TutorialTests
 	{
@@ -17,60 +15,34 @@ namespace Game.Tests
 			EngineHost.Reset();
 		}
 
-		static void MenuCanvas()
+		// What the n-th show printed (from 1).
+		static string Shown(string output, int n)
 		{
-			GameObject canvas = new GameObject("Canvas");
-			canvas.tag = "Canvas";
-			canvas.SetActive(false);
-			new GameObject("Viewport").transform.SetParent(canvas.transform, false);
-			canvas.AddComponent<PopupController>().m_Popups = new List<GameObject>();
-			canvas.SetActive(true);
+			return System.Text.RegularExpressions.Regex.Split("\n" + output, "\nAudioController[^\n]*\n")[n];
 		}
 
-		// What the boot gives the tutorial: the menu's popups, the game manager with the saved profile, then a copy of the
-		// start's TutorialManager prefab (its steps from the data file).
-		static TutorialManager StartTutorial()
-		{
-			EngineHost.RegisterScene("loading", MenuCanvas);
-			MenuCanvas();
-			GlobalManager game = new GameObject("GlobalManager").AddComponent<GlobalManager>();
-			game.m_dataWarehouse = Resources.Load<WarehouseData>("GameData/DataWarehouse_GM");
-			game.m_playerProfile = new PlayerProfile();
-			game.m_playerProfile.m_economyUpgrade.m_upgradeKey = "EconomyUp_1_0";
-			game.m_playerProfile.PlayerData.CurrentFtueState = DataSaveUtility.Instance.Create<TutorialManager.FTUEStateHandler>(
-				DataSaveUtility.Instance.GetString("Player1PlayerTutorialState", DataSaveUtility.Instance.ToJson(new TutorialManager.FTUEStateHandler())));
-			GameObject prefab = (GameObject)typeof(Program).GetMethod("TutorialManagerPrefab", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-			TutorialManager tutorial = UnityEngine.Object.Instantiate(prefab).GetComponent<TutorialManager>();
-			EngineHost.Step();
-			return tutorial;
-		}
-
+		// A new player's first start (no GAME_SKIP_FTUE) loads the tutorial's first checkpoint: its battle on the tutorial rival's
+		// base. The intro's steps show their texts; a tap shows the skip message, a second skips to the indicators, and the steps
+		// go on to the shield ship, which only the missing gameplay destroys. A restart resumes the saved checkpoint.
 		[Fact]
-		public void I1_Tutorial_saves_its_checkpoint_picks_up_after_a_restart_gives_gold_and_ends()
+		public void I1_A_new_player_starts_in_the_tutorial_battle_skips_its_intro_and_resumes_it_after_a_restart()
 		{
-			string dir = Directory.CreateTempSubdirectory().FullName;
-			Restart(dir);
-			TutorialManager tutorial = StartTutorial();
-			Assert.Equal(TutorialManager.TutorialState.PVP_LEVEL_1, tutorial.CurrentState());
-			tutorial.GoToState(TutorialManager.TutorialState.S3_HOMESCREEN_MSG_1);
-			tutorial.SetNextState();
-			tutorial.SaveNextCheckPoint();
-			Assert.Equal(TutorialManager.TutorialState.S3_HOMESCREEN_MSG_2, tutorial.CurrentState());
-			UnityEngine.Object.DestroyImmediate(tutorial.gameObject);
+			using (GameProcess game = new GameProcess())
+			{
+				string output = game.Run("wait 5\nshow\ntap\nshow\ntap\nwait 10\nshow\nquit\n");
+				Assert.Contains("  TutorialMissionManager\n", Shown(output, 1));
+				Assert.Contains("    ShieldShip1\n", Shown(output, 1));
+				Assert.Matches("FTUETutorialPopUp\\(Clone\\)\n      m_InformationContainer\n        MessageText \"(Commander, an enemy base|That is the enemy carrier)", Shown(output, 1));
+				Assert.DoesNotContain("m_TapToSkipIntro", Shown(output, 1));
+				Assert.Contains("m_TapToSkipIntro\n        Text \"Skip\"", Shown(output, 2));
+				Assert.Contains("MessageText \"Destroy the shield ship to bring the shield down.\"", Shown(output, 3));
+				Assert.DoesNotContain("m_TapToSkipIntro", Shown(output, 3));
+				Assert.Contains("\"state\":100,", (string)game.Prefs()["strings"]["Player1PlayerTutorialState"]);
 
-			Restart(dir);
-			tutorial = StartTutorial();
-			Assert.Equal(TutorialManager.TutorialState.S3_HOMESCREEN_MSG_2, tutorial.CurrentState());
-			Assert.True(tutorial.IncrementAndcheckTutorialSceneToLoad());
-			Assert.Equal("UGUIMapScreen", RawDataHandler.Instance.ForceState);
-			Assert.Equal(TutorialManager.TutorialState.S3_GO_TO_MAPSCREEN, tutorial.CurrentState());
-			int premium = GlobalManager.Get.m_playerProfile.Wallet.PremiumCurrecny;
-			tutorial.SetNextState();
-			Assert.Equal(premium + 2, GlobalManager.Get.m_playerProfile.Wallet.PremiumCurrecny);
-			EngineHost.RunFor(5f);
-			Assert.Equal("Training complete. Good hunting, Commander!", tutorial.FTUEPOpUp.MessageText.text);
-			Assert.Equal(TutorialManager.TutorialState.TUTORIAL_COMPLETED, tutorial.CurrentState());
-			Assert.True(GlobalManager.Get.m_playerProfile.PlayerData.TutorialCompleted);
+				output = game.Run("wait 5\nshow\nquit\n");
+				Assert.Contains("  TutorialMissionManager\n", Shown(output, 1));
+				Assert.Matches("MessageText \"(Commander, an enemy base|That is the enemy carrier)", Shown(output, 1));
+			}
 		}
 
 		[Fact]
