@@ -15,9 +15,12 @@ namespace Game.Tests
 			EngineHost.Reset();
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
 			PlayerPrefs.SetInt("LegalInfoPopUpAccepted", 1);
+			// Past the tutorial, which a new player's first start begins with its battle: the store's rules are the menu's.
+			Environment.SetEnvironmentVariable("GAME_SKIP_FTUE", "1");
 			typeof(Program).GetMethod("RegisterScenes", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 			EngineHost.LoadScene("bootstrap");
 			EngineHost.RunFor(5f);
+			Environment.SetEnvironmentVariable("GAME_SKIP_FTUE", null);
 		}
 
 		[Fact]
