@@ -106,6 +106,14 @@ public static partial class Program
 		Btn(settings.m_lowQuality.gameObject, settings, "OnQualitySettingsChanged", "1");
 		Btn(settings.m_mediumQuality.gameObject, settings, "OnQualitySettingsChanged", "2");
 		Btn(settings.m_highQuality.gameObject, settings, "OnQualitySettingsChanged", "3");
+		foreach (Toggle[] set in new[] { new[] { settings.m_lowQuality, settings.m_mediumQuality, settings.m_highQuality }, new[] { settings.m_lowSensitivity, settings.m_medSensitivity, settings.m_highSensitivity } })
+		{
+			ToggleGroup group = Add<ToggleGroup>(settings.gameObject);
+			foreach (Toggle toggle in set)
+			{
+				toggle.group = group;
+			}
+		}
 		Btn(settings.m_EditUserNameObj, settings, "EventEditProfileButtonClick");
 		Btn(Child(settings.gameObject, "m_btnHelp"), settings, "EventHelpButtonClick");
 		Btn(Child(settings.gameObject, "m_btnSupport"), settings, "EventSupportButtonClick");

@@ -172,11 +172,14 @@ namespace Game.Tests
 				string help = "Canvas/Viewport/HelpPopup(Clone)/";
 				string support = "Canvas/Viewport/SupportButtonPopUp(Clone)/";
 				string output = game.Run("wait 3\n" + Nav + Settings + "click " + SettingsPopup + "m_musicToggleScript\nclick " + SettingsPopup + "m_sfxToggleScript\n"
+					+ "click " + SettingsPopup + "m_highQuality\nclick " + SettingsPopup + "m_highQuality\nclick " + SettingsPopup + "m_lowSensitivity\n"
 					+ "click " + SettingsPopup + "m_btnHelp\nclick " + help + "m_btnNext\nshow\n---\nclick " + help + "m_btnDone\n"
 					+ "click " + SettingsPopup + "m_btnSupport\nclick " + support + "m_btnTechSupport\nshow\n---\nclick " + support + "m_btnForum\nwait 1\nshow\n", SkipFtue);
 				string[] shows = Shows(output);
 				Assert.Contains("m_musicToggleScript [button]\n        m_offObject\n        m_stateText \"key_off\"", shows[0]);
 				Assert.Contains("m_sfxToggleScript [button]\n        m_offObject\n        m_stateText \"key_off\"", shows[0]);
+				Assert.Contains("m_lowQuality [off]\n      m_mediumQuality [off]\n      m_highQuality [on]", shows[0]);
+				Assert.Contains("m_lowSensitivity [on]\n      m_highSensitivity [off]\n      m_medSensitivity [off]", shows[0]);
 				Assert.Contains("Pip0 [off]\n        Pip1 [on]\n        Pip2 [off]", shows[0]);
 				Assert.Contains("SupportButtonPopUp(Clone)", shows[1]);
 				Assert.DoesNotContain("SupportButtonPopUp(Clone)", shows[2]);

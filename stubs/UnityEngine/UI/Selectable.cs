@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: uGUI controls (UnityEngine.UI Selectable, Button, Toggle, Slider, Scrollbar, InputField); values are kept and events raised.
+// Stand-in for the Unity engine: uGUI controls (UnityEngine.UI Selectable, Button, Toggle, ToggleGroup, Slider, Scrollbar, InputField); values are kept and events raised.
 using System;
+using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -75,7 +76,20 @@ namespace UnityEngine.UI
 		public Graphic graphic;
 		public ToggleEvent onValueChanged = new ToggleEvent();
 		[SerializeField] bool m_IsOn;
+		// Not wired with a placeholder: a toggle is in a group only when the scene puts it in one.
+		ToggleGroup m_Group;
 
+		public ToggleGroup group
+		{
+			get { return m_Group; }
+			set
+			{
+				m_Group = value;
+				m_Group.m_Toggles.Add(this);
+			}
+		}
+
+		// In a group, turning one on turns the others off, and the one that is on stays on.
 		public bool isOn
 		{
 			get { return m_IsOn; }
@@ -84,7 +98,12 @@ namespace UnityEngine.UI
 				if (m_IsOn != value)
 				{
 					m_IsOn = value;
-					onValueChanged.Invoke(value);
+					if (m_Group != null && IsActive() && (m_IsOn || !m_Group.AnyTogglesOn()))
+					{
+						m_IsOn = true;
+						m_Group.NotifyToggleOn(this);
+					}
+					onValueChanged.Invoke(m_IsOn);
 				}
 			}
 		}
@@ -94,6 +113,28 @@ namespace UnityEngine.UI
 			if (IsActive() && IsInteractable())
 			{
 				isOn = !isOn;
+			}
+		}
+	}
+
+	// Keeps one of its toggles on (allowSwitchOff false).
+	public class ToggleGroup : UIBehaviour
+	{
+		internal List<Toggle> m_Toggles = new List<Toggle>();
+
+		internal bool AnyTogglesOn()
+		{
+			return m_Toggles.Exists(t => t.isOn);
+		}
+
+		internal void NotifyToggleOn(Toggle toggle)
+		{
+			foreach (Toggle t in m_Toggles)
+			{
+				if (t != toggle)
+				{
+					t.isOn = false;
+				}
 			}
 		}
 	}
