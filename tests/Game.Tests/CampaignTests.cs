@@ -156,6 +156,7 @@ namespace Game.Tests
 				string screen = After(output, "UGUIConsumables");
 				Assert.Contains("m_count \"4\"", screen);
 				Assert.Contains("m_selectedConsumableCount \"1/2\"", screen);
+				Assert.Contains("m_name \"AP Rounds\"\n        m_consumableDesc \"Armor-piercing rounds: machine guns deal more damage.\"", screen);
 				Assert.Equal(0, (int)game.Prefs()["ints"]["Player1GrindCurrency"]);
 			}
 		}

@@ -22,7 +22,7 @@ namespace Game.Tests
 			using (GameProcess game = new GameProcess())
 			{
 				string first = game.Run("wait 3\nshow\nclick Canvas/UGUIHomeScreenPanel/m_collectBtn\nwait 1\nquit\n", ("GAME_SKIP_FTUE", "1"));
-				Assert.Contains("m_playerEquipedVehicleName \"key_veh_high1\"", first);
+				Assert.Contains("m_playerEquipedVehicleName \"High-altitude drone Mk I\"", first);
 				Assert.Contains("m_playerIntel \"0\"", first);
 				Assert.Equal("no", Pref(game, "IsFirstGame"));
 				Assert.Equal("2", Pref(game, "Player1VehicleCount"));

@@ -104,7 +104,7 @@ namespace Game.Tests
 			using (GameProcess game = new GameProcess())
 			{
 				string output = game.Run("wait 3\nshow\n", SkipFtue);
-				Assert.Contains("m_playerEquipedVehicleName \"key_veh_high1\"", output);
+				Assert.Contains("m_playerEquipedVehicleName \"High-altitude drone Mk I\"", output);
 				Assert.Contains("m_playerEquipedVehicleThreatRating \"40\"", output);
 				Assert.Contains("m_playerBaseDefenseRating \"40\"", output);
 				Assert.Contains("m_intelCollectedPerHour \"300\"", output);
@@ -176,8 +176,8 @@ namespace Game.Tests
 					+ "click " + SettingsPopup + "m_btnHelp\nclick " + help + "m_btnNext\nshow\n---\nclick " + help + "m_btnDone\n"
 					+ "click " + SettingsPopup + "m_btnSupport\nclick " + support + "m_btnTechSupport\nshow\n---\nclick " + support + "m_btnForum\nwait 1\nshow\n", SkipFtue);
 				string[] shows = Shows(output);
-				Assert.Contains("m_musicToggleScript [button]\n        m_offObject\n        m_stateText \"key_off\"", shows[0]);
-				Assert.Contains("m_sfxToggleScript [button]\n        m_offObject\n        m_stateText \"key_off\"", shows[0]);
+				Assert.Contains("m_musicToggleScript [button]\n        m_offObject\n        m_stateText \"Off\"", shows[0]);
+				Assert.Contains("m_sfxToggleScript [button]\n        m_offObject\n        m_stateText \"Off\"", shows[0]);
 				Assert.Contains("m_lowQuality [off]\n      m_mediumQuality [off]\n      m_highQuality [on]", shows[0]);
 				Assert.Contains("m_lowSensitivity [on]\n      m_highSensitivity [off]\n      m_medSensitivity [off]", shows[0]);
 				Assert.Contains("Pip0 [off]\n        Pip1 [on]\n        Pip2 [off]", shows[0]);
@@ -198,7 +198,7 @@ namespace Game.Tests
 				Assert.Contains("m_lowQuality [on]", output);
 				Assert.Contains("m_mediumQuality [off]", output);
 				Assert.Contains("m_highSensitivity [on]", output);
-				Assert.Contains("m_musicToggleScript [button]\n        m_offObject\n        m_stateText \"key_off\"", output);
+				Assert.Contains("m_musicToggleScript [button]\n        m_offObject\n        m_stateText \"Off\"", output);
 			}
 		}
 

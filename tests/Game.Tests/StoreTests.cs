@@ -53,7 +53,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("Buybtn", output);
 				Assert.Contains("m_originalPrice \"Equipped\"", output);
 				Assert.Equal(140, game.Int("Player1PremiumCurrency"));
-				Assert.Contains("m_playerEquipedVehicleName \"key_veh_high2\"", game.Run("wait 2\nshow\nquit\n", ("GAME_SKIP_FTUE", "1")));
+				Assert.Contains("m_playerEquipedVehicleName \"High-altitude drone Mk II\"", game.Run("wait 2\nshow\nquit\n", ("GAME_SKIP_FTUE", "1")));
 			}
 		}
 
