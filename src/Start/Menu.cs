@@ -82,6 +82,13 @@ public static partial class Program
 			DoneButtonPopup done = Template<DoneButtonPopup>(name);
 			Btn(Child(done.gameObject, "m_btnDone"), done, "CloseCurrentPopup");
 		}
+		foreach (string[] texts in new[] { new[] { "HelpPopup", KeysForLocalization.KEY_Title_Help, KeysForLocalization.KEY_Content_Help },
+			new[] { "SupportButtonPopUp", KeysForLocalization.KEY_Title_Support, KeysForLocalization.KEY_Content_Support },
+			new[] { "CreditsButtonPopUp", KeysForLocalization.KEY_Title_About, KeysForLocalization.KEY_Content_Credits } })
+		{
+			Template<DoneButtonPopup>(texts[0]).m_titleForPopup.text = I2.Loc.ScriptLocalization.Get(texts[1]);
+			Template<DoneButtonPopup>(texts[0]).m_contentForPopup.text = I2.Loc.ScriptLocalization.Get(texts[2]);
+		}
 
 		ForceUpdatePopup update = Template<ForceUpdatePopup>("ForceUpdatePopup");
 		update.m_btnUpdate.transform.SetParent(update.m_forceUpdate.transform, false);
