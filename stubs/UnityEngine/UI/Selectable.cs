@@ -103,7 +103,10 @@ namespace UnityEngine.UI
 						m_IsOn = true;
 						m_Group.NotifyToggleOn(this);
 					}
-					onValueChanged.Invoke(m_IsOn);
+					if (m_IsOn == value)
+					{
+						onValueChanged.Invoke(m_IsOn);
+					}
 				}
 			}
 		}
