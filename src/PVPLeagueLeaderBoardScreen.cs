@@ -133,7 +133,7 @@ public class PVPLeagueLeaderBoardScreen : MonoBehaviour
 			{
 				Player.userName = userName = gamescores.you.name;
 
-				userScore = gamescores.you.rank.ToString();
+				userScore = gamescores.you.score.ToString();
 				if (gamescores.you.rank <= 0)
 				{
 					userRank = "--";

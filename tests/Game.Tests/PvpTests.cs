@@ -194,7 +194,7 @@ namespace Game.Tests
 		}
 
 		// The running league's leaderboard from the server's scores (Rival and ten more above the player): the top ten without the
-		// player, the player's rank; the toggle shows the near-me list, the five above and the player.
+		// player, the player's rank and score; the toggle shows the near-me list, the five above and the player.
 		[Fact]
 		public void F7_leaderboard_lists_the_top_ten_and_the_players_neighbours()
 		{
@@ -216,7 +216,7 @@ namespace Game.Tests
 					+ "PVPLeagueLeaderBoardScreen/toggleButton\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"));
 				string[] shows = output.Split("\nCanvas\n");
 				const string Row = "\n              ";
-				Assert.Contains("userName \"Captain1\"\n          userRank \"12\"", shows[1]);
+				Assert.Contains("userName \"Captain1\"\n          userRank \"12\"\n          userScore \"40\"", shows[1]);
 				Assert.Contains("m_rank \"1\"" + Row + "m_name \"Rival\"" + Row + "m_score \"500\"", shows[1]);
 				Assert.Contains("m_rank \"10\"" + Row + "m_name \"Ace2\"", shows[1]);
 				Assert.DoesNotContain("m_name \"Captain1\"", shows[1]);
