@@ -75,11 +75,11 @@ namespace Utils
 		}
 
 		/// <summary>
-		/// A purchase is accepted when the store returned a signed receipt for the product.
+		/// A purchase is accepted when the store returned a signed receipt whose details name the product bought.
 		/// </summary>
 		public static bool ProductVerification(string _productId, string _signedData, PurchaseDetails _details)
 		{
-			return !string.IsNullOrEmpty(_productId) && !string.IsNullOrEmpty(_signedData);
+			return !string.IsNullOrEmpty(_productId) && !string.IsNullOrEmpty(_signedData) && _details != null && _details.productId == _productId;
 		}
 	}
 }

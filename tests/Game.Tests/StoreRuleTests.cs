@@ -20,17 +20,19 @@ namespace Game.Tests
 			EngineHost.RunFor(5f);
 		}
 
+		// Paid purchases (the test's own call to billing; the unpaid ones are G5 and G6 in StoreTests). The purchase event is
+		// shared by every product: the pack is given only for a receipt that names it (one naming another product gives
+		// nothing); the gold slot gives its premium currency.
 		[Fact]
-		public void G6_Pack_and_gold_granted_only_when_billing_answers_paid_and_gacha_draws_only_pack_items()
+		public void G6_Pack_granted_only_for_a_paid_receipt_naming_it_and_gacha_draws_only_pack_items()
 		{
 			Boot();
 			PlayerProfile profile = GlobalManager.Get.m_playerProfile;
-			int grind = profile.Wallet.GrindCurrency;
 			PackPopUp pack = (PackPopUp)PopupController.Instance.ActivatePopup("PackPopup");
-			pack.BuyButton();
-			EngineHost.Step();
+			PurchasableItem starter = UnibillIAPManager.Instance.GetItemForKey("com.rg.shadowstrike2.starter_pack");
+			typeof(PackPopUp).GetMethod("OnPurchaseSuccessful", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pack,
+				new object[] { new Unibill.PurchaseEvent(starter, "{\"productId\":\"com.rg.shadowstrike2.gold_1\",\"orderId\":\"order.9\"}") });
 			Assert.False(profile.IsWeaponBought("mg_2_normal"));
-			Assert.Equal(grind, profile.Wallet.GrindCurrency);
 			Unibiller.SucceedNextPurchaseForTest();
 			pack.BuyButton();
 			EngineHost.Step();
@@ -38,16 +40,11 @@ namespace Game.Tests
 			Assert.True(profile.GetConsumableCount(TypeInfoScript.ConsumableType.LA_MISSILESTRIKE) > 0);
 			EngineHost.RunFor(1f);
 
-			// Gold: unpaid, nothing; paid (the test's own call to billing), the slot's premium currency.
 			int premium = profile.Wallet.PremiumCurrecny;
 			SmartIAPPopup iap = (SmartIAPPopup)PopupController.Instance.ActivatePopup("SmartIAPPopup");
 			iap.SetPopupInfo();
-			SmartIAPSlot gold = iap.scrollcontainer.Find("com.rg.shadowstrike2.gold_1").GetComponent<SmartIAPSlot>();
-			gold.BuyButton();
-			EngineHost.Step();
-			Assert.Equal(premium, profile.Wallet.PremiumCurrecny);
 			Unibiller.SucceedNextPurchaseForTest();
-			gold.BuyButton();
+			iap.scrollcontainer.Find("com.rg.shadowstrike2.gold_1").GetComponent<SmartIAPSlot>().BuyButton();
 			EngineHost.Step();
 			Assert.Equal(premium + 50, profile.Wallet.PremiumCurrecny);
 
