@@ -73,8 +73,9 @@ public class BaseUIController : MonoBehaviour
 	}
 
 	// Shows the child state named _stateName. _addToHistory: the state shown now is remembered for going back.
-	// _hideCurrent: the states shown now are hidden, else the new one is shown over them. skipEmptyingStack false: the
-	// history is emptied first. Switching to a state that is still shown under others hides the ones over it.
+	// _hideCurrent: the states shown now are hidden and the new one is shown afresh, else it is shown over them (a state
+	// still shown under others then stays as it is and the ones over it are hidden). skipEmptyingStack false: the history
+	// is emptied first.
 	public void SwitchState(string _stateName, bool _addToHistory = true, bool _hideCurrent = true, bool skipEmptyingStack = true)
 	{
 		GameObject _state = FindState(transform, _stateName);
@@ -92,7 +93,7 @@ public class BaseUIController : MonoBehaviour
 		{
 			m_stateHistory.Push(_current.name);
 		}
-		int _index = m_shownStates.IndexOf(_state);
+		int _index = _hideCurrent ? -1 : m_shownStates.IndexOf(_state);
 		int _keep = _index >= 0 ? _index + 1 : (_hideCurrent ? 0 : m_shownStates.Count);
 		for (int i = m_shownStates.Count - 1; i >= _keep; i--)
 		{

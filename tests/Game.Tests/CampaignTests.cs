@@ -99,6 +99,7 @@ namespace Game.Tests
 				string output = Run(game, slot + "click " + Mini + "/m_LockedContainer/m_UnlockBtn\nwait 1\nclick " + Mini + "/m_UpgradeDoneBtn\nwait 1\nshow\n");
 				Assert.Contains("m_UnlockConditionMsg \"Required level 2\"", output);
 				Assert.DoesNotContain("    MiniLoadOut\n", After(output, "AudioController"));
+				Assert.DoesNotContain("Get Anti-materiel rifle", After(output, "AudioController"));
 				JObject prefs = game.Prefs();
 				Assert.Equal(2, (int)prefs["ints"]["Player1PremiumCurrency"]);
 				Assert.Contains("amr_1_normal", prefs["strings"].ToString());
