@@ -54,12 +54,14 @@ namespace Game.Tests
 			Assert.Equal(100, data.PlayerDataManager.GetXPForLevel(1));
 			Assert.NotNull(data.GatchaDataManager.GetGatchaForKey("gatcha_1"));
 			Assert.NotNull(data.PacksDataManager.GetPackForKey("com.rg.shadowstrike2.starter_pack"));
+			Assert.All(data.WeaponDataManager.AllWeapons, w => Assert.NotEmpty(w.GetAllPropertyTypesForWeapon()));
 
 			WeaponData mg2 = data.WeaponDataManager.GetWeaponForKey("mg_2_normal");
 			GlobalManager.ItemCollection = null;
 			Assert.Equal(1500, mg2.Cost.GrindCurrency);
 			ZalreLia.PricingTool.PricingTool.Initialize(items => GlobalManager.ItemCollection = items);
 			Assert.Equal(1200, mg2.Cost.GrindCurrency);
+			Assert.Equal(10, mg2.Cost.PremiumCurrecny);
 			Assert.Equal(20f, mg2.GetDiscountForItem());
 			GlobalManager.ItemCollection = null;
 		}
