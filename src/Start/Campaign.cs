@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using DG.Tweening;
 using UnityEngine;
+using UnityEngine.ControlSystem;
 using UnityEngine.UI;
 
 // The start, MainUI scene: the map, the briefing, the mini-loadout, the consumables (issue 8).
