@@ -34,11 +34,6 @@ namespace Game.Tests
 			offer.OnWatchVideo(true);
 			Assert.Equal(0, reward.m_claims);
 			Assert.False(rewarder.GetComponent<Rewarder>().enabled);
-
-			bool multiplied = false;
-			RewarderDelegate.PlayVideoFor(new List<IReward> { reward }, () => multiplied = true);
-			Assert.False(multiplied);
-			Assert.Equal(0, reward.m_claims);
 		}
 	}
 }

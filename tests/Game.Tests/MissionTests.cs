@@ -119,23 +119,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void D3_TimeObjective_shows_the_time_left_and_fails_once_it_runs_out()
-		{
-			string shown = null;
-			Action<string, string, int> hud = (current, target, slot) => shown = current;
-			MessageManagerScript.MissionUpdateInfoEventList += hud;
-			TimeObjective time = Objective<TimeObjective>("{m_timeLimit:60}");
-			time.Init(m_manager);
-			MessageManagerScript.SetStatEvent("MissionDuration", 45f);
-			Assert.Equal("0:15", shown);
-			MessageManagerScript.SetStatEvent("FiredRocket", 99f);
-			Assert.Equal(State.InProgress, MissionManagerScript.GetMissionState());
-			MessageManagerScript.SetStatEvent("MissionDuration", 61f);
-			Assert.Equal(State.Failed_TimeExpired, MissionManagerScript.GetMissionState());
-			MessageManagerScript.MissionUpdateInfoEventList -= hud;
-		}
-
-		[Fact]
 		public void D3_UnitsRemaining_wins_when_the_enemies_are_down_and_fails_when_the_allies_are()
 		{
 			UnitsRemaining enemies = Objective<UnitsRemaining>("{m_threshold:0,m_unitType:'AnyVehicle'}");

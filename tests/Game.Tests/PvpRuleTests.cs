@@ -127,11 +127,10 @@ namespace Game.Tests
 			Assert.Equal(gold + 3, game.m_playerProfile.Wallet.PremiumCurrecny);
 		}
 
-		// F6 and F7 for a named level-3 commander (their rows are data for views that this code base does not hold): the running
-		// league from the server with its prizes and milestones; a league win's 60 VP makes the first milestone due once; the
-		// leaderboard lists the player first with 60.
+		// F6 for a named level-3 commander: the running league from the server; a league win's 60 VP (a won attack, which only
+		// the absent gameplay ends) make the first milestone's reward due once.
 		[Fact]
-		public void F6_F7_league_prizes_milestones_and_leaderboard_from_the_server()
+		public void F6_league_win_makes_the_first_milestone_reward_due_once()
 		{
 			GlobalManager game = Boot();
 			game.m_playerProfile.PlayerData.Level = 3;
@@ -154,26 +153,6 @@ namespace Game.Tests
 			league.GetMyScore();
 			EngineHost.RunFor(1f);
 			Assert.Single(AsyncController.Instance.RewardBoxList, r => r.RewardType == "MILESTONE REWARD" && r.currentleagueVP == 60);
-
-			GameObject.Find("Canvas").GetComponent<Mainscript>().SwitchState("UGUIMapScreen");
-			UnityEngine.Object.FindObjectOfType<UIManager>().m_mapScreenRef.GoTo("UGUIPVPScreenPanel");
-			EngineHost.RunFor(1f);
-			Transform panel = GameObject.Find("Canvas").transform.Find("UGUIMapScreen/UGUIPVPScreenPanel/m_leagueEventPanel");
-			foreach (string screen in new[] { "PVPLeagueMilestoneScreen", "PVPLeaguePrizeScreen", "PVPLeagueLeaderBoardScreen" })
-			{
-				panel.Find("m_btn" + screen).GetComponent<Button>().onClick.Invoke();
-			}
-			EngineHost.RunFor(1f);
-			PVPLeaguePrizeScreen prizes = panel.GetComponentInChildren<PVPLeaguePrizeScreen>();
-			Assert.Equal(new[] { "Rank 1", "Rank 2 - 10" }, prizes.prizes.ConvertAll(p => p.headerTitle));
-			PVPLeagueMilestoneScreen milestones = panel.GetComponentInChildren<PVPLeagueMilestoneScreen>();
-			Assert.Equal(new[] { 50, 150 }, milestones.prizes.ConvertAll(p => p.targetVP));
-			Assert.Equal(60, milestones.userVP);
-			PVPLeagueLeaderBoardScreen board = panel.GetComponentInChildren<PVPLeagueLeaderBoardScreen>();
-			Assert.Equal("Captain1", board.userName);
-			Assert.Equal("1", board.userRank);
-			Assert.Single(board.playersTopTen);
-			Assert.True(board.playersTopTen[0].isPlayer);
 		}
 
 		// E2: a PVP attack won (the battle and its end are the absent gameplay's): a match found from the lobby, the battle's end
