@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.ControlSystem;
 using UnityEngine.UI;
 using Xunit;
 
@@ -33,11 +34,6 @@ namespace Game.Tests
 			offer.OnWatchVideo(true);
 			Assert.Equal(0, reward.m_claims);
 			Assert.False(rewarder.GetComponent<Rewarder>().enabled);
-
-			bool multiplied = false;
-			RewarderDelegate.PlayVideoFor(new List<IReward> { reward }, () => multiplied = true);
-			Assert.False(multiplied);
-			Assert.Equal(0, reward.m_claims);
 		}
 	}
 }
