@@ -122,7 +122,7 @@ public static partial class Program
 		{
 			c.continueBtn = Btn(Child(result, "continueBtn"), c, "GoToPVP");
 			c.replayBtn = Btn(Child(result, "replayBtn"), c, "ButtonClickReplay");
-			c.videoAdBtn = Btn(Child(result, "videoAdBtn"), c, "OnVideoClick");
+			c.videoAdBtn = Btn(Child(result, "videoAdBtn", false), c, "OnVideoClick"); // hidden, as the scene held it: no ad to offer
 			c.videoshareBtn = Btn(Child(result, "videoshareBtn"), c, "VideoShareButtonClicked");
 			c.m_PVPRewardScreen = Add<PVPRewardScreen>(c.PVP_Container = Child(result, "PVP_Container", false), p =>
 			{
