@@ -32,6 +32,7 @@ public static partial class Program
 		{
 			m.m_uiManagerRef = ui;
 			m.m_missionIconGO = Child(missionIcon, "m_missionIconGO");
+			m.m_missionCompletedTickMark = Add<Image>(Child(missionIcon, "m_missionCompletedTickMark"), i => i.enabled = false).gameObject;
 			Add<DOTweenAnimation>(m.m_missionIconGO, a => a.id = "PopIn");
 		});
 		ui.m_mapScreenUIControllerRef = Screen<MapScreenUIController>(mapPanel, ui, m =>
