@@ -183,7 +183,12 @@ public static partial class Program
 			c.m_offertag = Add<OffertagHandler>(Child(template, "m_offertag", false));
 			if (c is WeaponContainer w)
 			{
-				w.m_stars = new GameObject[0];
+				// A star a level of the weapon's damage upgrades (as many as the upgrade popup's indicators), hidden until SetUpStars.
+				w.m_stars = new GameObject[5];
+				for (int i = 0; i < w.m_stars.Length; i++)
+				{
+					w.m_stars[i] = Add<Image>(Child(template, "m_stars" + i, false)).gameObject;
+				}
 			}
 		});
 		return template;
