@@ -99,6 +99,9 @@ namespace Game.Tests
 				Assert.Contains("missionText \"Mission failed\"\n    failedTextInfo \"Time ran out.\"\n    missionFailedbuttoncontainer\n      ReplayBtn [button]", Shown(output, 1));
 				Assert.Contains("UGUIResultScreenPanel", Shown(output, 2));
 				Assert.Contains("m_pveLoseText \"Time ran out.\"", Shown(output, 2));
+				// No video offer without an ad (pressed, it would leave continue off for good).
+				Assert.Contains("continueBtn [button]", Shown(output, 2));
+				Assert.DoesNotContain("videoAdBtn", Shown(output, 2));
 			}
 		}
 	
