@@ -69,8 +69,9 @@ public static partial class Program
 		{
 			c.m_slotTemplate = Template<BattleLogSlot>(battleLog, "BattleLogSlot", s =>
 			{
-				s.btnRevenge = Btn(Child(s.gameObject, "btnRevenge"), s, "ButtonRevenge").GetComponent<Button>();
-				s.btnView = Btn(Child(s.gameObject, "btnView"), s, "ButtonView").GetComponent<Button>();
+				// Both hidden: Populate shows the one that the battle offers.
+				s.btnRevenge = Btn(Child(s.gameObject, "btnRevenge", false), s, "ButtonRevenge").GetComponent<Button>();
+				s.btnView = Btn(Child(s.gameObject, "btnView", false), s, "ButtonView").GetComponent<Button>();
 			});
 		});
 

@@ -28,7 +28,7 @@ namespace Game.Tests
 			+ "click " + Popups + "OkPopup(Clone)/OkayBtn\nwait 1\nclick " + Popups + "SocialLoginNotificationPopup(Clone)/m_btnProceed\nwait 1\n";
 
 		// Another commander on the server with saved data (a copy of the player's own), and optionally a battle in which that
-		// commander attacked the player and won.
+		// commander attacked the player and lost (the player's defence won), then one in which it attacked and won.
 		static void Opponent(GameProcess game, bool attackedMe = false)
 		{
 			JObject server = Json(game, "rg_async_server.json");
@@ -37,6 +37,7 @@ namespace Game.Tests
 				["profileScores"] = new JObject { ["userName"] = "Rival", ["name"] = "Rival", ["x2"] = 120, ["x3"] = 300 } });
 			if (attackedMe)
 			{
+				((JArray)server["sessions"]).Add(new JObject { ["from_user"] = "Rival", ["to_user"] = me["userName"], ["result"] = 1, ["m_id"] = "s0" });
 				((JArray)server["sessions"]).Add(new JObject { ["from_user"] = "Rival", ["to_user"] = me["userName"], ["result"] = 0, ["from_score"] = 20,
 					["fromCustomData"] = "False_False_15", ["toCustomData"] = "False_False_15", ["m_id"] = "s1" });
 			}
@@ -136,8 +137,8 @@ namespace Game.Tests
 			}
 		}
 
-		// The battle log lists the battle in which Rival attacked and won; revenge sets up a match against Rival and opens the
-		// PVP consumables, and the battle can be taken revenge for only once.
+		// The battle log lists the battle in which Rival attacked and won, and a defence won (it offers a view only); revenge sets up a
+		// match against Rival and opens the PVP consumables, and the battle can be taken revenge for only once.
 		[Fact]
 		public void F5_battle_log_lists_the_attack_and_revenge_sets_up_the_match()
 		{
@@ -153,9 +154,10 @@ namespace Game.Tests
 				Assert.Contains("txtUsername \"Rival\"", shows[1]);
 				Assert.Contains("txtResult \"Attack won\"", shows[1]);
 				Assert.Contains("txtIntel \"-15\"", shows[1]);
+				Assert.Contains("BattleLogSlot(Clone)\n        btnView [button]\n        slotboarder\n        picboarder\n        OppPic\n        txtUsername \"Rival\"\n        txtResult \"Defence won\"", shows[1]);
 				Assert.Contains("UIGUIPVPConusmable", shows[2]);
 				Assert.Equal("PVP_Base_1", (string)game.Prefs()["strings"]["NextLevelToLoad"]);
-				Assert.True((bool)Json(game, "rg_async_server.json")["sessions"].First()["m_revenged"]);
+				Assert.True((bool)Json(game, "rg_async_server.json")["sessions"].Last()["m_revenged"]);
 			}
 		}
 
