@@ -45,7 +45,14 @@ public static partial class Program
 			GameObject destination = Child(level.gameObject, "DestinationPoint");
 			destination.transform.position = new Vector3(0f, 0f, 600f);
 			level.m_base = Child(level.gameObject, "Base").transform;
-			level.m_objectives.Add(Objective<KillObjective>("{m_unitToKill:'ShieldShip',m_killCount:1,m_isNeutralObj:true,m_descriptionKey:'key_obj_destroy_shields'}"));
+			// As many shield ships to destroy as the opponent's shield level puts in the base (the level controller spawns them).
+			KillObjective shields = Objective<KillObjective>("{m_unitToKill:'ShieldShip',m_isNeutralObj:true,m_descriptionKey:'key_obj_destroy_shields'}");
+			GlobalManager game = SingletonManager<GlobalManager>.Get;
+			foreach (BasePvPShipUpgradeData units in game.m_dataWarehouse.PvPProgressionManager.GetShieldDataFor(game.m_currentOpponentProfile.m_shieldUpgradeData.m_upgradeKey).m_BaseUIunitSpawnData)
+			{
+				shields.KillCount += units.m_Count;
+			}
+			level.m_objectives.Add(shields);
 			level.m_carrierTemplate = Unit(templates, "Carrier", TypeInfoScript.UnitType.None);
 			GameObject ship = Unit(level.m_carrierTemplate, "CarrierShip", TypeInfoScript.UnitType.CarrierShip);
 			Add<CarrierShip>(ship, c =>

@@ -105,8 +105,9 @@ namespace Game.Tests
 			}
 		}
 	
-		// A level-3 named commander and another one with saved data on the server (as the PVP tests seed them), then find
-		// match, attack, take-off: the PVP battle scene with the opponent's base built from the opponent's profile.
+		// A level-3 named commander (shield level 1: two shield ships) and another one with saved data on the server (as the PVP
+		// tests seed them), then find match, attack, take-off: the PVP battle scene with the opponent's base built from the
+		// opponent's profile, and as many shield ships to destroy as it has.
 		[Fact]
 		public void D4_the_pvp_battle_builds_the_opponents_base_and_its_quit_ends_the_attack()
 		{
@@ -120,6 +121,8 @@ namespace Game.Tests
 				prefs["ints"]["Player1Level"] = 3;
 				prefs["ints"]["Player1XP"] = 300;
 				prefs["ints"]["Player1IntelCurrency"] = 100;
+				prefs["ints"]["Player1ShieldUpgradeLevel"] = 1;
+				prefs["strings"]["Player1ShieldUpgrade"] = "ShieldUp_1_1";
 				prefs["ints"]["SS2GA.HAS_LOCAL_MODIFICATIONS"] = 1;
 				File.WriteAllText(prefsFile, prefs.ToString());
 				Run(game, ToPvp + "type " + Popups + "LoginPopup(Clone)/m_UsernameField Captain1\nclick " + Popups + "LoginPopup(Clone)/m_BtnOK\nwait 1\n"
@@ -136,7 +139,8 @@ namespace Game.Tests
 				Assert.Contains("UnitCount \"2\"", battle);
 				Assert.Contains("    Carrier\n      CarrierShip\n        m_ProfilePicture\n        m_ShieldEffect\n", battle);
 				Assert.Contains("    Destroyer1\n      DestroyerShip\n", battle);
-				Assert.Contains("    ShieldShip1\n", battle);
+				Assert.Contains("    ShieldShip1\n    ShieldShip2\n", battle);
+				Assert.Contains("Objective1 \"Shield ships destroyed 00/02\"", battle);
 				Assert.Contains("failedText \"Mission aborted\"", Shown(output, 2));
 				Assert.Contains("\nUIManager\n", Shown(output, 3));
 			}
