@@ -69,8 +69,9 @@ public static partial class Program
 		{
 			c.m_slotTemplate = Template<BattleLogSlot>(battleLog, "BattleLogSlot", s =>
 			{
-				s.btnRevenge = Btn(Child(s.gameObject, "btnRevenge"), s, "ButtonRevenge").GetComponent<Button>();
-				s.btnView = Btn(Child(s.gameObject, "btnView"), s, "ButtonView").GetComponent<Button>();
+				// Both hidden: Populate shows the one that the battle offers.
+				s.btnRevenge = Btn(Child(s.gameObject, "btnRevenge", false), s, "ButtonRevenge").GetComponent<Button>();
+				s.btnView = Btn(Child(s.gameObject, "btnView", false), s, "ButtonView").GetComponent<Button>();
 			});
 		});
 
@@ -122,7 +123,7 @@ public static partial class Program
 		{
 			c.continueBtn = Btn(Child(result, "continueBtn"), c, "GoToPVP");
 			c.replayBtn = Btn(Child(result, "replayBtn"), c, "ButtonClickReplay");
-			c.videoAdBtn = Btn(Child(result, "videoAdBtn"), c, "OnVideoClick");
+			c.videoAdBtn = Btn(Child(result, "videoAdBtn", false), c, "OnVideoClick"); // hidden, as the scene held it: no ad to offer
 			c.videoshareBtn = Btn(Child(result, "videoshareBtn"), c, "VideoShareButtonClicked");
 			c.m_PVPRewardScreen = Add<PVPRewardScreen>(c.PVP_Container = Child(result, "PVP_Container", false), p =>
 			{
