@@ -82,6 +82,13 @@ public static partial class Program
 			DoneButtonPopup done = Template<DoneButtonPopup>(name);
 			Btn(Child(done.gameObject, "m_btnDone"), done, "CloseCurrentPopup");
 		}
+		foreach (string[] texts in new[] { new[] { "HelpPopup", KeysForLocalization.KEY_Title_Help, KeysForLocalization.KEY_Content_Help },
+			new[] { "SupportButtonPopUp", KeysForLocalization.KEY_Title_Support, KeysForLocalization.KEY_Content_Support },
+			new[] { "CreditsButtonPopUp", KeysForLocalization.KEY_Title_About, KeysForLocalization.KEY_Content_Credits } })
+		{
+			Template<DoneButtonPopup>(texts[0]).m_titleForPopup.text = I2.Loc.ScriptLocalization.Get(texts[1]);
+			Template<DoneButtonPopup>(texts[0]).m_contentForPopup.text = I2.Loc.ScriptLocalization.Get(texts[2]);
+		}
 
 		ForceUpdatePopup update = Template<ForceUpdatePopup>("ForceUpdatePopup");
 		update.m_btnUpdate.transform.SetParent(update.m_forceUpdate.transform, false);
@@ -106,6 +113,14 @@ public static partial class Program
 		Btn(settings.m_lowQuality.gameObject, settings, "OnQualitySettingsChanged", "1");
 		Btn(settings.m_mediumQuality.gameObject, settings, "OnQualitySettingsChanged", "2");
 		Btn(settings.m_highQuality.gameObject, settings, "OnQualitySettingsChanged", "3");
+		foreach (Toggle[] set in new[] { new[] { settings.m_lowQuality, settings.m_mediumQuality, settings.m_highQuality }, new[] { settings.m_lowSensitivity, settings.m_medSensitivity, settings.m_highSensitivity } })
+		{
+			ToggleGroup group = Add<ToggleGroup>(settings.gameObject);
+			foreach (Toggle toggle in set)
+			{
+				toggle.group = group;
+			}
+		}
 		Btn(settings.m_EditUserNameObj, settings, "EventEditProfileButtonClick");
 		Btn(Child(settings.gameObject, "m_btnHelp"), settings, "EventHelpButtonClick");
 		Btn(Child(settings.gameObject, "m_btnSupport"), settings, "EventSupportButtonClick");
