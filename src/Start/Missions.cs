@@ -39,6 +39,7 @@ public static partial class Program
 	// A PVP attack: the opponent's base (templates the level controller copies), its shield ships to destroy, the intro camera.
 	static void BuildPvpBattle()
 	{
+		TutorialRival();
 		BuildBattle<PVPLevelController>(ClipID.PVP_INTRO, (level, cinematics) =>
 		{
 			GameObject templates = Child(level.gameObject, "Templates", false);

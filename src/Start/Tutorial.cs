@@ -35,18 +35,31 @@ public static partial class Program
 		return tutorial.gameObject;
 	}
 
-	// The tutorial's first battle (its first checkpoint, PVP_LEVEL_1, loads the PVP battle scene), as that scene held it: the
-	// tutorial's mission manager with the player's drone (which it keeps alive) and the scenery it hides later; the base is
-	// the one of the tutorial's rival, TutorialRival01 (its profile in Resources/Tutorial), built as for any opponent; the intro
-// camera's animation moves the intro's steps on.
-	static void TutorialBattle(PVPLevelController level, CinematicController cinematics)
+	// The tutorial's first battle: its first checkpoint, PVP_LEVEL_1, loads the PVP battle scene.
+	static bool InTutorialBattle()
 	{
 		TutorialManager tutorial = SingletonManager<TutorialManager>.Get;
-		if (tutorial == null || tutorial.CurrentState() >= TutorialManager.TutorialState.PVP_LEVEL_2)
+		return tutorial != null && tutorial.CurrentState() < TutorialManager.TutorialState.PVP_LEVEL_2;
+	}
+
+	// The tutorial battle's opponent: the tutorial's rival, TutorialRival01 (its profile in Resources/Tutorial), whose base
+	// the scene builds as for any opponent.
+	static void TutorialRival()
+	{
+		if (InTutorialBattle())
+		{
+			GlobalManager.Get.m_currentOpponentProfile = DataSaveUtility.Instance.Create<PlayerProfile>(Resources.Load<TextAsset>("Tutorial/TutorialRival01").text);
+		}
+	}
+
+	// What the PVP battle scene held for the tutorial's first battle: the tutorial's mission manager with the player's drone
+	// (which it keeps alive) and the scenery it hides later; the intro camera's animation moves the intro's steps on.
+	static void TutorialBattle(PVPLevelController level, CinematicController cinematics)
+	{
+		if (!InTutorialBattle())
 		{
 			return;
 		}
-		GlobalManager.Get.m_currentOpponentProfile = DataSaveUtility.Instance.Create<PlayerProfile>(Resources.Load<TextAsset>("Tutorial/TutorialRival01").text);
 		Add<TutorialMissionManager>(Child(level.gameObject, "TutorialMissionManager"), t =>
 		{
 			t.m_PlayerDroneControllerScript = cinematics.transform.parent.Find("PlayerDrone").GetComponent<PlayerDroneControllerScript>();
