@@ -23,7 +23,7 @@ namespace Game.Tests
 		}
 
 		// What the n-th show printed (from 1).
-		static string Shown(string output, int n)
+		internal static string Shown(string output, int n)
 		{
 			return System.Text.RegularExpressions.Regex.Split("\n" + output, "\nAudioController[^\n]*\n")[n];
 		}

@@ -15,12 +15,6 @@ namespace Game.Tests
 			EngineHost.Reset();
 		}
 
-		// What the n-th show printed (from 1).
-		static string Shown(string output, int n)
-		{
-			return System.Text.RegularExpressions.Regex.Split("\n" + output, "\nAudioController[^\n]*\n")[n];
-		}
-
 		// A new player's first start (no GAME_SKIP_FTUE) loads the tutorial's first checkpoint: its battle on the tutorial rival's
 		// base. The intro's steps show their texts; a tap shows the skip message, a second skips to the indicators, and the steps
 		// go on to the shield ship, which only the missing gameplay destroys. A restart resumes the saved checkpoint.
@@ -30,18 +24,18 @@ namespace Game.Tests
 			using (GameProcess game = new GameProcess())
 			{
 				string output = game.Run("wait 5\nshow\ntap\nshow\ntap\nwait 10\nshow\nquit\n");
-				Assert.Contains("  TutorialMissionManager\n", Shown(output, 1));
-				Assert.Contains("    ShieldShip1\n", Shown(output, 1));
-				Assert.Matches("FTUETutorialPopUp\\(Clone\\)\n      m_InformationContainer\n        MessageText \"(Commander, an enemy base|That is the enemy carrier)", Shown(output, 1));
-				Assert.DoesNotContain("m_TapToSkipIntro", Shown(output, 1));
-				Assert.Contains("m_TapToSkipIntro\n        Text \"Skip\"", Shown(output, 2));
-				Assert.Contains("MessageText \"Destroy the shield ship to bring the shield down.\"", Shown(output, 3));
-				Assert.DoesNotContain("m_TapToSkipIntro", Shown(output, 3));
+				Assert.Contains("  TutorialMissionManager\n", MissionJobTests.Shown(output, 1));
+				Assert.Contains("    ShieldShip1\n", MissionJobTests.Shown(output, 1));
+				Assert.Matches("FTUETutorialPopUp\\(Clone\\)\n      m_InformationContainer\n        MessageText \"(Commander, an enemy base|That is the enemy carrier)", MissionJobTests.Shown(output, 1));
+				Assert.DoesNotContain("m_TapToSkipIntro", MissionJobTests.Shown(output, 1));
+				Assert.Contains("m_TapToSkipIntro\n        Text \"Skip\"", MissionJobTests.Shown(output, 2));
+				Assert.Contains("MessageText \"Destroy the shield ship to bring the shield down.\"", MissionJobTests.Shown(output, 3));
+				Assert.DoesNotContain("m_TapToSkipIntro", MissionJobTests.Shown(output, 3));
 				Assert.Contains("\"state\":100,", (string)game.Prefs()["strings"]["Player1PlayerTutorialState"]);
 
 				output = game.Run("wait 5\nshow\nquit\n");
-				Assert.Contains("  TutorialMissionManager\n", Shown(output, 1));
-				Assert.Matches("MessageText \"(Commander, an enemy base|That is the enemy carrier)", Shown(output, 1));
+				Assert.Contains("  TutorialMissionManager\n", MissionJobTests.Shown(output, 1));
+				Assert.Matches("MessageText \"(Commander, an enemy base|That is the enemy carrier)", MissionJobTests.Shown(output, 1));
 			}
 		}
 
