@@ -86,8 +86,9 @@ public static partial class Program
 			new[] { "SupportButtonPopUp", KeysForLocalization.KEY_Title_Support, KeysForLocalization.KEY_Content_Support },
 			new[] { "CreditsButtonPopUp", KeysForLocalization.KEY_Title_About, KeysForLocalization.KEY_Content_Credits } })
 		{
-			Template<DoneButtonPopup>(texts[0]).m_titleForPopup.text = I2.Loc.ScriptLocalization.Get(texts[1]);
-			Template<DoneButtonPopup>(texts[0]).m_contentForPopup.text = I2.Loc.ScriptLocalization.Get(texts[2]);
+			DoneButtonPopup popup = Template<DoneButtonPopup>(texts[0]);
+			popup.m_titleForPopup.text = I2.Loc.ScriptLocalization.Get(texts[1]);
+			popup.m_contentForPopup.text = I2.Loc.ScriptLocalization.Get(texts[2]);
 		}
 
 		ForceUpdatePopup update = Template<ForceUpdatePopup>("ForceUpdatePopup");
