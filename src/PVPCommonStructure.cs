@@ -157,7 +157,7 @@ public class PVPUpgradeUIButton : UpgradeFillBar{
     {
         UpdateFillBar(data);
 		button.interactable = upgradeInteraction;
-		upgradeNametxt.text = data.key;
+		upgradeNametxt.text = ScriptLocalization.Get(data.key);
 		upgradeStatustxt.text = data.threatRatingstringRatio;
 	}
 

@@ -122,6 +122,11 @@ public static partial class Program
 				toggle.group = group;
 			}
 		}
+		settings.m_lowQualitytxt.text = settings.m_lowSensitivitytxt.text = "Low";
+		settings.m_medQualitytxt.text = settings.m_medSensitivitytxt.text = "Medium";
+		settings.m_highQualitytxt.text = settings.m_highSensitivitytxt.text = "High";
+		settings.m_leftFireText.text = "Left";
+		settings.m_rightFireText.text = "Right";
 		Btn(settings.m_EditUserNameObj, settings, "EventEditProfileButtonClick");
 		Btn(Child(settings.gameObject, "m_btnHelp"), settings, "EventHelpButtonClick");
 		Btn(Child(settings.gameObject, "m_btnSupport"), settings, "EventSupportButtonClick");

@@ -108,7 +108,7 @@ namespace Game.Tests
 			{
 				string output = Resume(game, Level4, ToGrind + "click " + Brief
 					+ "/m_WeaponSlot2/m_WeaponMiniLoadOutButton\nwait 1\nclick " + Mini + "/m_BuyContainer/m_BuyBtn\nwait 1\nshow\n");
-				Assert.Contains("m_BuyWeaponDescMsg \"key_amr_1_desc\"", output);
+				Assert.Contains("m_BuyWeaponDescMsg \"A long-range rifle that pierces armour.\"", output);
 				Assert.Contains("m_playerGrindCurrency \"200\"", After(output, "AudioController"));
 				Assert.Contains("amr_1_normal", game.Prefs()["strings"].ToString());
 			}

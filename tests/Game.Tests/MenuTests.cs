@@ -180,6 +180,7 @@ namespace Game.Tests
 				Assert.Contains("m_sfxToggleScript [button]\n        m_offObject\n        m_stateText \"Off\"", shows[0]);
 				Assert.Contains("m_lowQuality [off]\n      m_mediumQuality [off]\n      m_highQuality [on]", shows[0]);
 				Assert.Contains("m_lowSensitivity [on]\n      m_highSensitivity [off]\n      m_medSensitivity [off]", shows[0]);
+				Assert.Contains("m_leftFireText \"Left\"\n      m_rightFireText \"Right\"\n      m_lowSensitivitytxt \"Low\"", shows[0]);
 				Assert.Contains("Pip0 [off]\n        Pip1 [on]\n        Pip2 [off]", shows[0]);
 				Assert.Contains("m_titleForPopup \"Help\"\n      m_contentForPopup \"Pick a mission", shows[0]);
 				Assert.Contains("SupportButtonPopUp(Clone)\n      m_titleForPopup \"Support\"\n      m_contentForPopup \"Write to us", shows[1]);
