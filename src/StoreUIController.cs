@@ -72,11 +72,15 @@ public class StoreUIController : BaseUIController
 		m_btnInstigator.ButtonPressEvent += OnBuy;
 	}
 
-	// What buying _item costs: the price on its buy button (else its cost), as the pricing tool's record gives it (the
-	// briefing and the mini-loadout charge the same).
+	// What buying _item costs: the price on its buy button (else its cost), less the discount.
 	protected CurrencyItem GetBuyCurrencyForItem(PaidObjectData _item)
 	{
-		return _item == m_buyItem ? m_buyPrice : _item.Cost.GetNonZeroCurrency();
+		CurrencyItem _price = _item == m_buyItem ? m_buyPrice : _item.Cost.GetNonZeroCurrency();
+		if (!_item.IsItemOnDiscount())
+		{
+			return _price;
+		}
+		return new CurrencyItem(_price.type, (int)(_price.value - _price.value * (0.01 * _item.GetDiscountForItem())));
 	}
 
 	// An item sold only in a pack or a gacha crate (or won in an event): the button names where, and goes there.

@@ -278,21 +278,21 @@ namespace Game.Tests
 		{
 			using (GameProcess game = new GameProcess())
 			{
-				// The trial needs every other slot of the vehicle armed: the rifle first, from the mini-loadout.
-				Run(game, ToBriefing + "click " + Brief + "/m_WeaponSlot2/m_WeaponMiniLoadOutButton\nwait 1\nclick " + Mini + "/m_LockedContainer/m_UnlockBtn\nwait 1\n");
-				JObject prefs = game.Prefs();
-				Level4(prefs);
-				prefs["ints"]["Player1GrindCurrency"] = 3000;
-				prefs["ints"]["Player10MissionCount"] = 1;
-				prefs["strings"]["Player10Mission0"] = "t1_tbb";
-				game.SavePrefs(prefs);
+				// The trial played, its weapon (the rifle, for the slot that the drone has empty) not bought.
 				string tbb = "click " + Map + "/MapPanel/m_contentToMooveForZoom/t1_tbb\n";
-				string output = game.Run(ToMap + tbb + tbb + "wait 1\nshow\nclick " + Brief + "/m_tbbWeaponNotPurPanel/m_btnBuyWeapon\nwait 1\nshow\nquit\n",
-					("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1"));
-				Assert.Contains("m_weaponTBBName \"Get Machine gun\"", output);
-				Assert.Contains("m_weaponFulltUpgradeText \"Fully upgraded Machine gun\"", After(output, "AudioController"));
-				Assert.Equal(1800, (int)game.Prefs()["ints"]["Player1GrindCurrency"]);
-				Assert.Contains("mg_2_normal", game.Prefs()["strings"].ToString());
+				string output = Resume(game, prefs =>
+				{
+					Level4(prefs);
+					prefs["ints"]["Player1GrindCurrency"] = 3000;
+					prefs["ints"]["Player10MissionCount"] = 1;
+					prefs["strings"]["Player10Mission0"] = "t1_tbb";
+				}, ToMap + tbb + tbb + "wait 1\nshow\nclick " + Brief + "/m_tbbWeaponNotPurPanel/m_btnBuyWeapon\nwait 1\nclick " + Brief + "/m_btnLaunchVehicle\nwait 1\nshow\n");
+				Assert.Contains("m_WeaponSlot1eName \"Anti-materiel rifle\"", output);
+				Assert.Contains("m_weaponTBBName \"Get Anti-materiel rifle\"", output);
+				Assert.Contains("m_currencyValue \"800\"", output);
+				Assert.Contains("m_AttackButton [button]", After(output, "AudioController"));
+				Assert.Equal(2200, (int)game.Prefs()["ints"]["Player1GrindCurrency"]);
+				Assert.Contains("amr_1_normal", game.Prefs()["strings"].ToString());
 			}
 		}
 	}

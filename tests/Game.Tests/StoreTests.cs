@@ -62,17 +62,17 @@ namespace Game.Tests
 		{
 			using (GameProcess game = new GameProcess())
 			{
-				// A weapon with an upgrade (its row shows a star for it) at the level that it needs.
+				// A weapon with an upgrade (its row shows a star for it) at the level that it needs; one on sale costs the sale price.
 				game.Seed(("Player1GrindCurrency", 5000), ("Player1PremiumCurrency", 5), ("Player1Level", 2), ("Player1XP", 100));
 				string output = Run(game, "click " + Store + "StoreDefaultScreen/BottomBar/Content/key_store_weapons\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/AMR\nwait 1\n"
 					+ "click " + Store + "WeaponScreen/BuyButton/Buybtn\nshow\nclick " + Store + "WeaponScreen/m_doneButton\nclick " + Store + "StoreNavigationScreen/BottomBar/Content/Machinegun\n"
-					+ "click " + Store + "WeaponScreen/BuyButton/TextBtn\nshow\n");
-				Assert.Equal(4200, game.Int("Player1GrindCurrency"));
-				Assert.Equal(5, game.Int("Player1WeaponCount"));
+					+ "click " + Store + "WeaponScreen/BottomBar/Content/mg_2_normal\nclick " + Store + "WeaponScreen/BuyButton/Discntbtn\nclick " + Store + "WeaponScreen/BuyButton/TextBtn\nshow\n");
+				Assert.Equal(5000 - 800 - 960, game.Int("Player1GrindCurrency"));
+				Assert.Equal(6, game.Int("Player1WeaponCount"));
 				Assert.Contains("amr_1_normal [button]\n            m_stars0\n", output);
 				Assert.Contains("[audio \"levelup\" playing 1]", output);
 				Assert.Contains("m_upgradeName \"Damage\"", output);
-				Assert.Contains("m_nextUValue \" 12\"", output);
+				Assert.Contains("m_nextUValue \" 18\"", output);
 			}
 		}
 
