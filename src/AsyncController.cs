@@ -1758,7 +1758,7 @@ public class AsyncController
     {
         foreach (LeagueReward lr in rewardBoxList)
         {
-            if (lr.data.league.id == leagueid)
+            if (lr.data != null && lr.data.league.id == leagueid)
             {
                 return true;
             }
