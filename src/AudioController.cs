@@ -312,7 +312,7 @@ public class AudioController : MonoBehaviour {
 			{
 				CurPlayingIndex=i;
 			}
-			if(MusicAudioSource[i].clip==null && MusicAudioSource[i].clip!=null && MusicAudioSource[i].clip.name==clip.name)
+			if(clip!=null && MusicAudioSource[i].isPlaying && MusicAudioSource[i].clip!=null && MusicAudioSource[i].clip.name==clip.name)
 			{
 				AlreadyPlayingIndex=i;
 				break;
@@ -612,7 +612,7 @@ public class AudioController : MonoBehaviour {
     {
         if (bClear)
         {
-            ClearVOAudio(false);
+            FtueVOAudioDict.Clear();
         }
         if (_ftueVO != null)
         {
