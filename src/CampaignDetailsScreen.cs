@@ -131,6 +131,8 @@ public class CampaignDetailsScreen : BaseUIController
     {
         GlobalManager.Get.EntryScreenforIapRGA = "PVE_Miniloadout";
         PopulateVehiclesForReqVehicleType();
+        if (m_currentIndexOfAllVehicles >= m_AllVehiclesForReqVehicleType.Count)
+            m_currentIndexOfAllVehicles = 0;
         MessageManagerScript.WeaponUpgradeCompleteEventList += OnUpgradeComplete;
 
         base.OnEnable();
@@ -266,7 +268,7 @@ public class CampaignDetailsScreen : BaseUIController
 
                         for (int j = 0; j < m_AllVehiclesForReqVehicleType[m_currentIndexOfAllVehicles].WeaponsSlots.Count; j++)
                         {
-                            if (TutorialManager.Get != null)
+                            if (TutorialManager.Get != null && m_WeaponSlotsUIOfVehicle[j].m_WeaponMiniLoadOutButton != null)
                             {
                                 StartStopTweenAnimation(m_WeaponSlotsUIOfVehicle[j].m_buttonCTA, true);
                                 ChangeImageColor(m_WeaponSlotsUIOfVehicle[j].m_WeaponMiniLoadOutButton.image, ColorManager.Get.Red_Color);
@@ -845,10 +847,10 @@ public class CampaignDetailsScreen : BaseUIController
 
         if (!string.IsNullOrEmpty(GlobalManager.Get.m_CurrentSelectedMission.VehicleToTry))
         {
-            m_weaponOrVehiclefeatureInfo.text = ScriptLocalization.Get(m_AllVehiclesForReqVehicleType[m_currentIndexOfAllVehicles].VehicleDesc);
+            m_weaponOrVehiclefeatureInfo.text = ScriptLocalization.Get(GlobalManager.Get.m_dataWarehouse.VehicleDataManager.GetVehicleForKey(GlobalManager.Get.m_CurrentSelectedMission.VehicleToTry).VehicleDesc);
         }
 
-        m_TBBVehicleName.text = ScriptLocalization.Get(m_AllVehiclesForReqVehicleType[m_currentIndexOfAllVehicles].Name);
+        m_TBBVehicleName.text = ScriptLocalization.Get(string.IsNullOrEmpty(GlobalManager.Get.m_CurrentSelectedMission.VehicleToTry) ? m_AllVehiclesForReqVehicleType[m_currentIndexOfAllVehicles].Name : GlobalManager.Get.m_dataWarehouse.VehicleDataManager.GetVehicleForKey(GlobalManager.Get.m_CurrentSelectedMission.VehicleToTry).Name);
         m_TBBVehicleThreatRating.text = GlobalManager.Get.GetCurrentThreatRatingForLoadout().ToUnit();
         SetVehicleWeaponForMission();
     }
@@ -1028,6 +1030,7 @@ public class CampaignDetailsScreen : BaseUIController
             }
             SendRGAForGrindTimerUnlock();
         }
+        SetAllUIInfo();
     }
 
     void VehicleNotBoughtUI()
