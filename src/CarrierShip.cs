@@ -51,6 +51,7 @@ public class CarrierShip : MonoBehaviour {
     m_Health = GetComponent<HealthScript>();
     if (m_Health) {
       m_Health.DamageCausedByEventList += OnDamageCausedBy;
+      m_Health.DiedEventList += OnDied;
     }
 
     if (SingletonManager<TutorialManager>.Get != null) {
