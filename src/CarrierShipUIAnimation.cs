@@ -31,11 +31,11 @@ public class CarrierShipUIAnimation : TurretInfoDB,BaseUIAnimationInterface
             }
         }
 
-        for (int i = 0; i < list.Count - 1; i++)
+        for (int i = 0; i < carrierUIdata.Count - 1; i++)
         {
             carrierUIdata[i].nextData = carrierUIdata[i + 1];
         }
-        for (int i = list.Count - 1; i > 0; i--)
+        for (int i = carrierUIdata.Count - 1; i > 0; i--)
         {
             carrierUIdata[i].previousData = carrierUIdata[i - 1];
         }
