@@ -222,6 +222,7 @@ public class CinematicController : MonoBehaviour
         while (clip == null)
         {
             yield return clip;
+            clip = Utils.UtilityClass.Load<GameObject>(path);
         }
 
         m_CinematicConfig[index].m_ClipPrefab = clip;
