@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 [Serializable]
 public class PaidObjectData : ObjectData
@@ -169,7 +170,11 @@ public class PaidObjectData : ObjectData
 
 		if (item != null)
 		{
-			return (float.Parse(item.Discount));
+			float discount;
+			if (float.TryParse(item.Discount, NumberStyles.Float, CultureInfo.InvariantCulture, out discount))
+			{
+				return discount;
+			}
 		}
 		return 0;
 	}
