@@ -34,11 +34,11 @@ public class DestroyerShipUIAnimation : TurretInfoDB, BaseUIAnimationInterface
             }
         }
 
-        for (int i = 0; i < list.Count - 1; i++)
+        for (int i = 0; i < destroyershipUIdata.Count - 1; i++)
         {
             destroyershipUIdata[i].nextData = destroyershipUIdata[i + 1];
         }
-        for (int i = list.Count - 1; i > 0; i--)
+        for (int i = destroyershipUIdata.Count - 1; i > 0; i--)
         {
             destroyershipUIdata[i].previousData = destroyershipUIdata[i - 1];
         }
