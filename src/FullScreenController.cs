@@ -35,6 +35,9 @@ public class FullScreenController : StoreUIController
     {
         this.m_haImage.SetActive(true);
         this.m_laImage.SetActive(true);
+        this.m_totalThreatRating.gameObject.SetActive(true);
+        this.m_maxThreatlabel.SetActive(true);
+        this.m_maxedThreatlabel.SetActive(false);
 
         base.OnDisable();
     }
