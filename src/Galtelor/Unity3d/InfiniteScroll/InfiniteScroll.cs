@@ -138,7 +138,7 @@ namespace Galtelor.Unity3d.InfiniteScroll
 		public IEnumerable DataSource
 		{
 			set {
-				if(value.Equals(_dataSource)) return;
+				if(object.Equals(value, _dataSource)) return;
 				SetObservableCollectionSupport(value);
 				SetDataSource(value);
 			}
@@ -353,6 +353,13 @@ namespace Galtelor.Unity3d.InfiniteScroll
 
 		public void Awake() {
 			Init();
+		}
+
+		public void OnDestroy() {
+			var currentObservable = DataSource as INotifyCollectionChanged;
+			if(currentObservable != null) {
+				currentObservable.CollectionChanged -= DatasourceCollectionChanged;
+			}
 		}
 
 		public void OnEnable() {
