@@ -577,7 +577,7 @@ public class GlobalManager : SingletonManager<GlobalManager>
             return;
         }
         m_inGamePlayerVehicle = GetPlayerEquippedVehicleByType(GetLastUsedVehicleType());
-        m_inGamePlayerWeapons = GetCurrentEquippedWeapons();
+        m_inGamePlayerWeapons = new List<WeaponData>(GetCurrentEquippedWeapons());
 
         ZalreLiaLogs.Log("RGPLUGIN :OFFLINE :Step 1 Exec Success");
 
@@ -1000,9 +1000,9 @@ public class GlobalManager : SingletonManager<GlobalManager>
 		}
 		
 		m_inGamePlayerVehicle = GetPlayerEquippedVehicleByType(_vehicleType);
-		m_inGamePlayerWeapons = GetCurrentEquippedWeapons();
-		
 		RefreshVehicleWeaponLoadout();
+		
+		m_inGamePlayerWeapons = new List<WeaponData>(m_currentVehicleEquippedWeaponsData);
 	}
 
 	public void SetInGamePlayerVehicle(eVehicleType _type)
@@ -1012,8 +1012,8 @@ public class GlobalManager : SingletonManager<GlobalManager>
 
 	public void SetInGamePlayerWeapons()
 	{
-		m_inGamePlayerWeapons = GetCurrentEquippedWeapons();
 		RefreshVehicleWeaponLoadout();
+		m_inGamePlayerWeapons = new List<WeaponData>(m_currentVehicleEquippedWeaponsData);
 	}
 
 	public void SetLastUsedVehicleType(eVehicleType _lastUsedVehicle)
