@@ -464,9 +464,14 @@ public class InboxScreenController : PopUp {
         PopupController.Instance.DeactivatePopup();
     }
     public void ResetRewardsUI() {
+        foreach (Transform child in m_parentContentPanel.transform) {
+            if (child != m_rewardPanel.transform && child.gameObject != m_noNewMessagesPanel) {
+                Destroy(child.gameObject);
+            }
+        }
+        MessageManagerScript.InboxInitialisedEventList -= SetupInboxRewards;
+        MessageManagerScript.InboxInitialisedEventList += SetupInboxRewards;
         GetInbox();
-
-        SetupInboxRewards();
     }
     public void OpenPrevMessage(RewardsContainer a_container){
         int _assignedIndex = 0;
