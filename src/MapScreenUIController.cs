@@ -306,7 +306,7 @@ public class MapScreenUIController : BaseUIController
             {
                 PopulateListOfMissionOnScreen(m_tierMiniBossMissions);
                 PopulateListOfMissionOnScreen(m_tierBossMission);
-                if (_tierIndex > 1)
+                if (_tierIndex > 1 && SingletonManager<GlobalManager>.Get.m_playerProfile.PlayerData.Level < 4)
                 {
                     PopulateListOfGrindMissions(m_tierGrindMissions);
                     PopulateListOfMissionOnScreen(m_tierTryBeforeBuyMission);
@@ -323,7 +323,7 @@ public class MapScreenUIController : BaseUIController
             {
                 PopulateListOfMissionOnScreen(m_tierMiniBossMissions);
                 PopulateListOfMissionOnScreen(m_tierBossMission);
-                if (_tierIndex > 1)
+                if (_tierIndex > 1 && SingletonManager<GlobalManager>.Get.m_playerProfile.PlayerData.Level < 4)
                 {
                     PopulateListOfGrindMissions(m_tierGrindMissions);
                     PopulateListOfMissionOnScreen(m_tierTryBeforeBuyMission);
@@ -534,6 +534,7 @@ public class MapScreenUIController : BaseUIController
                     MapMoveToPosition(GameObject.Find(SingletonManager<GlobalManager>.Get.m_dataWarehouse.MissionDataManager.GetMissionForKey(missionKey, SingletonManager<GlobalManager>.Get.m_currentSeledtedTier).SpawnPositionGOName), m_zoomOutForCenterPoistionOffSet);
                     return;
                 }
+                m_disableMapZoomOnStart = false;
                 return;
             }
         }
@@ -579,7 +580,7 @@ public class MapScreenUIController : BaseUIController
             m_disableMapZoomOnStart = false;
             MapMoveToPosition(GameObject.Find(allAvailableMissions[0].SpawnPositionGOName), m_zoomOutForCenterPoistionOffSet);
         }
-        else
+        else if (m_randomHALAGrindKey != null)
         {
             m_disableMapZoomOnStart = true;
             GameObject.Find(m_randomHALAGrindKey).GetComponent<Toggle>().isOn = true;
