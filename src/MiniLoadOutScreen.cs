@@ -533,6 +533,7 @@ public class MiniLoadOutScreen : BaseUIController {
 			break;
 		case WeaponStatus.EXCLUSIVE:
 			m_DoneBtn.gameObject.SetActive (true);
+			LoadWeaponUpgrades (false);
 			m_StatsContainer.gameObject.SetActive (false);
 			m_BuyContainer.gameObject.SetActive (false);
 			m_LockedContainer.gameObject.SetActive (false);
