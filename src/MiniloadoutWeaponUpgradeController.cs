@@ -69,6 +69,7 @@ public class MiniloadoutWeaponUpgradeController : MonoBehaviour {
 				m_allUpgrades.Add (go);
 				}
 
+				m_allUpgrades [j].SetActive (true);
 				MiniloadoutWeaponUpgrade upgradeScript = m_allUpgrades [j].GetComponent<MiniloadoutWeaponUpgrade> ();
 				if (upgradeScript) {
 					upgradeScript.m_parentGO = this;
@@ -76,6 +77,9 @@ public class MiniloadoutWeaponUpgradeController : MonoBehaviour {
 				}
 			upgradeScript.Initialize ();
 			}
+		for (int k = allTypes.Count; k < m_allUpgrades.Count; k++) {
+			m_allUpgrades [k].SetActive (false);
+		}
 		StartCoroutine (MoveDivider ());
 	}
 	IEnumerator MoveDivider()
