@@ -128,7 +128,7 @@ public class MissionObjectiveBase : ScriptableObject
 		if (null != _missionManager) {
 			m_missionManager = _missionManager;
 		}
-		if(m_showInHUD)
+		if(m_showInHUD && null != _missionManager)
 		{
 			m_hudIndexValue = _missionManager.HudSlotIndex;
 		}
