@@ -68,7 +68,7 @@ public class NotificationManager
 
         m_showNotification = new Dictionary<eNotificationPlaces, bool>();
         LoadAllData();
-        m_itemsOnSaleList = GetItemsOfInterest();
+        m_itemsOnSaleList = GetItemsOfInterest() ?? new List<Item>();
         PopulateShowData();
 
         if (ZalreLia.InboxSystem.InboxSystem.GetNewRewardCount() > 0)
