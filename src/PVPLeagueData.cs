@@ -376,7 +376,7 @@ public class PVPLeagueData
 	public string GetLeagueRemainingTime()
 	{
 		TimeSpan time = TimeSpan.FromSeconds (currentSelectedleague.timeRemaining);
-		return time.Days+ ":"+ time.Minutes+":" +time.Seconds;
+		return time.Days+ ":"+ time.Hours+ ":"+ time.Minutes+":" +time.Seconds;
 	}
 
 	public static EVENT_TYPE GetEventType(RG_League league)
