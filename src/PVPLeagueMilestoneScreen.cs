@@ -74,6 +74,7 @@ public class PVPLeagueMilestoneScreen : MonoBehaviour
 	}
 	void OnEnable()
 	{
-		AsyncController.Instance.Currentleaguedata.SendLeagueRGA("Milestones");
+		if (AsyncController.Instance.Currentleaguedata != null)
+			AsyncController.Instance.Currentleaguedata.SendLeagueRGA("Milestones");
 	}
 }
