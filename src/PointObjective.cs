@@ -105,6 +105,7 @@ public class PointObjective : MissionObjectiveBase
 		nearest = defaultRadius;
 
 		List<GameObject> _keys = new List<GameObject> ();
+		int _rescuedBefore = AlliesRescued.Count;
 
 		foreach (Transform _point in m_points) {
 			radius = defaultRadius;
@@ -146,7 +147,7 @@ public class PointObjective : MissionObjectiveBase
 							nearest = _distance;
 						}
 					}
-					if (m_deactivateUnitAtPoint == true) {
+					if (m_deactivateUnitAtPoint == true && ((int)m_unitType & (int)TypeInfoScript.UnitTypeOf(_collider.gameObject)) > 0) {
 						_collider.gameObject.SendMessage ("OnSuicide", SendMessageOptions.DontRequireReceiver);
 					}
 				}
@@ -154,12 +155,12 @@ public class PointObjective : MissionObjectiveBase
 		}
 		if(sendStatEvents) {
 			if(IsAllies) {
-				MessageManagerScript.IncStatEvent(_key.ToString(),AlliesRescued.Count);
+				MessageManagerScript.IncStatEvent(_key.ToString(),AlliesRescued.Count - _rescuedBefore);
 			}
 			else if (m_deactivateUnitAtPoint == true) {
 				MessageManagerScript.IncStatEvent(_key.ToString(),_keys.Count);
 			} else {
-				MessageManagerScript.IncStatEvent(_key.ToString(),_keys.Count);
+				MessageManagerScript.IncStatEvent(_key.ToString(),AlliesRescued.Count - _rescuedBefore);
 			}
 			_value = (int)StatManagerScript.GetStat(_key.ToString());
 		}else {
