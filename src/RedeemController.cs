@@ -104,6 +104,12 @@ public class RedeemController : PopUp
         else
         {
             m_redeemResult = "null";
+
+            PopupController.Instance.DeactivatePopup();
+
+            PopUp t_redeemFailed = PopupController.Instance.ActivatePopup("DoneButtonPopup");
+            t_redeemFailed.gameObject.GetComponent<DoneButtonPopup>().m_titleForPopup.text = "Redeem Failed";
+            t_redeemFailed.gameObject.GetComponent<DoneButtonPopup>().m_contentForPopup.text = "Could not redeem the code. Please try again.";
         }
 
     }
@@ -219,7 +225,7 @@ public class RedeemController : PopUp
     {
         UIManager uiManager = GameObject.Find("UIManager").GetComponent<UIManager>();
 
-        return uiManager.GetCurrencyIcon((eCurrencyType)Enum.Parse(typeof(eCurrencyType), _item.ItemKey));
+        return uiManager.GetCurrencyIcon((eCurrencyType)Enum.Parse(typeof(eCurrencyType), _item.ItemKey, true));
     }
 
     public String SetThreatAndCount(RewardItem _item)
