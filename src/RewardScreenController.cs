@@ -1022,6 +1022,9 @@ public class RewardScreenController : BaseUIController
 
 	public void SetMissionObjectives()
 	{
+		foreach (GameObject _old in m_lstObjectives)
+			GameObject.Destroy(_old);
+		m_lstObjectives.Clear();
         
         if(SingletonManager<GlobalManager>.Get.lastmissionState == MissionManagerScript.MissionState.Failed_DroneKilled ||
             SingletonManager<GlobalManager>.Get.lastmissionState == MissionManagerScript.MissionState.None)
