@@ -326,6 +326,11 @@ public class SmartIAPSlot : MonoBehaviour
     {
     }
 
+    private void OnDestroy()
+    {
+        IronSourceEvents.onOfferwallAdCreditedEvent -= OnOfferwallRequestResult;
+    }
+
     private static float GetValueForItem(string _key)
     {
         if (!string.IsNullOrEmpty(PluginsManager.GetVariableValue(_key)))
