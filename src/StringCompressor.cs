@@ -29,6 +29,8 @@ public class StringCompressor
       int totalLength = 0;
       byte[] byteArray = Convert.FromBase64String(compressedString);
       byte[] writeData = new byte[4096];
+      Decoder decoder = Encoding.UTF8.GetDecoder();
+      char[] charData = new char[Encoding.UTF8.GetMaxCharCount(writeData.Length)];
 
       Stream s2 = new InflaterInputStream(new MemoryStream(byteArray));
       while (true)
@@ -37,7 +39,8 @@ public class StringCompressor
           if (size > 0)
           {
               totalLength += size;
-              uncompressedString.Append(Encoding.UTF8.GetString(writeData, 0, size));
+              int charCount = decoder.GetChars(writeData, 0, size, charData, 0);
+              uncompressedString.Append(charData, 0, charCount);
           }
           else
           {

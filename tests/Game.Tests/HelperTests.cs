@@ -15,6 +15,8 @@ namespace Game.Tests
 			string packed = StringCompressor.Compress(text);
 			Assert.NotEqual(text, packed);
 			Assert.Equal(text, StringCompressor.DeCompress(packed));
+			string across = new string('x', 4095) + "海軍 ✈";
+			Assert.Equal(across, StringCompressor.DeCompress(StringCompressor.Compress(across)));
 		}
 
 		[Serializable]
