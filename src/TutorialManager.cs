@@ -720,6 +720,11 @@ public class TutorialManager : SingletonManager<TutorialManager>
 		string printmsg = "Changing state from " + tutorialSteps [currentIndex].state;
 		tutorialSteps [currentIndex].Visited ();
 		currentIndex++;
+		if (currentIndex >= tutorialSteps.Length)
+		{
+			Debug.LogError (printmsg);
+			return;
+		}
 		SetTutorialPopUp ();
 		currentStatehandler.state = tutorialSteps [currentIndex].state;
 		if (currentStatehandler.state == TutorialState.PVE_ENDS) 
