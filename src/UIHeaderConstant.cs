@@ -92,6 +92,10 @@ public class UIHeaderConstant : BaseUIController
 		MessageManagerScript.UIHeaderShowHideStateEvent += SetHeaderShowState;
 	}
 
+	void OnDisable(){
+		MessageManagerScript.RefreshPlayerProfileEventList -= SetAllUIInfo;
+	}
+
 	void OnDestroy(){
 		MessageManagerScript.IntellCollectButtonClickEvent -= IntelCollectButtonEventFromHomeScreen;
 		MessageManagerScript.RefreshPlayerProfileEventList -= SetAllUIInfo;
