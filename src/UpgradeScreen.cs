@@ -25,7 +25,7 @@ public class UpgradeScreen : StoreUIController {
 	public InformationPanel iPanel;
 	WeaponData m_selectedWeapon;
 
-	List<UpgradeStoreContainer> m_upgradeContainers;
+	List<UpgradeStoreContainer> m_upgradeContainers = new List<UpgradeStoreContainer>();
 
 	public StarRating m_StarRating;
 
@@ -69,8 +69,13 @@ public class UpgradeScreen : StoreUIController {
 		WeaponLoadout _weaponLoadout = m_playerProfile.GetWeaponLoadoutForKey(ParentManager.m_uiManagerRef.m_selectedKey);
 		if(_weaponLoadout == null){
 			Debug.Log("can find selected weapon"+ParentManager.m_uiManagerRef.m_selectedKey);
+			m_selectedWeapon = null;
+			return;
 		}
 		m_selectedWeapon = SingletonManager<GlobalManager>.Get.m_dataWarehouse.WeaponDataManager.GetWeaponWithUpgrade(ParentManager.m_uiManagerRef.m_selectedKey, _weaponLoadout.WeaponUpgrades.AllUpgrades);
+		if(m_selectedWeapon == null){
+			return;
+		}
 		
 		int _weaponLockOnLevel = ParentManager.m_uiManagerRef.GetWeaponLockedAtLevel(m_selectedWeapon, _weaponLoadout);
 		m_StarRating.SetRating(m_selectedWeapon.ThreatRating);
@@ -269,11 +274,13 @@ public class UpgradeScreen : StoreUIController {
 				StartCoroutine("AnimateDisableImg");
 			}
 
-			ref3Dgo.transform.rotation = Quaternion.Euler(ref3DgoIntialPos);
-			ref3Dgo.GetComponent<WeaponScanline>().IntiateScanlineEffect();
+			if(ref3Dgo != null){
+				ref3Dgo.transform.rotation = Quaternion.Euler(ref3DgoIntialPos);
+				ref3Dgo.GetComponent<WeaponScanline>().IntiateScanlineEffect();
+			}
 			ParentManager.m_uiManagerRef.toshowWeaponScanlines=false;
 
-			if(m_upgradeVFX){
+			if(m_upgradeVFX && ref3Dgo != null){
 				GameObject _vfx =Instantiate(m_upgradeVFX) as GameObject;
 				_vfx.transform.parent = ref3Dgo.transform;
 				_vfx.transform.localEulerAngles = new Vector3(90,0,0);
