@@ -238,7 +238,7 @@ public class WeaponDataManager : BaseDataManager
 	public List<WeaponData> GetAllWeaponsEligibleForGatcha(string _gatchaKey)
 	{
 		List<WeaponData> _eligibkeWeapons = new List<WeaponData> ();
-		foreach (WeaponData weapon in m_allWeapons) {
+		foreach (WeaponData weapon in GetAllWeapons ()) {
 			if (weapon.IsEligibleForGatcha(_gatchaKey)) {
 				_eligibkeWeapons.Add (weapon);
 			}
@@ -277,6 +277,7 @@ public class WeaponDataManager : BaseDataManager
 	public List<WeaponData> GetWeaponsForTier(int _tierIndex)
 	{
 		List<WeaponData> _tierWeapons = new List<WeaponData> ();
+		GetAllWeapons ();
 		for (int i = 0; i < m_allWeapons.Count; i++) {
 			if (m_allWeapons [i].TierIndex <= _tierIndex && m_allWeapons[i].CanBeShownInStore) {
 				_tierWeapons.Add (m_allWeapons [i]);
