@@ -128,7 +128,7 @@ namespace ZalreLia.MoreGames
                 }
             }
 
-            if (m_MoreGameInfo.GameInfoList.Count == 1)
+            if (m_MoreGameInfo != null && m_MoreGameInfo.GameInfoList != null && m_MoreGameInfo.GameInfoList.Count == 1)
             {
                 m_btnLeft.gameObject.SetActive(false);
                 m_btnRight.gameObject.SetActive(false);
