@@ -94,7 +94,7 @@ namespace Game.Tests
 				Assert.Equal(2, shows[4].Split("m_txtDownload \"DOWNLOAD\"").Length - 1);
 				string saved = File.ReadAllText(Path.Combine(game.DataDir, "playerprefs.json"));
 				Assert.Contains("\"RG_MG_LAUCH_CNT\": 0", saved);
-				Assert.Contains("\"RG_MG_INDEX\": 2", saved);
+				Assert.Contains("\"RG_MG_INDEX\": 1", saved);
 			}
 		}
 	}

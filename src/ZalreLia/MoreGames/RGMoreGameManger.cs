@@ -147,7 +147,7 @@ namespace ZalreLia.MoreGames
             {
                 if (m_CurMoreGameIndex >= m_MoreGameInfo.GameInfoList.Count)
                 {
-                    m_CurMoreGameIndex = m_MoreGameInfo.GameInfoList.Count;
+                    m_CurMoreGameIndex = 0;
                 }
                 PlayerPrefs.SetInt(CURRENT_MOREGAME_INDEX, m_CurMoreGameIndex);
             }
