@@ -32,11 +32,11 @@ public class ShieldShipUIAnimation : TurretInfoDB, BaseUIAnimationInterface{
             }
         }
 
-        for (int i = 0; i < list.Count - 1; i++)
+        for (int i = 0; i < shieldshipUIdata.Count - 1; i++)
         {
             shieldshipUIdata[i].nextData = shieldshipUIdata[i + 1];
         }
-        for (int i = list.Count - 1; i > 0; i--)
+        for (int i = shieldshipUIdata.Count - 1; i > 0; i--)
         {
             shieldshipUIdata[i].previousData = shieldshipUIdata[i - 1];
         }
