@@ -495,7 +495,7 @@ public class GatchaScreenController : StoreUIController
 
     void SetupCurrency(GatchaItem _item, GatchaModel _imageContainer)
     {
-        _imageContainer.Sprite = ParentManager.m_uiManagerRef.GetCurrencyIcon((eCurrencyType)Enum.Parse(typeof(eCurrencyType), _item.ItemKey));
+        _imageContainer.Sprite = ParentManager.m_uiManagerRef.GetCurrencyIcon((eCurrencyType)Enum.Parse(typeof(eCurrencyType), _item.ItemKey, true));
         _imageContainer.ItemKey = _item.ItemKey;
         _imageContainer.ItemHeader = _item.ItemKey;
         _imageContainer.ItemDesc = "X" + _item.ItemCount;
@@ -543,7 +543,7 @@ public class GatchaScreenController : StoreUIController
 
     void SetupCurrency(GatchaItem _item, GatchaItemContainer _imageContainer)
     {
-        _imageContainer.Sprite = ParentManager.m_uiManagerRef.GetCurrencyIcon((eCurrencyType)Enum.Parse(typeof(eCurrencyType), _item.ItemKey));
+        _imageContainer.Sprite = ParentManager.m_uiManagerRef.GetCurrencyIcon((eCurrencyType)Enum.Parse(typeof(eCurrencyType), _item.ItemKey, true));
         _imageContainer.ItemKey = _item.ItemKey;
         _imageContainer.ItemHeader = ScriptLocalization.Get("key_" + _item.ItemKey.ToLower());
         _imageContainer.ItemDesc = "X" + _item.ItemCount;

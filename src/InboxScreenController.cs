@@ -451,7 +451,7 @@ public class InboxScreenController : PopUp {
     }
     public Sprite SetupCurrency(PackItem _item) {
         UIManager m_uiManager = GameObject.Find("UIManager").GetComponent<UIManager>();
-        return m_uiManager.GetCurrencyIcon((eCurrencyType)Enum.Parse(typeof(eCurrencyType), _item.ItemKey));
+        return m_uiManager.GetCurrencyIcon((eCurrencyType)Enum.Parse(typeof(eCurrencyType), _item.ItemKey, true));
     }
     public Sprite SetupVehicle(PackItem _item) {
         return Utils.UtilityClass.Load<Sprite>("UIIcons/VehiclesIcon/" + SingletonManager<GlobalManager>.Get.m_dataWarehouse.VehicleDataManager.GetVehicleForKey(_item.ItemKey).IconName);

@@ -279,7 +279,7 @@ public class PVPLeagueData
 	{
 
 		_uiManager=GameObject.Find ("UIManager").GetComponent<UIManager> ();
-		return _uiManager.GetCurrencyIcon ((eCurrencyType)System.Enum.Parse(typeof(eCurrencyType),_item.ItemKey));
+		return _uiManager.GetCurrencyIcon ((eCurrencyType)System.Enum.Parse(typeof(eCurrencyType),_item.ItemKey,true));
 	}
 
 	public bool IsGlobalEvent(RG_League leg)
