@@ -114,7 +114,7 @@ public class StoreUIController : BaseUIController
 		foreach (string _key in _keys)
 		{
 			ZalreLia.PricingTool.Item _item = GlobalManager.ItemCollection != null ? GlobalManager.ItemCollection.GetItem(_key) : null;
-			if (_item != null && _item.IsOnDiscount && (_best == null || float.Parse(_item.Discount) > float.Parse(_best.Discount)))
+			if (_item != null && _item.IsOnDiscount && (_best == null || float.Parse(_item.Discount, System.Globalization.CultureInfo.InvariantCulture) > float.Parse(_best.Discount, System.Globalization.CultureInfo.InvariantCulture)))
 			{
 				_best = _item;
 			}
