@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The start, the account's part (issue 7): the login, user-name, social-login, server-error and profile-selection popups'
+// The start, the account's part: the login, user-name, social-login, server-error and profile-selection popups'
 // buttons, and the permission scene that a game reset goes through.
 public static partial class Program
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
 
-// The start's audio (issue 13): the boot scene's AudioController with its sources, MainUI's voice-over manager and music, battle music.
+// The start's audio: the boot scene's AudioController with its sources, MainUI's voice-over manager and music, battle music.
 public static partial class Program
 {
 	// Two music sources (the intro, then the looping action track), three for UI sounds, one each for voice-over, tutorial

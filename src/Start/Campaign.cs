@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.ControlSystem;
 using UnityEngine.UI;
 
-// The start, MainUI scene: the map, the briefing, the mini-loadout, the consumables (issue 8).
+// The start, MainUI scene: the map, the briefing, the mini-loadout, the consumables.
 public static partial class Program
 {
 	static void BuildCampaignScreens(GameObject canvas, UIManager ui)

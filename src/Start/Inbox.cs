@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The start, MainUI scene: the inbox and redeem screens (issue 12).
+// The start, MainUI scene: the inbox and redeem screens.
 public static partial class Program
 {
 	static void BuildInboxScreens(GameObject canvas, UIManager ui)

@@ -3,7 +3,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The start, MainUI scene: the home screen, the header, the menu popups (issue 6).
+// The start, MainUI scene: the home screen, the header, the menu popups.
 public static partial class Program
 {
 	static void BuildMenuScreens(GameObject canvas, UIManager ui)

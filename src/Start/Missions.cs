@@ -7,7 +7,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using ClipID = CinematicController.CinematicConfiguration.ClipID;
 
-// The start, mission and PVP battle scenes (issue 9): what those scenes held around their gameplay (flying, firing, the
+// The start, mission and PVP battle scenes: what those scenes held around their gameplay (flying, firing, the
 // units' damage), which is not in this code base: the mission manager with the mission's objectives, the HUD (objective
 // lines, consumables, messages, pause button), the pause menu, the result banner, the cinematics, the VO manager, the
 // player's drone; in a PVP battle the level controller that builds the opponent's base, and the intro camera.

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using ZalreLia.MoreGames;
 
-// The start: the more-games kit (B8) and the news feed on the home screen (B7) (issue 13).
+// The start: the more-games kit (B8) and the news feed on the home screen (B7).
 public static partial class Program
 {
 	// Boot scene: the more-games manager (it keeps itself across scenes) with its popup prefabs, set up as the missing boot

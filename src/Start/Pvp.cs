@@ -3,7 +3,7 @@ using Galtelor.Unity3d.Bindings;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The start, MainUI scene: the PVP lobby, find match, battle log, player base, PVP consumables, the result screen, the league panels (issue 10).
+// The start, MainUI scene: the PVP lobby, find match, battle log, player base, PVP consumables, the result screen, the league panels.
 public static partial class Program
 {
 	static void BuildPvpScreens(GameObject canvas, UIManager ui)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The start, MainUI scene: the store and its states (issue 11).
+// The start, MainUI scene: the store and its states.
 public static partial class Program
 {
 	static void BuildStoreScreens(GameObject canvas, UIManager ui)

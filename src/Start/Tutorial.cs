@@ -4,7 +4,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The start: the tutorial (issue 12): the TutorialManager prefab with its steps from Resources/Tutorial/TutorialStepsData,
+// The start: the tutorial: the TutorialManager prefab with its steps from Resources/Tutorial/TutorialStepsData,
 // its tutorial popup and arrow, the tutorial's reward popup, and what the PVP battle scene holds for the tutorial's first battle.
 public static partial class Program
 {

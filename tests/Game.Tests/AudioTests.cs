@@ -10,7 +10,7 @@ using ZalreLia.MoreGames;
 
 namespace Game.Tests
 {
-	// J1 audio, K2 analytics, B8 more games, B7 news feed (issue 13).
+	// J1 audio, K2 analytics, B8 more games, B7 news feed.
 	public class AudioTests
 	{
 		const string Music = "AudioSource_Music ";

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Issue 5: the boot and the saved profile (A1), the catalogue (K1), and the rules under them.
+	// The boot and the saved profile (A1), the catalogue (K1), and the rules under them.
 	public class CoreTests
 	{
 		// A saved number of playerprefs.json, by its key.

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Issue 6: the menu shell from the start (home, header, popups, settings, update prompt), then its rules.
+	// The menu shell from the start (home, header, popups, settings, update prompt), then its rules.
 	public class MenuTests
 	{
 		const string Home = "Canvas/UGUIHomeScreenPanel/";

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Issue 10 in process: the rules under the PVP jobs, and the branches that wait for the absent gameplay (a won mission or attack).
+	// In process: the rules under the PVP jobs, and the branches that wait for the absent gameplay (a won mission or attack).
 	[Collection("engine")]
 	public class PvpRuleTests
 	{

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The PVP jobs and results (issue 10), driven as the program is: from the home screen (base) and the map's PVP button.
+	// The PVP jobs and results, driven as the program is: from the home screen (base) and the map's PVP button.
 	public class PvpTests
 	{
 		const string Map = "Canvas/UGUIMapScreen/", Popups = "Canvas/Viewport/", Lobby = Map + "UGUIPVPScreenPanel/";
