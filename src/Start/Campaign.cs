@@ -116,6 +116,7 @@ public static partial class Program
 			m.m_BuyBtn = Btn(Child(m.m_BuyContainer.gameObject, "m_BuyBtn"), m, "BuyBtnClicked").GetComponent<Button>();
 			Add<CurrencyPriority>(m.m_BuyBtn.gameObject, p => p.LstCurrencyPriority.AddRange(new[] { eCurrencyType.GRIND, eCurrencyType.PREMIUM }));
 			m.m_BuyBtnCurencyContainer = Add<CurrencyContainer>(Child(m.m_BuyBtn.gameObject, "m_BuyBtnCurencyContainer"));
+			m.m_disctBtnController = Add<ButtonController>(Child(miniState, "m_disctBtnController"), b => b.m_currencyIcons = ui.m_currencyIcons);
 			m.m_LockedContainer = Child(miniState, "m_LockedContainer").transform;
 			m.m_UnlockBtn = Btn(Child(m.m_LockedContainer.gameObject, "m_UnlockBtn"), m, "UnlockedBtnClicked").GetComponent<Button>();
 			Add<CurrencyPriority>(m.m_UnlockBtn.gameObject, p => p.LstCurrencyPriority.AddRange(new[] { eCurrencyType.PREMIUM, eCurrencyType.GRIND }));

@@ -111,6 +111,8 @@ namespace Game.Tests
 				Assert.Contains("m_BuyWeaponDescMsg \"A long-range rifle that pierces armour.\"", output);
 				Assert.Contains("m_playerGrindCurrency \"200\"", After(output, "AudioController"));
 				Assert.Contains("amr_1_normal", game.Prefs()["strings"].ToString());
+				output = game.Run(ToGrind + "click " + Brief + "/m_WeaponSlot0/m_WeaponMiniLoadOutButton\nwait 1\nclick " + Mini + "/m_WeaponChangeLeftArrow\nwait 1\nshow\nquit\n", ("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1"));
+				Assert.Contains("m_disctBtnController\n        m_discountRate \"20%OFF\"\n        m_originalPrice \"1200\"\n        m_newPrice \"960\"", output);
 			}
 		}
 
