@@ -146,9 +146,9 @@ public class PointObjective : MissionObjectiveBase
 						if (_distance < nearest) {
 							nearest = _distance;
 						}
-					}
-					if (m_deactivateUnitAtPoint == true && ((int)m_unitType & (int)TypeInfoScript.UnitTypeOf(_collider.gameObject)) > 0) {
-						_collider.gameObject.SendMessage ("OnSuicide", SendMessageOptions.DontRequireReceiver);
+						if (m_deactivateUnitAtPoint == true) {
+							_collider.gameObject.SendMessage ("OnSuicide", SendMessageOptions.DontRequireReceiver);
+						}
 					}
 				}
 			}
