@@ -845,12 +845,14 @@ public class CampaignDetailsScreen : BaseUIController
         m_vehicleCurrentCombinedTR.text = GlobalManager.Get.GetThreatRatingForLoadout(m_AllVehiclesForReqVehicleType[m_currentIndexOfAllVehicles], true).ToUnit();
         m_missionRequiredTR.text = GlobalManager.Get.m_CurrentSelectedMission.RequiredThreatRating.ToUnit();
 
+        VehicleData tbbVehicle = m_AllVehiclesForReqVehicleType[m_currentIndexOfAllVehicles];
         if (!string.IsNullOrEmpty(GlobalManager.Get.m_CurrentSelectedMission.VehicleToTry))
         {
-            m_weaponOrVehiclefeatureInfo.text = ScriptLocalization.Get(GlobalManager.Get.m_dataWarehouse.VehicleDataManager.GetVehicleForKey(GlobalManager.Get.m_CurrentSelectedMission.VehicleToTry).VehicleDesc);
+            tbbVehicle = GlobalManager.Get.m_dataWarehouse.VehicleDataManager.GetVehicleForKey(GlobalManager.Get.m_CurrentSelectedMission.VehicleToTry);
+            m_weaponOrVehiclefeatureInfo.text = ScriptLocalization.Get(tbbVehicle.VehicleDesc);
         }
 
-        m_TBBVehicleName.text = ScriptLocalization.Get(string.IsNullOrEmpty(GlobalManager.Get.m_CurrentSelectedMission.VehicleToTry) ? m_AllVehiclesForReqVehicleType[m_currentIndexOfAllVehicles].Name : GlobalManager.Get.m_dataWarehouse.VehicleDataManager.GetVehicleForKey(GlobalManager.Get.m_CurrentSelectedMission.VehicleToTry).Name);
+        m_TBBVehicleName.text = ScriptLocalization.Get(tbbVehicle.Name);
         m_TBBVehicleThreatRating.text = GlobalManager.Get.GetCurrentThreatRatingForLoadout().ToUnit();
         SetVehicleWeaponForMission();
     }
