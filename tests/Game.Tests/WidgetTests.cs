@@ -48,6 +48,11 @@ namespace Game.Tests
 			Assert.Equal(2.5f, ship.Speed);
 			Assert.Null(ship.GetValue("m_engine/m_missing"));
 			Assert.Equal(40, ship.GetFieldValue<int>("m_hull"));
+
+			// The same paths from the type alone.
+			Assert.Contains("get_Speed", typeof(Ship).MethodTypePath());
+			Assert.Contains("m_engine/m_level", typeof(Ship).MemberTypePaths(m => true));
+			Assert.Contains("m_engine/Name", typeof(Ship).MemberPathsFromType(false, ""));
 		}
 
 		[Fact]
