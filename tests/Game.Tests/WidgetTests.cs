@@ -66,6 +66,9 @@ namespace Game.Tests
 			Assert.Equal(50f, go.GetValue("CounterIncrementDecrement/m_counterEndValue"));
 			go.SetValue(60f, "CounterIncrementDecrement/m_counterEndValue", "");
 			Assert.Equal(60f, counter.m_counterEndValue);
+			RawImage image = go.AddComponent<RawImage>();
+			go.SetValue(Color.red, "RawImage/color", "");
+			Assert.Equal(Color.red, image.color);
 
 			counter.m_incrementFactor = 5f;
 			CounterIncrementDecrement copy = new GameObject("Copy").AddComponent(counter);
