@@ -183,6 +183,12 @@ namespace Game.Tests
 			Assert.Equal(30f, counter.GetCounterValue());
 			anim.OnFinished();
 			Assert.Equal(1, finished);
+			// A step that does not land on the end value stops at it.
+			counter.m_counterEndValue = 31f;
+			counter.m_incrementFactor = 0.3f;
+			counter.StartCounterAnim();
+			EngineHost.RunFor(1f);
+			Assert.Equal(31f, counter.GetCounterValue());
 		}
 
 		[Fact]
