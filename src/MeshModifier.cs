@@ -89,10 +89,10 @@ public class MeshModifier {
 		switch (ypivot)
 		{
 		case YPivot.BOTTOM:
-			offset.y = -0.5f;
+			offset.y = 0.5f;
 			break;
 		case YPivot.TOP:
-			offset.y = 0.5f;
+			offset.y = -0.5f;
 			break;
 		}
 

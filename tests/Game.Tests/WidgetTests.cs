@@ -206,8 +206,8 @@ namespace Game.Tests
 			quad.AddComponent<MeshFilter>();
 			MeshModifier.SetSize(ref quad, new Vector2(4, 2), MeshModifier.XPivot.LEFT, MeshModifier.YPivot.TOP);
 			Mesh mesh = quad.GetComponent<MeshFilter>().mesh;
-			Assert.Equal(new Vector3(0, 2, 0), mesh.vertices[0]);
-			Assert.Equal(new Vector3(-4, 0, 0), mesh.vertices[3]);
+			Assert.Equal(new Vector3(0, 0, 0), mesh.vertices[0]);
+			Assert.Equal(new Vector3(-4, -2, 0), mesh.vertices[3]);
 			Assert.Equal(new[] { 0, 1, 2, 3, 2, 1 }, mesh.triangles);
 			quad.AddComponent<MeshRenderer>().sharedMaterial.mainTexture = new Texture2D(200, 100);
 			MeshModifier.SetSize(ref quad);
