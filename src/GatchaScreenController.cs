@@ -204,6 +204,7 @@ public class GatchaScreenController : StoreUIController
         {
             if (m_btnInstigator)
                 m_btnInstigator.Clear();
+            m_infiniteRollGrp.Clear();
 
             m_gatchaName.text = ScriptLocalization.Get(m_selectedGatchaPack.Name);
             m_gatchaDesc.text = ScriptLocalization.Get(m_selectedGatchaPack.Desc);

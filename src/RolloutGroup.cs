@@ -103,6 +103,12 @@ public class RolloutGroup : MonoBehaviour
 
 	void OnDisable()
 	{
+		Clear();
+	}
+
+	// Takes the items out (a new set replaces them, or the screen hides) and starts the row over.
+	public void Clear()
+	{
 		foreach (GameObject _item in Items)
 		{
 			_item.SetActive(false);
