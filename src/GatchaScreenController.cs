@@ -639,7 +639,7 @@ public class GatchaScreenController : StoreUIController
                     break;
             }
 
-            _filteredItems.Add(_item);
+            _filteredItems.Add(new GatchaItem { ItemType = _item.ItemType, ItemKey = _item.ItemKey, Probablity = _item.Probablity, ItemCount = _item.ItemCount });
         }
 
         if (_accuval > 0)
