@@ -38,11 +38,27 @@ namespace Game.Tests
 				string output = Run(game, ToMap + "show\nclick Canvas/Viewport/TierUnlockedPopUp_2(Clone)/m_tapToClose\nwait 1\nclick " + Map
 					+ "/TierPanel/m_tierButtonContainer/TierIndex_2\nwait 1\nshow\n");
 				Assert.Contains("TierUnlockedPopUp_2(Clone)", output);
-				Assert.Contains("m_clusterMissionsCount \"0/3\"", output);
+				Assert.Contains("m_bossMiniBossMissionsCount \"0/1\"", output);
 				Assert.Contains("m_lblCampaignProgress \"Tier progress\"", output);
 				string shown = After(output, "TierLockedPopUp(Clone)");
 				Assert.Contains("m_tierMissions \"Tier 2 missions\"", shown);
 				Assert.Contains("m_previousTierName \"Tier 1\"", shown);
+			}
+			// Tier 1 done (its tutorial missions left out of its count), tier 2 unlocked with its first mission won, then picked.
+			using (GameProcess game = new GameProcess())
+			{
+				string output = Resume(game, prefs =>
+				{
+					Tier1Done(prefs);
+					prefs["ints"]["Player1TierCount"] = 2;
+					prefs["ints"]["Player11TierIndex"] = 2;
+					prefs["ints"]["Player11MissionCount"] = 1;
+					prefs["strings"]["Player11Mission0"] = "t2_m1";
+				}, ToMap + "show\nclick " + Map + "/TierPanel/m_tierButtonContainer/TierIndex_2\nwait 1\nshow\n");
+				Assert.Contains("m_clusterMissionsCount \"0/0\"", output.Substring(0, output.LastIndexOf("AudioController")));
+				string tier2 = After(output, "AudioController");
+				Assert.Contains("m_clusterMissionsCount \"1/1\"", tier2);
+				Assert.Contains("m_campaignProgressPercent \"50%\"", tier2);
 			}
 		}
 
@@ -187,21 +203,24 @@ namespace Game.Tests
 			return game.Run(commands + "quit\n", ("GAME_SKIP_FTUE", "1"), ("GAME_SERVER_OFFLINE", "1"));
 		}
 
+		// Tier 1's missions won, the tutorial's three and its boss.
+		static void Tier1Done(JObject prefs)
+		{
+			string[] done = { "ftue_1", "ftue_2", "ftue_3", "t1_boss" };
+			prefs["ints"]["Player10MissionCount"] = done.Length;
+			for (int i = 0; i < done.Length; i++)
+			{
+				prefs["strings"]["Player10Mission" + i] = done[i];
+			}
+		}
+
 		[Fact]
 		public void C8_tier_reward_of_a_completed_tier_is_claimed_once()
 		{
 			using (GameProcess game = new GameProcess())
 			{
 				string reward = "click " + Map + "/TierPanel/m_btnTierReward\nwait 1\n";
-				string output = Resume(game, prefs =>
-				{
-					string[] done = { "ftue_1", "ftue_2", "ftue_3", "t1_boss" };
-					prefs["ints"]["Player10MissionCount"] = done.Length;
-					for (int i = 0; i < done.Length; i++)
-					{
-						prefs["strings"]["Player10Mission" + i] = done[i];
-					}
-				}, ToMap + reward + "show\nclick Canvas/Viewport/TierRewardPopup(Clone)/m_claimBtn\nwait 1\nshow\n");
+				string output = Resume(game, Tier1Done, ToMap + reward + "show\nclick Canvas/Viewport/TierRewardPopup(Clone)/m_claimBtn\nwait 1\nshow\n");
 				Assert.Contains("m_header \"Congratulations!\"", After(output, "TierRewardPopup(Clone)"));
 				Assert.DoesNotContain("m_btnTierReward", After(output, "AudioController"));
 				Assert.Equal(25, (int)game.Prefs()["ints"]["Player1PremiumCurrency"]);
