@@ -755,11 +755,11 @@ public class AudioController : MonoBehaviour {
 
 	public void LoadFTUEMusic()
 	{
-		if (LoadedMusicType != MusicType.PVPLevelMusic) 
+		if (LoadedMusicType != MusicType.FTUELevelMusic) 
 		{
 			PVPLevelMusicClips clipWraper = Utils.UtilityClass.Load("AudioSO/Music/LevelMusicFTUECinematic", typeof(PVPLevelMusicClips)) as PVPLevelMusicClips;
 			Instance.InitializeLevelMusic(clipWraper);
-			LoadedMusicType = MusicType.PVPLevelMusic;
+			LoadedMusicType = MusicType.FTUELevelMusic;
 		}
 	}
 

@@ -5,5 +5,6 @@ public enum MusicType
 	MenuMusic,
 	PVEHALevelMusic,
 	PVELALevelMusic,
-	PVPLevelMusic
+	PVPLevelMusic,
+	FTUELevelMusic
 }
