@@ -463,6 +463,7 @@ public class MapScreenUIController : BaseUIController
             MapMoveToPosition(GameObject.Find(SingletonManager<GlobalManager>.Get.m_dataWarehouse.MissionDataManager.GetMissionForKey(missionkey, SingletonManager<GlobalManager>.Get.m_currentSeledtedTier).SpawnPositionGOName), m_zoomOutForCenterPoistionOffSet);
             return;
         }
+        m_disableMapZoomOnStart = false;
     }
 
     void SetCurrentFocusedMission()
