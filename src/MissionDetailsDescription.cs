@@ -36,7 +36,6 @@ public class MissionDetailsDescription : MonoBehaviour {
 
 		m_missionBrief.text = ScriptLocalization.Get (GlobalManager.Get.m_CurrentSelectedMission.Name);
 		m_missionImage.enabled = true;
-		m_missionImage.SetNativeSize();
 		m_missionDescription.text = ScriptLocalization.Get (GlobalManager.Get.m_CurrentSelectedMission.MissionBrief);
 
 
@@ -45,6 +44,7 @@ public class MissionDetailsDescription : MonoBehaviour {
 			m_missionImage.sprite=m_icon.m_MissionImage;
 		
 		}
+		m_missionImage.SetNativeSize();
 	}
 	
 	// Update is called once per frame
