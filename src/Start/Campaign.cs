@@ -265,7 +265,7 @@ public static partial class Program
 	{
 		Btn(button, target, method);
 		Add<CurrencyPriority>(button, p => p.LstCurrencyPriority.Add(currency));
-		return price.GetComponent<CurrencyContainer>() ?? Add<CurrencyContainer>(price.gameObject);
+		return price.GetComponent<CurrencyContainer>() != null ? price.GetComponent<CurrencyContainer>() : Add<CurrencyContainer>(price.gameObject);
 	}
 
 	// count components of type T, each on its own child of parent.
