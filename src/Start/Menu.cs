@@ -116,7 +116,7 @@ public static partial class Program
 		Btn(settings.m_highQuality.gameObject, settings, "OnQualitySettingsChanged", "3");
 		foreach (Toggle[] set in new[] { new[] { settings.m_lowQuality, settings.m_mediumQuality, settings.m_highQuality }, new[] { settings.m_lowSensitivity, settings.m_medSensitivity, settings.m_highSensitivity } })
 		{
-			ToggleGroup group = Add<ToggleGroup>(settings.gameObject);
+			ToggleGroup group = Add<ToggleGroup>(Child(settings.gameObject, "ToggleGroup"));
 			foreach (Toggle toggle in set)
 			{
 				toggle.group = group;
