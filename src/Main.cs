@@ -175,7 +175,7 @@ public static partial class Program
 		});
 	}
 
-	// A button (or a toggle, or an animation's end) with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
+	// A button (or a toggle) with the call that its saved scene or prefab holds (a persistent listener): a public method of a component
 	// of the same scene or prefab (a copy made by Instantiate calls the copy's), or opening a popup by name.
 	static GameObject Btn(GameObject go, Component target, string method, string arg = null)
 	{
