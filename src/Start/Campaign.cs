@@ -265,7 +265,8 @@ public static partial class Program
 	{
 		Btn(button, target, method);
 		Add<CurrencyPriority>(button, p => p.LstCurrencyPriority.Add(currency));
-		return price.GetComponent<CurrencyContainer>() != null ? price.GetComponent<CurrencyContainer>() : Add<CurrencyContainer>(price.gameObject);
+		CurrencyContainer container = price.GetComponent<CurrencyContainer>();
+		return container != null ? container : Add<CurrencyContainer>(price.gameObject);
 	}
 
 	// count components of type T, each on its own child of parent.
